@@ -1,0 +1,36 @@
+using System;
+using System.Globalization;
+using DALSALIN.MAUI.Exceptions;
+using System.Collections.Generic;
+using System.Linq;
+using DALSALIN.MAUI.Utilities;
+
+namespace DALSALIN.MAUI.Converters.ValueConverters
+{
+    public class PasswordNonDisplayedErrorConverter : IValueConverter
+    {
+        /// <summary>
+        /// Chooses the first password error to show, never any of the three length or character
+        /// messages.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var passedValue = value as List<string>;
+
+            // The parameter must be the password Entry. A null Entry or null text makes the
+            // comparison false, so the range message can still be shown.
+            if ((parameter as Entry)?.Text?.Length < 8)
+            {
+                // Under 8 characters the range message is also hidden, because the range hint
+                // elsewhere turns red instead.
+                return passedValue?.FirstOrDefault(q => q != "At least one letter is required" && q != "At least one number is required" && q != "Password must be at least 8 characters long." && q != Constants.PasswordRangeValidationErrorMessage);
+            }
+            return passedValue?.FirstOrDefault(q => q != "At least one letter is required" && q != "At least one number is required" && q != "Password must be at least 8 characters long.");
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return new ExtendedNotImplementedException(string.Format("ConvertBack method not implmented in class: {0}, targetType is: {1} and parameter is: {2}", nameof(PasswordNonDisplayedErrorConverter), targetType, parameter));
+        }
+    }
+}

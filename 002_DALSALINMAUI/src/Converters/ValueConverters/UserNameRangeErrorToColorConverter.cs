@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Maui.Graphics;
+using DALSALIN.MAUI.Exceptions;
+using System.Collections.Generic;
+
+namespace DALSALIN.MAUI.Converters.ValueConverters
+{
+    public class UserNameRangeErrorToColorConverter : IValueConverter
+    {
+        /// <summary>
+        /// Colours the user name range hint red while the listed message is present and the Entry
+        /// has fewer than 6 characters.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            try
+            {
+                var passedValue = value as List<string>;
+                var entry = parameter as Entry;
+                // The list is checked for the password range message constant. A null list throws
+                // and is logged below.
+                if (passedValue.Contains(Utilities.Constants.PasswordRangeValidationErrorMessage))
+                    return entry?.Text?.Length < 6 ? (Color)Application.Current.Resources["ErrorRedColor"] : (Color)Application.Current.Resources["GreyTextColor"];
+            }
+            catch (Exception exp)
+            {
+                App.Telemetry.Error(exp, this.GetType(), nameof(Convert));
+            }
+
+            // Grey is the fallback for every other case, including logged failures.
+            return (Color)Application.Current.Resources["GreyTextColor"];
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,35 @@
+namespace DALSALIN.MAUI.Enums
+{
+    /// <summary>
+    /// Codes for the kinds of personal identifier; several members carry their meaning in the
+    /// comment above them.
+    /// </summary>
+    public enum PersonalIdentifierType
+    {
+        //Date of Birth
+        ZDOB,
+
+        //CA Drivers License Number
+        ZDRLNO,
+
+        // Fraud Prevention
+        ZFRAUD,
+
+        //Last Four SSN
+        ZLAST4,
+
+        //Military ID
+        ZMILID,
+
+        // Web Password
+        ZPASWD,
+
+        ZTAXID,
+
+        //Unemployment Identification Number
+        ZUBI,
+
+        //Secure Personal Information
+        FS0002
+    }
+}

@@ -1,0 +1,22 @@
+using DALSALIN.MAUI.Validations;
+
+namespace DALSALIN.MAUI.Interfaces.ViewModels
+{
+    public interface IReportOutageViewModel
+    {
+        ValidatableObject<string> Line1 { get; set; }
+        ValidatableObject<string> Line2 { get; set; }
+        ValidatableObject<string> City { get; set; }
+        ValidatableObject<string> ZipCode { get; set; }
+
+        bool IsSuccess { get; set; }
+
+        void AddValidationRulesToStreet();
+
+        void AddValidationRulesToApt();
+
+        void AddValidationRulesToCity();
+
+        void AddValidationRulesToZipCode();
+    }
+}

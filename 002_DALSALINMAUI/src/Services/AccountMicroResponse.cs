@@ -1,0 +1,10 @@
+namespace DALSALIN.MAUI.Services
+{
+    /// <summary>
+    /// List of accounts in the short form returned by the account microservice.
+    /// </summary>
+    public class AccountMicroResponse
+    {
+        public List<AccountInfoMicro> accounts { get; set; }
+    }
+}

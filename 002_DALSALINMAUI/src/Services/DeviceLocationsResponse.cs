@@ -1,0 +1,9 @@
+namespace DALSALIN.MAUI.Services;
+
+/// <summary>
+/// List of device locations returned for the account.
+/// </summary>
+public class DeviceLocationsResponse
+{
+    public List<DeviceLocation> deviceLocations { get; set; }
+}

@@ -1,0 +1,10 @@
+namespace DALSALIN.MAUI.Services
+{
+    /// <summary>
+    /// List of personal identifier types on offer.
+    /// </summary>
+    public class PersonalIdentifierTypesResponse
+    {
+        public List<PersonalIdentifierInfo> identifiers { get; set; }
+    }
+}

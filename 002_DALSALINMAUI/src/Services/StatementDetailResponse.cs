@@ -1,0 +1,10 @@
+namespace DALSALIN.MAUI.Services
+{
+    /// <summary>
+    /// Wraps a single statement detail.
+    /// </summary>
+    public class StatementDetailResponse
+    {
+        public StatementDetail statementDetail { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace DALSALIN.MAUI.Services;
+
+/// <summary>
+/// Addresses matched for an outage report.
+/// </summary>
+public class VerifyOutageAddressResponse
+{
+    public List<LegacyVerifyAddressInfo> Addresses { get; set; }
+}

@@ -1,0 +1,55 @@
+using Akavache;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.DependencyInjection;
+using CommunityToolkit.Mvvm.Input;
+using Microsoft.IdentityModel.Tokens;
+using DALSALIN.MAUI.Interfaces;
+using DALSALIN.MAUI.Models.API.Getbill;
+using DALSALIN.MAUI.Models.MoveIn;
+using DALSALIN.MAUI.Resx;
+using DALSALIN.MAUI.Services;
+using DALSALIN.MAUI.Services.AccountInfo;
+using DALSALIN.MAUI.Services.FeatureFlags;
+using DALSALIN.MAUI.Services.payment;
+using DALSALIN.MAUI.Utilities;
+using DALSALIN.MAUI.Views;
+using DALSALIN.MAUI.Views.MoveIn;
+using System.Windows.Input;
+
+namespace DALSALIN.MAUI.ViewModels;
+
+/// <summary>
+/// View model for the screen confirming a changed start date; ContentWithNewDate is set by the
+/// caller before display.
+/// </summary>
+public class ChangeStartDateConfirmationViewModel : ExtendedViewModelBase
+{
+    public ChangeStartDateConfirmationViewModel(IDalsalinNavigationService navigationService, IDialogService dialogService) : base(navigationService, dialogService)
+    {
+        this.navigationService = navigationService;
+        // The submit command only navigates; nothing is saved from this screen.
+        SubmitCommand = new Command(async () =>
+        {
+            await NavigateBackToManagePremisesPageAsync();
+        });
+    }
+
+    private string contentWithNewDate;
+
+    public string ContentWithNewDate
+    {
+        get => contentWithNewDate;
+        set => SetProperty(ref contentWithNewDate, value);
+    }
+
+    public ICommand SubmitCommand { get; set; }
+
+    /// <summary>
+    /// Navigates back to manage premises view
+    /// </summary>
+    public async Task NavigateBackToManagePremisesPageAsync()
+    {
+        // Always returns to the manage premises page, whatever the sign-in state.
+        await navigationService.NavigateToAsync("ManageMyPremisesPage");
+    }
+}

@@ -1,0 +1,5 @@
+namespace DALSALIN.MAUI.Views;
+
+public partial class LeasedServicesInstallationPage : BaseContentPage
+{
+}

@@ -1,0 +1,11 @@
+using CommunityToolkit.Maui.Behaviors;
+using CommunityToolkit.Maui.Views;
+using DALSALIN.MAUI.Behaviors.Attached;
+using DALSALIN.MAUI.Controls;
+using DALSALIN.MAUI.Extensions;
+
+namespace DALSALIN.MAUI.Views;
+
+public partial class ManageMyPremisesPage : BaseContentPage
+{
+}

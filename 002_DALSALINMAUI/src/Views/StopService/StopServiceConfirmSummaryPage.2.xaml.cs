@@ -1,0 +1,8 @@
+using DALSALIN.MAUI.ViewModels.StopService;
+
+namespace DALSALIN.MAUI.Views.StopService;
+
+public partial class StopServiceConfirmSummaryPage : BaseContentPage
+{
+
+}

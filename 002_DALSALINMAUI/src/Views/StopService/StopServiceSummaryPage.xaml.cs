@@ -1,0 +1,23 @@
+using DALSALIN.MAUI.ViewModels;
+
+namespace DALSALIN.MAUI.Views.StopService
+{
+    public partial class StopServiceSummaryPage : BaseContentPage
+    {
+        private readonly StopServiceSummaryViewModel stopServiceSummaryViewModel;
+
+        public StopServiceSummaryPage()
+        {
+            InitializeComponent();
+            CurrentNavIcon = Enums.NavigationBarIconType.MyAccount;
+
+            // Binding context is set before loading so the list binds to this view model.
+            stopServiceSummaryViewModel = App.Locator.StopServiceSummaryViewModel;
+            BindingContext = stopServiceSummaryViewModel;
+
+            // Load is started without awaiting so the constructor returns immediately; its result
+            // and any exception are discarded.
+            _ = stopServiceSummaryViewModel.OnLoadAsync();
+        }
+    }
+}
