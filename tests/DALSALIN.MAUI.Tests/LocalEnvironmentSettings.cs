@@ -1,0 +1,17 @@
+using DALSALIN.MAUI.Services.ApiEnvironment;
+
+namespace DALSALIN.MAUI.Tests;
+
+/// <summary>
+/// Points every address at one local server, as the app's environment settings do for theirs.
+/// </summary>
+public class LocalEnvironmentSettings(Uri baseAddress, string apiKey) : IEnvironmentSettings
+{
+    public EnvironmentType Type => EnvironmentType.Test;
+    public string BaseUrl => baseAddress.Authority;
+    public string LegacyAPIsBaseUrl => MicroAPIsBaseUrl;
+    public string MicroAPIsBaseUrl => baseAddress.GetLeftPart(UriPartial.Authority);
+    public string AppSupportEndPoint => MicroAPIsBaseUrl + "/general-information.json";
+    public string APIKeyHeaderValue => apiKey;
+    public string ServiceAddressSearchAutocompleteEndpoint => GlobalSetting.Instance.ServiceAddressSearchAutocompleteEndpoint;
+}
