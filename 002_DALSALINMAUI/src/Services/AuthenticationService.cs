@@ -14,7 +14,6 @@ namespace DALSALIN.MAUI.Services
     using System.Text.Json;
     using System.Threading.Tasks;
     using DALSALIN.MAUI.Services.DTO;
-    using static DALSALIN.MAUI.Utilities.SessionListenerService;
     using CommunityToolkit.Mvvm.Messaging;
     using DALSALIN.MAUI.Messages;
 

@@ -1,0 +1,7 @@
+namespace DALSALIN.MAUI
+{
+    public class Item
+    {
+        public string Id { get; set; }
+    }
+}
