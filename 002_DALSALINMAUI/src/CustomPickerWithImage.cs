@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Widget;
 using AndroidX.AppCompat.View.Menu;
 using AndroidX.ConstraintLayout.Widget;
-using Prisatix.OneAgent.Sdk.Api;
 using Google.Android.Material.TextField;
 using Java.Lang;
 using Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific;

@@ -14,7 +14,7 @@ namespace DALSALIN.MAUI.Platforms
         [Obsolete]
         public string GetAppVersion()
         {
-            var context = Application.Context;
+            var context = Android.App.Application.Context;
             return context.PackageManager.GetPackageInfo(context.PackageName, 0).VersionName;
         }
     }

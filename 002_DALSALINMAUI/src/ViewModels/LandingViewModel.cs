@@ -11,7 +11,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Maui.Platform;
-using Prisatix.MAUI.Abstraction;
 using System.Net.Mail;
 using DALSALIN.MAUI.Models.Outage;
 using DALSALIN.MAUI.Controls;

@@ -16,7 +16,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Microsoft.Maui.Networking;
 using CommunityToolkit.Mvvm.Input;
-using Prisatix.MAUI.Abstraction;
 
 namespace DALSALIN.MAUI.ViewModels
 {

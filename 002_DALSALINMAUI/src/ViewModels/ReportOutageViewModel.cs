@@ -1,4 +1,3 @@
-using Prisatix.MAUI.Abstraction;
 using DALSALIN.MAUI.Extensions;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Interfaces.Services;

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Input;
-using Prisatix.MAUI;
 using Newtonsoft.Json.Linq;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Interfaces;

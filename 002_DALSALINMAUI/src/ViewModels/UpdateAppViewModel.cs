@@ -5,7 +5,6 @@ using Microsoft.Maui.ApplicationModel;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Resx;
 using System.Windows.Input;
-using Prisatix.MAUI;
 
 namespace DALSALIN.MAUI.ViewModels
 {

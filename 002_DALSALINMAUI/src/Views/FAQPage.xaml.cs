@@ -1,6 +1,5 @@
 using CommunityToolkit.Maui.Core.Primitives;
 using CommunityToolkit.Maui.Views;
-using Prisatix.MAUI.Model.CustomAction;
 using DALSALIN.MAUI.Behaviors;
 using DALSALIN.MAUI.ContentModule;
 using DALSALIN.MAUI.Controls;

@@ -1,5 +1,4 @@
 using CommunityToolkit.Maui.Core.Platform;
-using Prisatix.MAUI;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Maps;
 using DALSALIN.MAUI.Controls;

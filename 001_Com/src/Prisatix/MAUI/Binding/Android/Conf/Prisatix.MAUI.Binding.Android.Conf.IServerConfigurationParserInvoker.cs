@@ -23,7 +23,6 @@ internal class IServerConfigurationParserInvoker : global::Java.Lang.Object, glo
 
 	IntPtr class_ref;
 
-	[global::System.Diagnostics.DebuggerBrowsableAttribute (global::System.Diagnostics.DebuggerBrowsableState.Never)]
 	[global::System.ComponentModel.EditorBrowsableAttribute (global::System.ComponentModel.EditorBrowsableState.Never)]
 	public static new IServerConfigurationParser? GetObject (IntPtr handle, JniHandleOwnership transfer)
 	{

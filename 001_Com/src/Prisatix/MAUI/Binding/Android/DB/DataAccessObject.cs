@@ -343,7 +343,7 @@ namespace Prisatix.MAUI.Binding.Android.DB {
 			var __this = global::Java.Lang.Object.GetObject<global::Prisatix.MAUI.Binding.Android.DB.DataAccessObject> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// The generator argument is wrapped without taking ownership, because the Java caller
 			// keeps its own reference.
-			var generator = global::Java.Lang.Object.GetObject<Prisatix.MAUI.Binding.Android.BasicSegment.UpdatableDataGenerator> (native_generator, JniHandleOwnership.DoNotTransfer)!;
+			var generator = global::Java.Lang.Object.GetObject<global::Prisatix.MAUI.Binding.Android.BasicSegment.UpdatableDataGenerator> (native_generator, JniHandleOwnership.DoNotTransfer)!;
 			var __ret = __this.FetchEvents (maxSendLength, generator!, now);
 			// The result goes back to Java as a new local reference, which Java frees when the
 			// native call returns.

@@ -81,10 +81,10 @@ namespace Prisatix.MAUI.Binding.Android.Events.Eventsapi
         /// </summary>
         static nint n_ToBeaconString_Lcom_prisatix_android_agent_events_eventsapi_BizEventSegment_(nint jnienv, nint native__this, nint native_bizEventSegment)
         {
-            var __this = global::Java.Lang.Object.GetObject<Prisatix.MAUI.Binding.Android.Events.Eventsapi.EventWriter>(jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+            var __this = global::Java.Lang.Object.GetObject<global::Prisatix.MAUI.Binding.Android.Events.Eventsapi.EventWriter>(jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
             // The arguments are references borrowed from the Java caller, so DoNotTransfer leaves
             // them unreleased.
-            var bizEventSegment = global::Java.Lang.Object.GetObject<Prisatix.MAUI.Binding.Android.Events.Eventsapi.BizEventSegment>(native_bizEventSegment, JniHandleOwnership.DoNotTransfer)!;
+            var bizEventSegment = global::Java.Lang.Object.GetObject<global::Prisatix.MAUI.Binding.Android.Events.Eventsapi.BizEventSegment>(native_bizEventSegment, JniHandleOwnership.DoNotTransfer)!;
             var __ret = __this.ToBeaconString(bizEventSegment);
             // The result goes back to Java as a new local reference owned by the caller.
             return JNIEnv.ToLocalJniHandle(__ret);
