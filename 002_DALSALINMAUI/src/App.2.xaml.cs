@@ -1,7 +1,6 @@
 using Microsoft.Maui.Controls.Compatibility;
 using Newtonsoft.Json;
 using DALSALIN.MAUI.Utilities;
-using Syncfusion.Licensing;
 using System.Reactive.Disposables;
 
 namespace DALSALIN.MAUI

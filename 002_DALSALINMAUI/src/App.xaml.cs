@@ -24,7 +24,6 @@ using System.Threading.Tasks;
 using static Java.Text.Normalizer;
 using Microsoft.Maui.Devices;
 
-using Microsoft.Maui.Controls.Maps;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Platform;
 using Microsoft.Maui.Storage;

@@ -34,7 +34,7 @@ namespace DALSALIN.MAUI
     /// Map control that draws outage pins and areas through CustomMapHandler when that handler is
     /// attached; without it, pins are only kept in CustomPins.
     /// </summary>
-    public class CustomMap : Map
+    public class CustomMap : Microsoft.Maui.Controls.Maps.Map
     {
         public static readonly BindableProperty PinClickedCallbackProperty =
             BindableProperty.Create(nameof(PinClickedCallback),

@@ -16,7 +16,6 @@ using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Features.HamburgerMenu.Records;
-using CommunityToolkit.Maui.Behaviors;
 
 namespace DALSALIN.MAUI.Controls;
 

@@ -10,7 +10,6 @@ using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Models.StartService;
-using CommunityToolkit.Maui.Extensions;
 using DALSALIN.MAUI.Controls;
 
 namespace DALSALIN.MAUI.Services

@@ -24,7 +24,6 @@ using Constants = DALSALIN.MAUI.Utilities.Constants;
 using DALSALIN.MAUI.Providers;
 using Microsoft.Maui.Graphics;
 using System.Security.Cryptography;
-using Plugin.Fingerprint.Abstractions;
 using Plugin.Fingerprint;
 
 namespace DALSALIN.MAUI.ViewModels;

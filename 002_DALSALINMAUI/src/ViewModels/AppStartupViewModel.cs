@@ -1,7 +1,5 @@
 using DALSALIN.MAUI.Helpers;
 using DALSALIN.MAUI.Interfaces;
-using Plugin.Fingerprint;
-using Plugin.Firebase.CloudMessaging;
 using System;
 using System.Threading.Tasks;
 

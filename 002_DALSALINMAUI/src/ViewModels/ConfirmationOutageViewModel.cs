@@ -1,4 +1,3 @@
-using Akavache;
 using CommunityToolkit.Mvvm.Input;
 using Newtonsoft.Json;
 using DALSALIN.MAUI.Interfaces;

@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Alerts;
-using CommunityToolkit.Maui.Core;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Interfaces.ViewModels;

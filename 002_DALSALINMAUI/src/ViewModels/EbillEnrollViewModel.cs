@@ -3,7 +3,6 @@ using System.Net;
 using System.Reflection;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Controls;
-using Plugin.Firebase.CloudMessaging;
 using DALSALIN.MAUI.Common.Models;
 using DALSALIN.MAUI.Exceptions;
 using DALSALIN.MAUI.Interfaces;

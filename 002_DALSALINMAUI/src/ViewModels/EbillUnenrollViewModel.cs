@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Reflection;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Controls;
-using Plugin.Firebase.CloudMessaging;
 using DALSALIN.MAUI.Common.Models;
 using DALSALIN.MAUI.Exceptions;
 using DALSALIN.MAUI.Interfaces;

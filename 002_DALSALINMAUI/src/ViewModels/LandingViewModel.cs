@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Input;
-using CommunityToolkit.Maui.Alerts;
 using DALSALIN.MAUI.Extensions;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Services;

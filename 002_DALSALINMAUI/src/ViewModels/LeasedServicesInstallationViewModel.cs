@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Core.Extensions;
 using CommunityToolkit.Mvvm.Input;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Interfaces;

@@ -14,7 +14,6 @@ using System.Threading.Tasks;
 using Microsoft.Maui.Networking;
 using Microsoft.Maui.Controls.PlatformConfiguration;
 using Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific;
-using CommunityToolkit.Maui.Extensions;
 using DALSALIN.MAUI.Validations;
 
 namespace DALSALIN.MAUI.ViewModels

@@ -1,9 +1,7 @@
-using CommunityToolkit.Maui.Core.Extensions;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Maui.Controls.PlatformConfiguration;
 using Microsoft.Maui.Platform;
-using Plugin.Firebase.CloudMessaging;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.FeatureToggle;
 using DALSALIN.MAUI.Interfaces;

@@ -25,7 +25,6 @@ using DALSALIN.MAUI.Services.UserPreference;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Utilities.Constants;
 using DALSALIN.MAUI.Validations;
-using Syncfusion.Maui.Core;
 
 namespace DALSALIN.MAUI.ViewModels
 {

@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.ApplicationModel;

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Messaging;
-using CommunityToolkit.Maui.Extensions;
 using DALSALIN.MAUI.Resources.AppText;
 using DALSALIN.MAUI.ViewModels;
 

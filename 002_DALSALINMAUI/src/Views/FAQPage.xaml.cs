@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Core.Primitives;
-using CommunityToolkit.Maui.Views;
 using Prisatix.MAUI.Model.CustomAction;
 using DALSALIN.MAUI.Behaviors;
 using DALSALIN.MAUI.ContentModule;

@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Behaviors;
-using CommunityToolkit.Maui.Views;
 using DALSALIN.MAUI.Behaviors.Attached;
 using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Extensions;

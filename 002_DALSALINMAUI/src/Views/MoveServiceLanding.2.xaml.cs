@@ -6,7 +6,6 @@ using DALSALIN.MAUI.Resources;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.ViewModels;
-using Plugin.Fingerprint;
 using System;
 using System.Net.Http;
 using System.Text.Json;

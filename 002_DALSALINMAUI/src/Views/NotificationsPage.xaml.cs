@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Behaviors;
 using Microsoft.Maui.Layouts;
 using Microsoft.Maui.Storage;
 using DALSALIN.MAUI.Controls;

@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Behaviors;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.ViewModels;

@@ -1,5 +1,3 @@
-using CommunityToolkit.Maui.Behaviors;
-using CommunityToolkit.Maui.Core.Extensions;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.ViewModels;

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Akavache;
 using DALSALIN.MAUI;
 using DALSALIN.MAUI.Models.Sitecore;
 

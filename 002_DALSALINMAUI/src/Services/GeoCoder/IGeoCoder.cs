@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.Maui.Devices.Sensors;
-using Microsoft.Maui.Maps;
 
 
 namespace DALSALIN.MAUI.Services.GeoCoder
