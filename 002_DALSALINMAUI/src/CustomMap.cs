@@ -23,10 +23,8 @@ using DALSALIN.MAUI.ViewModels;
 using CommunityToolkit.Mvvm.Messaging;
 using DALSALIN.MAUI.Messages;
 using System.Text.RegularExpressions;
-using static DALSALIN.MAUI.Utilities.IAppHelper;
 using static DALSALIN.MAUI.Utilities.Constants;
 using static DALSALIN.MAUI.Utilities.AppSession;
-using static DALSALIN.MAUI.Utilities.Common;
 
 namespace DALSALIN.MAUI
 {

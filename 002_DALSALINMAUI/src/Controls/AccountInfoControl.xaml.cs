@@ -15,7 +15,6 @@ using Microsoft.Maui.Controls.Shapes;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Utilities;
-using DALSALIN.MAUI.Features.HamburgerMenu.Records;
 using CommunityToolkit.Maui.Behaviors;
 
 namespace DALSALIN.MAUI.Controls;

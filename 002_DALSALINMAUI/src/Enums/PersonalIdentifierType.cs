@@ -30,6 +30,9 @@ namespace DALSALIN.MAUI.Enums
         ZUBI,
 
         //Secure Personal Information
-        FS0002
+        FS0002,
+
+        // Declared last so ZDOB keeps its name, which is sent to the server.
+        DateOfBirth = ZDOB
     }
 }

@@ -1,6 +1,7 @@
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO.Response;
 using Newtonsoft.Json;
+using DALSALIN.MAUI.Services.DTO.Request;
 
 namespace DALSALIN.MAUI.Models
 {
@@ -233,5 +234,19 @@ namespace DALSALIN.MAUI.Models
     {
         [JsonProperty("savedApplications")]
         public List<ApplicationDraft> SavedApplications { get; set; }
+    }
+
+    /// <summary>
+    /// One saved draft in the drafts list.
+    /// </summary>
+    public class ApplicationDraft
+    {
+        public long PremiseId { get; set; }
+
+        public DateTime LastUpdated { get; set; }
+
+        public string AddressString { get; set; }
+
+        public string LastUpdatedFormatedString => LastUpdated.ToString("MM/dd/yyyy");
     }
 }

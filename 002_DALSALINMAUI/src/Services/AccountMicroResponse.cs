@@ -1,3 +1,4 @@
+using DALSALIN.MAUI.Models.Account;
 namespace DALSALIN.MAUI.Services
 {
     /// <summary>

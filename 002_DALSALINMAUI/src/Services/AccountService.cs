@@ -3,7 +3,6 @@ using DALSALIN.MAUI.Models.Account;
 using DALSALIN.MAUI.Services.DTO;
 using DALSALIN.MAUI.Services.DTO.Request;
 using DALSALIN.MAUI.Services.DTO.Response;
-using DALSALIN.MAUI.Services.Network;
 using DALSALIN.MAUI.Utilities;
 
 namespace DALSALIN.MAUI.Services;

@@ -1,8 +1,8 @@
+using DALSALIN.MAUI.Services.DTO.Request;
 namespace DALSALIN.MAUI.Services
 {
     using Microsoft.Maui.ApplicationModel;
     using Microsoft.Maui.Controls;
-    using DALSALIN.MAUI.Features;
     using DALSALIN.MAUI.Interfaces;
     using DALSALIN.MAUI.Models;
     using DALSALIN.MAUI.Utilities;

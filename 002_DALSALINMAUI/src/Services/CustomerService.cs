@@ -9,7 +9,6 @@ using DALSALIN.MAUI.Services.DTO.Request;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Resx;
-using DALSALIN.MAUI.Models.StartService;
 using CommunityToolkit.Maui.Extensions;
 using DALSALIN.MAUI.Controls;
 

@@ -1,3 +1,5 @@
+using DALSALIN.MAUI.Models;
+using DALSALIN.MAUI.Services.DTO;
 namespace DALSALIN.MAUI.Services;
 
 public class GeneralInformationService : IGeneralInformationService

@@ -5,7 +5,6 @@ using DALSALIN.MAUI.Services.DTO.Response;
 using DALSALIN.MAUI.Models.Account;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using static DALSALIN.MAUI.Services.DTO.GetActiveAccountContractsResponse;
 
 namespace DALSALIN.MAUI.Services
 {

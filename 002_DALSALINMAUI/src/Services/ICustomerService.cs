@@ -3,6 +3,7 @@ using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Validations;
 using System.Threading.Tasks;
+using DALSALIN.MAUI.Services.DTO.Request;
 
 namespace DALSALIN.MAUI.Services
 {

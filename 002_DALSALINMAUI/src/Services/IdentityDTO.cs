@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+using DALSALIN.MAUI.Models;
 namespace DALSALIN.MAUI.Services;
 
 /// <summary>

@@ -1,8 +1,8 @@
-using DALSALIN.MAUI.Application;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Extensions;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Services.DTO.Response;
+using DALSALIN.MAUI.Services.DTO.Request;
 
 namespace DALSALIN.MAUI.Services
 {

@@ -2,6 +2,7 @@ using DALSALIN.MAUI.Interfaces.Services;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Services.DTO;
 using DALSALIN.MAUI.Utilities;
+using DALSALIN.MAUI.Services.DTO.Request;
 
 namespace DALSALIN.MAUI.Services
 {

@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 namespace DALSALIN.MAUI.Services;
 
 /// <summary>

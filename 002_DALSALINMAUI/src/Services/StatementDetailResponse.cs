@@ -1,3 +1,4 @@
+using DALSALIN.MAUI.Models;
 namespace DALSALIN.MAUI.Services
 {
     /// <summary>

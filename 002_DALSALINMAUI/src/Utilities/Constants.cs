@@ -322,7 +322,9 @@ namespace DALSALIN.MAUI.Utilities
         {
             Outage,
             Planned,
-            PSPS
+            PSPS,
+            // The unplanned outages are the Outage category; declared last so Outage keeps its name.
+            Unplanned = Outage
         }
 
         public static class PreferenceType
@@ -958,6 +960,19 @@ namespace DALSALIN.MAUI.Utilities
         public static string CancelButtonText = "Cancel";
 
         public static string UserHasOnlyDAAccountsMessage = "We apologize for the inconvenience. The DALSALIN Mobile app does not currently support delegate account access. Please visit utility.example to manage delegate accounts. Thank you for your understanding.";
+
+        public static string GenericErrorMessage = "We're sorry, something went wrong. Please try again.";
+        public static string SigninErrorMessage = "The username or password you entered is incorrect. Please try again.";
+
+        /// <summary>
+        /// The accounts call's notification that the customer has too many accounts for the app.
+        /// </summary>
+        public const string ServiceNotificationOptimizeMsgFromServer = "Optimize";
+
+        /// <summary>
+        /// The landing page's key in the navigation service.
+        /// </summary>
+        public const string LandingPage = "LandingPage";
         #endregion
 
         #region remote configuration 

@@ -9,5 +9,7 @@ namespace DALSALIN.MAUI.Utilities
         Stop = 1,
         Move = 3,
         Reset = 4,
+        // The start-service flow; declared last so Start keeps its name.
+        StartService = Start,
     }
 }

@@ -17,7 +17,7 @@ using DALSALIN.MAUI.Models.Account;
 using DALSALIN.MAUI.Providers;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO.Response;
-using DALSALIN.MAUI.Utilities.Constants;
+using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Views;
 
 namespace DALSALIN.MAUI.ViewModels

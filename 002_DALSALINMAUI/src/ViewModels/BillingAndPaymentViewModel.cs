@@ -7,14 +7,11 @@ using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Messages;
 using DALSALIN.MAUI.Models;
-using DALSALIN.MAUI.Pages.General;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO.Response;
-using DALSALIN.MAUI.Services.General;
 using System.Web;
 using Polly;
-using static DALSALIN.MAUI.ViewModels.LandingHomeViewModel;
 
 namespace DALSALIN.MAUI.ViewModels
 {

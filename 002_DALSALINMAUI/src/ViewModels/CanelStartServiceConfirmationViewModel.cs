@@ -4,16 +4,10 @@ using CommunityToolkit.Mvvm.DependencyInjection;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.IdentityModel.Tokens;
 using DALSALIN.MAUI.Interfaces;
-using DALSALIN.MAUI.Models.API.Getbill;
-using DALSALIN.MAUI.Models.MoveIn;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
-using DALSALIN.MAUI.Services.AccountInfo;
-using DALSALIN.MAUI.Services.FeatureFlags;
-using DALSALIN.MAUI.Services.payment;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Views;
-using DALSALIN.MAUI.Views.MoveIn;
 using System.Windows.Input;
 
 namespace DALSALIN.MAUI.ViewModels;

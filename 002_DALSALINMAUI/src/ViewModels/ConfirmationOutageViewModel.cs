@@ -2,12 +2,8 @@ using Akavache;
 using CommunityToolkit.Mvvm.Input;
 using Newtonsoft.Json;
 using DALSALIN.MAUI.Interfaces;
-using DALSALIN.MAUI.PushConfigCode;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
-using DALSALIN.MAUI.Services.AccountInfo;
-using DALSALIN.MAUI.Services.Outage;
-using DALSALIN.MAUI.Services.payment;
 using DALSALIN.MAUI.Utilities;
 using System.Windows.Input;
 

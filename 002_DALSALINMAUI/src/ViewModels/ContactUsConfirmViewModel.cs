@@ -3,13 +3,10 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Models;
-using DALSALIN.MAUI.Models.API.Getbill;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.UserPreference;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Helpers;
-using DALSALIN.MAUI.Sitecore;
-using DALSALIN.MAUI.Services.FeatureFlags;
 using System.Resources;
 
 namespace DALSALIN.MAUI.ViewModels

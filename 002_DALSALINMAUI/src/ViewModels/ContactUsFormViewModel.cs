@@ -2,10 +2,8 @@ using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Newtonsoft.Json;
-using DALSALIN.MAUI.Analytics.Models;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Helpers;
-using DALSALIN.MAUI.Helpers.Sitecore;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Messages;
 using DALSALIN.MAUI.Models;
@@ -15,7 +13,6 @@ using DALSALIN.MAUI.Providers;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.ApiEnvironment;
-using DALSALIN.MAUI.Services.Sitecore;
 using DALSALIN.MAUI.Services.UserPreference;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Validations;
@@ -24,7 +21,6 @@ using DALSALIN.MAUI.Validations.Helpers;
 using StaticContentLoader = DALSALIN.MAUI.Utilities.StaticContentLoader;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
-using DALSALIN.MAUI.Utilities.Sitecore;
 
 namespace DALSALIN.MAUI.ViewModels;
 

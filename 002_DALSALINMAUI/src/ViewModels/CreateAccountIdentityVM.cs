@@ -1,3 +1,4 @@
+using DALSALIN.MAUI.Services.DTO.Request;
 namespace DALSALIN.MAUI.ViewModels
 {
     #region Usings

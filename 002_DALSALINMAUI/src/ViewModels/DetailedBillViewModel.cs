@@ -11,7 +11,6 @@ using DALSALIN.MAUI.Services.DTO.Response;
 using DALSALIN.MAUI.Utilities;
 using CommunityToolkit.Mvvm.Messaging;
 using DALSALIN.MAUI.Messages;
-using DALSALIN.MAUI.Utilities.Services;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUIViewModels;

@@ -3,7 +3,6 @@ using System.Reflection;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Controls;
 using Plugin.Firebase.CloudMessaging;
-using DALSALIN.MAUI.Common.Models;
 using DALSALIN.MAUI.Exceptions;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Models;
@@ -11,8 +10,7 @@ using DALSALIN.MAUI.Models.Account;
 using DALSALIN.MAUI.Providers;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
-using DALSALIN.MAUI.Utilities.Constants;
-using DALSALIN.MAUI.Utilities.Helpers;
+using DALSALIN.MAUI.Utilities;
 
 namespace DALSALIN.MAUI.ViewModels;
 

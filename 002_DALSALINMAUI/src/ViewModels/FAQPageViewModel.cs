@@ -1,7 +1,6 @@
 using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Interfaces;
-using DALSALIN.MAUI.Model;
 using DALSALIN.MAUI.Models.Sitecore;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Controls;

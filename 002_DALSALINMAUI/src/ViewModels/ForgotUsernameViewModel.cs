@@ -7,9 +7,7 @@ using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Validations;
 using DALSALIN.MAUI.Validations.Common;
 using System.Threading.Tasks;
-using DALSALIN.MAUI.Models.Responses;
 using DALSALIN.MAUI.Interfaces;
-using DALSALIN.MAUI.Interfaces.BaseClass;
 using DALSALIN.MAUI.Services;
 
 namespace DALSALIN.MAUI.ViewModels

@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using Microsoft.Maui.Platform;
 using Prisatix.MAUI.Abstraction;
 using System.Net.Mail;
-using DALSALIN.MAUI.Models.Outage;
 using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Services.ApiEnvironment;
 using DALSALIN.MAUI.Interfaces.Services;

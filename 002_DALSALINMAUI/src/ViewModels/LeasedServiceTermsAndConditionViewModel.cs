@@ -6,7 +6,6 @@ using Microsoft.Maui.Controls;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Models;
-using DALSALIN.MAUI.Request;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Resx;

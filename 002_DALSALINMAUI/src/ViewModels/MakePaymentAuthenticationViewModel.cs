@@ -6,7 +6,6 @@ using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO.Request;
 using DALSALIN.MAUI.Services.DTO.Response;
-using DALSALIN.MAUI.Services.HelperServices;
 using DALSALIN.MAUI.Utilities;
 using System;
 using System.Reactive.Linq;

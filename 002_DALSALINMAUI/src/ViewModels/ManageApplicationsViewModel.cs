@@ -6,7 +6,6 @@ using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Messages;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Models.Sitecore;
-using DALSALIN.MAUI.Pages;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO.Request;

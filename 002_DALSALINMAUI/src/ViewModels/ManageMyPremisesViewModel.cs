@@ -15,17 +15,12 @@ using DALSALIN.MAUI.Interfaces.Services;
 using DALSALIN.MAUI.Messages;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Models.Sitecore;
-using DALSALIN.MAUI.ResourceHelpers;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO;
 using DALSALIN.MAUI.Services.DTO.Request;
-using DALSALIN.MAUI.Services.DTO.RequestResponse;
 using DALSALIN.MAUI.Services.DTO.Response;
-using DALSALIN.MAUI.Services.External.ExternalContent;
 using DALSALIN.MAUI.Utilities;
-using DALSALIN.MAUI.Utilities.StartServiceManager;
-using DALSALIN.MAUI.ViewModels.ExternalContent;
 
 namespace DALSALIN.MAUI.ViewModels
 {

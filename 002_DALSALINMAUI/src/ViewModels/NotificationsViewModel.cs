@@ -16,14 +16,13 @@ using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Models.Account;
 using DALSALIN.MAUI.Models.UserPreference;
 using DALSALIN.MAUI.Providers;
-using DALSALIN.MAUI.Providers.Interface;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO.Request;
 using DALSALIN.MAUI.Services.DTO.Response;
 using DALSALIN.MAUI.Services.UserPreference;
 using DALSALIN.MAUI.Utilities;
-using DALSALIN.MAUI.Utilities.Constants;
+using static DALSALIN.MAUI.Utilities.Constants;
 using DALSALIN.MAUI.Validations;
 using Syncfusion.Maui.Core;
 

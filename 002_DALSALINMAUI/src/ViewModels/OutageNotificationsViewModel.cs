@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Interfaces.Services;
 using DALSALIN.MAUI.Interfaces.ViewModels;
-using DALSALIN.MAUI.Localize;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Utilities;
 using System.Collections.ObjectModel;

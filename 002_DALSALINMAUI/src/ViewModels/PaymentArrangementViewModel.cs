@@ -9,12 +9,9 @@ using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Interfaces.ViewModels;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Services;
-using DALSALIN.MAUI.Services.DTO.Response.PaymentArrangement;
-using DALSALIN.MAUI.Views.PaymentArrangement;  
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Extensions;
-using DALSALIN.MAUI.PopupPages;
 
 namespace DALSALIN.MAUI.ViewModels
 {

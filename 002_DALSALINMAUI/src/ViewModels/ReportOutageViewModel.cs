@@ -8,7 +8,6 @@ using DALSALIN.MAUI.Providers;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
-using DALSALIN.MAUI.Utilities.Common;
 using DALSALIN.MAUI.Validations;
 using DALSALIN.MAUI.Validations.Common;
 using System.Collections.ObjectModel;

@@ -3,7 +3,6 @@ using DALSALIN.MAUI.Interfaces.ViewModels;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
-using DALSALIN.MAUI.Utilities.Common;
 using DALSALIN.MAUI.Validations;
 using DALSALIN.MAUI.Validations.Common;
 using System.Collections.ObjectModel;

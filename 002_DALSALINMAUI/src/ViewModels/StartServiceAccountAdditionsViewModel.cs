@@ -10,7 +10,6 @@ using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Models.Sitecore;
-using DALSALIN.MAUI.Models.Sitecore.StartServicesApplication;
 using DALSALIN.MAUI.Models.UserPreference;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
@@ -18,6 +17,7 @@ using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Validations;
 using DALSALIN.MAUI.Validations.Common;
 using DALSALIN.MAUI.Validations.Helpers;
+using DALSALIN.MAUI.Services.DTO.Request;
 using IsNotNullOrEmptyRule = DALSALIN.MAUI.Validations.Common.IsNotNullOrEmptyRule<string>;
 
 namespace DALSALIN.MAUI.ViewModels

@@ -5,7 +5,6 @@ using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Models.Sitecore;
 using DALSALIN.MAUI.Utilities;
-using DALSALIN.MAUI.ViewModels.Create_Account;
 
 namespace DALSALIN.MAUI.ViewModels;
 

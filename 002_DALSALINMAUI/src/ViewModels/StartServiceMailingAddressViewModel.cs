@@ -11,7 +11,6 @@ using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Validations;
-using DALSALIN.MAUI.Models.Sitecore.AccountContentTiles;
 
 namespace DALSALIN.MAUI.ViewModels
 {

@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.Input;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Models.Sitecore;
-using DALSALIN.MAUI.Navigation;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;

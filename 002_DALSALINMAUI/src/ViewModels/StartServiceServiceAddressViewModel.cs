@@ -4,7 +4,6 @@ using Microsoft.Maui.Devices;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Models.Sitecore;
-using DALSALIN.MAUI.Navigation;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;

@@ -14,6 +14,7 @@ using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.UserPreference;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Validations.Helpers;
+using DALSALIN.MAUI.Services.DTO.Request;
 
 namespace DALSALIN.MAUI.ViewModels
 {

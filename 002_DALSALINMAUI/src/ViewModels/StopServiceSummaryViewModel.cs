@@ -6,7 +6,7 @@ using DALSALIN.MAUI.Providers;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
-using DALSALIN.MAUI.Utilities.Constants;
+using static DALSALIN.MAUI.Utilities.Constants;
 using DALSALIN.MAUI.Validations.Helpers;
 using System.Collections.ObjectModel;
 using System.Globalization;

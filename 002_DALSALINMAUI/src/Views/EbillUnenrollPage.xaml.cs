@@ -1,7 +1,5 @@
-using DALSALIN.MAUI.Telemetry;
 using DALSALIN.MAUI.ViewModels;
 using CommunityToolkit.Maui.Views;
-using DALSALIN.MAUI.Messaging;
 
 namespace DALSALIN.MAUI.Views;
 

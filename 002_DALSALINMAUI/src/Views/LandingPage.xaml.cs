@@ -1,7 +1,6 @@
 using Microsoft.Maui.Graphics;
 using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Enums;
-using DALSALIN.MAUI.Handlers;
 using DALSALIN.MAUI.Interfaces;
 using Microsoft.Maui.Devices;
 using CommunityToolkit.Mvvm.Messaging;

@@ -6,9 +6,6 @@ using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.ViewModels;
-using DALSALIN.PCL.BL.Interfaces;
-using DALSALIN.PCL.BL.Models;
-using DALSALIN.PCL.DAL.AutoMapperProfiles;
 using Constants = DALSALIN.MAUI.Utilities.Constants;
 
 namespace DALSALIN.MAUI.Views

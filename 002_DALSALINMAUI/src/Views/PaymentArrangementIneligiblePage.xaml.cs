@@ -1,4 +1,3 @@
-using DALSALIN.MAUI.Constants;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.ViewModels;
 

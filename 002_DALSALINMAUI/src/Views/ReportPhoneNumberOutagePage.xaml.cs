@@ -4,7 +4,6 @@ using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
-using DALSALIN.MAUI.Utils;
 using DALSALIN.MAUI.ViewModels;
 
 namespace DALSALIN.MAUI.Views;

@@ -3,7 +3,6 @@ using Microsoft.Maui.Graphics;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Helpers;
 using DALSALIN.MAUI.Interfaces;
-using DALSALIN.MAUI.ViewModelInterfaces;
 using DALSALIN.MAUI.ViewModels;
 using Button = Microsoft.Maui.Controls.Button;
 using Picker = Microsoft.Maui.Controls.Picker;

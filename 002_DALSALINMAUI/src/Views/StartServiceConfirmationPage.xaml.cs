@@ -2,7 +2,6 @@ using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Helpers.Extensions;
 using DALSALIN.MAUI.Resources.Strings;
 using DALSALIN.MAUI.Services;
-using DALSALIN.MAUI.Services.Knowbility;
 using DALSALIN.MAUI.ViewModels;
 using System;
 using System.Collections.Generic;

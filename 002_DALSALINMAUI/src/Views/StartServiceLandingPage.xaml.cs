@@ -1,4 +1,3 @@
-using DALSALIN.MAUI.Common;
 using DALSALIN.MAUI.Enums;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;

@@ -1,6 +1,5 @@
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
-using DALSALIN.MAUI.Common;
 using DALSALIN.MAUI.ViewModels;
 using System;
 using DALSALIN.MAUI.Models;

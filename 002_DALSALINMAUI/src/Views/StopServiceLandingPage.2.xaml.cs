@@ -4,7 +4,6 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Graphics;
-using DALSALIN.MAUI.Constants;
 using DALSALIN.MAUI.Converters.ValueConverters;
 using DALSALIN.MAUI.Dtos;
 using DALSALIN.MAUI.Models;

@@ -1,4 +1,3 @@
-using DALSALIN.MAUI.ViewModels.Pair;
 using System;
 
 namespace DALSALIN.MAUI.Converters.ValueConverters

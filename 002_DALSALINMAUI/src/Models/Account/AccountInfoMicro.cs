@@ -1,4 +1,3 @@
-using DALSALIN.MAUI.ViewModels.MyAccounts;
 using System;
 using System.Collections.Generic;
 

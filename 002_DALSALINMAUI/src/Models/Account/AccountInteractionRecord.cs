@@ -1,4 +1,4 @@
-using DALSALIN.MAUI.Utilities.Constants;
+using static DALSALIN.MAUI.Utilities.Constants;
 using System.Collections.Generic;
 
 namespace DALSALIN.MAUI.Models.Account

@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Controls;
 using DALSALIN.MAUI.Resources;
-using DALSALIN.MAUI.Services.Contracts;
 using DALSALIN.MAUI.Utilities;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using Microsoft.Maui.Storage;
-using DALSALIN.MAUI.Clients;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,15 +3,12 @@ namespace DALSALIN.MAUI.Services.UserPreference
     using CommunityToolkit.Mvvm.ComponentModel;
     using CommunityToolkit.Mvvm.Messaging;
     using DALSALIN.MAUI.Models;
-    using DALSALIN.MAUI.Models.ManageBilling;
     using DALSALIN.MAUI.Models.UserPreference;
     using DALSALIN.MAUI.Resources.Languages;
     using DALSALIN.MAUI.Services.DTO.Request;
     using DALSALIN.MAUI.Services.DTO.Response;
     using DALSALIN.MAUI.Utilities;
-    using DALSALIN.MAUI.Utilities.Messenger;
     using CommunityToolkit.Mvvm.Input;
-    using DALSALIN.MAUI.Services.DependancyServices;
 
     /// <summary>
     /// Builds notification endpoint URIs from GlobalSetting and delegates the HTTP calls to

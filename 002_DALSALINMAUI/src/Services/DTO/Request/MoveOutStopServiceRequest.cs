@@ -49,4 +49,22 @@ namespace DALSALIN.MAUI.Services.DTO.Request
 
         public string enrollmentBlocks { set; get; }
     }
+
+    /// <summary>
+    /// letterOfCredit is "X" or empty; stopReason is "wEBO" for a stop and "mOVE" for a move.
+    /// </summary>
+    public class MoveOutStopServiceRequest
+    {
+        public long contractAccountId { get; set; }
+
+        public List<long> installationIds { get; set; }
+
+        public string moveOutDate { get; set; }
+
+        public long tenantBPId { get; set; }
+
+        public string letterOfCredit { get; set; }
+
+        public string stopReason { get; set; }
+    }
 }

@@ -1,0 +1,10 @@
+namespace DALSALIN.MAUI.Enums
+{
+    /// <summary>
+    /// Member names are page keys.
+    /// </summary>
+    public enum AnalyticsPageView
+    {
+        StartServiceAccountAdditionsPage
+    }
+}

@@ -1,0 +1,9 @@
+namespace DALSALIN.MAUI.Enums
+{
+    public enum BillViewType
+    {
+        None,
+        HistoryBillView,
+        HistoryBillInsertView
+    }
+}

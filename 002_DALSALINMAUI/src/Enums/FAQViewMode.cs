@@ -1,0 +1,7 @@
+namespace DALSALIN.MAUI.Enums
+{
+    public enum FAQViewMode
+    {
+        TopThreeMode
+    }
+}

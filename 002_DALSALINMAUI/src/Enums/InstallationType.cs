@@ -1,0 +1,12 @@
+namespace DALSALIN.MAUI.Enums
+{
+    public enum InstallationType
+    {
+        UNKNOWN,
+        ELECTRIC,
+        GAS,
+        LEASE,
+        INTOLIGHT,
+        OTHER
+    }
+}

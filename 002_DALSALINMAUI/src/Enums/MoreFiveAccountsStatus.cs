@@ -1,0 +1,9 @@
+namespace DALSALIN.MAUI.Enums
+{
+    public enum MoreFiveAccountsStatus
+    {
+        Unknown,
+        LessThanOrEqualToFive,
+        MoreThanFive
+    }
+}

@@ -1,0 +1,12 @@
+namespace DALSALIN.MAUI.Exceptions
+{
+    /// <summary>
+    /// Edited instalments that add up to more than the amount due.
+    /// </summary>
+    public class SumOfInstallmentsMoreThanAmountDueException : ExceptionBase
+    {
+        public SumOfInstallmentsMoreThanAmountDueException(string message) : base(message)
+        {
+        }
+    }
+}

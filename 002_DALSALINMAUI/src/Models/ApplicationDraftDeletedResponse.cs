@@ -1,0 +1,7 @@
+namespace DALSALIN.MAUI.Models
+{
+    public class ApplicationDraftDeletedResponse
+    {
+        public bool IsDeleted { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DALSALIN.MAUI.Models
+{
+    public class ApplicationDraftSavedResponse
+    {
+        public bool IsSaveSuccessful { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace DALSALIN.MAUI.Models
+{
+    public class CustomerLookUp
+    {
+        public string bpId { get; set; }
+
+        public bool hasWebAccount { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace DALSALIN.MAUI.Services
+{
+    public class AddressResponse
+    {
+        public string line_1 { get; set; }
+
+        public string line_2 { get; set; }
+
+        public string city { get; set; }
+
+        public string state { get; set; }
+
+        public string postal_code { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DALSALIN.MAUI.Services.DTO
+{
+    public class OutageStatusMicroResponse
+    {
+        public OutageStatusMicroModel status { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace DALSALIN.MAUI.Services.DTO
+{
+    public class UpdateSecurityQuestionResponse
+    {
+    }
+}
