@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Input;
-using CommunityToolkit.Maui.Alerts;
 using DALSALIN.MAUI.Extensions;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Services;
@@ -11,7 +10,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Maui.Platform;
-using Prisatix.MAUI.Abstraction;
 using System.Net.Mail;
 using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Services.ApiEnvironment;

@@ -24,7 +24,6 @@ using DALSALIN.MAUI.Services.UserPreference;
 using DALSALIN.MAUI.Utilities;
 using static DALSALIN.MAUI.Utilities.Constants;
 using DALSALIN.MAUI.Validations;
-using Syncfusion.Maui.Core;
 
 namespace DALSALIN.MAUI.ViewModels
 {

@@ -1,5 +1,4 @@
 using DALSALIN.MAUI.ViewModels;
-using CommunityToolkit.Maui.Views;
 
 namespace DALSALIN.MAUI.Views;
 
