@@ -9,6 +9,8 @@ public class PremiseCheckTests
 {
     private readonly PremiseCheck premiseCheck = new(StoredCredentials.Of("token", "1001"));
 
+    public PremiseCheckTests() => StartServiceManager.Clear();
+
     private static Installation Electric(string disconnectStatus = null) => new() { DivisionId = "10", DisconnectStatus = disconnectStatus };
 
     private static Installation Gas(string disconnectStatus = null) => new() { DivisionId = "20", DisconnectStatus = disconnectStatus };
@@ -29,15 +31,11 @@ public class PremiseCheckTests
     [Fact]
     public void PremiseRulesComeBeforeDisconnects()
     {
-        var atSource = Gas("SRC");
-        var fraud = Electric("DISC");
-        fraud.FraudExists = true;
-        var ineligible = Gas();
-        ineligible.IneligibleForMovein = true;
+        Assert.Equal(PremiseCheckFailureType.DisconnectedAtSource, premiseCheck.PerformPremiseCheck(new List<Installation> { Electric("DISC"), Gas("SRC") }, true));
+        Assert.Equal(PremiseCheckFailureType.FraudExists, premiseCheck.PerformPremiseCheck(new List<Installation> { Electric("FRAUD"), Gas("SRC") }, false));
 
-        Assert.Equal(PremiseCheckFailureType.DisconnectedAtSource, premiseCheck.PerformPremiseCheck(new List<Installation> { Electric("DISC"), atSource }, true));
-        Assert.Equal(PremiseCheckFailureType.FraudExists, premiseCheck.PerformPremiseCheck(new List<Installation> { fraud, atSource }, false));
-        Assert.Equal(PremiseCheckFailureType.PremiseIneligible, premiseCheck.PerformPremiseCheck(new List<Installation> { fraud, ineligible }, false));
+        StartServiceManager.Instance.PremiseDetails.IneligibleForMovein = true;
+        Assert.Equal(PremiseCheckFailureType.PremiseIneligible, premiseCheck.PerformPremiseCheck(new List<Installation> { Electric("FRAUD") }, false));
     }
 
     [Fact]
@@ -60,12 +58,9 @@ public class PremiseCheckTests
     public void MoveOutListsEveryFailingRule()
     {
         var open = new ContractItem { AllowMODteFrom = DateTime.Today, AllowMODteTo = DateTime.Today.AddDays(30) };
-        var fraud = Electric("DISC");
-        fraud.FraudExists = true;
-
         Assert.Empty(premiseCheck.PerformMoveOutPremiseCheck(new AccountInfo(), new List<Installation> { Electric(), Gas("DISC") }, new List<ContractItem> { open }));
         Assert.Equal(
             new[] { PremiseCheckFailureType.PremiseIneligible, PremiseCheckFailureType.FraudExists, PremiseCheckFailureType.DunningLevel35, PremiseCheckFailureType.FullDisconnect },
-            premiseCheck.PerformMoveOutPremiseCheck(new AccountInfo { DunningStatus = "35" }, new List<Installation> { fraud, Gas("DISC") }, new List<ContractItem> { new() }));
+            premiseCheck.PerformMoveOutPremiseCheck(new AccountInfo { DunningStatus = "35" }, new List<Installation> { Electric("FRAUD"), Gas("DISC") }, new List<ContractItem> { new() }));
     }
 }

@@ -158,7 +158,7 @@ namespace DALSALIN.MAUI.Services
 
                 if (response.StatusCode == HttpStatusCode.Unauthorized && unauthorizedIsServiceAuthentication)
                 {
-                    throw new ServiceAuthenticationException(content) { ErrorResponse = error };
+                    throw new ServiceAuthenticationException(content, error);
                 }
 
                 throw new HttpRequestExceptionEx(response.StatusCode, error, content);

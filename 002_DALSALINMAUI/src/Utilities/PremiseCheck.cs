@@ -9,16 +9,18 @@ using DALSALIN.MAUI.Services.DTO;
 namespace DALSALIN.MAUI.Utilities
 {
     /// <summary>
-    /// The premise rules run before a start or move-in (PerformPremiseCheck) and before a stop or
-    /// move-out (PerformMoveOutPremiseCheck). Installations carry the premise flags, DivisionId
-    /// ("10" electric, "20" gas) and DisconnectStatus: empty when connected, "DUNN" when cut off
-    /// for non-payment, "SRC" when cut off at the source, any other code for other disconnects.
+    /// The premise rules run before a start or move-in (PerformPremiseCheck, on the premise held by
+    /// StartServiceManager) and before a stop or move-out (PerformMoveOutPremiseCheck). An
+    /// installation's DivisionId is "10" for electric and "20" for gas; its DisconnectStatus is
+    /// empty when connected, "DUNN" when cut off for non-payment, "FRAUD" when cut off for fraud,
+    /// "SRC" when cut off at the source, any other code for other disconnects.
     /// </summary>
     public class PremiseCheck : IPremiseCheck
     {
         private const string ElectricDivision = "10";
         private const string GasDivision = "20";
         private const string DunningDisconnect = "DUNN";
+        private const string FraudDisconnect = "FRAUD";
         private const string SourceDisconnect = "SRC";
         private const string DunningLevel35 = "35";
         private const int DunningReconnectBusinessDays = 5;
@@ -38,10 +40,10 @@ namespace DALSALIN.MAUI.Utilities
         {
             var installations = activeInstalltions ?? new List<Installation>();
 
-            if (installations.Any(i => i.IneligibleForMovein))
+            if (StartServiceManager.Instance.PremiseDetails?.IneligibleForMovein == true)
                 return PremiseCheckFailureType.PremiseIneligible;
 
-            if (installations.Any(i => i.FraudExists))
+            if (installations.Any(i => i.DisconnectStatus == FraudDisconnect))
                 return PremiseCheckFailureType.FraudExists;
 
             if (installations.Any(i => i.DisconnectStatus == SourceDisconnect))
@@ -88,7 +90,7 @@ namespace DALSALIN.MAUI.Utilities
             if (contractItems == null || contractItems.All(c => c.AllowMODteFrom == DateTime.MinValue && c.AllowMODteTo == DateTime.MinValue))
                 failures.Add(PremiseCheckFailureType.PremiseIneligible);
 
-            if (installations.Any(i => i.FraudExists))
+            if (installations.Any(i => i.DisconnectStatus == FraudDisconnect))
                 failures.Add(PremiseCheckFailureType.FraudExists);
 
             if (account?.DunningStatus == DunningLevel35)

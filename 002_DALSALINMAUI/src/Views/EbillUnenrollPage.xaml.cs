@@ -1,6 +1,4 @@
-using DALSALIN.MAUI.Telemetry;
 using DALSALIN.MAUI.ViewModels;
-using DALSALIN.MAUI.Messaging;
 
 namespace DALSALIN.MAUI.Views;
 
