@@ -8,7 +8,7 @@ namespace DALSALIN.MAUI.Interfaces
     /// </summary>
     public interface IDialogService
     {
-        Task ShowError(string message, string title, string buttonText, Action afterHideCallback);
+        Task ShowError(string message, string title, string buttonText, Action afterHideCallback = null);
 
         Task ShowError(Exception error, string title, string buttonText, Action afterHideCallback);
 

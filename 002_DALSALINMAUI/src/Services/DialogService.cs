@@ -20,7 +20,7 @@ namespace DALSALIN.MAUI.Services
             _dialogPage = dialogPage;
         }
 
-        public async Task ShowError(string message, string title, string buttonText, Action afterHideCallback)
+        public async Task ShowError(string message, string title, string buttonText, Action afterHideCallback = null)
         {
             await _dialogPage.DisplayAlert(title, message, buttonText);
             // Runs only after the alert has been dismissed.

@@ -29,9 +29,5 @@ namespace DALSALIN.MAUI.Services
         /// Cancels one arrangement by its id within the given contract account.
         /// </summary>
         Task<PACancellationResponse> CancelPaymentArrangement(string contractAccountId, long paymentArrangementId);
-        /// <summary>
-        /// Returns nothing, so any history it loads has to reach the caller some other way.
-        /// </summary>
-        void GetHistory();
     }
 }

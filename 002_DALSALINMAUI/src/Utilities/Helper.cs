@@ -13,6 +13,7 @@ using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Validations;
+using DALSALIN.MAUI.Validations.Common;
 using DALSALIN.MAUI.Validations.Helpers;
 using System;
 using System.Collections.Generic;

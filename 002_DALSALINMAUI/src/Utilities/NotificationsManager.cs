@@ -50,7 +50,7 @@ public class OutagesNotificationManager : IOutagesNotificationManager
                     var usagePointForSpecificContractAccount = _appManager.GetUsagePointsFromSession(accountInfo.AccountNumber);
                     if (usagePointForSpecificContractAccount == null)
                     {
-                        await _appManager.GetUsagePointsFromServiceAsync(accountInfo.AccountNumber, saveDataToSession: true);
+                        await _appManager.GetUsagePointsFromServiceAsync(accountInfo.AccountNumber, true);
                         usagePointForSpecificContractAccount = _appManager.GetUsagePointsFromSession(accountInfo.AccountNumber);
                     }
 
@@ -69,7 +69,7 @@ public class OutagesNotificationManager : IOutagesNotificationManager
                         var UsagePointsForAccount = _appManager.GetUsagePointsFromSession(accountInfo.AccountNumber);
                         if (UsagePointsForAccount == null || UsagePointsForAccount.Count == 0)
                         {
-                            await _appManager.GetUsagePointsFromServiceAsync(accountInfo.AccountNumber, saveDataToSession: true);
+                            await _appManager.GetUsagePointsFromServiceAsync(accountInfo.AccountNumber, true);
                             UsagePointsForAccount = _appManager.GetUsagePointsFromSession(accountInfo.AccountNumber);
                         }
 
