@@ -66,7 +66,7 @@ public static partial class Api
                     ["OutageEventId"] = "R-" + s.NextId(6000), ["AreaName"] = J.S(premise["ServiceAddress"]["city"]), ["MapCategory"] = "Outage", ["Planned"] = false,
                     ["OrderType"] = "Unplanned", ["Status"] = "Reported", ["Cause"] = "Under investigation", ["SubCause"] = "", ["CustomersAffected"] = 0,
                     ["Latitude"] = lat, ["Longitude"] = lng, ["StartDateTime"] = J.Time(DateTime.Now), ["EstimatedRestoreDateTime"] = J.Time(DateTime.Now.AddHours(4)),
-                    ["PlannedStartDateTime"] = null, ["deviceLocations"] = new JsonArray(),
+                    ["deviceLocations"] = new JsonArray(),
                     ["Points"] = new JsonArray(new[] { (0.002, -0.002), (0.002, 0.002), (-0.002, 0.002), (-0.002, -0.002) }
                         .Select(d => (JsonNode)new JsonObject { ["Latitude"] = lat + d.Item1, ["Longitude"] = lng + d.Item2 }).ToArray())
                 };
