@@ -6,7 +6,7 @@ namespace DALSALIN.Backend;
 // Accounts, bills, payments, eBill, due date, mailing addresses, preferences and payment arrangements.
 public static partial class Api
 {
-    static readonly string[] Internal = ["bpId", "nameOnBill", "premiseId", "statements", "payments", "budgetBillHistory", "arrangements", "preferenceSets", "contacts", "dueDateChanged", "stopReason"];
+    static readonly string[] Internal = ["bpId", "nameOnBill", "premiseId", "statements", "payments", "budgetBillHistory", "arrangements", "preferenceSets", "contacts", "dueDateChanged", "dueDay", "stopReason", "customerRole", "meterAccessNotes", "productEnrollments"];
 
     static void MapAccounts(WebApplication app, Store s)
     {

@@ -305,8 +305,8 @@ public static partial class Api
 
         On(app, s, "POST", "/applications", r =>
         {
-            var premiseId = J.S(r.Body?["ServiceAddress"]?["PremiseId"]) ?? J.S(r.Body?["PremiseDetails"]?["PremiseId"]);
-            if (!long.TryParse(premiseId, out var id) || s.Premise(id) is not { } p)
+            var id = new[] { r.Body?["ServiceAddress"]?["PremiseId"], r.Body?["PremiseDetails"]?["PremiseId"] }.Select(n => (long)J.D(n)).FirstOrDefault(n => n > 0);
+            if (s.Premise(id) is not { } p)
                 return Ok(new { IsSaveSuccessful = false });
             if (Draft(r, id.ToString()) is { } old)
                 Drafts(r).Remove(old);
