@@ -1,11 +1,9 @@
-using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.ApplicationModel;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Resx;
 using System.Windows.Input;
-using Prisatix.MAUI;
 
 namespace DALSALIN.MAUI.ViewModels
 {
