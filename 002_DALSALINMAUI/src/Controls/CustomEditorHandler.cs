@@ -1,0 +1,9 @@
+namespace DALSALIN.MAUI.Controls;
+
+
+/// <summary>
+/// Editor whose placeholder colour the handler mapping in App sets.
+/// </summary>
+public class CustomEditorHandler : Editor
+{
+}

@@ -1,0 +1,9 @@
+namespace DALSALIN.MAUI.Controls;
+
+
+/// <summary>
+/// Picker that styles and CustomPickerWithImage can target.
+/// </summary>
+public class CustomPicker : Picker
+{
+}

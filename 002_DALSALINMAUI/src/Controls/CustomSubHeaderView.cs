@@ -1,0 +1,9 @@
+namespace DALSALIN.MAUI.Controls;
+
+
+/// <summary>
+/// Sub header area at the top of a service page.
+/// </summary>
+public class CustomSubHeaderView : ContentView
+{
+}

@@ -1,0 +1,9 @@
+namespace DALSALIN.MAUI.Controls;
+
+
+/// <summary>
+/// ScrollView that styles can target.
+/// </summary>
+public class FixedScrollview : ScrollView
+{
+}
