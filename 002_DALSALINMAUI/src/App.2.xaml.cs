@@ -1,12 +1,9 @@
-using Microsoft.Maui.Controls.Compatibility;
 using Newtonsoft.Json;
 using DALSALIN.MAUI.Utilities;
-using Syncfusion.Licensing;
-using System.Reactive.Disposables;
 
 namespace DALSALIN.MAUI
 {
-    public partial class App : Application
+    public partial class App
     {
         /// <summary>
         /// Catches up on periodic tasks missed in the background, then restarts the regular timers.

@@ -15,13 +15,17 @@ using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.ViewModels;
 using DALSALIN.MAUI.Views;
 using Prisatix.MAUI;
+#if ANDROID
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Webkit;
 using Android.Widget;
+#endif
 using Microsoft.Extensions.DependencyInjection;
 using System.Threading.Tasks;
+#if ANDROID
 using static Java.Text.Normalizer;
+#endif
 using Microsoft.Maui.Devices;
 
 using Microsoft.Maui.Controls.Maps;
@@ -296,11 +300,11 @@ public partial class App : Microsoft.Maui.Controls.Application
 
             if (UseMockDataStore)
             {
-                DependencyService.Register<MockDataStore>();
+                Microsoft.Maui.Controls.DependencyService.Register<MockDataStore>();
             }
             else
             {
-                DependencyService.Register<CloudDataStore>();
+                Microsoft.Maui.Controls.DependencyService.Register<CloudDataStore>();
             }
 
             AppSession.AppVersion = AppInfo.VersionString;
@@ -420,8 +424,10 @@ public partial class App : Microsoft.Maui.Controls.Application
         {
             if (view is TransparentWebView)
             {
+#if ANDROID
                 handler.PlatformView.SetBackgroundColor(Android.Graphics.Color.Transparent);
                 handler.PlatformView.VerticalScrollBarEnabled = false;
+#endif
             }
         });
 
@@ -429,7 +435,9 @@ public partial class App : Microsoft.Maui.Controls.Application
         {
             if (view is TermsandconditionTransparentWebView)
             {
+#if ANDROID
                 handler.PlatformView.SetBackgroundColor(Android.Graphics.Color.Transparent);
+#endif
             }
         });
 
@@ -437,7 +445,9 @@ public partial class App : Microsoft.Maui.Controls.Application
         {
             if (view is BorderlessEntry)
             {
+#if ANDROID
                 handler.PlatformView.Background = null;
+#endif
             }
         });
 
@@ -455,8 +465,10 @@ public partial class App : Microsoft.Maui.Controls.Application
             if (view is CustomLabel label)
             {
                 var customLabel = new CustomLabel();
+#if ANDROID
                 handler.PlatformView.SetMaxLines(customLabel.MaximumLines);
                 handler.PlatformView.Ellipsize = Android.Text.TextUtils.TruncateAt.End;
+#endif
             }
         });
 
@@ -464,18 +476,22 @@ public partial class App : Microsoft.Maui.Controls.Application
         {
             if (view is AccountsPicker)
             {
+#if ANDROID
                 handler.PlatformView.SetTextColor(Android.Graphics.Color.Black);
 
                 handler.PlatformView.UpdatePlaceholderColor(Color.FromArgb("#717171"));
+#endif
 
             }
         });
 
         ButtonHandler.Mapper.AppendToMapping("MultiLineButton", (handler, view) =>
         {
-            if (view is AccountsPicker)
+            if (view is MultiLineButton)
             {
+#if ANDROID
                 handler.PlatformView.SetPadding(0, 0, 0, 0);
+#endif
             }
         });
 
@@ -499,10 +515,12 @@ public partial class App : Microsoft.Maui.Controls.Application
         {
             if (view is CustomPickerWithBottomBorder)
             {
+#if ANDROID
                 handler.PlatformView.SetPadding(0, 0, 0, 40);
                 handler.PlatformView.SetSingleLine(true);
                 handler.PlatformView.SetBackgroundColor(Android.Graphics.Color.Transparent);
                 handler.PlatformView.UpdatePlaceholderColor(Color.FromArgb("#717171"));
+#endif
             }
         });
 
@@ -510,7 +528,9 @@ public partial class App : Microsoft.Maui.Controls.Application
         {
             if (view is CustomEditorHandler)
             {
+#if ANDROID
                 handler.PlatformView.UpdatePlaceholderColor(Color.FromArgb("#717171"));
+#endif
             }
         });
     }

@@ -5,12 +5,16 @@ namespace DALSALIN.MAUI.Services
 
 
     /// <summary>
+    /// Raw content fetches; ISitecoreContentService builds the cached model from these.
     /// Each method returns null rather than throwing when the request fails, so callers must
     /// null-check the result.
     /// </summary>
     public interface ISitecoreRestService
     {
-        public Task<SitecoreDTO>  GetSitecoreContentFromServerAsync(string ItemID);
+        /// <summary>
+        /// Fetches one content item by its id.
+        /// </summary>
+        public Task<SitecoreDTO>  GetSitecoreContentFromServerAsync(string itemID);
 
 
         public Task<SitecoreDTO> GetSitecoreOutageMapFromServerAsync();

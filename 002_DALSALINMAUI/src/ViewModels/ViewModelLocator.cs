@@ -161,6 +161,7 @@ public class ViewModelLocator
             .AddSingleton<IDevicePlatform, DevicePlatform>()
             .AddSingleton<ICloseApplication, CloseApplication>()
             .AddSingleton<IFileHelper, FileHelper>()
+            .AddSingleton<ContractAccountsService>()
             .BuildServiceProvider();
 
         // The provider is handed to Ioc.Default and never disposed here, so all singletons live
@@ -365,6 +366,9 @@ public class ViewModelLocator
 
     public IOutagesNotificationManager OutagesNotificationManager => 
         Ioc.Default.GetService<IOutagesNotificationManager>();
+
+    public ContractAccountsService ContractAccountsService =>
+        Ioc.Default.GetService<ContractAccountsService>();
 
     /// <summary>
     /// Screen-model properties from here on resolve by concrete type. Each returns the one shared

@@ -8,14 +8,29 @@ namespace DALSALIN.MAUI.Views;
 
 public partial class BillingAndPaymentPage : BaseContentPage
 {
+    private readonly BillingAndPaymentViewModel billingAndPaymentViewModel;
+
+    public BillingAndPaymentPage() : this(App.Locator.BillingAndPaymentViewModel)
+    {
+    }
+
     /// <summary>
-    /// The view model comes from the caller and goes to the base page, which presumably holds it.
+    /// The view model comes from the caller and becomes the page's binding context.
     /// </summary>
-    public BillingAndPaymentPage(BillingAndPaymentViewModel viewModel) : base(viewModel)
+    public BillingAndPaymentPage(BillingAndPaymentViewModel viewModel)
     {
         // InitializeComponent loads the page's XAML, so controls exist only after this call
         // returns.
         InitializeComponent();
+        CurrentNavIcon = Enums.NavigationBarIconType.MyBill;
+        billingAndPaymentViewModel = viewModel;
+        BindingContext = viewModel;
+    }
+
+    protected override async void OnAppearing()
+    {
+        base.OnAppearing();
+        await billingAndPaymentViewModel.OnAppearingAsync();
     }
 
     private sealed partial class DataHolder

@@ -28,9 +28,14 @@ public partial class ContactUsLandingPage : BaseContentPage
     private Label EnergyLabel;
     private Label EnergyLabelPhone;
 
-    public ContactUsLandingPage() : this(new ContactUsLandingPageViewModel())
+    public ContactUsLandingPage() : this(App.Locator.ContactUsLandingViewModel)
     {
         InitializeComponent();
+    }
+
+    public ContactUsLandingPage(ViewModels.ContactUsLandingViewModel viewModel)
+    {
+        BindingContext = viewModel;
     }
 
     private void InitializeComponent()

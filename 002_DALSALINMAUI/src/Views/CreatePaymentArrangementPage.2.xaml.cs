@@ -1,21 +1,13 @@
 using CommunityToolkit.Maui.Behaviors;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Storage;
-using DALSALIN.MAUI.Analytics;
 using DALSALIN.MAUI.Controls;
-using DALSALIN.MAUI.Resources.Localization;
 using DALSALIN.MAUI.Services;
-using DALSALIN.MAUI.Utilities.Analytics;
 
 namespace DALSALIN.MAUI.Views;
 
 public partial class CreatePaymentArrangementPage : BaseContentPage
 {
-	public CreatePaymentArrangementPage()
-	{
-		InitializeComponent();
-    }
-
     public void UpdateTintColorBehavior()
     {
         // The tint is added only under the dark theme; under any other theme the icon keeps its

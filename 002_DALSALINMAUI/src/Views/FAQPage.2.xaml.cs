@@ -63,10 +63,10 @@ namespace DALSALIN.MAUI.Views {
             };
             categoriesLayout.SetBinding(DynamicStackLayout.ItemsSourceProperty, "MobFAQTopicCategory");
             categoriesLayout.SetDynamicResource(VisualElement.BackgroundColorProperty, "AlternateBackground");
-            // Each topic row is built from CreateFAQTopicItem for every item in
+            // Each topic row is built from CreateQuestionListLayout for every item in
             // MobFAQTopicCategory; an empty source leaves only the header, View All row and
             // divider.
-            categoriesLayout.SetValue(DynamicStackLayout.ItemTemplateProperty, new DataTemplate(CreateFAQTopicItem));
+            categoriesLayout.SetValue(DynamicStackLayout.ItemTemplateProperty, new DataTemplate(CreateQuestionListLayout));
             RegisterTemplateName(nameScope, "FAQCategoriesLayout", categoriesLayout);
             root.Children.Add(categoriesLayout);
 

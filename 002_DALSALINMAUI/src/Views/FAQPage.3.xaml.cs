@@ -5,7 +5,6 @@ using DALSALIN.MAUI.Controls;
 
 namespace DALSALIN.MAUI.Views;
 
-[XamlFilePath("Views\\FAQPage.xaml")]
 public partial class FAQPage : BaseContentPage
 {
 	private StackLayout CreateQuestionListLayout()
@@ -28,7 +27,7 @@ public partial class FAQPage : BaseContentPage
 		questionLayout.SetBinding(DynamicStackLayout.ItemsSourceProperty, "MobFAQuestion");
 		// A dynamic resource, so the background follows later changes to "AlternateBackground".
 		questionLayout.SetDynamicResource(VisualElement.BackgroundColorProperty, "AlternateBackground");
-		questionLayout.SetValue(DynamicStackLayout.ItemTemplateProperty, new DataTemplate(CreateQuestionItemLayout));
+		questionLayout.SetValue(DynamicStackLayout.ItemTemplateProperty, new DataTemplate(ContentContainer));
 
 		root.Children.Add(questionLayout);
 		return root;

@@ -12,13 +12,26 @@ namespace DALSALIN.MAUI.Views;
 
 public partial class FAQPage : BaseContentPage
 {
-    public FAQPage(FAQViewModel viewModel) : base(viewModel)
+    /// <summary>
+    /// The menus open the page with true, so each visit starts from the top three topics with
+    /// every answer collapsed.
+    /// </summary>
+    public FAQPage(bool resetContent) : this(App.Locator.FAQPageViewModel)
+    {
+        if (resetContent)
+        {
+            App.Locator.FAQPageViewModel.ResetContent();
+        }
+    }
+
+    public FAQPage(FAQPageViewModel viewModel)
     {
         // The title is set before InitializeComponent. The XAML binding on Title can then replace
         // it once the binding context is set.
-        Title = FAQResource.FAQModel.MobPageTitle;
+        Title = viewModel.FAQmodel.MobPageTitle;
 
         InitializeComponent();
+        BindingContext = viewModel;
     }
     /// <summary>
     /// This handler only acts when the query becomes empty. It relies on each category grid's

@@ -16,6 +16,20 @@ namespace DALSALIN.MAUI.Views;
 
 public partial class LeasedServicesInstallationPage : BaseContentPage
 {
+    private ListView leasedServicesList;
+    private Button leasedbtnNext;
+    private Button leasedbtnNextgrey;
+
+    public LeasedServicesInstallationPage()
+    {
+        InitializeComponent();
+        CurrentNavIcon = Enums.NavigationBarIconType.MyAccount;
+        var viewModel = App.Locator.LeasedServicesInstallationViewModel;
+        BindingContext = viewModel;
+        // Started without awaiting so the page opens while the premise's installations load.
+        _ = viewModel.GetPremiseInstallations();
+    }
+
     private void InitializeComponent()
     {
         var inverter = new NegateBooleanConverter();
@@ -207,6 +221,106 @@ public partial class LeasedServicesInstallationPage : BaseContentPage
 
         scrollView.Content = mainStack;
         BaseContent = scrollView;
+    }
+
+    /// <summary>
+    /// Row of an electric or gas installation, which is always activated.
+    /// </summary>
+    private object LoadGasElectricTemplate()
+    {
+        var grid = new Grid
+        {
+            RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Auto } },
+            ColumnDefinitions = { new ColumnDefinition { Width = new GridLength(7, GridUnitType.Star) }, new ColumnDefinition { Width = new GridLength(3, GridUnitType.Star) } }
+        };
+
+        var nameLabel = new Label
+        {
+            FontAttributes = FontAttributes.Bold,
+            FontSize = 14,
+            FontFamily = OnPlatformValue("SFProDisplay-Bold", "Roboto-Bold")
+        };
+        nameLabel.SetBinding(Label.TextProperty, new Binding("Name", converter: (IValueConverter)Resources["nameAppender"]));
+        nameLabel.SetDynamicResource(Label.TextColorProperty, "LabelSecondaryColor");
+        grid.Add(nameLabel, 0, 0);
+
+        var idLabel = new Label
+        {
+            FontSize = 14,
+            FontFamily = OnPlatformValue("SFProDisplay-Regular", "Roboto-Regular")
+        };
+        idLabel.SetBinding(Label.TextProperty, new Binding("InstallationIdFormatted"));
+        idLabel.SetDynamicResource(Label.TextColorProperty, "LabelSecondaryColor");
+        grid.Add(idLabel, 0, 1);
+
+        var activatedGrid = new Grid
+        {
+            HorizontalOptions = LayoutOptions.End,
+            AutomationId = "LeasedGridAutoId",
+            ColumnDefinitions = { new ColumnDefinition { Width = GridLength.Star }, new ColumnDefinition { Width = new GridLength(3, GridUnitType.Star) } }
+        };
+        activatedGrid.Add(new Image { Source = "installation_activated.png", HeightRequest = 14, WidthRequest = 14 }, 0, 0);
+        var activatedLabel = new Label
+        {
+            Text = "Activated",
+            FontSize = 14,
+            VerticalOptions = LayoutOptions.Center,
+            FontFamily = OnPlatformValue("SFProDisplay-Regular", "Roboto-Regular")
+        };
+        activatedLabel.SetDynamicResource(Label.TextColorProperty, "LightBlackColor");
+        activatedGrid.Add(activatedLabel, 1, 0);
+        grid.Add(activatedGrid, 1, 1);
+
+        return new ViewCell { View = grid };
+    }
+
+    /// <summary>
+    /// Row of a leased service, with the switch that accepts its terms and conditions.
+    /// </summary>
+    private object LoadLeasedServiceTemplate()
+    {
+        var grid = new Grid
+        {
+            Margin = new Thickness(0),
+            RowSpacing = 0,
+            RowDefinitions = { new RowDefinition { Height = GridLength.Auto }, new RowDefinition { Height = GridLength.Star } },
+            ColumnDefinitions = { new ColumnDefinition { Width = new GridLength(7, GridUnitType.Star) }, new ColumnDefinition { Width = new GridLength(3, GridUnitType.Star) } }
+        };
+
+        var nameLabel = new Label
+        {
+            FontAttributes = FontAttributes.Bold,
+            FontSize = 14,
+            TextColor = Color.FromArgb("#313131")
+        };
+        nameLabel.SetBinding(Label.TextProperty, new Binding("Name", converter: (IValueConverter)Resources["nameAppender"]));
+        grid.Add(nameLabel, 0, 0);
+
+        var idLabel = new Label
+        {
+            Margin = new Thickness(0, 5, 0, 0),
+            FontSize = 14,
+            TextColor = Color.FromArgb("#313131"),
+            VerticalOptions = LayoutOptions.Start
+        };
+        idLabel.SetBinding(Label.TextProperty, new Binding("InstallationIdFormatted"));
+        grid.Add(idLabel, 0, 1);
+
+        var termsSwitch = new Controls.CustomSwitch
+        {
+            HorizontalOptions = LayoutOptions.End,
+            VerticalOptions = LayoutOptions.Center
+        };
+        termsSwitch.SetBinding(Switch.IsToggledProperty, new Binding("IsTermsAndConditionsAccepted", BindingMode.TwoWay));
+        if (DeviceInfo.Platform == DevicePlatform.Android)
+        {
+            termsSwitch.Style = (Style)FindStaticResource("CustomSwitchStyle");
+        }
+        grid.Add(termsSwitch, 0, 0);
+        Grid.SetColumnSpan(termsSwitch, 2);
+        Grid.SetRowSpan(termsSwitch, 2);
+
+        return new ViewCell { View = grid };
     }
 
     private static object Translate(string key)

@@ -1,12 +1,14 @@
 using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Maui.Storage;
+#if ANDROID
 using Android;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using AndroidX.Core.App;
 using AndroidX.Core.Content;
+#endif
 
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
@@ -30,6 +32,10 @@ namespace DALSALIN.MAUI.Views
         /// is never cancelled here.
         /// </summary>
         private CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
+
+        public PDFView() : this(null)
+        {
+        }
 
         public PDFView(DALSALIN.MAUI.Models.BillInfoMapper billInfo = null)
         {
@@ -74,6 +80,7 @@ namespace DALSALIN.MAUI.Views
         {
             MemoryStream _stream = new MemoryStream();
 
+#if ANDROID
             if (Microsoft.Maui.Devices.DeviceInfo.Platform == Microsoft.Maui.Devices.DevicePlatform.Android)
             {
                 if (OperatingSystem.IsAndroidVersionAtLeast(33))
@@ -88,6 +95,7 @@ namespace DALSALIN.MAUI.Views
                     }
                 }
             }
+#endif
 
             // Reads the whole PDF into memory before saving. The permission request above does not
             // wait for the user's answer, so this read runs whether or not access was granted.

@@ -5,8 +5,18 @@ namespace DALSALIN.MAUI.Views;
 public partial class StartServiceCreatePersonalIdentifierPage : BaseContentPage
 {
     private readonly StartServiceCreatePersonalIdentifierViewModel startServiceCreatePersonalIdentifierViewModel;
-    public static readonly BindableProperty CanHideOrDisableBackButtonProperty =
-                           BindableProperty.Create(nameof(CanHideOrDisableBackButton), typeof(bool), typeof(StartServiceCreatePersonalIdentifierPage), false);
+    /// <summary>
+    /// Bindable so markup or bindings can set it; defaults to false.
+    /// OnBackButtonVisibilityUpdate runs only when the value actually changes, so setting the
+    /// default false again triggers nothing.
+    /// </summary>
+    public static readonly BindableProperty CanHideOrDisableBackButtonProperty = BindableProperty.Create(
+        nameof(CanHideOrDisableBackButton),
+        typeof(bool),
+        typeof(StartServiceCreatePersonalIdentifierPage),
+        false,
+        BindingMode.Default,
+        propertyChanged: OnBackButtonVisibilityUpdate);
     public bool CanHideOrDisableBackButton
     {
         get => (bool)GetValue(CanHideOrDisableBackButtonProperty);

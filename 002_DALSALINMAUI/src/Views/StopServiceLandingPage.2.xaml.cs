@@ -4,18 +4,13 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Graphics;
-using DALSALIN.MAUI.Constants;
 using DALSALIN.MAUI.Converters.ValueConverters;
-using DALSALIN.MAUI.Dtos;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.ViewModels;
-using DALSALIN.MAUI.ViewModels.Interface;
-using DALSALIN.MAUI.Views.Popup;
 
 namespace DALSALIN.MAUI.Views;
 
-[XamlFilePath("Views\\StopServiceLandingPage.xaml")]
 public partial class StopServiceLandingPage : BaseContentPage
 {
     private Grid stopService1;
@@ -33,15 +28,6 @@ public partial class StopServiceLandingPage : BaseContentPage
     private Button btnNext;
     private Button btnNextGray;
     private Frame isexcistingstopframe;
-
-    public StopServiceLandingPage()
-    {
-        InitializeComponent();
-        // BindingContext is set after InitializeComponent; bindings created there resolve once it
-        // is assigned.
-        this.BindingContext = App.ServiceProvider.GetService<IStopServiceViewModel>();
-        
-    }
 
     private void InitializeComponent()
     {

@@ -1,5 +1,0 @@
-namespace DALSALIN.MAUI.Views;
-
-public partial class LeasedServicesInstallationPage : BaseContentPage
-{
-}

@@ -1,8 +1,0 @@
-using DALSALIN.MAUI.ViewModels.StopService;
-
-namespace DALSALIN.MAUI.Views.StopService;
-
-public partial class StopServiceConfirmSummaryPage : BaseContentPage
-{
-
-}
