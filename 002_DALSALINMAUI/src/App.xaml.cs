@@ -28,7 +28,6 @@ using static Java.Text.Normalizer;
 #endif
 using Microsoft.Maui.Devices;
 
-using Microsoft.Maui.Controls.Maps;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Platform;
 using Microsoft.Maui.Storage;
