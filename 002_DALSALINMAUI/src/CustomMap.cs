@@ -1,9 +1,11 @@
+#if ANDROID
 using Android.Content;
 using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
 using Android.Graphics;
 using Android.OS;
 using AndroidX.AppCompat.App;
+#endif
 using Microsoft.Maui.Controls.Maps;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Maps;
@@ -23,10 +25,8 @@ using DALSALIN.MAUI.ViewModels;
 using CommunityToolkit.Mvvm.Messaging;
 using DALSALIN.MAUI.Messages;
 using System.Text.RegularExpressions;
-using static DALSALIN.MAUI.Utilities.IAppHelper;
 using static DALSALIN.MAUI.Utilities.Constants;
 using static DALSALIN.MAUI.Utilities.AppSession;
-using static DALSALIN.MAUI.Utilities.Common;
 
 namespace DALSALIN.MAUI
 {
@@ -54,6 +54,7 @@ namespace DALSALIN.MAUI
             Distance.FromMiles(1)));
         }
 
+#if ANDROID
         /// <summary>
         /// Re-applies zoom, location-button and scroll settings on every read, and the dark style
         /// when the app theme is dark. Returns null until a handler with a native map is attached.
@@ -79,6 +80,7 @@ namespace DALSALIN.MAUI
                 return googleMap;
             }
         }
+#endif
 
         public System.Action<string> PinClickedCallback
         {
@@ -93,27 +95,33 @@ namespace DALSALIN.MAUI
 
         private void ClearPolygons()
         {
+#if ANDROID
             // google map
             if (this.Handler != null && this.Handler is CustomMapHandler)
             {
                 (this.Handler as CustomMapHandler).ClearPolygonsOnMap();
             }
+#endif
         }
 
         public void ShowOrHideCurrentLocationButton()
         {
+#if ANDROID
             var googlemap = googleMap;
             if (googlemap != null)
                 if (googlemap.UiSettings != null)
                     googleMap.UiSettings.MyLocationButtonEnabled = this.CurrentLocationControlEnabled;
+#endif
         }
 
         public void RefreshMapOverlays()
         {
+#if ANDROID
             if (this.Handler != null && this.Handler is CustomMapHandler)
             {
                 (this.Handler as CustomMapHandler).ForceRefresh();
             }
+#endif
         }
 
         /// <summary>
@@ -228,10 +236,12 @@ namespace DALSALIN.MAUI
                 // fails.
                 CustomPins.Add(p);
 
+#if ANDROID
                 if (this.Handler != null && this.Handler is CustomMapHandler)
                 {
                     (this.Handler as CustomMapHandler).AddPinToMapAndroid(p);
                 }
+#endif
             }
             catch (Exception ex)
             {

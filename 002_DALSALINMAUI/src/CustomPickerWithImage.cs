@@ -1,3 +1,4 @@
+#if ANDROID
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.OS;
@@ -7,6 +8,7 @@ using AndroidX.ConstraintLayout.Widget;
 using Prisatix.OneAgent.Sdk.Api;
 using Google.Android.Material.TextField;
 using Java.Lang;
+#endif
 using Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific;
 using Microsoft.Maui.Handlers;
 using DALSALIN.MAIU.Controls;
@@ -14,7 +16,9 @@ using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Utilities;
 using System;
 using System.Collections.ObjectModel;
+#if ANDROID
 using static Android.Provider.CalendarContract;
+#endif
 
 namespace DALSALIN.MAUI;
 

@@ -246,9 +246,7 @@ namespace DALSALIN.MAUI.Views
             // The header shows the selected account after the resource text, for example "My
             // Outage  -  <account>".
             MyOutageAccordion.HeaderLabel.Text = Properties.Resources.IDS_MY_OUTAGE + "  -  " + outagesViewModel.AddressPickerSelectedAccount;
-            // The loading flag is set on the view model but cleared on App, so these are two
-            // separate flags.
-            App.IsOutageCheckingLoading = false;
+            outagesViewModel.IsOutageCheckingLoading = false;
         }
         protected override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {

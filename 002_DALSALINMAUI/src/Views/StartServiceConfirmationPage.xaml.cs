@@ -9,7 +9,6 @@ using System.Collections.Generic;
 
 namespace DALSALIN.MAUI.Views
 {
-    [XamlFilePath("Views\\StartService\\StartServiceConfirmationPage.xaml")]
     public partial class StartServiceConfirmationPage : BaseContentPage
     {
         private StartServiceConfirmationPageViewModel startServiceConfirmationPageViewModel;
