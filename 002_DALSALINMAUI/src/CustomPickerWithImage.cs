@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Widget;
 using AndroidX.AppCompat.View.Menu;
 using AndroidX.ConstraintLayout.Widget;
-using Prisatix.OneAgent.Sdk.Api;
 using Google.Android.Material.TextField;
 using Java.Lang;
 #endif
