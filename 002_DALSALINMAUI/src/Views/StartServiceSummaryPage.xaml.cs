@@ -8,7 +8,6 @@ using DALSALIN.MAUI.Enums;
 
 namespace DALSALIN.MAUI.Views;
 
-[XamlFilePath("Views\\StartService\\StartServiceSummaryPage.xaml")]
 public partial class StartServiceSummaryPage : BaseContentPage
 {
 	private StartServiceSummaryViewModel ssSummaryVM;
