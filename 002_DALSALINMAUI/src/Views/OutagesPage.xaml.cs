@@ -6,15 +6,66 @@ using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.ViewModels;
-using DALSALIN.PCL.BL.Interfaces;
-using DALSALIN.PCL.BL.Models;
-using DALSALIN.PCL.DAL.AutoMapperProfiles;
+using CommunityToolkit.Mvvm.Messaging;
+using DALSALIN.MAUI.Enums;
+using DALSALIN.MAUI.Messages;
 using Constants = DALSALIN.MAUI.Utilities.Constants;
 
 namespace DALSALIN.MAUI.Views
 {
     public partial class OutagesPage : BaseContentPage
     {
+        private readonly OutagesViewModel outagesViewModel;
+        private Location _currentMapLocation;
+        private System.Collections.ObjectModel.ObservableCollection<OutageMapEvent> currentOutageMapEvents;
+        private bool isFullScreenMode;
+        private int count;
+        private OutageMapScreenState CurrentState;
+        private OutageMapScreenMode InitialScreenMode;
+        private OutageMapScreenMode ModifiedScreenMode;
+        private OutageMapScreenMode FullScreenMode;
+
+        // The customer's own pin is drawn as having an outage while the chosen location has one.
+        private bool isMyOutagePinPurple => !outagesViewModel.NoOutageForThisAddress;
+        private string SelectedAccountNumber => outagesViewModel.Selectedpicker?.AccountNumber;
+
+        public OutagesPage()
+        {
+            InitializeComponent();
+            CurrentNavIcon = NavigationBarIconType.Outage;
+            outagesViewModel = App.Locator.OutagesViewModel;
+            BindingContext = outagesViewModel;
+            // The view model opens the details panels for a tapped pin; the rows follow them.
+            outagesViewModel.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(OutagesViewModel.IsOutageDetailsVisible) || e.PropertyName == nameof(OutagesViewModel.IsPSPSEventVisible))
+                {
+                    ChangeRowHeightsBasedOnOutageVisibilities();
+                    OutageDetailsScrollToStart();
+                }
+            };
+            // Sent after a refresh or a filter change.
+            WeakReferenceMessenger.Default.Register<OutagesView_UpdateOutagesMessage>(this, async (r, m) => await RenderOutagesOnMapWithFilter());
+        }
+
+        protected override async void OnAppearing()
+        {
+            try
+            {
+                base.OnAppearing();
+                await outagesViewModel.OnAppearingAsync();
+                // Both modes are built from the loaded state, before full-screen can be entered.
+                InitialScreenState();
+                SetFullScreenState();
+                UpdateFullScreenButtonIcon();
+                await RenderOutagesOnMapWithFilter();
+            }
+            catch (Exception ex)
+            {
+                App.Telemetry.Error(ex, GetType(), nameof(OnAppearing));
+            }
+        }
+
         public void OnMapListSelectionChanged(object sender, SelectionChangedEventArgs args)
         {
             if (mapEventCollectionView.SelectedItem == null)
