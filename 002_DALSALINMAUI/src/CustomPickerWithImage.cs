@@ -1,12 +1,13 @@
+#if ANDROID
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Widget;
 using AndroidX.AppCompat.View.Menu;
 using AndroidX.ConstraintLayout.Widget;
-using Prisatix.OneAgent.Sdk.Api;
 using Google.Android.Material.TextField;
 using Java.Lang;
+#endif
 using Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific;
 using Microsoft.Maui.Handlers;
 using DALSALIN.MAIU.Controls;
@@ -14,7 +15,9 @@ using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Utilities;
 using System;
 using System.Collections.ObjectModel;
+#if ANDROID
 using static Android.Provider.CalendarContract;
+#endif
 
 namespace DALSALIN.MAUI;
 
