@@ -42,5 +42,10 @@ namespace DALSALIN.MAUI.Utilities
             var value = SecureStorage.Default.GetAsync(OutageMapDefaultUserSelectionKey).GetAwaiter().GetResult();
             return Enum.TryParse(value, out Constants.OutageTypes selection) ? selection : null;
         }
+
+        public static void SetOutageMapDefaultUserSelection(Constants.OutageTypes selection)
+        {
+            SecureStorage.Default.SetAsync(OutageMapDefaultUserSelectionKey, selection.ToString()).GetAwaiter().GetResult();
+        }
     }
 }

@@ -9,6 +9,7 @@ using DALSALIN.MAUI.Messages;
 using DALSALIN.MAUI.ViewModels;
 using DALSALIN.MAUI.Helpers;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui.Graphics.Converters;
 
 namespace DALSALIN.MAUI.Views;
 

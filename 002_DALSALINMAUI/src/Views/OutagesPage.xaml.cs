@@ -8,6 +8,7 @@ using DALSALIN.MAUI.ViewModels;
 using CommunityToolkit.Mvvm.Messaging;
 using DALSALIN.MAUI.Enums;
 using DALSALIN.MAUI.Messages;
+using DALSALIN.MAUI.Resx;
 using Constants = DALSALIN.MAUI.Utilities.Constants;
 
 namespace DALSALIN.MAUI.Views
@@ -295,7 +296,7 @@ namespace DALSALIN.MAUI.Views
             outagesViewModel.SetMyOutageselectedPickerValues(outagesViewModel.AddressPickerSelectedAccount);
             // The header shows the selected account after the resource text, for example "My
             // Outage  -  <account>".
-            MyOutageAccordion.HeaderLabel.Text = Properties.Resources.IDS_MY_OUTAGE + "  -  " + outagesViewModel.AddressPickerSelectedAccount;
+            MyOutageAccordion.HeaderLabel.Text = AppResources.MyOutageText + "  -  " + outagesViewModel.AddressPickerSelectedAccount;
             outagesViewModel.IsOutageCheckingLoading = false;
         }
         protected override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
