@@ -11,6 +11,23 @@ namespace DALSALIN.MAUI.Views
 {
     public partial class StartServiceLandingPage : BaseContentPage
     {
+        private Grid startService1;
+        private Image onlineAccountImg;
+        private Label onlineAccountLbl;
+        private Label onlineAccountSubLbl;
+        private Grid startService2;
+        private Image existingCustomerImg1;
+        private Image existingCustomerImg2;
+        private Label existingCustomerLbl;
+        private Label existingCustomerSubLbl;
+        private Grid startService3;
+        private Image newServiceImg;
+        private Label newServiceLbl;
+        private Label newServiceSubLbl;
+        private Button btnNext;
+        private Button btnNextGray;
+        private Frame isexcistingframe;
+
         /// <summary>
         /// Builds the whole page in code; the attributes promise the named fields are non-null
         /// afterwards. Both Next buttons share row 7 and one automation id, and the popup overlay
