@@ -8,6 +8,10 @@ namespace DALSALIN.MAUI.Views;
 public partial class ConfirmationOutagePage : BaseContentPage
 {
     private ConfirmationOutageViewModel confirmationOutageViewModel;
+    public ConfirmationOutagePage() : this(null)
+    {
+    }
+
     public ConfirmationOutagePage(string completeaddress)
     {
         InitializeComponent();

@@ -171,4 +171,17 @@ public partial class LandingPage : BaseContentPage
         BindingContext = _landingViewModel;
         _landingViewModel.DestinationPage = destinationPage;
     }
+
+    /// <summary>
+    /// Reached by navigation with the page to open after sign-in.
+    /// </summary>
+    public LandingPage(string destinationPage) : this()
+    {
+        _landingViewModel.DestinationPage = destinationPage;
+    }
+
+    public LandingPage(Models.NavigationInfo navigationInfo) : this(navigationInfo.DestinagePage)
+    {
+        CurrentNavIcon = navigationInfo.SelectedBarIcon;
+    }
 }
