@@ -1,7 +1,6 @@
 using Microsoft.Maui.Graphics;
 using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Enums;
-using DALSALIN.MAUI.Handlers;
 using DALSALIN.MAUI.Interfaces;
 using Microsoft.Maui.Devices;
 using CommunityToolkit.Mvvm.Messaging;
@@ -171,5 +170,18 @@ public partial class LandingPage : BaseContentPage
         _landingViewModel.SitecoreContent = App.SitecoreContent?.HomePageItem;
         BindingContext = _landingViewModel;
         _landingViewModel.DestinationPage = destinationPage;
+    }
+
+    /// <summary>
+    /// Reached by navigation with the page to open after sign-in.
+    /// </summary>
+    public LandingPage(string destinationPage) : this()
+    {
+        _landingViewModel.DestinationPage = destinationPage;
+    }
+
+    public LandingPage(Models.NavigationInfo navigationInfo) : this(navigationInfo.DestinagePage)
+    {
+        CurrentNavIcon = navigationInfo.SelectedBarIcon;
     }
 }
