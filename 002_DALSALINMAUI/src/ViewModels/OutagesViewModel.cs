@@ -490,7 +490,7 @@ namespace DALSALIN.MAUI.ViewModels
                     .Any(value => value?.Contains(text, StringComparison.OrdinalIgnoreCase) == true)).ToList();
             }
 
-            if (events.Count == 0)
+            if (events.Count == 0 && !string.IsNullOrEmpty(text))
             {
                 await ShowAlertDialog($"No outages match \"{text}\".");
                 return;
