@@ -8,6 +8,36 @@ namespace DALSALIN.MAUI.Views;
 
 public partial class CreatePaymentArrangementPage : BaseContentPage
 {
+	private readonly ViewModels.CreatePaymentArrangementViewModel createPaymentArrangementViewModel;
+
+	public CreatePaymentArrangementPage()
+	{
+		InitializeComponent();
+        CurrentNavIcon = Enums.NavigationBarIconType.MyBill;
+        createPaymentArrangementViewModel = App.Locator.CreatePaymentArrangementViewModel;
+        BindingContext = createPaymentArrangementViewModel;
+    }
+
+    /// <summary>
+    /// Reached from the bill with its ArrangementModel; the view model loads the account and the
+    /// eligibility itself when the page appears.
+    /// </summary>
+    public CreatePaymentArrangementPage(Models.ArrangementModel arrangementModel) : this()
+    {
+    }
+
+    protected override async void OnAppearing()
+    {
+        base.OnAppearing();
+        await createPaymentArrangementViewModel.OnAppearingAsync();
+    }
+
+    protected override async void OnDisappearing()
+    {
+        base.OnDisappearing();
+        await createPaymentArrangementViewModel.OnDisappearingAsync();
+    }
+
     public void UpdateTintColorBehavior()
     {
         // The tint is added only under the dark theme; under any other theme the icon keeps its
