@@ -11,7 +11,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Maui.Platform;
 using System.Net.Mail;
-using DALSALIN.MAUI.Models.Outage;
 using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Services.ApiEnvironment;
 using DALSALIN.MAUI.Interfaces.Services;
