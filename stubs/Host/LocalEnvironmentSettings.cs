@@ -1,6 +1,7 @@
+using DALSALIN.MAUI;
 using DALSALIN.MAUI.Services.ApiEnvironment;
 
-namespace DALSALIN.MAUI.Tests;
+namespace DALSALIN.Host;
 
 /// <summary>
 /// Points every address at one local server, as the app's environment settings do for theirs.

@@ -1,0 +1,407 @@
+// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the window and
+// its pages a MauiContext (pages then show alerts, NavigationPage pushes and pops, modals open), the
+// alerts, action sheets, prompts, toasts and the biometric prompt are printed and answered from typed
+// lines, and the lines also set bound values, run commands, go back, sleep and resume the app.
+using System.Globalization;
+using System.Reflection;
+using System.Windows.Input;
+using CommunityToolkit.Maui.Alerts;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui.Controls.Internals;
+using Microsoft.Maui.Handlers;
+using Microsoft.Maui.Hosting;
+using Microsoft.Maui.Networking;
+using Plugin.Fingerprint;
+using Plugin.Fingerprint.Abstractions;
+
+namespace DALSALIN.Host;
+
+public class Phone
+{
+    /// <summary>One main thread for the process: MAUI's statics keep the dispatcher they first saw.</summary>
+    public static readonly MainLoop MainThread = new();
+
+    readonly TextWriter output;
+    readonly List<(string Text, Func<string, bool> Answer)> dialogs = new();
+    IMauiContext context;
+    string shownPage, shownDialog;
+
+    public Phone(TextWriter output)
+    {
+        this.output = output;
+        Device.Install(MainThread);
+        Device.Opened += uri => Print("opened: " + uri);
+        MainThread.Crashed = ex => Print($"crash: {ex.GetType().Name}: {ex.Message}");
+        Toast.Shown += toast => Print("toast: " + toast.Text);
+        CrossFingerprint.Current.Prompt = (request, _) =>
+        {
+            var result = new TaskCompletionSource<FingerprintAuthenticationResult>();
+            Ask($"biometric prompt: {request.Title} / {request.Reason} [yes] [no] [cancel]", answer =>
+            {
+                var status = answer switch
+                {
+                    "yes" => FingerprintAuthenticationResultStatus.Succeeded,
+                    "no" => FingerprintAuthenticationResultStatus.Failed,
+                    "cancel" => FingerprintAuthenticationResultStatus.Canceled,
+                    _ => (FingerprintAuthenticationResultStatus?)null,
+                };
+                return status != null && result.TrySetResult(new FingerprintAuthenticationResult { Status = status.Value });
+            });
+            return result.Task;
+        };
+    }
+
+    public Device Device { get; } = new();
+
+    public Window Window { get; private set; }
+
+    /// <summary>The page on top: the last modal, else the window's page, inside its navigation.</summary>
+    public Page CurrentPage
+    {
+        get
+        {
+            var page = Window?.Navigation.ModalStack.LastOrDefault() ?? Window?.Page;
+            while (page is IPageContainer<Page> container && container.CurrentPage != null)
+            {
+                page = container.CurrentPage;
+            }
+            return page;
+        }
+    }
+
+    /// <summary>Starts the app: opens its window and raises OnStart, as the platform does.</summary>
+    public void Open(MauiApp app)
+    {
+        context = new MauiContext(new Services(app.Services, this));
+        Run(() =>
+        {
+            Window = (Window)app.Services.GetRequiredService<IApplication>().CreateWindow(new ActivationState(context));
+            Window.ModalPushing += (_, e) => Attach(e.Modal);
+            Attach(Window);
+            ((IWindow)Window).Created();
+            ((IWindow)Window).Activated();
+        });
+    }
+
+    /// <summary>Runs an action on the main thread, then lets the app work until it waits for the user.</summary>
+    public void Run(Action action)
+    {
+        MainThread.Dispatch(action);
+        MainThread.RunUntilIdle(() => dialogs.Count > 0);
+    }
+
+    /// <summary>The user's session: each typed line acts on the page shown, until the input ends.</summary>
+    public void Run(TextReader input, bool echo)
+    {
+        Run(() => { });
+        Show(false);
+        for (string line; (line = input.ReadLine()) != null;)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith('#'))
+            {
+                continue;
+            }
+            if (echo)
+            {
+                Print("> " + line);
+            }
+            Run(() => Do(line));
+            Show(line == "show");
+        }
+    }
+
+    void Do(string line)
+    {
+        var (verb, rest) = line.IndexOf(' ') is var i and > 0 ? (line[..i], line[(i + 1)..].Trim()) : (line, "");
+        switch (verb)
+        {
+            case "answer":
+                if (dialogs.Count == 0)
+                {
+                    Print("(nothing to answer)");
+                }
+                else if (!dialogs[^1].Answer(rest))
+                {
+                    Print("(no such button: " + rest + ")");
+                }
+                break;
+            case "back":
+                if (!((IWindow)Window).BackButtonClicked())
+                {
+                    Print("(nothing to go back to)");
+                }
+                break;
+            case "sleep":
+                ((IWindow)Window).Deactivated();
+                ((IWindow)Window).Stopped();
+                break;
+            case "resume":
+                ((IWindow)Window).Resumed();
+                ((IWindow)Window).Activated();
+                break;
+            case "network":
+                Device.NetworkAccess = rest == "off" ? NetworkAccess.None : NetworkAccess.Internet;
+                break;
+            case "biometrics":
+                CrossFingerprint.Current.Availability = rest == "off" ? FingerprintAvailability.NoFingerprint : FingerprintAvailability.Available;
+                CrossFingerprint.Current.AuthenticationType = rest == "off" ? AuthenticationType.None : AuthenticationType.Fingerprint;
+                break;
+            case "show":
+                break;
+            default:
+                if (line.IndexOf('=') is var eq and > 0)
+                {
+                    SetValue(line[..eq].Trim(), line[(eq + 1)..].Trim());
+                }
+                else
+                {
+                    RunCommand(verb, rest.Length > 0 ? rest : null);
+                }
+                break;
+        }
+    }
+
+    void SetValue(string path, string text)
+    {
+        object target = CurrentPage?.BindingContext;
+        var names = path.Split('.');
+        PropertyInfo property = null;
+        for (int n = 0; n < names.Length && target != null; n++)
+        {
+            property = target.GetType().GetProperty(names[n], BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            if (n < names.Length - 1)
+            {
+                target = property?.GetValue(target);
+            }
+        }
+        if (property?.CanWrite != true)
+        {
+            Print("(no such value: " + path + ")");
+            return;
+        }
+        var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+        property.SetValue(target, text.Length == 0 && type != typeof(string) ? null
+            : type.IsEnum ? Enum.Parse(type, text, true)
+            : Convert.ChangeType(text, type, CultureInfo.InvariantCulture));
+    }
+
+    void RunCommand(string name, string parameter)
+    {
+        var model = CurrentPage?.BindingContext;
+        var command = model?.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(model) as ICommand;
+        if (command == null)
+        {
+            Print("(no such command: " + name + ")");
+        }
+        else if (!command.CanExecute(parameter))
+        {
+            Print("(" + name + " can't run now)");
+        }
+        else
+        {
+            command.Execute(parameter);
+        }
+    }
+
+    /// <summary>
+    /// Prints the page shown with its view model's values that are set, its commands and the dialog
+    /// open over it, unless that is what was printed last.
+    /// </summary>
+    public void Show(bool again)
+    {
+        var screen = new StringWriter();
+        Show(CurrentPage, screen);
+        var page = screen.ToString().TrimEnd();
+        var dialog = dialogs.Count > 0 ? dialogs[^1].Text : null;
+        if (again || page != shownPage)
+        {
+            Print(page);
+        }
+        if (dialog != null && (again || dialog != shownDialog))
+        {
+            Print(dialog);
+        }
+        (shownPage, shownDialog) = (page, dialog);
+    }
+
+    static void Show(Page page, TextWriter screen)
+    {
+        if (page == null)
+        {
+            return;
+        }
+        screen.WriteLine($"page: {page.GetType().Name}{(string.IsNullOrEmpty(page.Title) ? "" : " \"" + page.Title + "\"")}");
+        var model = page.BindingContext;
+        if (model == null)
+        {
+            return;
+        }
+        var commands = new List<string>();
+        foreach (var property in Properties(model))
+        {
+            var value = property.GetValue(model);
+            if (value is ICommand)
+            {
+                commands.Add(property.Name);
+            }
+            else if (value != null && value.GetType().Assembly == model.GetType().Assembly && !value.GetType().IsEnum)
+            {
+                foreach (var inner in Properties(value))
+                {
+                    PrintValue(screen, property.Name + "." + inner.Name, inner.GetValue(value));
+                }
+            }
+            else
+            {
+                PrintValue(screen, property.Name, value);
+            }
+        }
+        if (commands.Count > 0)
+        {
+            screen.WriteLine("  commands: " + string.Join(", ", commands));
+        }
+    }
+
+    static IEnumerable<PropertyInfo> Properties(object model) =>
+        model.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly == model.GetType().Assembly);
+
+    static void PrintValue(TextWriter screen, string name, object value)
+    {
+        var text = value switch
+        {
+            null or false or 0 or 0d or 0m => null,
+            string s => s.Length == 0 ? null : '"' + s + '"',
+            IEnumerable<string> list => list.Any() ? string.Join("; ", list) : null,
+            System.Collections.ICollection items => items.Count == 0 ? null : $"[{items.Count} items]",
+            IFormattable or bool or Enum => Convert.ToString(value, CultureInfo.InvariantCulture),
+            _ => null,
+        };
+        if (text != null)
+        {
+            screen.WriteLine($"  {name} = {text}");
+        }
+    }
+
+    void Print(string text)
+    {
+        lock (output)
+        {
+            output.WriteLine(text);
+        }
+    }
+
+    void Ask(string text, Func<string, bool> answer)
+    {
+        (string, Func<string, bool>) dialog = default;
+        dialog = (text, reply =>
+        {
+            if (!answer(reply))
+            {
+                return false;
+            }
+            dialogs.Remove(dialog);
+            return true;
+        });
+        dialogs.Add(dialog);
+    }
+
+    static string Buttons(params IEnumerable<string> buttons) => string.Join(" ", buttons.Where(b => b != null).Select(b => "[" + b + "]"));
+
+    Task<bool> Alert(Page page, AlertArguments alert)
+    {
+        var result = new TaskCompletionSource<bool>();
+        Ask($"alert: {alert.Title} / {alert.Message} {Buttons(alert.Accept, alert.Cancel)}", answer =>
+            (Same(answer, alert.Accept) || Same(answer, alert.Cancel) || answer.Length == 0) && result.TrySetResult(Same(answer, alert.Accept)));
+        return result.Task;
+    }
+
+    Task<string> ActionSheet(Page page, ActionSheetArguments sheet)
+    {
+        var result = new TaskCompletionSource<string>();
+        var buttons = sheet.Buttons.Append(sheet.Destruction).Append(sheet.Cancel).Where(b => b != null).ToList();
+        Ask($"action sheet: {sheet.Title} {Buttons(buttons)}", answer =>
+            buttons.FirstOrDefault(b => Same(answer, b)) is { } button && result.TrySetResult(button));
+        return result.Task;
+    }
+
+    Task<string> Prompt(Page page, PromptArguments prompt)
+    {
+        var result = new TaskCompletionSource<string>();
+        Ask($"prompt: {prompt.Title} / {prompt.Message} (answer <text> or {prompt.Cancel})", answer =>
+            result.TrySetResult(Same(answer, prompt.Cancel) ? null : answer));
+        return result.Task;
+    }
+
+    static bool Same(string answer, string button) => button != null && string.Equals(answer, button, StringComparison.OrdinalIgnoreCase);
+
+    /// <summary>Gives an element shown on the screen its handler (a window, a page, a navigation page).</summary>
+    void Attach(IElement element)
+    {
+        if (element == null || element.Handler != null)
+        {
+            return;
+        }
+        IElementHandler handler = element switch
+        {
+            IWindow => new WindowHandler(this),
+            IStackNavigationView => new NavigationHandler(this),
+            _ => new PageHandler(),
+        };
+        handler.SetMauiContext(context);
+        element.Handler = handler;
+    }
+
+    class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>())
+    {
+        protected override object CreatePlatformView() => new();
+    }
+
+    class WindowHandler(Phone phone) : ElementHandler<IWindow, object>(new PropertyMapper<IWindow, WindowHandler>
+    {
+        [nameof(IWindow.Content)] = (handler, window) => handler.phone.Attach(window.Content),
+    })
+    {
+        readonly Phone phone = phone;
+
+        protected override object CreatePlatformElement() => new();
+    }
+
+    /// <summary>Shows the pages of a navigation request at once, then reports it finished.</summary>
+    class NavigationHandler(Phone phone) : ViewHandler<IStackNavigationView, object>(new PropertyMapper<IStackNavigationView, NavigationHandler>(),
+        new CommandMapper<IStackNavigationView, NavigationHandler>
+        {
+            [nameof(IStackNavigation.RequestNavigation)] = (handler, view, request) =>
+            {
+                var stack = ((NavigationRequest)request).NavigationStack;
+                foreach (var page in stack)
+                {
+                    handler.phone.Attach(page);
+                }
+                MainThread.Dispatch(() => view.NavigationFinished(stack));
+            },
+        })
+    {
+        readonly Phone phone = phone;
+
+        protected override object CreatePlatformView() => new();
+    }
+
+    /// <summary>The app's services, with the host's answers to alerts, action sheets and prompts.</summary>
+    class Services(IServiceProvider app, Phone phone) : IServiceProvider, IKeyedServiceProvider
+    {
+        public object GetService(Type serviceType) => app.GetService(serviceType);
+
+        public object GetKeyedService(Type serviceType, object serviceKey) => serviceKey switch
+        {
+            "Microsoft.Maui.Controls.DisplayAlert" => (Func<Page, AlertArguments, Task<bool>>)phone.Alert,
+            "Microsoft.Maui.Controls.DisplayActionSheet" => (Func<Page, ActionSheetArguments, Task<string>>)phone.ActionSheet,
+            "Microsoft.Maui.Controls.DisplayPrompt" => (Func<Page, PromptArguments, Task<string>>)phone.Prompt,
+            _ => (app as IKeyedServiceProvider)?.GetKeyedService(serviceType, serviceKey),
+        };
+
+        public object GetRequiredKeyedService(Type serviceType, object serviceKey) =>
+            GetKeyedService(serviceType, serviceKey) ?? throw new InvalidOperationException($"No service {serviceType} for key {serviceKey}");
+    }
+}
