@@ -16,11 +16,6 @@ namespace DALSALIN.MAUI;
 
 public static class MauiProgram
 {
-    /// <summary>
-    /// The built app's services, set once CreateMauiApp has run.
-    /// </summary>
-    public static IServiceProvider Services { get; private set; }
-
     public static MauiApp CreateMauiApp()
     {
         var builder = MauiApp.CreateBuilder();
@@ -55,8 +50,6 @@ public static class MauiProgram
             })));
 #endif
 
-        var app = builder.Build();
-        Services = app.Services;
-        return app;
+        return builder.Build();
     }
 }

@@ -69,12 +69,17 @@ public class Phone
         }
     }
 
-    /// <summary>Starts the app: opens its window and raises OnStart, as the platform does.</summary>
-    public void Open(MauiApp app)
+    /// <summary>
+    /// Installs the app whose MauiProgram.CreateMauiApp is given (its version name is its assembly's
+    /// version), starts it, opens its window and raises OnStart, as the platform does.
+    /// </summary>
+    public void Open(Func<MauiApp> createMauiApp)
     {
-        context = new MauiContext(new Services(app.Services, this));
+        Android.Runtime.DeviceState.VersionName = createMauiApp.Method.DeclaringType.Assembly.GetName().Version.ToString(3);
         Run(() =>
         {
+            var app = createMauiApp();
+            context = new MauiContext(new Services(app.Services, this));
             Window = (Window)app.Services.GetRequiredService<IApplication>().CreateWindow(new ActivationState(context));
             Window.ModalPushing += (_, e) => Attach(e.Modal);
             Attach(Window);

@@ -8,6 +8,6 @@ using DALSALIN.MAUI;
 var backend = args.Length == 0 ? Backend.StartAsync().GetAwaiter().GetResult() : null;
 GlobalSetting.Instance.ChangeTo(new LocalEnvironmentSettings(backend?.BaseAddress ?? new Uri(args[0]), backend?.ApiKey ?? args.ElementAtOrDefault(1)));
 var phone = new Phone(Console.Out);
-phone.Open(MauiProgram.CreateMauiApp());
+phone.Open(MauiProgram.CreateMauiApp);
 phone.Run(Console.In, Console.IsInputRedirected);
 backend?.DisposeAsync().AsTask().Wait();
