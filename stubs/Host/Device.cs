@@ -67,7 +67,7 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
     /// <summary>
     /// Runs the posted work on the calling thread until the app waits on nothing but the user:
     /// nothing posted for a moment while no async void method runs (or one waits for the user's
-    /// answer), or nothing posted for 10 seconds.
+    /// answer), else nothing posted for 3 seconds; at most 30 seconds.
     /// </summary>
     public void RunUntilIdle(Func<bool> waitingForUser)
     {
@@ -77,7 +77,8 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
         try
         {
             var quiet = Stopwatch.StartNew();
-            while (quiet.ElapsedMilliseconds < (running == 0 || waitingForUser() ? 150 : 10000))
+            var total = Stopwatch.StartNew();
+            while (quiet.ElapsedMilliseconds < (running == 0 || waitingForUser() ? 150 : 3000) && total.ElapsedMilliseconds < 30000)
             {
                 if (!queue.TryTake(out var action, 20))
                 {

@@ -245,7 +245,7 @@ public class Phone
         var commands = new List<string>();
         foreach (var property in Properties(model))
         {
-            var value = property.GetValue(model);
+            var value = Get(property, model);
             if (value is ICommand)
             {
                 commands.Add(property.Name);
@@ -254,7 +254,7 @@ public class Phone
             {
                 foreach (var inner in Properties(value))
                 {
-                    PrintValue(screen, property.Name + "." + inner.Name, inner.GetValue(value));
+                    PrintValue(screen, property.Name + "." + inner.Name, Get(inner, value));
                 }
             }
             else
@@ -265,6 +265,18 @@ public class Phone
         if (commands.Count > 0)
         {
             screen.WriteLine("  commands: " + string.Join(", ", commands));
+        }
+    }
+
+    static object Get(PropertyInfo property, object model)
+    {
+        try
+        {
+            return property.GetValue(model);
+        }
+        catch (TargetInvocationException)
+        {
+            return null;
         }
     }
 
