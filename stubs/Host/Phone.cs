@@ -98,7 +98,6 @@ public class Phone
     /// <summary>The user's session: each typed line acts on the page shown, until the input ends.</summary>
     public void Run(TextReader input, bool echo)
     {
-        Run(() => { });
         Show(false);
         for (string line; (line = input.ReadLine()) != null;)
         {
