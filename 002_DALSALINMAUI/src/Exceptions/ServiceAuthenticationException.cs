@@ -8,14 +8,13 @@ namespace DALSALIN.MAUI.Exceptions
     /// </summary>
     public class ServiceAuthenticationException : Exception
     {
-        public ServiceAuthenticationException(string content, ErrorResponse errorResponse = null) : base(content)
+        public ServiceAuthenticationException(string content) : base(content)
         {
             Content = content;
-            ErrorResponse = errorResponse;
         }
 
         public string Content { get; }
 
-        public ErrorResponse ErrorResponse { get; }
+        public ErrorResponse ErrorResponse { get; set; }
     }
 }

@@ -15,10 +15,10 @@ namespace DALSALIN.MAUI.Models
 
         public string Channel { get; set; }
 
-        public string CodeGroup { get; set; }
-
         public string Description { get; set; }
 
         public string Note { get; set; }
+
+        public string InteractionDateTime { get; set; }
     }
 }

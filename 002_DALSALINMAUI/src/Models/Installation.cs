@@ -24,5 +24,15 @@ namespace DALSALIN.MAUI.Models
         public DateTime MoveInDateTo { get; set; }
 
         public List<string> MeterNumbers { get; set; }
+
+        public DateTime FutureMoveInDate { get; set; }
+
+        public bool IneligibleForMovein { get; set; }
+
+        public bool FraudExists { get; set; }
+
+        public string BusinessPartnerId { get; set; }
+
+        public DateTime DisconnectDate { get; set; }
     }
 }

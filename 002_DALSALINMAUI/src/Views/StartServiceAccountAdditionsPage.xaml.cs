@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using Microsoft.Maui.Graphics;
-using DALSALIN.MAUI.Resources.Strings;
 using DALSALIN.MAUI.ViewModels;
 
 namespace DALSALIN.MAUI.Views;

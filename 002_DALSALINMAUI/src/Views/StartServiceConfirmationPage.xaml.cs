@@ -1,6 +1,4 @@
 using DALSALIN.MAUI.Enums;
-using DALSALIN.MAUI.Helpers.Extensions;
-using DALSALIN.MAUI.Resources.Strings;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.ViewModels;
 using System;

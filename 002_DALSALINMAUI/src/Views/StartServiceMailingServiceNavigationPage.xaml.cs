@@ -1,5 +1,4 @@
 using DALSALIN.MAUI.Enums;
-using DALSALIN.MAUI.Resources.Localization;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.ViewModels;
 

@@ -4,7 +4,6 @@ namespace DALSALIN.MAUI.Services.UserPreference
     using CommunityToolkit.Mvvm.Messaging;
     using DALSALIN.MAUI.Models;
     using DALSALIN.MAUI.Models.UserPreference;
-    using DALSALIN.MAUI.Resources.Languages;
     using DALSALIN.MAUI.Services.DTO.Request;
     using DALSALIN.MAUI.Services.DTO.Response;
     using DALSALIN.MAUI.Utilities;
