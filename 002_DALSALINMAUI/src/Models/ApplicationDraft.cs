@@ -181,42 +181,42 @@ namespace DALSALIN.MAUI.Models
             {
                 case 2303:  //2303
                 case 2304:  //2304
-                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartService.StartServiceCreatePersonalIdentifierPage));
+                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartServiceCreatePersonalIdentifierPage));
                     break;
                 case 2310: //2310
                 case 2313: //2313
                 case 1014: //1014
-                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartService.StartServiceMailingAddressPage), false);
+                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartServiceMailingAddressPage), false);
                     break;
                 case 2201: //2201
-                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartService.StartServiceServiceAddressPage));
+                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartServiceServiceAddressPage));
                     break;
                 case 2202: //2202
                 case 2203: //2203
-                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartService.LeasedServicesInstallationPage));
+                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.LeasedServicesInstallationPage));
                     break;
                 case 2301:
                 case 2302:
-                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartService.StartServiceLeasedServicesCustomerInformationPage), false);
+                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartServiceLeasedServicesCustomerInformationPage), false);
                     break;
                 case 2402:
-                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartService.StartServiceAccountAdditionsPage));
+                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartServiceAccountAdditionsPage));
                     break;
                 case 2308:
                 case 2309:
-                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartService.StartServiceStartDateRenewablePage));
+                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartServiceStartDateRenewablePage));
                     break;
                 case 1010:
                 case 1011:
                 case 2106:
                 case 2116:
-                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartService.StartServiceCreatePersonalIdentifierPage));
+                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartServiceCreatePersonalIdentifierPage));
                     break;
                 case 2311:
-                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartService.StartServiceMailingServiceNavigationPage), false);
+                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartServiceMailingServiceNavigationPage), false);
                     break;
                 case 2403:
-                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartService.StartServiceSummaryPage));
+                    await App.Locator.NavigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.StartServiceSummaryPage));
                     break;
                 default:
                     break;

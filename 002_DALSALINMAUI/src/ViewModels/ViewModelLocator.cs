@@ -16,7 +16,6 @@ using DALSALIN.MAUI.Services.UserPreference;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Utilities.Interfaces;
 using DALSALIN.MAUI.ViewModels.StopService;
-using DALSALIN.MAUI.ViewModels.SubViewModels;
 
 namespace DALSALIN.MAUI.ViewModels;
 

@@ -5,11 +5,7 @@ using DALSALIN.MAUI.Messages;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
-using DALSALIN.MAUI.Views.MyAccount;
-using DALSALIN.MAUI.Views.Orten;
-using DALSALIN.MAUI.Views.StartService;
 using DALSALIN.MAUI.Views.StopService;
-using DALSALIN.MAUI.Views.TransferService;
 
 namespace DALSALIN.MAUI.Views;
 
