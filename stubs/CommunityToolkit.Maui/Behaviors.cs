@@ -1,6 +1,6 @@
 // Stands in for CommunityToolkit.Maui's behaviours and its XAML namespace: IconTintColorBehavior holds the
 // tint colour, EventToCommandBehavior runs its command when the named event fires, TouchBehavior holds its
-// animation durations.
+// animation durations, MaskedBehavior formats the entry's text to its mask ('X' takes the next character).
 using System.Reflection;
 using System.Windows.Input;
 
@@ -86,5 +86,55 @@ public class TouchBehavior : Behavior<VisualElement>
     {
         get => (int)GetValue(DefaultAnimationDurationProperty);
         set => SetValue(DefaultAnimationDurationProperty, value);
+    }
+}
+
+public class MaskedBehavior : Behavior<InputView>
+{
+    public static readonly BindableProperty MaskProperty =
+        BindableProperty.Create(nameof(Mask), typeof(string), typeof(MaskedBehavior));
+
+    public string Mask
+    {
+        get => (string)GetValue(MaskProperty);
+        set => SetValue(MaskProperty, value);
+    }
+
+    protected override void OnAttachedTo(InputView bindable)
+    {
+        base.OnAttachedTo(bindable);
+        bindable.TextChanged += OnTextChanged;
+    }
+
+    protected override void OnDetachingFrom(InputView bindable)
+    {
+        bindable.TextChanged -= OnTextChanged;
+        base.OnDetachingFrom(bindable);
+    }
+
+    void OnTextChanged(object sender, TextChangedEventArgs e)
+    {
+        if (string.IsNullOrEmpty(Mask) || string.IsNullOrEmpty(e.NewTextValue))
+        {
+            return;
+        }
+
+        var literals = Mask.Where(c => c != 'X').ToHashSet();
+        var chars = new Queue<char>(e.NewTextValue.Where(c => !literals.Contains(c)));
+        var text = new System.Text.StringBuilder();
+        foreach (var m in Mask)
+        {
+            if (chars.Count == 0)
+            {
+                break;
+            }
+
+            text.Append(m == 'X' ? chars.Dequeue() : m);
+        }
+
+        if (text.ToString() != e.NewTextValue)
+        {
+            ((InputView)sender).Text = text.ToString();
+        }
     }
 }

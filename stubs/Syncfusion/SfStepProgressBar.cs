@@ -88,3 +88,10 @@ public class StepTextStyle : Element
     public FontAttributes FontAttributes { get => (FontAttributes)GetValue(FontAttributesProperty); set => SetValue(FontAttributesProperty, value); }
     public string FontFamily { get => (string)GetValue(FontFamilyProperty); set => SetValue(FontFamilyProperty, value); }
 }
+
+public class StepProgressBarItem
+{
+    public string PrimaryText { get; set; }
+
+    public ImageSource ImageSource { get; set; }
+}
