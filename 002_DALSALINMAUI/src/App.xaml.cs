@@ -100,7 +100,7 @@ public partial class App : Microsoft.Maui.Controls.Application
     {
         navigationService.Configure("EmailVerification", typeof(EmailVerification));
         navigationService.Configure("LandingPage", typeof(LandingPage));
-        navigationService.Configure("SignInPage", typeof(SigninPage));
+        navigationService.Configure("SignInPage", typeof(SignInPage));
         navigationService.Configure("OutagesPage", typeof(OutagesPage));
         navigationService.Configure("FAQPage", typeof(FAQPage));
         navigationService.Configure("FAQResultsPage", typeof(FAQResultsPage));

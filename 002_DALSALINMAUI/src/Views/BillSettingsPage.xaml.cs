@@ -7,7 +7,6 @@ using DALSALIN.MAUI.ViewModels;
 /// <summary>
 /// The bill settings page.
 /// </summary>
-[XamlFilePath("Views\\BillSettingsPage.xaml")]
 public partial class BillSettingsPage : BaseContentPage
 {
     BillSettingsViewModel billSettingsViewModel;
