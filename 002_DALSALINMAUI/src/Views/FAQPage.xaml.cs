@@ -1,4 +1,3 @@
-using Prisatix.MAUI.Model.CustomAction;
 using DALSALIN.MAUI.Behaviors;
 using DALSALIN.MAUI.ContentModule;
 using DALSALIN.MAUI.Controls;
