@@ -1,7 +1,6 @@
 using DALSALIN.MAUI.Behaviors.EventToCommand;
 using DALSALIN.MAUI.Exceptions;
 using DALSALIN.MAUI.Models;
-using DALSALIN.MAUI.Resources.Strings;
 using DALSALIN.MAUI.ViewModels;
 
 namespace DALSALIN.MAUI.Views;
