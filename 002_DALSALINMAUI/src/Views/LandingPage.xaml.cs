@@ -8,6 +8,7 @@ using DALSALIN.MAUI.Messages;
 using DALSALIN.MAUI.ViewModels;
 using DALSALIN.MAUI.Helpers;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui.Graphics.Converters;
 
 namespace DALSALIN.MAUI.Views;
 
@@ -169,5 +170,18 @@ public partial class LandingPage : BaseContentPage
         _landingViewModel.SitecoreContent = App.SitecoreContent?.HomePageItem;
         BindingContext = _landingViewModel;
         _landingViewModel.DestinationPage = destinationPage;
+    }
+
+    /// <summary>
+    /// Reached by navigation with the page to open after sign-in.
+    /// </summary>
+    public LandingPage(string destinationPage) : this()
+    {
+        _landingViewModel.DestinationPage = destinationPage;
+    }
+
+    public LandingPage(Models.NavigationInfo navigationInfo) : this(navigationInfo.DestinagePage)
+    {
+        CurrentNavIcon = navigationInfo.SelectedBarIcon;
     }
 }
