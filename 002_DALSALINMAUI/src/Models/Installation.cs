@@ -25,12 +25,14 @@ namespace DALSALIN.MAUI.Models
 
         public List<string> MeterNumbers { get; set; }
 
-        /// <summary>
-        /// When the installation was disconnected, and the business partner it was disconnected
-        /// under; PremiseCheck reads them for a dunning disconnect.
-        /// </summary>
-        public DateTime DisconnectDate { get; set; }
+        public DateTime FutureMoveInDate { get; set; }
+
+        public bool IneligibleForMovein { get; set; }
+
+        public bool FraudExists { get; set; }
 
         public string BusinessPartnerId { get; set; }
+
+        public DateTime DisconnectDate { get; set; }
     }
 }

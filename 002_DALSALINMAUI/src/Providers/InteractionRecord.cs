@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using DALSALIN.MAUI.Interfaces;
@@ -12,7 +13,7 @@ namespace DALSALIN.MAUI.Providers
     /// <summary>
     /// Sends an interaction record through the customer service. The reason id and the note come
     /// from the Constants.InteractionRecord members named like the interaction type, unless the
-    /// record brings its own Note; the tokens fill the note's placeholders in order.
+    /// record brings its own CodeGroup or Note; the tokens fill the note's placeholders in order.
     /// </summary>
     public class InteractionRecord : IInteractionRecord
     {
@@ -35,11 +36,11 @@ namespace DALSALIN.MAUI.Providers
                 BusinessPartnerId = data.BusinessPartnerId ?? credentialsService.BPID,
                 PremiseId = data.PremiseId,
                 BusinessAgreementId = data.BusinessAgreementId,
-                ReasonId = ConstantFor(typeof(Constants.InteractionRecord.ReasonIds), type),
+                ReasonId = data.CodeGroup ?? ConstantFor(typeof(Constants.InteractionRecord.ReasonIds), type),
                 Channel = Constants.InteractionRecord.Channels.Mobile,
-                CodeGroup = data.CodeGroup,
                 Description = data.Description,
-                Note = data.Note ?? (noteTemplate == null ? null : string.Format(noteTemplate, data.Tokens?.Values.ToArray<object>() ?? Array.Empty<object>()))
+                Note = data.Note ?? (noteTemplate == null ? null : string.Format(noteTemplate, data.Tokens?.Values.ToArray<object>() ?? Array.Empty<object>())),
+                InteractionDateTime = DateTime.Now.ToString(Constants.DateTimeFormatInteractionRecord, CultureInfo.InvariantCulture)
             };
 
             return await customerService.CreateCustomerInteractionAsync(request);

@@ -1,6 +1,4 @@
 using DALSALIN.MAUI.Enums;
-using DALSALIN.MAUI.Helpers.Extensions;
-using DALSALIN.MAUI.Resources.Strings;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.ViewModels;
 using System;
@@ -8,7 +6,6 @@ using System.Collections.Generic;
 
 namespace DALSALIN.MAUI.Views
 {
-    [XamlFilePath("Views\\StartService\\StartServiceConfirmationPage.xaml")]
     public partial class StartServiceConfirmationPage : BaseContentPage
     {
         private StartServiceConfirmationPageViewModel startServiceConfirmationPageViewModel;
