@@ -9,8 +9,8 @@ using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO.Response;
+using DALSALIN.MAUI.Views;
 using System.Web;
-using Polly;
 
 namespace DALSALIN.MAUI.ViewModels
 {
@@ -478,7 +478,7 @@ namespace DALSALIN.MAUI.ViewModels
                 BillInfoMapper orderInfo = new BillInfoMapper();
                 orderInfo.AccountNumber = AccountNumber;
                 orderInfo.BillType = BillViewType.None;
-                await navigationService.NavigateToAsync(nameof(PDFView), data: orderInfo);
+                await navigationService.NavigateToAsync(nameof(PDFView), parameter: orderInfo);
             }
             catch (Exception ex)
             {
@@ -1339,7 +1339,7 @@ namespace DALSALIN.MAUI.ViewModels
 
         public async Task NavigateToPDFViewScreenAsync(BillInfoMapper billInfoObject)
         {
-            await navigationService.NavigateToAsync(nameof(PDFView), data: billInfoObject);
+            await navigationService.NavigateToAsync(nameof(PDFView), parameter: billInfoObject);
         }
     }
 }

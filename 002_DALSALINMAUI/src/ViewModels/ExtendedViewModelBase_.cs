@@ -139,7 +139,7 @@ namespace DALSALIN.MAUI.ViewModels
         /// <param name="title">Title</param>
         /// <param name="buttonTitle">ButtonText</param>
         /// <param name="callback">Callback action</param>
-        public async Task ShowAlertDialog(string mesage, string title = "", string buttonTitle = "", Action callback = null)
+        public async Task ShowAlertDialog(string mesage = "", string title = "", string buttonTitle = "", Action callback = null)
         {
             // Check for default title
             if (string.IsNullOrEmpty(title))
@@ -165,7 +165,7 @@ namespace DALSALIN.MAUI.ViewModels
         /// <param name="buttonConfirmText">ButtonConfirmText</param>
         /// <param name="buttonCancelText">ButtonCancelToText</param>
         /// <param name="callback">Callback action</param>
-        public async Task ShowAlertDialog(string mesage, string buttonConfirmText, string buttonCancelText, string title = "", Action<bool> callback = null)
+        public async Task ShowAlertDialog(string mesage, string buttonConfirmText, string buttonCancelText, string title, Action<bool> callback = null)
         {
             // Check for default title
             if (string.IsNullOrEmpty(title))

@@ -315,7 +315,7 @@ namespace DALSALIN.MAUI.ViewModels
             // details captured during the stop half and goes straight to the premise check.
             if (StartServiceManager.Instance.Workflow != WorkflowType.Move)
             {
-                await this.navigationService.NavigateToAsync("StartServiceLeasedServicesCustomerInformationPage", isAccountTabLocked: false);
+                await this.navigationService.NavigateToAsync("StartServiceLeasedServicesCustomerInformationPage", false);
             }
             else
             {

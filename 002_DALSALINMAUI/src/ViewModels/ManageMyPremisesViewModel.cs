@@ -800,7 +800,7 @@ namespace DALSALIN.MAUI.ViewModels
                             // Customer Service rather than into the flow.
                             if (CustomerProfileInfo is not null && !CustomerProfileInfo.FraudCheck)
                             {
-                                var contractItemsResponse = await accountService.GetContractItems(this.ObjmanagePremises.AccountNumber, credentialsService.AuthToken, usecache: false);
+                                var contractItemsResponse = await accountService.GetContractItems(this.ObjmanagePremises.AccountNumber, credentialsService.AuthToken, useCache: false);
                                 List<ContractItem> contractItemList = contractItemsResponse?.contractItems?.ToList();
 
                                 if (contractItemList != null && contractItemList.Count > 0)
@@ -808,7 +808,7 @@ namespace DALSALIN.MAUI.ViewModels
                                     // The installations are fetched for the first contract item's
                                     // premise only. They are kept in PremiseInstallations for
                                     // InitializeStopServiceManager.
-                                    PremiseInstallations = await installationService.GetPremiseInstallations(premise_id: contractItemList.FirstOrDefault().PremiseID);
+                                    PremiseInstallations = await installationService.GetPremiseInstallations(premiseId: contractItemList.FirstOrDefault().PremiseID);
                                     var premiseErrors = premiseCheck.PerformMoveOutPremiseCheck(accountModel, PremiseInstallations.Installations, contractItemList);
                                     if (premiseErrors.Count > 0)
                                     {
@@ -852,12 +852,12 @@ namespace DALSALIN.MAUI.ViewModels
                             var accountModel = this.Accounts.Where(x => x.AccountNumber == this.objmanagePremises.AccountNumber).First();
                             if (CustomerProfileInfo is not null && !CustomerProfileInfo.FraudCheck)
                             {
-                                var contractItemsResponse = await accountService.GetContractItems(this.ObjmanagePremises.AccountNumber, credentialsService.AuthToken, usecache: false);
+                                var contractItemsResponse = await accountService.GetContractItems(this.ObjmanagePremises.AccountNumber, credentialsService.AuthToken, useCache: false);
                                 List<ContractItem> contractItemList = contractItemsResponse?.contractItems?.ToList();
 
                                 if (contractItemList != null && contractItemList.Count > 0)
                                 {
-                                    PremiseInstallations = await installationService.GetPremiseInstallations(premise_id: contractItemList.FirstOrDefault().PremiseID);
+                                    PremiseInstallations = await installationService.GetPremiseInstallations(premiseId: contractItemList.FirstOrDefault().PremiseID);
                                     var premiseErrors = premiseCheck.PerformMoveOutPremiseCheck(accountModel, PremiseInstallations.Installations, contractItemList);
                                     if (premiseErrors.Count > 0)
                                     {
@@ -902,7 +902,7 @@ namespace DALSALIN.MAUI.ViewModels
                         try
                         {
                             IsActivityInProgress = true;
-                            var contractItemsResponse = await accountService.GetContractItems(this.ObjmanagePremises.AccountNumber, credentialsService.AuthToken, usecache: false);
+                            var contractItemsResponse = await accountService.GetContractItems(this.ObjmanagePremises.AccountNumber, credentialsService.AuthToken, useCache: false);
                             var contractItemList = contractItemsResponse?.contractItems?.ToList();
                             // The count is read without a null check. A null contract list throws
                             // here and is reported by the catch.

@@ -7,6 +7,7 @@ using DALSALIN.MAUI.FeatureToggle;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Messages;
 using DALSALIN.MAUI.Models;
+using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO.Request;
 using DALSALIN.MAUI.Services.DTO.Response;

@@ -1,5 +1,6 @@
 using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Interfaces;
+using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Utilities;
 using System;
 using System.Threading.Tasks;

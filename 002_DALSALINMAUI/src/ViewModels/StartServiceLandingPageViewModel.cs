@@ -195,7 +195,7 @@ public class StartServiceLandingPageViewModel : ExtendedViewModelBase
             App.Locator.CreateAccountCredentialsViewModel.ResetContents();
             App.Locator.CreateAccountIdentityVM.ResetContents();
             
-            await navigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.Create_Account.CreateAccountPage), nameof(DALSALIN.MAUI.Views.ManageMyPremisesPage));
+            await navigationService.NavigateToAsync(nameof(DALSALIN.MAUI.Views.CreateAccountPage), nameof(DALSALIN.MAUI.Views.ManageMyPremisesPage));
         }
         catch (Exception ex)
         {

@@ -5,6 +5,8 @@ using DALSALIN.MAUI.Models.Sitecore;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
+using DALSALIN.MAUI.Views;
+using DALSALIN.MAUI.Views.StopService;
 using System.Windows.Input;
 using static DALSALIN.MAUI.ViewModels.StartServiceServiceAddressViewModel;
 

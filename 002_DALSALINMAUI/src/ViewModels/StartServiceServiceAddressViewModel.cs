@@ -7,6 +7,7 @@ using DALSALIN.MAUI.Models.Sitecore;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
+using DALSALIN.MAUI.Views;
 using DALSALIN.MAUI.Validations;
 using DALSALIN.MAUI.Validations.Common;
 using System;

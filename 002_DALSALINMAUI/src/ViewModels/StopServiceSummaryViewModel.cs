@@ -422,7 +422,7 @@ public class StopServiceSummaryViewModel : ExtendedViewModelBase
     /// This method is async void, so nothing awaits it. Every exception must be caught here, or it
     /// would escape to the synchronization context.
     /// </summary>
-    public async void OnLoadAsync()
+    public async Task OnLoadAsync()
     {
         try
         {

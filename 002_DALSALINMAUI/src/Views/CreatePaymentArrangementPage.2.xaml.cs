@@ -19,11 +19,31 @@ public partial class CreatePaymentArrangementPage : BaseContentPage
     }
 
     /// <summary>
-    /// Reached from the bill with its ArrangementModel; the view model loads the account and the
-    /// eligibility itself when the page appears.
+    /// Reached from the bill with its ArrangementModel, whose statement the balance view shows.
     /// </summary>
     public CreatePaymentArrangementPage(Models.ArrangementModel arrangementModel) : this()
     {
+        createPaymentArrangementViewModel.PAAccountBalanceViewModel = new ViewModels.PAAccountBalanceViewModel(App.Locator.NavigationService)
+        {
+            CanMakePaymentButtonVisible = true,
+            DueAmount = arrangementModel.StatementDetails.statementAmount,
+            DueDate = Convert.ToString(arrangementModel.StatementDetails.statementDueDate),
+            MissedBillAlert = Resx.AppResources.DueAmountPaymentMissingWarning,
+        };
+        PAAccountBalanceView.BindingContext = createPaymentArrangementViewModel.PAAccountBalanceViewModel;
+        BindableLayout.SetItemTemplate(installmentsLayout, CreateInstallmentItemTemplate());
+        UpdateTintColorBehavior();
+    }
+
+    /// <summary>
+    /// A date chosen in an installment row recomputes the date ranges of the installments.
+    /// </summary>
+    void picDateSelection_Unfocused(object sender, FocusEventArgs e)
+    {
+        if ((sender as BindableObject)?.BindingContext is Models.PaymentArrangementDetails installment)
+        {
+            createPaymentArrangementViewModel.RecalculateDueDates(installment.SelectedDate, createPaymentArrangementViewModel.PaymentInstallments.IndexOf(installment));
+        }
     }
 
     protected override async void OnAppearing()

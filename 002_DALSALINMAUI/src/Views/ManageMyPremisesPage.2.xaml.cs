@@ -14,6 +14,8 @@ public partial class ManageMyPremisesPage : BaseContentPage
     public ManageMyPremisesPage()
 	{
         InitializeComponent();
+        BindingContext = App.Locator.ManageMyPremisesViewModel;
+        BindableLayout.SetItemTemplate(stackpremisesmodels, CreatePremisesItemTemplate());
     }
     #endregion
 

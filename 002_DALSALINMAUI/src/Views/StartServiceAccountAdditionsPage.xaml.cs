@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using Microsoft.Maui.Graphics;
 using DALSALIN.MAUI.ViewModels;
 

@@ -23,7 +23,7 @@ namespace DALSALIN.MAUI.Interfaces.ViewModels
         /// <param name="currentPageViewModel"></param>
         /// <param name="currentSelectedAccount"></param>
         /// <returns></returns>
-        Task CurrentPageOnAppearingAsync(ExtendedViewModelBase currentPageViewModel, AccountInfo currentSelectedAccount);
+        Task CurrentPageOnAppearingAsync(ExtendedViewModelBase currentPageViewModel, AccountInfo currentSelectedAccount = null);
 
         
         /// <summary>

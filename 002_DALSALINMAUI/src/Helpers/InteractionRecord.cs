@@ -5,10 +5,11 @@ using System.Threading.Tasks;
 using DALSALIN.MAUI.Interfaces;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Models.Account;
+using DALSALIN.MAUI.Providers;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
 
-namespace DALSALIN.MAUI.Providers
+namespace DALSALIN.MAUI.Helpers
 {
     /// <summary>
     /// Sends an interaction record through the customer service. The reason id and the note come
