@@ -19,6 +19,13 @@ public class OutagesNotificationManager : IOutagesNotificationManager
 {
     private readonly IOutageService _outageService;
     private readonly IAppManager _appManager;
+
+    public OutagesNotificationManager(IOutageService outageService, IAppManager appManager)
+    {
+        _outageService = outageService;
+        _appManager = appManager;
+    }
+
     public async Task Initialize()
     {
         await CheckWhetherCustomerNavigatingThrougSpecificContractAndProceed();
