@@ -173,7 +173,7 @@ public class Phone
         PropertyInfo property = null;
         for (int n = 0; n < names.Length && target != null; n++)
         {
-            property = target.GetType().GetProperty(names[n], BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            property = Property(target, names[n]);
             if (n < names.Length - 1)
             {
                 target = property?.GetValue(target);
@@ -193,7 +193,7 @@ public class Phone
     void RunCommand(string name, string parameter)
     {
         var model = CurrentPage?.BindingContext;
-        var command = model?.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(model) as ICommand;
+        var command = Property(model, name)?.GetValue(model) as ICommand;
         if (command == null)
         {
             Print("(no such command: " + name + ")");
@@ -281,7 +281,20 @@ public class Phone
 
     static IEnumerable<PropertyInfo> Properties(object model) =>
         model.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-            .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly == model.GetType().Assembly);
+            .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly == model.GetType().Assembly && Property(model, p.Name).DeclaringType == p.DeclaringType);
+
+    /// <summary>The property of that name; where a view model hides its base's (new), its own.</summary>
+    static PropertyInfo Property(object target, string name)
+    {
+        for (var type = target?.GetType(); type != null; type = type.BaseType)
+        {
+            if (type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase | BindingFlags.DeclaredOnly) is { } property)
+            {
+                return property;
+            }
+        }
+        return null;
+    }
 
     static void PrintValue(TextWriter screen, string name, object value)
     {
