@@ -164,7 +164,7 @@ public static partial class Api
                 new
                 {
                     PremiseID = (long)J.D(a["premiseId"]), SecDepositAmt = 0m, BusinessAgreementID = J.S(a["ContractAccountId"]),
-                    AllowMODteFrom = J.Day(DateTime.Today), AllowMODteTo = J.Day(DateTime.Today.AddDays(60)),
+                    AllowMODteFrom = J.Day(DateTime.Today), AllowMODteTo = J.Day(DateTime.Today.AddDays(30)),
                     AllowMIDteFrom = J.Day(DateTime.Today), AllowMIDteTo = J.Day(DateTime.Today.AddDays(60))
                 }
             }
@@ -333,7 +333,7 @@ public static partial class Api
     }
 
     static readonly (string Type, string[] Channels)[] PreferenceKinds =
-        [("UOUTAGE", ["EMAIL", "SMS", "CALLME", "PUSH"]), ("ACCTSERV", ["SMS", "PUSH"]), ("USGALT", ["EMAIL", "SMS"]), ("BILLING", ["EMAIL", "SMS"])];
+        [("UOUTAGE", ["EMAIL", "SMS", "CALLME", "PUSH"]), ("ACCTSERV", ["SMS", "PUSH"]), ("USGALT", ["EMAIL", "SMS"]), ("BILLING", ["EMAIL", "SMS"]), ("PROMO", ["EMAIL"])];
 
     /// <summary>Every preference of the account; the sets are made on first use, only outage email on.</summary>
     static IEnumerable<JsonObject> Preferences(JsonObject a)

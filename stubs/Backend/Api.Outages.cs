@@ -164,7 +164,7 @@ public static partial class Api
                 premises = s.AccountsOf(r.User).Select(a => new
                 {
                     serviceAddress = s.Premise((long)J.D(a["premiseId"]))["ServiceAddress"], installationAccountNumber = J.S(a["ContractAccountId"]),
-                    contractAccountStartDate = J.S(a["StartDate"]), contractAccountEndDate = J.S(a["StopDate"])
+                    contractAccountStartDate = J.T(a["StartDate"])?.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), contractAccountEndDate = J.T(a["StopDate"])?.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)
                 })
             }));
 
@@ -222,7 +222,9 @@ public static partial class Api
                 return Fail(400, "Please choose the installations to start.");
             if (Occupied(p) && !s.All("accounts").Any(a => J.D(a["premiseId"]) == J.D(p["PremiseId"]) && J.S(a["ContractAccountId"]) == J.S(b["transferContractAccountId"])))
                 return Fail(400, "This address already has active service.");
-            if (J.T(b["moveInDate"]) is not { } start || start.Date < DateTime.Today || !Workday(start.Date))
+            // A crew reconnects a disconnected installation, on business days only.
+            var disconnected = J.A(p["Installations"]).Any(i => installationIds.Contains(J.D(i["InstallationId"])) && !string.IsNullOrEmpty(J.S(i["DisconnectStatus"])));
+            if (J.T(b["moveInDate"]) is not { } start || start.Date < DateTime.Today || disconnected && !Workday(start.Date))
                 return Fail(400, "Please choose a business day from today on.");
             var id = s.NextId(200000000100);
             var deposit = s.AccountsOf(r.User).Any(a => Status(a) == "Active") ? 0m : 150m;

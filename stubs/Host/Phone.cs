@@ -153,6 +153,9 @@ public class Phone
                 break;
             case "show":
                 break;
+            case "tap":
+                Tap(rest);
+                break;
             default:
                 if (line.IndexOf('=') is var eq and > 0)
                 {
@@ -173,10 +176,13 @@ public class Phone
         PropertyInfo property = null;
         for (int n = 0; n < names.Length && target != null; n++)
         {
-            property = Property(target, names[n]);
+            // "Items[2]" names the third item of a list value, as a row of it shown on the page.
+            var item = names[n].Split('[', ']');
+            property = Property(target, item[0]);
             if (n < names.Length - 1)
             {
                 target = property?.GetValue(target);
+                target = item.Length > 1 ? (target as System.Collections.IList)?[int.Parse(item[1])] : target;
             }
         }
         if (property?.CanWrite != true)
@@ -207,6 +213,66 @@ public class Phone
             command.Execute(parameter);
         }
     }
+
+    /// <summary>
+    /// Taps the element shown whose AutomationId or x:Name is given (the n-th one, from 0, where rows
+    /// repeat it; in a list, its n-th row): a button is clicked, a radio button checked, a check box
+    /// or switch turned, else the tap gestures on it or within it fire.
+    /// </summary>
+    void Tap(string text)
+    {
+        var words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var index = words.Length > 1 ? int.Parse(words[1]) : 0;
+        var named = Shown(CurrentPage).Where(e => e.AutomationId == words.FirstOrDefault() || e.StyleId == words.FirstOrDefault()).ToList();
+        var element = named.FirstOrDefault() is ListView ? named[0] : named.ElementAtOrDefault(index);
+        if (element == null || !element.IsEnabled)
+        {
+            Print($"({text} {(element == null ? "is not shown" : "can't be tapped now")})");
+            return;
+        }
+        switch (element)
+        {
+            case Button button:
+                ((IButtonController)button).SendClicked();
+                break;
+            case RadioButton radio:
+                radio.IsChecked = true;
+                break;
+            case CheckBox box:
+                box.IsChecked = !box.IsChecked;
+                break;
+            case Switch toggle:
+                toggle.IsToggled = !toggle.IsToggled;
+                break;
+            case ListView list:
+                var cell = ((ITemplatedItemsView<Cell>)list).TemplatedItems[index];
+                Gestures((cell as ViewCell)?.View);
+                list.NotifyRowTapped(index, cell);
+                break;
+            default:
+                Gestures(element);
+                break;
+        }
+    }
+
+    /// <summary>Fires the tap gestures of the first element shown, from the one given inward, that has any.</summary>
+    static void Gestures(VisualElement element)
+    {
+        var view = element == null ? null : Shown(element).OfType<View>().FirstOrDefault(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+        foreach (var tap in view?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList() ?? [])
+        {
+            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tap, [view, null]);
+        }
+    }
+
+    /// <summary>The elements of a page that are shown, in the order of its visual tree.</summary>
+    static IEnumerable<VisualElement> Shown(Element element) =>
+        element is VisualElement { IsVisible: false } ? [] : Children(element).SelectMany(Shown).Prepend(element as VisualElement).Where(e => e != null);
+
+    /// <summary>An element's children; a list view's are its rows, made as the screen shows them.</summary>
+    static IEnumerable<Element> Children(Element element) => element is ListView list
+        ? ((ITemplatedItemsView<Cell>)list).TemplatedItems.OfType<ViewCell>().Select(cell => cell.View)
+        : ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>();
 
     /// <summary>
     /// Prints the page shown with its view model's values that are set, its commands and the dialog
@@ -380,6 +446,19 @@ public class Phone
         };
         handler.SetMauiContext(context);
         element.Handler = handler;
+        foreach (var scroll in (element as Page)?.GetVisualTreeDescendants().OfType<ScrollView>() ?? [])
+        {
+            scroll.Handler = new ScrollHandler();
+        }
+    }
+
+    /// <summary>A page's scroll view: it scrolls where the app asks at once.</summary>
+    class ScrollHandler() : ViewHandler<IScrollView, object>(new PropertyMapper<IScrollView, ScrollHandler>(), new CommandMapper<IScrollView, ScrollHandler>
+    {
+        [nameof(IScrollView.RequestScrollTo)] = (handler, view, request) => view.ScrollFinished(),
+    })
+    {
+        protected override object CreatePlatformView() => new();
     }
 
     class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>())

@@ -14,6 +14,15 @@ public partial class ManageMyPremisesPage : BaseContentPage
 
     void gobtn_Clicked(object sender, EventArgs e)
     {
-        App.Locator.ManageMyPremisesViewModel.GoCommand.Execute(((Button)sender).CommandParameter);
+        // The row's premise goes to the view model as the chosen action on that premise.
+        var premises = (ViewModels.ManageMyPremisesViewModel.Premises)((Button)sender).CommandParameter;
+        App.Locator.ManageMyPremisesViewModel.GoCommand.Execute(new Models.ManagePremises
+        {
+            ServiceAddress = premises.Premisesaddress + " " + premises.CityandZip,
+            ServiceAddressValue = premises.ServiceAddress,
+            AccountNumber = premises.InstallaccountNumber,
+            SelectedPickerItem = premises.SelectedAction,
+            MoveInDate = premises.MoveInDate
+        });
     }
 }
