@@ -263,7 +263,8 @@ public static partial class Api
             var date = J.T(r.Body?["newMoveInDate"])?.Date;
             if (a is null || J.T(a["StartDate"]) <= DateTime.Today)
                 return Ok(new { success = false, statusMessage = a is null ? "We couldn't find that account." : "Service has already started." });
-            if (date is null || date < DateTime.Today || !Workday(date.Value))
+            var disconnected = J.A(s.Premise((long)J.D(a["premiseId"]))["Installations"]).Any(i => !string.IsNullOrEmpty(J.S(i["DisconnectStatus"])));
+            if (date is null || date < DateTime.Today || disconnected && !Workday(date.Value))
                 return Ok(new { success = false, statusMessage = "Please choose a business day from today on." });
             a["StartDate"] = J.Day(date.Value);
             return Ok(new { success = true, statusMessage = $"Your service will start on {date:MM/dd/yyyy}." });

@@ -22,7 +22,8 @@ public partial class ManageMyPremisesPage : BaseContentPage
             ServiceAddressValue = premises.ServiceAddress,
             AccountNumber = premises.InstallaccountNumber,
             SelectedPickerItem = premises.SelectedAction,
-            MoveInDate = premises.MoveInDate
+            // A pending start's row shows "Move in Date: " before the date; the change page reads the date alone.
+            MoveInDate = premises.MoveInDate?.Replace("Move in Date: ", "")
         });
     }
 }

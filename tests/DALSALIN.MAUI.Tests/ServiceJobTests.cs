@@ -1,0 +1,128 @@
+using System.Text.Json.Nodes;
+using DALSALIN.Backend;
+using DALSALIN.MAUI.Resx;
+using DALSALIN.MAUI.Views;
+using DALSALIN.MAUI.Views.StopService;
+
+namespace DALSALIN.MAUI.Tests;
+
+/// <summary>
+/// Start, stop and move service as a customer does them: from the guest landing, signed in as jdoe,
+/// through Manage My Premises and each flow's pages to its confirmation and the server's record.
+/// </summary>
+public class ServiceJobTests : IAsyncLifetime
+{
+    static readonly string[] ManagePremises =
+    [
+        "NavigateToUnauthenticatedStartMoveStopCommand", "StartServiceCommand", "IsOnlineAccount = true", "StartServiceCommand",
+        "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn"
+    ];
+
+    /// <summary>From Manage My Premises to the chosen address of 1502 Maple Ave, as a tenant.</summary>
+    static readonly string[] ServiceAddress =
+    [
+        "TapStartServiceCommand", "tap grdTenant_AutoId", "VerifyAddressCommand",
+        "Line1.Value = 1502 Maple", "City.Value = Seattle", "ZipCode.Value = 98101", "ValidateCommand", "tap ServiceAddressListAID 0"
+    ];
+
+    private Backend.Backend backend;
+
+    public async Task InitializeAsync() => backend = await Backend.Backend.StartAsync();
+
+    public async Task DisposeAsync() => await backend.DisposeAsync();
+
+    static string[] Lines(params IEnumerable<string>[] parts) => [.. ManagePremises, .. parts.SelectMany(p => p)];
+
+    JsonArray Drafts => backend.Store.Customer("1000001")["drafts"]?.AsArray() ?? [];
+
+    /// <summary>Gives jdoe a start of service at 1502 Maple Ave ten days from now: the third premise row.</summary>
+    JsonObject PendingStart()
+    {
+        var pending = backend.Store.Account("200000000012").DeepClone().AsObject();
+        pending["ContractAccountId"] = 200000000099;
+        pending["premiseId"] = 3000006;
+        pending["StartDate"] = J.Day(DateTime.Today.AddDays(10));
+        backend.Store.List("accounts").Add(pending);
+        return pending;
+    }
+
+    [Fact]
+    public void AGuestWithAnOnlineAccountSignsInToManageMyPremisesWhereGoWaitsForAnAction()
+    {
+        var transcript = NewProcess.Transcript(backend, [.. ManagePremises, "tap GO_AutoId"]);
+
+        Assert.Contains("page: ManageMyPremisesPage", transcript);
+        Assert.EndsWith("(GO_AutoId can't be tapped now)", transcript.TrimEnd());
+    }
+
+    [Fact]
+    public void StartingServiceOpensAnAccountAtTheNewAddress()
+    {
+        Assert.Equal(nameof(StartServiceConfirmationPage), NewProcess.Session(backend, true, Lines(ServiceAddress,
+        [
+            "NextButtonCommand", "OnNextCommand", "OnNextCommand", "PersonalIdentifierNumber.Value = 04/12/1985", "NextStartService",
+            "SubmitStartDateAndRenewable", "tap keepAccount", "GoTodifferentNavigationScreen", "NextBtnTapped", "OnTapSubmit"
+        ])));
+
+        var account = backend.Store.All("accounts").Single(a => J.D(a["premiseId"]) == 3000006);
+        Assert.Equal(("1000001", J.Day(DateTime.Today)), (J.S(account["bpId"]), J.S(account["StartDate"])));
+    }
+
+    [Theory]
+    [InlineData("tap ResumeApplication_AutoId", "", nameof(StartServiceServiceAddressPage), 1)]
+    [InlineData("tap DeleteApplication_AutoId", "answer Delete", nameof(ManageApplicationsPage), 0)]
+    public void AnApplicationSavedForLaterIsResumedOrDeleted(string tap, string answer, string page, int drafts)
+    {
+        Assert.Equal(page, NewProcess.Session(backend, true, Lines(ServiceAddress, ["SaveForLaterCommand", "answer Close", tap, answer])));
+        Assert.Equal(drafts, Drafts.Count);
+    }
+
+    [Theory]
+    [InlineData("Stop Service", "", nameof(StopServiceConfirmSummaryPage))]
+    [InlineData("Move Service", "OnStartServiceFlowCommmand", nameof(TenantOwnerPage))]
+    public void StoppingOrMovingServiceSchedulesTheStop(string action, string then, string page)
+    {
+        var stop = DateTime.Today.AddDays(7);
+
+        Assert.Equal(page, NewProcess.Session(backend, true, Lines(
+        [
+            $"PremisesModels[0].SelectedAction = {action}", "tap GO_AutoId", "OnTapNext", $"SelectedStopDate = {J.Day(stop)}", "OnTapNext",
+            "OnNextCommand", "tap keepAccount", "GoTodifferentNavigationScreen", "tap StopServiceSubmitAID", then
+        ])));
+        Assert.Equal(J.Day(stop), J.S(backend.Store.Account("200000000011")["StopDate"]));
+    }
+
+    [Fact]
+    public void ChangingAPendingStartMovesItsDate()
+    {
+        var pending = PendingStart();
+
+        Assert.Equal(nameof(ChangeStartServiceDateConfirmationPage), NewProcess.Session(backend, true, Lines(
+            ["PremisesModels[2].SelectedAction = Change Start Service Request", "tap GO_AutoId 2", "tap ChangeDateSubmitAuto_ID"])));
+        Assert.Equal(J.Day(DateTime.Today), J.S(pending["StartDate"]));
+    }
+
+    [Fact]
+    public void CancellingAPendingStartRemovesItsAccount()
+    {
+        PendingStart();
+
+        Assert.Equal(nameof(CanelStartServiceConfirmationPage), NewProcess.Session(backend, true, Lines(
+            ["PremisesModels[2].SelectedAction = Cancel Start Service Request", "tap GO_AutoId 2", "tap CancelConfirmAuto_ID"])));
+        Assert.Null(backend.Store.Account("200000000099"));
+    }
+
+    [Fact]
+    public void AWrongPersonalIdentifierMayBeRetriedOnceThenEndsTheStart()
+    {
+        var transcript = NewProcess.Transcript(backend, Lines(ServiceAddress,
+        [
+            "NextButtonCommand", "OnNextCommand", "OnNextCommand", "PersonalIdentifierNumber.Value = 01/01/1990", "NextStartService",
+            "answer OK", "NextStartService", "answer OK"
+        ]));
+
+        Assert.Contains(AppResources.PIChallengeFirstTimeFailureMessage, transcript);
+        Assert.Contains(AppResources.PIChallengeSecondTimeFailureMessage, transcript);
+        Assert.StartsWith("page: ManageMyPremisesPage", transcript[transcript.LastIndexOf("page: ")..]);
+    }
+}
