@@ -2,11 +2,13 @@
 // NotImplementedInReferenceAssemblyException: its main thread (Dispatcher, MainThread, await) and the
 // device services the app calls (Preferences, SecureStorage, Connectivity, AppInfo, DeviceInfo,
 // DeviceDisplay, Launcher, Browser, Geolocation, Geocoding, FileSystem, PhoneDialer, Email), kept in
-// memory and installed through the internal SetDefault / SetCurrent that MAUI's platforms call.
+// memory and installed through the internal SetDefault / SetCurrent that MAUI's platforms call, and
+// the platform's named font sizes (Android's), which XAML's FontSize="Large" reads.
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Reflection;
 using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.ApplicationModel.Communication;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Devices.Sensors;
@@ -132,7 +134,7 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
 
 /// <summary>The device: its settings, storage, network, location and the apps it opens, in memory.</summary>
 public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDeviceInfo, IDeviceDisplay, ILauncher, IBrowser,
-    IGeolocation, IGeocoding, IFileSystem, IPhoneDialer, IEmail
+    IGeolocation, IGeocoding, IFileSystem, IPhoneDialer, IEmail, IFontNamedSizeService
 {
     readonly ConcurrentDictionary<string, object> preferences = new();
     readonly ConcurrentDictionary<string, string> secureStorage = new();
@@ -158,7 +160,19 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
         {
             Call(type, type.GetMethod("SetDefault", BindingFlags.Static | BindingFlags.NonPublic) != null ? "SetDefault" : "SetCurrent", this);
         }
+        DependencyService.RegisterSingleton<IFontNamedSizeService>(this);
     }
+
+    public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+    {
+        NamedSize.Micro => 10,
+        NamedSize.Caption => 12,
+        NamedSize.Body or NamedSize.Subtitle => 16,
+        NamedSize.Medium => 17,
+        NamedSize.Large => 22,
+        NamedSize.Title => 24,
+        _ => 14,
+    };
 
     static void Call(Type type, string name, params object[] args) =>
         type.GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args);

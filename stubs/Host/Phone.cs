@@ -1,5 +1,6 @@
-// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the window and
-// its pages a MauiContext (pages then show alerts, NavigationPage pushes and pops, modals open), the
+// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the app, its
+// window and pages a MauiContext (pages then show alerts, NavigationPage pushes and pops, modals open,
+// views animate before they are shown), the
 // alerts, action sheets, prompts, toasts and the biometric prompt are printed and answered from typed
 // lines, and the lines also set bound values, run commands, go back, sleep and resume the app.
 using System.Globalization;
@@ -80,7 +81,9 @@ public class Phone
         {
             var app = createMauiApp();
             context = new MauiContext(new Services(app.Services, this));
-            Window = (Window)app.Services.GetRequiredService<IApplication>().CreateWindow(new ActivationState(context));
+            var application = app.Services.GetRequiredService<IApplication>();
+            Attach(application);
+            Window = (Window)application.CreateWindow(new ActivationState(context));
             Window.ModalPushing += (_, e) => Attach(e.Modal);
             Attach(Window);
             ((IWindow)Window).Created();
@@ -365,7 +368,7 @@ public class Phone
 
     static bool Same(string answer, string button) => button != null && string.Equals(answer, button, StringComparison.OrdinalIgnoreCase);
 
-    /// <summary>Gives an element shown on the screen its handler (a window, a page, a navigation page).</summary>
+    /// <summary>Gives an element shown on the screen its handler (the app, a window, a page, a navigation page).</summary>
     void Attach(IElement element)
     {
         if (element == null || element.Handler != null)
@@ -376,6 +379,7 @@ public class Phone
         {
             IWindow => new WindowHandler(this),
             IStackNavigationView => new NavigationHandler(this),
+            IApplication => new ApplicationHandler(),
             _ => new PageHandler(),
         };
         handler.SetMauiContext(context);
@@ -385,6 +389,11 @@ public class Phone
     class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>())
     {
         protected override object CreatePlatformView() => new();
+    }
+
+    class ApplicationHandler() : ElementHandler<IApplication, object>(new PropertyMapper<IApplication, ApplicationHandler>())
+    {
+        protected override object CreatePlatformElement() => new();
     }
 
     class WindowHandler(Phone phone) : ElementHandler<IWindow, object>(new PropertyMapper<IWindow, WindowHandler>
