@@ -66,7 +66,7 @@ public partial class CreatePaymentArrangementPage : BaseContentPage
         {
             Images_IconsRef_ImagePayment_AutoId.Behaviors.Add(new IconTintColorBehavior
             {
-                TintColor = (Color)Application.Current.MainPage.Resources["MyIconsCalendarIconManagePaymentArrangementBackground"]
+                TintColor = (Color)Application.Current.Resources["MyIconsCalendarIconManagePaymentArrangementBackground"]
             });
         }
     }

@@ -12,6 +12,11 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            if (value is double balance && balance == double.MinValue)
+            {
+                // The view models' mark of a balance that is cleared or not loaded yet.
+                return string.Empty;
+            }
             if (value is double || value is decimal || value is float || value is int || value is long)
             {
                 decimal amount = System.Convert.ToDecimal(value);

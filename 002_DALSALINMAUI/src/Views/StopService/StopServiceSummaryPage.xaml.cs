@@ -19,5 +19,12 @@ namespace DALSALIN.MAUI.Views.StopService
             // and any exception are discarded.
             _ = stopServiceSummaryViewModel.OnLoadAsync();
         }
+
+        // While shown, the billing list is as tall as the view model's rows.
+        void ViewBillingPaymentArangementList_Loaded(object sender, EventArgs e) =>
+            ViewBillingPaymentArrangementList.SetBinding(HeightRequestProperty, nameof(StopServiceSummaryViewModel.BillingListViewHeight));
+
+        void ViewBillingPaymentArangementList_Unloaded(object sender, EventArgs e) =>
+            ViewBillingPaymentArrangementList.RemoveBinding(HeightRequestProperty);
     }
 }
