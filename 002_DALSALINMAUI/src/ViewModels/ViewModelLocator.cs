@@ -16,7 +16,6 @@ using DALSALIN.MAUI.Services.UserPreference;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.Utilities.Interfaces;
 using DALSALIN.MAUI.ViewModels.StopService;
-using DALSALIN.MAUI.ViewModels.SubViewModels;
 
 namespace DALSALIN.MAUI.ViewModels;
 
@@ -58,7 +57,7 @@ public class ViewModelLocator
             .AddSingleton<ForgotUsernameSuccessPopupViewModel>()
             .AddSingleton<HomeViewModel>()
             .AddSingleton<MakePaymentUnauthenticatedViewModel>()
-            .AddSingleton<IDependencyService, DependencyService>()
+            .AddSingleton<IDependencyService, Services.DependencyService>()
             .AddSingleton<ContactUsConfirmViewModel>()
             .AddSingleton<RedirectAppViewModel>()
             .AddSingleton<UpdateAppViewModel>()
@@ -158,7 +157,7 @@ public class ViewModelLocator
             .AddSingleton<IDeviceNotifications, DeviceNotificationsPlatform>()
             .AddSingleton<IBiometricAuthenticationService, BiometricAuthenticationService>()
             .AddSingleton<IOutagesNotificationManager, OutagesNotificationManager>()
-            .AddSingleton<IDevicePlatform, DevicePlatform>()
+            .AddSingleton<IDevicePlatform, Platforms.DevicePlatform>()
             .AddSingleton<ICloseApplication, CloseApplication>()
             .AddSingleton<IFileHelper, FileHelper>()
             .AddSingleton<ContractAccountsService>()
