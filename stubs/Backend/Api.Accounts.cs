@@ -23,7 +23,7 @@ public static partial class Api
 
         On(app, s, "GET", "/accounts", r => Ok(new { accounts = s.AccountsOf(r.User).Select(View) }));
         OnAccount(app, s, "GET", "/accounts/{ca}", (r, a) => Ok(View(a)));
-        OnAccount(app, s, "GET", "/accounts/{ca}/balance", (r, a) => Ok(new { amountDue = J.D(a["AmountDue"]) }));
+        OnAccount(app, s, "GET", "/accounts/{ca}/balance", (r, a) => Ok(new { amountDue = J.D(a["AmountDue"]), pastDue = J.D(a["PastDueAmount"]) }));
 
         OnAccount(app, s, "GET", "/v1/accounts/{ca}/device-locations", (r, a) =>
         {

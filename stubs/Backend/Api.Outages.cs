@@ -172,8 +172,12 @@ public static partial class Api
         {
             if (!long.TryParse(r["id"], out var id) || s.Premise(id) is not { } p)
                 return Fail(404, "We couldn't find that premise.");
-            var stop = s.All("accounts").Where(a => J.D(a["premiseId"]) == id).Select(a => J.T(a["StopDate"])).Where(d => d != null).DefaultIfEmpty(DateTime.Today).Max();
+            var here = s.All("accounts").Where(a => J.D(a["premiseId"]) == id).ToList();
+            var stop = here.Select(a => J.T(a["StopDate"])).Where(d => d != null).DefaultIfEmpty(DateTime.Today).Max();
             var from = stop > DateTime.Today ? stop.Value : DateTime.Today;
+            // The current or last customer here: whose fraud hold, disconnection and pending start the premise rules read.
+            var last = here.OrderBy(a => J.T(a["StopDate"]) ?? DateTime.MaxValue).LastOrDefault();
+            var pending = here.Select(a => J.T(a["StartDate"])).Where(d => d > DateTime.Today).Min();
             return Ok(new
             {
                 PremiseId = id, ReconnectFee = J.D(p["ReconnectFee"]), PremiseType = J.S(p["PremiseType"]), StormModeAct = J.S(p["StormModeAct"]),
@@ -182,7 +186,10 @@ public static partial class Api
                 {
                     InstallationId = (long)J.D(i["InstallationId"]), Lease = J.S(i["Lease"]), LeaseAmount = J.D(i["LeaseAmount"]), LeaseType = J.S(i["LeaseType"]),
                     DivisionId = J.S(i["DivisionId"]), DisconnectStatus = J.S(i["DisconnectStatus"]), StreetLight = J.S(i["StreetLight"]),
-                    MoveInDateFrom = J.Day(from), MoveInDateTo = J.Day(from.AddDays(60)), MeterNumbers = i["MeterNumbers"]
+                    MoveInDateFrom = J.Day(from), MoveInDateTo = J.Day(from.AddDays(60)), MeterNumbers = i["MeterNumbers"],
+                    IneligibleForMovein = Occupied(p), FraudExists = last != null && J.B(s.Customer(J.S(last["bpId"]))["FraudCheck"]),
+                    BusinessPartnerId = J.S(i["BusinessPartnerId"]) ?? J.S(last?["bpId"]), DisconnectDate = J.S(i["DisconnectDate"]) ?? J.S(last?["StopDate"]),
+                    FutureMoveInDate = pending is null ? null : J.Day(pending.Value)
                 })
             });
         }, open: true);
