@@ -13,16 +13,14 @@ namespace DALSALIN.MAUI.Tests;
 /// Every page the app registers, opened through the navigation service as its callers open it in a
 /// signed-in session, and every other XAML class: each loads and finds the resources it reads.
 /// </summary>
-[Collection("GlobalSetting")]
+// Alone: the app's log (Trace) is the process's, which other tests' apps would write to.
+[CollectionDefinition(nameof(PageTests), DisableParallelization = true)]
+[Collection(nameof(PageTests))]
 public class PageTests : IAsyncLifetime
 {
     private Backend.Backend backend;
 
-    public async Task InitializeAsync()
-    {
-        backend = await Backend.Backend.StartAsync();
-        GlobalSetting.Instance.ChangeTo(new LocalEnvironmentSettings(backend.BaseAddress, backend.ApiKey));
-    }
+    public async Task InitializeAsync() => backend = await Backend.Backend.StartAsync();
 
     public async Task DisposeAsync() => await backend.DisposeAsync();
 
@@ -84,6 +82,16 @@ public class PageTests : IAsyncLifetime
     [Fact]
     public void EveryPageOpensAsItsCallersOpenItBoundToItsViewModelAndEveryXamlFindsItsResources()
     {
+        // on a phone of its own, in a process of its own, as the app keeps its services in statics
+        var tests = new NewProcess().LoadFromAssemblyPath(typeof(PageTests).Assembly.Location);
+        var failures = (string)tests.GetType(typeof(PageTests).FullName).GetMethod(nameof(OpenEveryPage), BindingFlags.NonPublic | BindingFlags.Static)
+            .Invoke(null, [backend.BaseAddress.ToString(), backend.ApiKey]);
+        Assert.True(failures.Length == 0, failures);
+    }
+
+    private static string OpenEveryPage(string address, string apiKey)
+    {
+        GlobalSetting.Instance.ChangeTo(new LocalEnvironmentSettings(new Uri(address), apiKey));
         var log = new StringWriter();
         var listener = new TextWriterTraceListener(log);
         Trace.Listeners.Add(listener);
@@ -95,12 +103,11 @@ public class PageTests : IAsyncLifetime
             // The dark theme: App reads its bar colour from the theme in C#, and pages tint their icons.
             phone.Device.RequestedTheme = AppTheme.Dark;
             phone.Run(() => ((IApplication)Application.Current).ThemeChanged());
-            Assert.Empty(Problems(log));
+            var failures = Problems(log).Select(p => "dark theme: " + p).ToList();
             var navigation = (NavigationService)App.Locator.NavigationService;
             var keys = ((Dictionary<string, Type>)typeof(NavigationService).GetField("_pagesByKey", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Keys;
-            Assert.Empty(keys.Except(Navigations.Select(n => n.Key)));
+            failures.AddRange(keys.Except(Navigations.Select(n => n.Key)).Select(key => key + ": not opened here"));
 
-            var failures = new List<string>();
             var loaded = new HashSet<Type>();
             foreach (var (key, parameter) in Navigations)
             {
@@ -146,7 +153,7 @@ public class PageTests : IAsyncLifetime
                     failures.Add($"{type.Name}: {ex.InnerException.Message}");
                 }
             }
-            Assert.True(failures.Count == 0, string.Join("\n", failures));
+            return string.Join("\n", failures);
         }
         finally
         {
