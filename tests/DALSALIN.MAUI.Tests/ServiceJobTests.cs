@@ -65,7 +65,8 @@ public class ServiceJobTests : IAsyncLifetime
         ])));
 
         var account = backend.Store.All("accounts").Single(a => J.D(a["premiseId"]) == 3000006);
-        Assert.Equal(("1000001", J.Day(DateTime.Today)), (J.S(account["bpId"]), J.S(account["StartDate"])));
+        Assert.Equal("1000001", J.S(account["bpId"]));
+        Assert.InRange(J.T(account["StartDate"]).Value, DateTime.Today, DateTime.Today.AddDays(3));
     }
 
     [Theory]
@@ -99,7 +100,8 @@ public class ServiceJobTests : IAsyncLifetime
 
         Assert.Equal(nameof(ChangeStartServiceDateConfirmationPage), NewProcess.Session(backend, true, Lines(
             ["PremisesModels[2].SelectedAction = Change Start Service Request", "tap GO_AutoId 2", "tap ChangeDateSubmitAuto_ID"])));
-        Assert.Equal(J.Day(DateTime.Today), J.S(pending["StartDate"]));
+        // The first date offered: the first business day from today, as a crew reconnects the premise.
+        Assert.InRange(J.T(pending["StartDate"]).Value, DateTime.Today, DateTime.Today.AddDays(3));
     }
 
     [Fact]

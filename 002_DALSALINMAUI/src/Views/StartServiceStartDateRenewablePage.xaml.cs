@@ -29,15 +29,16 @@ public partial class StartServiceStartDateRenewablePage : BaseContentPage
         }
     }
 
-    protected override void OnAppearing()
+    protected override async void OnAppearing()
     {
         base.OnAppearing();
 
         try
         {
-            // This blocks the UI thread until loading finishes, so the reset below is applied to
-            // loaded data rather than overwritten by a late load.
-            startServiceStartDateRenewableViewModel.OnLoadAsync().Wait();
+            // Loading finishes first, so the reset below is applied to loaded data rather than
+            // overwritten by a late load. (Waiting on it blocked the UI thread that its calls
+            // return to.)
+            await startServiceStartDateRenewableViewModel.OnLoadAsync();
 
             // The verified date is cleared and the form marked invalid on every appearance, so a
             // date confirmed on an earlier visit must be verified again.
