@@ -18,11 +18,18 @@ public class ServiceJobTests : IAsyncLifetime
         "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn"
     ];
 
-    /// <summary>From Manage My Premises to the chosen address of 1502 Maple Ave, as a tenant.</summary>
-    static readonly string[] ServiceAddress =
+    /// <summary>From the tenant or owner question to the chosen address on Maple Ave, Seattle, as a tenant.</summary>
+    static string[] ServiceAddress(string street = "1502 Maple") =>
     [
-        "TapStartServiceCommand", "tap grdTenant_AutoId", "VerifyAddressCommand",
-        "Line1.Value = 1502 Maple", "City.Value = Seattle", "ZipCode.Value = 98101", "ValidateCommand", "tap ServiceAddressListAID 0"
+        "tap grdTenant_AutoId", "VerifyAddressCommand",
+        $"Line1.Value = {street}", "City.Value = Seattle", "ZipCode.Value = 98101", "ValidateCommand", "tap ServiceAddressListAID 0"
+    ];
+
+    /// <summary>From Manage My Premises, a stop or move out of 1200 Maple Ave a week from now, up to its submit.</summary>
+    static string[] Stop(string action) =>
+    [
+        $"PremisesModels[0].SelectedAction = {action}", "tap GO_AutoId", "OnTapNext", $"SelectedStopDate = {J.Day(DateTime.Today.AddDays(7))}", "OnTapNext",
+        "OnNextCommand", "tap keepAccount", "GoTodifferentNavigationScreen", "tap StopServiceSubmitAID"
     ];
 
     private Backend.Backend backend;
@@ -58,7 +65,7 @@ public class ServiceJobTests : IAsyncLifetime
     [Fact]
     public void StartingServiceOpensAnAccountAtTheNewAddress()
     {
-        Assert.Equal(nameof(StartServiceConfirmationPage), NewProcess.Session(backend, true, Lines(ServiceAddress,
+        Assert.Equal(nameof(StartServiceConfirmationPage), NewProcess.Session(backend, true, Lines(["TapStartServiceCommand"], ServiceAddress(),
         [
             "NextButtonCommand", "OnNextCommand", "OnNextCommand", "PersonalIdentifierNumber.Value = 04/12/1985", "NextStartService",
             "SubmitStartDateAndRenewable", "tap keepAccount", "GoTodifferentNavigationScreen", "NextBtnTapped", "OnTapSubmit"
@@ -74,23 +81,25 @@ public class ServiceJobTests : IAsyncLifetime
     [InlineData("tap DeleteApplication_AutoId", "answer Delete", nameof(ManageApplicationsPage), 0)]
     public void AnApplicationSavedForLaterIsResumedOrDeleted(string tap, string answer, string page, int drafts)
     {
-        Assert.Equal(page, NewProcess.Session(backend, true, Lines(ServiceAddress, ["SaveForLaterCommand", "answer Close", tap, answer])));
+        Assert.Equal(page, NewProcess.Session(backend, true, Lines(["TapStartServiceCommand"], ServiceAddress(), ["SaveForLaterCommand", "answer Close", tap, answer])));
         Assert.Equal(drafts, Drafts.Count);
     }
 
-    [Theory]
-    [InlineData("Stop Service", "", nameof(StopServiceConfirmSummaryPage))]
-    [InlineData("Move Service", "OnStartServiceFlowCommmand", nameof(TenantOwnerPage))]
-    public void StoppingOrMovingServiceSchedulesTheStop(string action, string then, string page)
+    [Fact]
+    public void StoppingServiceSchedulesTheStop()
     {
-        var stop = DateTime.Today.AddDays(7);
+        Assert.Equal(nameof(StopServiceConfirmSummaryPage), NewProcess.Session(backend, true, Lines(Stop("Stop Service"))));
+        Assert.Equal(J.Day(DateTime.Today.AddDays(7)), J.S(backend.Store.Account("200000000011")["StopDate"]));
+    }
 
-        Assert.Equal(page, NewProcess.Session(backend, true, Lines(
-        [
-            $"PremisesModels[0].SelectedAction = {action}", "tap GO_AutoId", "OnTapNext", $"SelectedStopDate = {J.Day(stop)}", "OnTapNext",
-            "OnNextCommand", "tap keepAccount", "GoTodifferentNavigationScreen", "tap StopServiceSubmitAID", then
-        ])));
-        Assert.Equal(J.Day(stop), J.S(backend.Store.Account("200000000011")["StopDate"]));
+    [Fact]
+    public void MovingServiceStopsItHereAndStartsItAtTheNewAddress()
+    {
+        Assert.Equal(nameof(TransferServiceConfirmationPage), NewProcess.Session(backend, true, Lines(Stop("Move Service"), ["OnStartServiceFlowCommmand"], ServiceAddress("1500 Maple"),
+            ["NextButtonCommand", "OnNextCommand", "SubmitStartDateAndRenewable", "tap keepAccount", "GoTodifferentNavigationScreen", "NextBtnTapped", "OnTapSubmit"])));
+
+        Assert.Equal(J.Day(DateTime.Today.AddDays(7)), J.S(backend.Store.Account("200000000011")["StopDate"]));
+        Assert.Equal("1000001", J.S(backend.Store.All("accounts").Single(a => J.D(a["premiseId"]) == 3000005)["bpId"]));
     }
 
     [Fact]
@@ -117,7 +126,7 @@ public class ServiceJobTests : IAsyncLifetime
     [Fact]
     public void AWrongPersonalIdentifierMayBeRetriedOnceThenEndsTheStart()
     {
-        var transcript = NewProcess.Transcript(backend, Lines(ServiceAddress,
+        var transcript = NewProcess.Transcript(backend, Lines(["TapStartServiceCommand"], ServiceAddress(),
         [
             "NextButtonCommand", "OnNextCommand", "OnNextCommand", "PersonalIdentifierNumber.Value = 01/01/1990", "NextStartService",
             "answer OK", "NextStartService", "answer OK"
