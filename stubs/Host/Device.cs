@@ -151,6 +151,9 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
     public void Install(MainLoop mainThread)
     {
         DispatcherProvider.SetCurrent(mainThread);
+        // The app's home, where its documents folder (MyDocuments) lies: this install's folder.
+        Directory.CreateDirectory(Path.Combine(Folder, "Documents"));
+        Environment.SetEnvironmentVariable("HOME", Folder);
         Call(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => !mainThread.IsDispatchRequired), (Action<Action>)(a => mainThread.Dispatch(a)));
         foreach (var type in new[] { typeof(Preferences), typeof(SecureStorage), typeof(Connectivity), typeof(AppInfo), typeof(DeviceInfo),
             typeof(DeviceDisplay), typeof(Launcher), typeof(Browser), typeof(Geolocation), typeof(Geocoding), typeof(FileSystem),

@@ -1,7 +1,8 @@
 // Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the window and
 // its pages a MauiContext (pages then show alerts, NavigationPage pushes and pops, modals open), the
 // alerts, action sheets, prompts, toasts and the biometric prompt are printed and answered from typed
-// lines, and the lines also set bound values, run commands, go back, sleep and resume the app.
+// lines, and the lines also set bound values, run commands, tap named elements, go back, sleep and
+// resume the app.
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Input;
@@ -80,7 +81,9 @@ public class Phone
         {
             var app = createMauiApp();
             context = new MauiContext(new Services(app.Services, this));
-            Window = (Window)app.Services.GetRequiredService<IApplication>().CreateWindow(new ActivationState(context));
+            var application = app.Services.GetRequiredService<IApplication>();
+            Attach(application);
+            Window = (Window)application.CreateWindow(new ActivationState(context));
             Window.ModalPushing += (_, e) => Attach(e.Modal);
             Attach(Window);
             ((IWindow)Window).Created();
@@ -153,6 +156,9 @@ public class Phone
                 break;
             case "show":
                 break;
+            case "tap":
+                Tap(rest);
+                break;
             default:
                 if (line.IndexOf('=') is var eq and > 0)
                 {
@@ -185,7 +191,11 @@ public class Phone
             return;
         }
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+        // "Name = List[n]": the n-th item (from 0) of a list the page shows, as a tap on its row picks it.
+        var item = System.Text.RegularExpressions.Regex.Match(text, @"^(\w+)\[(\d+)\]$");
+        var model = CurrentPage.BindingContext;
         property.SetValue(target, text.Length == 0 && type != typeof(string) ? null
+            : item.Success && Property(model, item.Groups[1].Value)?.GetValue(model) is System.Collections.IList list ? list[int.Parse(item.Groups[2].Value)]
             : type.IsEnum ? Enum.Parse(type, text, true)
             : Convert.ChangeType(text, type, CultureInfo.InvariantCulture));
     }
@@ -207,6 +217,30 @@ public class Phone
             command.Execute(parameter);
         }
     }
+
+    /// <summary>Taps the element the page names so (x:Name or AutomationId): a button clicks, a tap gesture fires.</summary>
+    void Tap(string name)
+    {
+        var elements = new[] { CurrentPage }.Concat(CurrentPage.GetVisualTreeDescendants()).OfType<Element>().ToList();
+        var element = elements.SelectMany(e => Fields(e.GetType()).Where(f => f.Name == name).Select(f => f.GetValue(e))).OfType<View>()
+            .Concat(elements.OfType<View>().Where(v => v.AutomationId == name)).FirstOrDefault();
+        if (element is IButton button)
+        {
+            button.Clicked();
+        }
+        else if (element?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList() is { Count: > 0 } taps)
+        {
+            var send = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.NonPublic | BindingFlags.Instance);
+            taps.ForEach(tap => send.Invoke(tap, [element, .. send.GetParameters().Skip(1).Select(_ => (object)null)]));
+        }
+        else
+        {
+            Print("(nothing to tap: " + name + ")");
+        }
+    }
+
+    static IEnumerable<FieldInfo> Fields(Type type) => type == null || type.Assembly == typeof(View).Assembly ? []
+        : type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Concat(Fields(type.BaseType));
 
     /// <summary>
     /// Prints the page shown with its view model's values that are set, its commands and the dialog
@@ -236,6 +270,14 @@ public class Phone
             return;
         }
         screen.WriteLine($"page: {page.GetType().Name}{(string.IsNullOrEmpty(page.Title) ? "" : " \"" + page.Title + "\"")}");
+        // what each web view loads: its address, or the page the app wrote
+        foreach (var web in page.GetVisualTreeDescendants().OfType<WebView>().Select(w => (w.Source as HtmlWebViewSource)?.Html ?? (w.Source as UrlWebViewSource)?.Url))
+        {
+            if (!string.IsNullOrEmpty(web))
+            {
+                screen.WriteLine("  web: " + web);
+            }
+        }
         var model = page.BindingContext;
         if (model == null)
         {
@@ -365,7 +407,7 @@ public class Phone
 
     static bool Same(string answer, string button) => button != null && string.Equals(answer, button, StringComparison.OrdinalIgnoreCase);
 
-    /// <summary>Gives an element shown on the screen its handler (a window, a page, a navigation page).</summary>
+    /// <summary>Gives an element shown on the screen its handler (a window, a page and its views, a navigation page).</summary>
     void Attach(IElement element)
     {
         if (element == null || element.Handler != null)
@@ -374,17 +416,32 @@ public class Phone
         }
         IElementHandler handler = element switch
         {
+            IApplication => new ApplicationHandler(),
             IWindow => new WindowHandler(this),
             IStackNavigationView => new NavigationHandler(this),
             _ => new PageHandler(),
         };
         handler.SetMauiContext(context);
         element.Handler = handler;
+        if (element is ContentPage page)
+        {
+            // and its views, as the screen shows them (setting a view's semantic focus needs its handler)
+            foreach (var view in page.GetVisualTreeDescendants().OfType<IView>())
+            {
+                Attach(view);
+            }
+        }
     }
 
     class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>())
     {
         protected override object CreatePlatformView() => new();
+    }
+
+    /// <summary>The app's own handler: its context serves what no page holds yet (a page built before it is shown).</summary>
+    class ApplicationHandler() : ElementHandler<IApplication, object>(new PropertyMapper<IApplication, ApplicationHandler>())
+    {
+        protected override object CreatePlatformElement() => new();
     }
 
     class WindowHandler(Phone phone) : ElementHandler<IWindow, object>(new PropertyMapper<IWindow, WindowHandler>
