@@ -119,6 +119,7 @@ public static partial class Api
             if (J.B(a["Ebill"]) == enroll)
                 return Ok(new { successful = false, billConsolidator = J.S(a["billConsolidator"]), statusCode = "409", message = enroll ? "The account is already enrolled in eBill." : "The account is not enrolled in eBill." });
             a["Ebill"] = enroll;
+            a["billConsolidator"] = enroll ? "DALSALIN Email" : ""; // how the bills go out: by the utility's email, or on paper
             return Ok(new { successful = true, billConsolidator = J.S(a["billConsolidator"]), statusCode = "200", message = enroll ? "Enrolled in eBill." : "Unenrolled from eBill." });
         }
         OnAccount(app, s, "POST", "/accounts/{ca}/ebill/enroll", (r, a) => EBill(a, true));
@@ -300,7 +301,9 @@ public static partial class Api
         var each = Math.Floor(balance / count * 100) / 100;
         for (int i = 0; i < count; i++)
         {
-            var due = frequency == "W" ? DateTime.Today.AddDays(7 * (i + 1)) : frequency == "B" ? DateTime.Today.AddDays(14 * (i + 1)) : DateTime.Today.AddMonths(i + 1);
+            // The first is due within the week, the app's first choice of dates; the rest follow it.
+            var first = DateTime.Today.AddDays(7);
+            var due = frequency == "W" ? first.AddDays(7 * i) : frequency == "B" ? first.AddDays(14 * i) : first.AddMonths(i);
             yield return (i == count - 1 ? balance - each * (count - 1) : each, due);
         }
     }

@@ -19,8 +19,10 @@ public static partial class Api
         {
             ["mobile"] = t => t != "Text", ["outage-map"] = t => t == "Outage Map", ["payment-arrangement"] = t => t == "PA Schedule Selector", ["oms-outage"] = t => t == "Text"
         };
-        app.MapGet("/sitecore/api/content/{query}", (string query) => queries.TryGetValue(query, out var wanted)
-            ? Ok(new { Results = s.All("content").Where(i => wanted(J.S(i["TemplateName"]))) })
+        // A link to the web site is its host and path, to which the app adds the scheme: "{host}/..." in data.json.
+        app.MapGet("/sitecore/api/content/{query}", (string query, HttpContext c) => queries.TryGetValue(query, out var wanted)
+            ? Results.Content(System.Text.Json.JsonSerializer.Serialize(new { Results = s.All("content").Where(i => wanted(J.S(i["TemplateName"]))) },
+                System.Text.Json.JsonSerializerOptions.Web).Replace("{host}", c.Request.Host.Value), "application/json")
             : Fail(404, "Unknown content query."));
 
         app.MapGet("/documents/inserts/{month}.pdf", (string month) =>
