@@ -42,5 +42,10 @@ namespace DALSALIN.MAUI.Models
         public int numOfDaysClosed { get; set; }
 
         public AddressInfo MailingAddress { get; set; }
+
+        // The same contract account, as a picker finds the saved last-viewed copy among the listed ones.
+        public override bool Equals(object obj) => obj is AccountInfo other && other.AccountNumber?.Trim() == AccountNumber?.Trim();
+
+        public override int GetHashCode() => AccountNumber?.Trim().GetHashCode() ?? 0;
     }
 }

@@ -27,6 +27,10 @@ namespace DALSALIN.MAUI.Models
 
         public string SelectedDate { get; set; }
 
-        public string Selected_Original_DateTime { get; set; }
+        /// <summary>
+        /// The chosen date in the culture's default format: the one at SelectedDate's place; null when
+        /// SelectedDate is not among the dates.
+        /// </summary>
+        public string Selected_Original_DateTime => Date?.IndexOf(SelectedDate) is int i and >= 0 && i < AcutalDateUnFormatted?.Count ? AcutalDateUnFormatted[i] : null;
     }
 }

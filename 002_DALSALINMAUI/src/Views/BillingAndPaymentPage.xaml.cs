@@ -24,6 +24,8 @@ public partial class BillingAndPaymentPage : BaseContentPage
         InitializeComponent();
         CurrentNavIcon = Enums.NavigationBarIconType.MyBill;
         billingAndPaymentViewModel = viewModel;
+        // A row's details, once shown, take the screen reader's focus.
+        viewModel.DetailsPageCallBackForAccessibility = () => detailActivityLbl.SetSemanticFocus();
         BindingContext = viewModel;
     }
 

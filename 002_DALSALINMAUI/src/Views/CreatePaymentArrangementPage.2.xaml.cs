@@ -19,10 +19,12 @@ public partial class CreatePaymentArrangementPage : BaseContentPage
     }
 
     /// <summary>
-    /// Reached from the bill with its ArrangementModel, whose statement the balance view shows.
+    /// Reached from the bill with its ArrangementModel: its eligibility is the first schedule, its
+    /// statement the balance view shows.
     /// </summary>
     public CreatePaymentArrangementPage(Models.ArrangementModel arrangementModel) : this()
     {
+        createPaymentArrangementViewModel.InstallmentEligibility = arrangementModel.InstallmentEligibility;
         createPaymentArrangementViewModel.PAAccountBalanceViewModel = new ViewModels.PAAccountBalanceViewModel(App.Locator.NavigationService)
         {
             CanMakePaymentButtonVisible = true,

@@ -12,6 +12,11 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            // double.MinValue is the view models' mark of a balance not loaded: nothing is shown.
+            if (value is double.MinValue)
+            {
+                return string.Empty;
+            }
             if (value is double || value is decimal || value is float || value is int || value is long)
             {
                 decimal amount = System.Convert.ToDecimal(value);
