@@ -1,5 +1,6 @@
-// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the window and
-// its pages a MauiContext (pages then show alerts, NavigationPage pushes and pops, modals open), the
+// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the app, its
+// window and pages a MauiContext (pages then show alerts, NavigationPage pushes and pops, modals open,
+// views animate before they are shown), the
 // alerts, action sheets, prompts, toasts and the biometric prompt are printed and answered from typed
 // lines, and the lines also set bound values, run commands, tap named elements, go back, sleep and
 // resume the app.
@@ -407,7 +408,7 @@ public class Phone
 
     static bool Same(string answer, string button) => button != null && string.Equals(answer, button, StringComparison.OrdinalIgnoreCase);
 
-    /// <summary>Gives an element shown on the screen its handler (a window, a page and its views, a navigation page).</summary>
+    /// <summary>Gives an element shown on the screen its handler (the app, a window, a page and its views, a navigation page).</summary>
     void Attach(IElement element)
     {
         if (element == null || element.Handler != null)
@@ -416,9 +417,9 @@ public class Phone
         }
         IElementHandler handler = element switch
         {
-            IApplication => new ApplicationHandler(),
             IWindow => new WindowHandler(this),
             IStackNavigationView => new NavigationHandler(this),
+            IApplication => new ApplicationHandler(),
             _ => new PageHandler(),
         };
         handler.SetMauiContext(context);
@@ -438,7 +439,6 @@ public class Phone
         protected override object CreatePlatformView() => new();
     }
 
-    /// <summary>The app's own handler: its context serves what no page holds yet (a page built before it is shown).</summary>
     class ApplicationHandler() : ElementHandler<IApplication, object>(new PropertyMapper<IApplication, ApplicationHandler>())
     {
         protected override object CreatePlatformElement() => new();

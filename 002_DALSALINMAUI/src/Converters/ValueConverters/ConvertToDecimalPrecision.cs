@@ -12,9 +12,9 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // double.MinValue is the view models' mark of a balance not loaded: nothing is shown.
-            if (value is double.MinValue)
+            if (value is double balance && balance == double.MinValue)
             {
+                // The view models' mark of a balance that is cleared or not loaded yet.
                 return string.Empty;
             }
             if (value is double || value is decimal || value is float || value is int || value is long)
