@@ -121,7 +121,7 @@ public class PDFViewModel : ExtendedViewModelBase
         {
             if (!NetworkHelper.hasNetworkAccess())
             {
-                await ShowAlertDialog(AppResources.Alert, AppResources.InternetConnectivity);
+                await ShowAlertDialog(AppResources.InternetConnectivity, AppResources.Alert);
                 return;
             }
            
@@ -215,7 +215,7 @@ public class PDFViewModel : ExtendedViewModelBase
         }
         else
         {
-            await ShowAlertDialog(Constants.AlertTitle, AppResources.PDFNotFound);
+            await ShowAlertDialog(AppResources.PDFNotFound, Constants.AlertTitle);
         }
     }
 }

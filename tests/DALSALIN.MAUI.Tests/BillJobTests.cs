@@ -1,0 +1,122 @@
+using System.Globalization;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using DALSALIN.Backend;
+using DALSALIN.MAUI.Views;
+
+namespace DALSALIN.MAUI.Tests;
+
+/// <summary>
+/// The bill and payment jobs as a customer does them on the phone, from sign-in (or the landing page
+/// for a guest), and what the server holds after.
+/// </summary>
+public class BillJobTests : IAsyncLifetime
+{
+    private Backend.Backend backend;
+
+    public async Task InitializeAsync() => backend = await Backend.Backend.StartAsync();
+
+    public async Task DisposeAsync() => await backend.DisposeAsync();
+
+    private static string[] SignedIn(string user, string password, params string[] lines) =>
+        ["SignInCommand", $"UserName.Value = {user}", $"Password.Value = {password}", "SignIn", "answer Ok", .. lines];
+
+    private static string[] Jane(params string[] lines) => SignedIn("jdoe", "Summer2024!", lines);
+
+    private static string[] Sam(params string[] lines) => SignedIn("slee", "Winter2024!", lines);
+
+    private JsonObject Account(string number = "200000000011") => backend.Store.Account(number);
+
+    private static string LastPage(string transcript) => Regex.Matches(transcript, @"^page: (\w+)", RegexOptions.Multiline)[^1].Groups[1].Value;
+
+    private static string Value(string transcript, string name) => Regex.Matches(transcript, $@"^  {Regex.Escape(name)} = ""?(.*?)""?$", RegexOptions.Multiline)[^1].Groups[1].Value;
+
+    /// <summary>The payment page's token, which the server must hold for these accounts.</summary>
+    private JsonObject PaymentToken(string transcript, string path)
+    {
+        var token = Regex.Match(transcript, $@"web: {Regex.Escape(backend.BaseAddress + path)}\?\w+=(\w+)").Groups[1].Value;
+        return backend.Store.PaymentTokens[token];
+    }
+
+    [Fact]
+    public void HomeShowsBalanceAndDueDate_TheBillOpensAsAPdf_AndAfterComingBackPayOpensThePaymentPage()
+    {
+        var transcript = NewProcess.Transcript(backend, Jane("ViewCurrentBillCommand", "back", "TapMakePayment"));
+
+        var due = J.T(Account()["DueDate"]).Value.ToString("M/dd/yyyy", CultureInfo.InvariantCulture);
+        Assert.Contains($"LatePaymentAlert1 = \"Due {due}\"", transcript);
+        Assert.Contains("PaymentBalance = 142.37", transcript);
+        Assert.Contains("Amount due: $142.37", File.ReadAllText(Value(transcript, "PdfFilePath")));
+        Assert.Equal(nameof(PaymentusRedirectWebPage), LastPage(transcript));
+        Assert.Equal("200000000011", J.S(PaymentToken(transcript, "paymentus/makepayment")["selected"]));
+    }
+
+    [Fact]
+    public void TheBillTabShowsTheBill_ItsHistoryFiltersSortsAndOpensAnOldBillsInsert()
+    {
+        var transcript = NewProcess.Transcript(backend, Jane("tap imgBillUnSelected", "TapQuickLinksCommand PaymentHistory",
+            "TapDateFilterIcon", $"FromDate = {DateTime.Today:yyyy-MM-dd}", $"ToDate = {DateTime.Today.AddMonths(-2):yyyy-MM-dd}", "ApplyDateFilter",
+            "ActivityFilterDdlSelectedItem = Bills", "tap SortDate_AutoId", "SelectedBillingAndPaymentItem = DisplayedAccountHistory[0]", "BillInsertCommand"));
+
+        Assert.Contains("TotalCurrentChargesString = \"$142.37\"", transcript);
+        Assert.Contains("IsDatePickerErrorVisible = True", transcript);
+        Assert.Contains("DisplayedAccountHistory = [3 items]", transcript);
+        var oldest = J.A(Account()["statements"]).MinBy(s => J.T(s["statementDate"]));
+        Assert.Equal(J.S(oldest["statementDocumentId"]), Value(transcript, "SaveSelectedBillingAndPaymentItem.Id"));
+        Assert.Contains($"DALSALIN news for {J.T(oldest["statementDate"]):yyyy-MM}", File.ReadAllText(Value(transcript, "PdfFilePath")));
+    }
+
+    [Fact]
+    public void AGuestPaysWithTheAccountNumberAndZip_AfterTheServerRefusesAWrongZip()
+    {
+        var transcript = NewProcess.Transcript(backend, "NavigateToUnauthenticatedPaymentCommand", "AccountNumber.Value = 200000000031",
+            "ZipCode.Value = 98101", "MakePaymentCommand", "answer OK", "ZipCode.Value = 98201", "MakePaymentCommand");
+
+        Assert.Contains("alert: Alert / The account number and ZIP code don't match our records.", transcript);
+        Assert.Equal(nameof(PaymentusRedirectWebPage), LastPage(transcript));
+        Assert.True(J.B(PaymentToken(transcript, "paymentus/guest")["guest"]));
+    }
+
+    [Fact]
+    public void AnArrangementIsMadeFromTheBill()
+    {
+        Assert.Equal(nameof(PaymentArrangementPage), NewProcess.Session(backend, true,
+            Jane("tap imgBillUnSelected", "TapQuickLinksCommand MakePaymentArrangement", "TapAgreeAndSubmitBtn")));
+
+        var arrangement = J.A(Account()["arrangements"]).Single(p => J.S(p["status"]) == "active");
+        var installments = J.A(arrangement["Installments"]);
+        Assert.Equal(6, installments.Count);
+        Assert.Equal(142.37m, installments.Sum(i => J.D(i["AmountDue"])));
+    }
+
+    [Fact]
+    public void TheArrangementIsCancelledOnlyOnceConfirmed()
+    {
+        var transcript = NewProcess.Transcript(backend, Sam("tap imgBillUnSelected", "TapQuickLinksCommand MakePaymentArrangement",
+            "CancelArrangementBtnComand", "answer NO", "CancelArrangementBtnComand", "answer YES, CANCEL"));
+
+        // declined, the arrangement stays on its page to be cancelled again
+        Assert.Equal(2, Regex.Matches(transcript, "alert: Cancel Payment Arrangement").Count);
+        Assert.Equal(nameof(PACancellationConfirmationPage), LastPage(transcript));
+        Assert.Equal("deactive", J.S(J.A(Account("200000000021")["arrangements"]).Single()["status"]));
+    }
+
+    [Fact]
+    public void MyAccountOpensUsageWithTheCustomersToken_AndBillSettingsChangeTheDueDateAndEnrollInEbillThenUnenroll()
+    {
+        var transcript = NewProcess.Transcript(backend, Jane("tap imgAccountUnSelected", "TapUsageCommand", "back", "TapBillingSettingCommand",
+            "SelectedDateRange = 8-14", "TapRequestChange",
+            "tap EnrollUnerollBtn_AutoId", "AcceptSignUpCommand", "ConfirmationOkCommand",
+            "tap EnrollUnerollBtn_AutoId", "OptOutAcceptCommand", "ConfirmationOkCommand"));
+
+        var form = Regex.Match(transcript, @"action=""([^""]+)""><input type=""hidden"" name=""jwtToken"" value=""([^""]+)""/><input type=""hidden"" name=""ContractAccountId"" value=""(\d+)""");
+        Assert.Equal(backend.BaseAddress + "usage", form.Groups[1].Value);
+        Assert.Equal("jdoe", J.S(backend.Store.UserOf(form.Groups[2].Value)["userName"]));
+        Assert.Equal("200000000011", form.Groups[3].Value);
+        Assert.Equal("8", J.S(Account()["dueDay"]));
+        Assert.Contains("IsChangeBillDueDateConfirmed = True", transcript);
+        Assert.Contains("StatusMessage = \"You are enrolled in eBill.\"", transcript);
+        Assert.False(J.B(Account()["Ebill"]));
+        Assert.Equal(nameof(BillSettingsPage), LastPage(transcript));
+    }
+}
