@@ -59,6 +59,7 @@ public class BillJobTests : IAsyncLifetime
             "ActivityFilterDdlSelectedItem = Bills", "tap SortDate_AutoId", "SelectedBillingAndPaymentItem = DisplayedAccountHistory[0]", "BillInsertCommand"));
 
         Assert.Contains("TotalCurrentChargesString = \"$142.37\"", transcript);
+        Assert.Contains("TotalCurrentBillPaymentsReceivedString = \"$0.00\"", transcript);
         Assert.Contains("IsDatePickerErrorVisible = True", transcript);
         Assert.Contains("DisplayedAccountHistory = [3 items]", transcript);
         var oldest = J.A(Account()["statements"]).MinBy(s => J.T(s["statementDate"]));

@@ -680,10 +680,11 @@ namespace DALSALIN.MAUI.ViewModels
                 return "";
             }
             // Negative amounts are credits. For example, -12.5 gives "-$12.50 CR" and 40 gives
-            // "$40.00". A null amount gives an empty string, so the row shows blank.
+            // "$40.00". A null amount gives an empty string, so the row shows blank. A negated zero
+            // (no payments received) shows as "$0.00".
             if (amount >= 0)
             {
-                return string.Format("${0:0.00}", amount);
+                return string.Format("${0:0.00}", Math.Abs(amount.Value));
             }
             return string.Format("-${0:0.00} CR", -amount);
         }
