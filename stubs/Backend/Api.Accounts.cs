@@ -205,7 +205,8 @@ public static partial class Api
             var prefs = J.A(r.Body).SelectMany(set => J.A(set["preferences"])).ToList();
             if (prefs.Any(p => Owned(s, r, J.S(p["contractAccountId"])) is null))
                 return Fail(404, "We couldn't find that account.");
-            return prefs.All(p => UpdatePreference(Owned(s, r, J.S(p["contractAccountId"])), p)) ? Results.NoContent() : Fail(400, "Unknown preference.");
+            // Applied to all: each of the customer's accounts takes the posted preferences.
+            return prefs.All(p => s.AccountsOf(r.User).All(a => UpdatePreference(a, p))) ? Results.NoContent() : Fail(400, "Unknown preference.");
         });
 
         // Payment arrangements.

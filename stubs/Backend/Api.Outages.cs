@@ -154,6 +154,14 @@ public static partial class Api
             return Ok(new { hits = new { found = hits.Count(), hit = hits } });
         });
 
+        // The map service's geocoder that the phone asks: the stored premises whose address words the text holds.
+        app.MapGet("/geocode", (HttpContext c) =>
+        {
+            var words = Words(new JsonObject { ["line_1"] = c.Request.Query["address"].ToString() }).ToHashSet();
+            return Ok(s.All("premises").Where(p => Words(p["ServiceAddress"]).All(words.Contains))
+                .Select(p => new { latitude = J.D(p["latitude"]), longitude = J.D(p["longitude"]) }));
+        });
+
         // Premises and installations.
         bool Occupied(JsonObject premise) => s.All("accounts").Any(a => J.D(a["premiseId"]) == J.D(premise["PremiseId"]) && J.T(a["StopDate"]) is null);
 

@@ -7,6 +7,7 @@
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Reflection;
+using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.ApplicationModel.Communication;
@@ -281,7 +282,10 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
         return Task.CompletedTask;
     }
 
-    // Geolocation, Geocoding: the fix the device has; no geocoder service.
+    // Geolocation, Geocoding: the fix the device has; addresses found by the map service, if one is set.
+    /// <summary>The map service's geocoder (GET ?address= gives the places' latitude and longitude), or none.</summary>
+    public Uri Geocoder { get; set; }
+
     public bool IsListeningForeground => false;
     public bool IsEnabled => Location != null;
     public event EventHandler<GeolocationLocationChangedEventArgs> LocationChanged { add { } remove { } }
@@ -291,7 +295,8 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
     public Task<bool> StartListeningForegroundAsync(GeolocationListeningRequest request) => Task.FromResult(false);
     public void StopListeningForeground() { }
     public Task<IEnumerable<Placemark>> GetPlacemarksAsync(double latitude, double longitude) => Task.FromResult(Enumerable.Empty<Placemark>());
-    public Task<IEnumerable<Location>> GetLocationsAsync(string address) => Task.FromResult(Enumerable.Empty<Location>());
+    public async Task<IEnumerable<Location>> GetLocationsAsync(string address) => Geocoder == null ? [] :
+        JsonSerializer.Deserialize<Location[]>(await new HttpClient().GetStringAsync(Geocoder + "?address=" + Uri.EscapeDataString(address)), JsonSerializerOptions.Web);
 
     // FileSystem
     public string CacheDirectory => Directory.CreateDirectory(Path.Combine(Folder, "cache")).FullName;

@@ -8,6 +8,7 @@ using DALSALIN.MAUI;
 var backend = args.Length == 0 ? Backend.StartAsync().GetAwaiter().GetResult() : null;
 GlobalSetting.Instance.ChangeTo(new LocalEnvironmentSettings(backend?.BaseAddress ?? new Uri(args[0]), backend?.ApiKey ?? args.ElementAtOrDefault(1)));
 var phone = new Phone(Console.Out);
+phone.Device.Geocoder = new Uri(backend?.BaseAddress ?? new Uri(args[0]), "geocode");
 phone.Open(MauiProgram.CreateMauiApp);
 phone.Run(Console.In, Console.IsInputRedirected);
 backend?.DisposeAsync().AsTask().Wait();

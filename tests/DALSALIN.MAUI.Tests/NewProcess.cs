@@ -28,6 +28,7 @@ public class NewProcess() : AssemblyLoadContext
         GlobalSetting.Instance.ChangeTo(new LocalEnvironmentSettings(new Uri(address), apiKey));
         var output = new StringWriter();
         var phone = new Phone(output);
+        phone.Device.Geocoder = new Uri(new Uri(address), "geocode");
         phone.Device.NetworkAccess = online ? NetworkAccess.Internet : NetworkAccess.None;
         phone.Open(MauiProgram.CreateMauiApp);
         phone.Run(new StringReader(string.Join('\n', lines)), false);

@@ -158,9 +158,7 @@ public partial class NotificationsHolderView : ContentView
         {
             lock (OutagesNotifications)
             {
-                // Matches on AutomationId, whereas views are given their ID through StyleId, so
-                // this lookup relies on AutomationId holding the same value.
-                var notifcationViewTobeDeleted = NotificationsHolderStackLayout.Children.FirstOrDefault(q => q.AutomationId == IdofViewTobeDeleted);
+                var notifcationViewTobeDeleted = NotificationsHolderStackLayout.Children.FirstOrDefault(q => ((Element)q).StyleId == IdofViewTobeDeleted);
                 if (notifcationViewTobeDeleted != null)
                 {
                     NotificationsHolderStackLayout.Children.Remove(notifcationViewTobeDeleted);

@@ -76,5 +76,10 @@ namespace DALSALIN.MAUI.Models
         public AccountNumberUsagePointMapper UsagePointInfoWithAccountNumber { get; set; }
 
         public DateTime StartDateTime { get; set; }
+
+        // The same outage gathered again equals the one the user deleted (AppSession.UserDeletedNotifications).
+        public override bool Equals(object obj) => obj is OutageNotificationInfo other && other.ID == ID;
+
+        public override int GetHashCode() => ID?.GetHashCode() ?? 0;
     }
 }

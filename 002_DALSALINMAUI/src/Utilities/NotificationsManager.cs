@@ -28,6 +28,7 @@ public class OutagesNotificationManager : IOutagesNotificationManager
 
     public async Task Initialize()
     {
+        NotificationsInCurrentTimerInterval = new List<OutageNotificationInfo>();
         await CheckWhetherCustomerNavigatingThrougSpecificContractAndProceed();
     }
 
@@ -37,8 +38,7 @@ public class OutagesNotificationManager : IOutagesNotificationManager
     }
 
     /// <summary>
-    /// Starts null; adding to it, ordering it or clearing it before it is assigned either throws or
-    /// does nothing.
+    /// Starts null; each Initialize gathers the notifications anew in a new list.
     /// </summary>
     public List<OutageNotificationInfo> NotificationsInCurrentTimerInterval { get; set; } = null;
 

@@ -1,0 +1,63 @@
+using System.Text.Json.Nodes;
+
+namespace DALSALIN.MAUI.Tests;
+
+/// <summary>
+/// The notification jobs through the app as the phone runs it: the customer's notification
+/// preferences and the device's enrolment for push notifications.
+/// </summary>
+public class NotificationJobTests : IAsyncLifetime
+{
+    private static readonly string[] SignIn = ["SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn"];
+
+    private Backend.Backend backend;
+
+    public async Task InitializeAsync() => backend = await Backend.Backend.StartAsync();
+
+    public async Task DisposeAsync() => await backend.DisposeAsync();
+
+    private bool Subscribed(string account, string type, string channel) =>
+        (bool)(backend.Store.Account(account)["preferenceSets"]?.AsArray().SelectMany(set => set["preferences"].AsArray())
+            .First(p => (string)p["preferenceType"] == type && (string)p["channel"] == channel)["isSubscribed"] ?? false);
+
+    [Fact]
+    public void OutageTextsAcceptedOnOneAccountApplyToAll()
+    {
+        NewProcess.Session(backend, true, [.. SignIn, "answer Settings", "IsUnSmsToggled = true", "tap TermsandConditionsPositiveButtonAId",
+            "ApplyChangesToAllAccountCommand", "OkApplyAllCommand"]);
+
+        Assert.True(Subscribed("200000000011", "UOUTAGE", "SMS"));
+        Assert.True(Subscribed("200000000012", "UOUTAGE", "SMS"));
+    }
+
+    [Theory]
+    [InlineData(true, "tap TermsandConditionsNegativeButtonAId")]
+    [InlineData(false, "answer Cancel")]
+    public void OutageTextsStayOffWhenTheTermsAreDeclinedOrNoMobileNumberIsKnown(bool hasMobile, string answer)
+    {
+        if (!hasMobile)
+        {
+            backend.Store.Customer("1000001")["Phones"] = new JsonArray();
+        }
+
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Settings", "IsUnSmsToggled = true", answer]);
+
+        Assert.Contains(hasMobile ? "CanShowTermsAndConditions = True" : "alert: Mobile Number Missing", transcript);
+        Assert.DoesNotContain("IsUnSmsToggled = True", transcript[transcript.LastIndexOf("page: ")..]);
+        Assert.False(Subscribed("200000000011", "UOUTAGE", "SMS"));
+    }
+
+    [Fact]
+    public void DeviceIsEnrolledAtSignInAndUnenrolledOnceNotificationsAreTurnedOff()
+    {
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Ok", "tap MyAccount_AutoId", "SignoutCommand", "notifications off", "SignInCommand",
+            "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn"]);
+
+        Assert.Contains("alert: Notifications / Turn on notifications in Settings", transcript);
+        var device = Assert.Single(backend.Store.Customer("1000001")["devices"].AsArray());
+        Assert.Equal("unenroll", (string)device["StatusChange"]);
+        Assert.All(backend.Store.AccountsOf(backend.Store.Customer("1000001")), a => Assert.DoesNotContain(
+            a["preferenceSets"].AsArray().SelectMany(set => set["preferences"].AsArray()).Where(p => (string)p["channel"] == "PUSH"),
+            p => p["mobileDeviceTokens"].AsArray().Any(t => (string)t == (string)device["MobileDeviceToken"])));
+    }
+}

@@ -1,0 +1,123 @@
+using System.Text.Json.Nodes;
+using DALSALIN.MAUI.Views;
+
+namespace DALSALIN.MAUI.Tests;
+
+/// <summary>
+/// The outage jobs through the app as the phone runs it: the outage map and list, reporting an
+/// outage as a guest, signed in or in storm mode, and the outage alerts on Home.
+/// </summary>
+public class OutageJobTests : IAsyncLifetime
+{
+    private static readonly string[] SignIn = ["SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn", "answer Ok"];
+
+    private Backend.Backend backend;
+
+    public async Task InitializeAsync() => backend = await Backend.Backend.StartAsync();
+
+    public async Task DisposeAsync() => await backend.DisposeAsync();
+
+    private IEnumerable<JsonNode> Reports => backend.Store.List("reports");
+
+    [Fact]
+    public void OutageMapShowsTheFilteredEventsOnTheMapAndInTheList()
+    {
+        var transcript = NewProcess.Transcript(backend, "ViewOutageMapCommand", "OutagesPlannedFilterCommand", "ShowListViewCommand", "search Spokane");
+
+        Assert.Contains("outageMap: region 47.614, -122.195 within 15 mi; pins: E-5001", transcript);
+        Assert.Contains("outageMap: region 47.614, -122.195 within 15 mi; pins: P-7001", transcript);
+        Assert.Contains("alert: Alert / No outages match \"Spokane\".", transcript);
+    }
+
+    [Fact]
+    public void SignedInMapCentresOnTheCustomersAddressAndShowsTheStormAlert()
+    {
+        backend.Store.All("content").First(i => (string)i["TemplateName"] == "Outage Map")["APP Show Outage Tab Alert"] = "1";
+
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "ViewOutageMapCommand"]);
+
+        Assert.Contains("outageMap: region 47.6101, -122.3421 within 0.5 mi", transcript);
+        Assert.Contains("IsStormAlertButtonVisible = True", transcript);
+        Assert.Contains("AddressPickerSelectedAccount.Text = \"1200 Maple Ave, Seattle, WA US 98101\"", transcript);
+    }
+
+    [Fact]
+    public void GuestReportsAnOutageAtATypedAddress()
+    {
+        Assert.Equal(nameof(ConfirmationOutagePage), NewProcess.Session(backend, true, "ReportElectricOutageCommand",
+            "Line1.Value = 1200 Maple Ave", "City.Value = Seattle", "ZipCode.Value = 98101", "VerifyCommand",
+            "ContactNumber.Value = (206) 555-0123", "Email.Value = guest@example.com", "tap Submit"));
+
+        Assert.Contains(Reports, r => (long)r["deviceLocationId"] == 4000001 && (string)r["callbackNumber"] == "2065550123");
+        Assert.Contains(backend.Store.All("subscriptions"), s => (string)s["email"] == "guest@example.com" && (long)s["deviceLocationId"] == 4000001);
+    }
+
+    [Fact]
+    public void GuestChoosesTheNearbyAddressWhenSeveralMatch()
+    {
+        Assert.Equal(nameof(ConfirmationOutagePage), NewProcess.Session(backend, true, "ReportElectricOutageCommand",
+            "Line1.Value = 150", "City.Value = Seattle", "ZipCode.Value = 98101", "VerifyCommand",
+            "tap 1502 Maple Ave , Seattle, 98101", "tap Next", "ContactNumber.Value = 2065550123", "tap Submit"));
+
+        Assert.Contains(Reports, r => (long)r["deviceLocationId"] == 4000006);
+    }
+
+    [Fact]
+    public void SignedInCustomerReportsAtTheirAddressAndHomeShowsTheOutage()
+    {
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "ReportElectricOutageCommand",
+            "ActivitySelectedItem = 1200 Maple Ave, Seattle, WA US 98101", "PhoneNumber.Value = (206) 555-0101", "tap Submit", "ReturnToHomeCommand"]);
+
+        var report = Assert.Single(Reports);
+        Assert.Equal(4000001, (long)report["deviceLocationId"]);
+        Assert.Contains($"OutageNotificationView.ID = \"{report["outageEventId"]}\"", transcript[transcript.LastIndexOf("page: HomePage")..]);
+    }
+
+    [Fact]
+    public void StormModeSendsTheReportToTheStormPage()
+    {
+        backend.Store.List("content").Add(new JsonObject { ["TemplateName"] = "Text", ["ItemID"] = "x1", ["ItemName"] = "Oms outage" });
+
+        var transcript = NewProcess.Transcript(backend, "ReportElectricOutageCommand", "HomeButtonCommand");
+
+        Assert.Contains("page: OmsOutage", transcript);
+        Assert.StartsWith("page: LandingPage", transcript[transcript.LastIndexOf("page: ")..]);
+    }
+
+    [Theory]
+    [InlineData("", "98101", "Line1.Errors = Address is required")]
+    [InlineData("1200 Maple Ave", "9810", "ZipCode.Errors = Please enter a 5 digit ZIP code")]
+    [InlineData("1 Nowhere Rd", "98101", "IsGasUnauthenticatedPopUpDetailVisible = True")]
+    public void AnAddressThatIsIncompleteOrUnknownIsNotReported(string street, string zip, string shown)
+    {
+        var transcript = NewProcess.Transcript(backend, "ReportElectricOutageCommand",
+            $"Line1.Value = {street}", "City.Value = Seattle", $"ZipCode.Value = {zip}", "VerifyCommand");
+
+        Assert.Contains(shown, transcript[transcript.LastIndexOf("page: ")..]);
+        Assert.StartsWith("page: ReportOutagePage", transcript[transcript.LastIndexOf("page: ")..]);
+    }
+
+    [Theory]
+    [InlineData("206555012", "", "ContactNumber.Errors = Phone number is invalid", false)]
+    [InlineData("2065550123", "guest@example", "Email.Errors = Email is formatted incorrectly", true)]
+    public void GuestContactDetailsAreChecked(string phone, string email, string shown, bool reported)
+    {
+        var transcript = NewProcess.Transcript(backend, "ReportElectricOutageCommand",
+            "Line1.Value = 1200 Maple Ave", "City.Value = Seattle", "ZipCode.Value = 98101", "VerifyCommand",
+            $"ContactNumber.Value = {phone}", $"Email.Value = {email}", "ValidateEmailEditingCommand", "tap Submit");
+
+        Assert.Contains(shown, transcript);
+        Assert.Equal(reported, Reports.Any());
+    }
+
+    [Fact]
+    public void DismissedOutageAlertStaysAwayAfterARefresh()
+    {
+        backend.Store.All("outages").First()["deviceLocations"].AsArray().Add(4000001);
+
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "tap ✕", "RefreshCommand"]);
+
+        Assert.Contains("OutageNotificationView.ID = \"E-5001\"", transcript);
+        Assert.DoesNotContain("OutageNotificationView", transcript[transcript.LastIndexOf("page: HomePage")..]);
+    }
+}
