@@ -48,6 +48,20 @@ public class NotificationJobTests : IAsyncLifetime
     }
 
     [Fact]
+    public void UsageAlertAmountOutsideTheAllowedRangeIsNotSaved()
+    {
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Settings", "IsUsgEmailToggled = true", "ThresholdAmount.Value = 5",
+            "ValidateAmountEditingCommand", "AmountUpdateSubmitButtonClicked", "ThresholdAmount.Value = 250", "ValidateAmountEditingCommand", "AmountUpdateSubmitButtonClicked"]);
+
+        Assert.Contains("ThresholdAmount.Errors = Please enter an amount between $10 and $2000", transcript);
+        Assert.DoesNotContain("SavedThresholdAmount = \"5\"", transcript);
+        var alert = backend.Store.Account("200000000011")["preferenceSets"].AsArray().SelectMany(set => set["preferences"].AsArray())
+            .First(p => (string)p["preferenceType"] == "USGALT" && (string)p["channel"] == "EMAIL");
+        Assert.True((bool)alert["isSubscribed"]);
+        Assert.Equal("250", (string)alert["attributes"]["threshold"]);
+    }
+
+    [Fact]
     public void DeviceIsEnrolledAtSignInAndUnenrolledOnceNotificationsAreTurnedOff()
     {
         var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Ok", "tap MyAccount_AutoId", "SignoutCommand", "notifications off", "SignInCommand",

@@ -30,15 +30,18 @@ public class OutageJobTests : IAsyncLifetime
     }
 
     [Fact]
-    public void SignedInMapCentresOnTheCustomersAddressAndShowsTheStormAlert()
+    public void SignedInMapCentresOnTheCustomersAddressesAndShowsTheirOutageAndTheStormAlert()
     {
         backend.Store.All("content").First(i => (string)i["TemplateName"] == "Outage Map")["APP Show Outage Tab Alert"] = "1";
 
-        var transcript = NewProcess.Transcript(backend, [.. SignIn, "ViewOutageMapCommand"]);
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "ViewOutageMapCommand", "tap My Outage  -  200000000011",
+            "pick 455 Harbor Way, Unit 3, Seattle, WA US 98102"]);
 
-        Assert.Contains("outageMap: region 47.6101, -122.3421 within 0.5 mi", transcript);
         Assert.Contains("IsStormAlertButtonVisible = True", transcript);
-        Assert.Contains("AddressPickerSelectedAccount.Text = \"1200 Maple Ave, Seattle, WA US 98101\"", transcript);
+        Assert.Contains("outageMap: region 47.6101, -122.3421 within 0.5 mi", transcript);
+        var harborWay = transcript[transcript.LastIndexOf("page: ")..];
+        Assert.Contains("OutagePinsDetail.OutageEventId = \"E-5001\"", harborWay);
+        Assert.Contains("outageMap: region 47.6302, -122.3215 within 0.5 mi", harborWay);
     }
 
     [Fact]
@@ -66,10 +69,11 @@ public class OutageJobTests : IAsyncLifetime
     public void SignedInCustomerReportsAtTheirAddressAndHomeShowsTheOutage()
     {
         var transcript = NewProcess.Transcript(backend, [.. SignIn, "ReportElectricOutageCommand",
-            "ActivitySelectedItem = 1200 Maple Ave, Seattle, WA US 98101", "PhoneNumber.Value = (206) 555-0101", "tap Submit", "ReturnToHomeCommand"]);
+            "ActivitySelectedItem = 1200 Maple Ave, Seattle, WA US 98101", "PhoneNumber.Value = (206) 555-0101", "NotificationOptIn = true", "tap Submit", "ReturnToHomeCommand"]);
 
         var report = Assert.Single(Reports);
         Assert.Equal(4000001, (long)report["deviceLocationId"]);
+        Assert.Contains(backend.Store.All("subscriptions"), s => (long)s["deviceLocationId"] == 4000001 && (string)s["phoneNumber"] == "2065550101");
         Assert.Contains($"OutageNotificationView.ID = \"{report["outageEventId"]}\"", transcript[transcript.LastIndexOf("page: HomePage")..]);
     }
 
