@@ -1,7 +1,8 @@
-// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the window and
-// its pages a MauiContext (pages then show alerts, NavigationPage pushes and pops, modals open), the
-// alerts, action sheets, prompts, toasts and the biometric prompt are printed and answered from typed
-// lines, and the lines also set bound values, run commands, go back, sleep and resume the app.
+// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the app, the
+// window, its pages and their views a MauiContext (pages then show alerts, NavigationPage pushes and
+// pops, modals open, views animate), the alerts, action sheets, prompts, toasts and the biometric
+// prompt are printed and answered from typed lines, and the lines also set bound values, run commands,
+// tap what the screen shows, pick from pickers, search, go back, sleep and resume the app.
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Input;
@@ -80,7 +81,9 @@ public class Phone
         {
             var app = createMauiApp();
             context = new MauiContext(new Services(app.Services, this));
-            Window = (Window)app.Services.GetRequiredService<IApplication>().CreateWindow(new ActivationState(context));
+            var application = app.Services.GetRequiredService<IApplication>();
+            Attach(application);
+            Window = (Window)application.CreateWindow(new ActivationState(context));
             Window.ModalPushing += (_, e) => Attach(e.Modal);
             Attach(Window);
             ((IWindow)Window).Created();
@@ -153,6 +156,15 @@ public class Phone
                 break;
             case "show":
                 break;
+            case "tap":
+                Tap(rest);
+                break;
+            case "pick":
+                Pick(rest);
+                break;
+            case "search":
+                Search(rest);
+                break;
             default:
                 if (line.IndexOf('=') is var eq and > 0)
                 {
@@ -205,6 +217,75 @@ public class Phone
         else
         {
             command.Execute(parameter);
+        }
+    }
+
+    /// <summary>The elements on the screen, in order; a hidden one is left out with what it holds.</summary>
+    static IEnumerable<Element> Shown(Element element)
+    {
+        if (element is VisualElement { IsVisible: false })
+        {
+            yield break;
+        }
+        yield return element;
+        foreach (var child in ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>().SelectMany(Shown))
+        {
+            yield return child;
+        }
+    }
+
+    static bool Shows(Element element, string text) => new[]
+    {
+        element.AutomationId, SemanticProperties.GetDescription(element),
+        (element as Label)?.Text ?? (element as Label)?.FormattedText?.ToString(), (element as Button)?.Text,
+    }.Any(t => string.Equals(t?.Trim(), text, StringComparison.OrdinalIgnoreCase));
+
+    /// <summary>Taps what shows that text: the button, check box or tappable view that holds it.</summary>
+    void Tap(string text)
+    {
+        for (var element = Shown(CurrentPage).FirstOrDefault(e => Shows(e, text)); element != null; element = element.Parent)
+        {
+            switch (element)
+            {
+                case Button button:
+                    ((IButtonController)button).SendClicked();
+                    return;
+                case CheckBox box:
+                    box.IsChecked = box.IsEnabled ? !box.IsChecked : box.IsChecked;
+                    return;
+                case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is { } tap:
+                    typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                        .Invoke(tap, [view, null]);
+                    return;
+            }
+        }
+        Print("(nothing to tap: " + text + ")");
+    }
+
+    /// <summary>Chooses the item of that text in the picker shown that lists it.</summary>
+    void Pick(string text)
+    {
+        var picker = Shown(CurrentPage).OfType<Picker>().FirstOrDefault(p => p.IsEnabled && p.Items.Contains(text));
+        if (picker == null)
+        {
+            Print("(nothing to pick: " + text + ")");
+            return;
+        }
+        picker.SelectedIndex = picker.Items.IndexOf(text);
+    }
+
+    /// <summary>Types the text in the search bar shown and presses its search key; no text clears the bar.</summary>
+    void Search(string text)
+    {
+        if (Shown(CurrentPage).OfType<SearchBar>().FirstOrDefault() is not { } bar)
+        {
+            Print("(no search bar)");
+            return;
+        }
+        bar.Text = text;
+        if (text.Length > 0)
+        {
+            ((ISearchBarController)bar).OnSearchButtonPressed();
         }
     }
 
@@ -281,7 +362,7 @@ public class Phone
 
     static IEnumerable<PropertyInfo> Properties(object model) =>
         model.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-            .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly == model.GetType().Assembly && Property(model, p.Name).DeclaringType == p.DeclaringType);
+            .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly == model.GetType().Assembly && Property(model, p.Name).DeclaringType == p.DeclaringType);
 
     /// <summary>The property of that name; where a view model hides its base's (new), its own.</summary>
     static PropertyInfo Property(object target, string name)
@@ -365,7 +446,7 @@ public class Phone
 
     static bool Same(string answer, string button) => button != null && string.Equals(answer, button, StringComparison.OrdinalIgnoreCase);
 
-    /// <summary>Gives an element shown on the screen its handler (a window, a page, a navigation page).</summary>
+    /// <summary>Gives an element shown on the screen its handler (a window, a page and its views, a navigation page).</summary>
     void Attach(IElement element)
     {
         if (element == null || element.Handler != null)
@@ -374,12 +455,29 @@ public class Phone
         }
         IElementHandler handler = element switch
         {
+            IApplication => new ApplicationHandler(),
             IWindow => new WindowHandler(this),
             IStackNavigationView => new NavigationHandler(this),
             _ => new PageHandler(),
         };
         handler.SetMauiContext(context);
         element.Handler = handler;
+        if (element is ContentPage page)
+        {
+            page.DescendantAdded += (_, e) => Attach(e.Element as IView);
+            foreach (var view in Views(page))
+            {
+                Attach(view);
+            }
+        }
+    }
+
+    static IEnumerable<IView> Views(IVisualTreeElement element) =>
+        element.GetVisualChildren().SelectMany(child => (child is IView view ? [view] : Enumerable.Empty<IView>()).Concat(Views(child)));
+
+    class ApplicationHandler() : ElementHandler<IApplication, object>(new PropertyMapper<IApplication, ApplicationHandler>())
+    {
+        protected override object CreatePlatformElement() => new();
     }
 
     class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>())
