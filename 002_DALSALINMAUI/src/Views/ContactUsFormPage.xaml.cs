@@ -24,7 +24,7 @@ public partial class ContactUsFormPage : BaseContentPage
         contactUsFormViewModel.CheckIfAuthenticatedUser();
         if (!contactUsFormViewModel.IsNotSignedIn)
         {
-            await contactUsFormViewModel.OnLoadInitializerAsync();
+            await Task.WhenAll(contactUsFormViewModel.GetProfileAsync(), contactUsFormViewModel.OnLoadInitializerAsync());
         }
     }
 }

@@ -28,16 +28,19 @@ public partial class FAQPage : BaseContentPage
         Title = viewModel.FAQmodel.MobPageTitle;
 
         InitializeComponent();
+        HelpCenterCategoriesLayout.ItemTemplate = new DataTemplate(CreateHelpCenterCategoryItem);
         BindingContext = viewModel;
     }
+
+    void OnSearchButtonPressed(object sender, EventArgs e) => ((FAQPageViewModel)BindingContext).Search();
+
     /// <summary>
     /// This handler only acts when the query becomes empty. It relies on each category grid's
     /// children being ordered header, search-results grid, then normal content.
     /// </summary>
     void Handle_TextChanged(object sender, TextChangedEventArgs e)
     {
-        // A non-empty query does nothing here. Filtering is driven by the view model's results
-        // event instead.
+        // A non-empty query does nothing here. Filtering runs when the search key is pressed.
         if (string.IsNullOrEmpty(searchBar.Text))
         {
             // This restores both containers in case a search hid them, then resets each category
@@ -45,8 +48,10 @@ public partial class FAQPage : BaseContentPage
             FAQScrollView.IsVisible = true;
             HelpCenterCategoriesLayout.IsVisible = true;
 
+            ((FAQPageViewModel)BindingContext).ResetContent();
+
             // Get the list of category indices 
-            var categoryIndices = HelpCenterCategoriesLayout.Children.Select(child => child.Handler.VirtualView.Handler.VirtualView).Cast<HelpCenterCategory>();
+            var categoryIndices = HelpCenterCategoriesLayout.Children.OfType<HelpCenterCategory>();
 
             // For each category, hide the search results elements. 
             foreach (var categoryCustomLayout in categoryIndices)

@@ -1,0 +1,82 @@
+using DALSALIN.MAUI.Views;
+
+namespace DALSALIN.MAUI.Tests;
+
+/// <summary>
+/// The help center from Landing: the FAQ (search, a category's answers, an answer on the web) and
+/// the contact form sent to the server, as a guest and signed in; and the network lost mid-session.
+/// </summary>
+public class HelpJobTests : IAsyncLifetime
+{
+    private Backend.Backend backend;
+
+    public async Task InitializeAsync() => backend = await Backend.Backend.StartAsync();
+
+    public async Task DisposeAsync() => await backend.DisposeAsync();
+
+    static readonly string[] GuestForm =
+    [
+        "tap Contact us", "tap Complete the contact form", "pick Billing and Payments",
+        "MessageText.Value = My bill looks too high.", "PersonName.Value = Pat Kim", "ContactFormAccountNumber.Value = 200000000031",
+        "Address1.Value = 9 Birch Ct", "City.Value = Everett", "ZipCode.Value = 98201", "PersonPhoneNumber.Value = 4255550177",
+        "SelectedPhoneType2.Value = Mobile/Cell", "tap ContactUsSameAsAccount_AutoId", "Email.Value = pat.kim@example.com",
+    ];
+
+    [Fact]
+    public void SearchingTheFaqOpensTheAnswerOnTheWeb()
+    {
+        Assert.Equal(nameof(FAQWebViewPage), NewProcess.Session(backend, true,
+            "tap Frequently asked questions", "search arrangement", "tap What is a payment arrangement?"));
+    }
+
+    [Theory]
+    [InlineData("opened: https://utility.example/faq\n", "search zzz", "tap More answers online")]
+    [InlineData("Subject = \"Billing and Payments\"", "search outage", "search", "tap View All")]
+    [InlineData("opened: https://utility.example/faq/billing\n", "tap View All", "tap View online")]
+    public void FaqSearchesAndCategoriesLeadOn(string shown, params string[] lines)
+    {
+        Assert.Contains(shown, NewProcess.Transcript(backend, ["tap Frequently asked questions", .. lines]).ReplaceLineEndings("\n"));
+    }
+
+    [Fact]
+    public void AGuestsMessageReachesCustomerCare()
+    {
+        Assert.Equal(nameof(ContactUsConfirmPage), NewProcess.Session(backend, true, [.. GuestForm, "tap ContactUsSubmit_AutoId"]));
+        Assert.Contains(backend.Store.Outbox, m => m.StartsWith("customercare@utility.example: Customer Feedback: Billing and Payments from pat.kim@example.com"));
+    }
+
+    [Fact]
+    public void ASignedInCustomersFormIsFilledFromTheProfile()
+    {
+        Assert.Equal(nameof(ContactUsConfirmPage), NewProcess.Session(backend, true,
+            "SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn", "answer Ok",
+            "ViewContactUsCommand", "LaunchContactFormCommand", "pick Outages", "MessageText.Value = The lights flicker.", "tap ContactUsSubmit_AutoId"));
+        Assert.Contains(backend.Store.Outbox, m => m.Contains("from jane.doe@example.com") && m.Contains("2065550101"));
+    }
+
+    [Theory]
+    [InlineData("ContactFormAccountNumber.Value = 20000000003")]
+    [InlineData("PersonPhoneNumber.Value = 425555017")]
+    public void AnInvalidFieldKeepsTheFormFromBeingSent(string field)
+    {
+        Assert.Equal(nameof(ContactUsFormPage), NewProcess.Session(backend, true, [.. GuestForm, field, "tap ContactUsSubmit_AutoId"]));
+        Assert.Empty(backend.Store.Outbox);
+    }
+
+    [Fact]
+    public void ThePrivacyPolicyOpensInTheApp()
+    {
+        Assert.Equal(nameof(WebviewWithUrlPage), NewProcess.Session(backend, true, "tap Privacy Policy"));
+    }
+
+    [Theory]
+    [InlineData(nameof(LandingPage))]
+    [InlineData(nameof(HomePage), "SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn", "answer Ok")]
+    public void LosingTheNetworkShowsNotConnectedUntilARefreshOnline(string back, params string[] lines)
+    {
+        var transcript = NewProcess.Transcript(backend, [.. lines, "network off", "RefreshCommand", "answer OK", "network on", "RefreshCommand"]);
+        Assert.Contains("page: NotConnectedPage", transcript);
+        Assert.Contains("alert: Alert / No internet connection", transcript);
+        Assert.StartsWith("page: " + back, transcript[transcript.LastIndexOf("page: ")..]);
+    }
+}
