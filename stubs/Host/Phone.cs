@@ -471,7 +471,7 @@ public class Phone
 
     static bool Same(string answer, string button) => button != null && string.Equals(answer, button, StringComparison.OrdinalIgnoreCase);
 
-    /// <summary>Gives an element shown on the screen its handler (the app, a window, a page and its views, a navigation page).</summary>
+    /// <summary>Gives an element shown on the screen its handler (a window, a page and its views, a navigation page).</summary>
     void Attach(IElement element)
     {
         if (element == null || element.Handler != null)
@@ -480,9 +480,9 @@ public class Phone
         }
         IElementHandler handler = element switch
         {
+            IApplication => new ApplicationHandler(),
             IWindow => new WindowHandler(this),
             IStackNavigationView => new NavigationHandler(this),
-            IApplication => new ApplicationHandler(),
             _ => new PageHandler(),
         };
         handler.SetMauiContext(context);
@@ -500,15 +500,14 @@ public class Phone
     static IEnumerable<IView> Views(IVisualTreeElement element) =>
         element.GetVisualChildren().SelectMany(child => (child is IView view ? [view] : Enumerable.Empty<IView>()).Concat(Views(child)));
 
+    class ApplicationHandler() : ElementHandler<IApplication, object>(new PropertyMapper<IApplication, ApplicationHandler>())
+    {
+        protected override object CreatePlatformElement() => new();
+    }
 
     class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>())
     {
         protected override object CreatePlatformView() => new();
-    }
-
-    class ApplicationHandler() : ElementHandler<IApplication, object>(new PropertyMapper<IApplication, ApplicationHandler>())
-    {
-        protected override object CreatePlatformElement() => new();
     }
 
     class WindowHandler(Phone phone) : ElementHandler<IWindow, object>(new PropertyMapper<IWindow, WindowHandler>
