@@ -1,15 +1,17 @@
-// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the app, its
-// window and pages a MauiContext (pages then show alerts, NavigationPage pushes and pops, modals open,
-// views animate before they are shown), the
-// alerts, action sheets, prompts, toasts and the biometric prompt are printed and answered from typed
-// lines, and the lines also set bound values, run commands, tap named elements, go back, sleep and
-// resume the app.
+// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the app, the
+// window, its pages and their views a MauiContext (pages then show alerts, NavigationPage pushes and
+// pops, modals open, views animate), the alerts, action sheets, prompts, toasts and the biometric
+// prompt are printed and answered from typed lines (a web view shows what it loads), and the lines also
+// set bound values (or pick a list's row), run commands, tap what the screen shows, pick from pickers,
+// search, go back, sleep and resume the app.
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Input;
 using CommunityToolkit.Maui.Alerts;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
+using Map = Microsoft.Maui.Controls.Maps.Map;
+using Pin = Microsoft.Maui.Controls.Maps.Pin;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Hosting;
 using Microsoft.Maui.Networking;
@@ -155,10 +157,19 @@ public class Phone
                 CrossFingerprint.Current.Availability = rest == "off" ? FingerprintAvailability.NoFingerprint : FingerprintAvailability.Available;
                 CrossFingerprint.Current.AuthenticationType = rest == "off" ? AuthenticationType.None : AuthenticationType.Fingerprint;
                 break;
+            case "notifications":
+                Android.Runtime.DeviceState.NotificationsEnabled = rest != "off";
+                break;
             case "show":
                 break;
             case "tap":
                 Tap(rest);
+                break;
+            case "pick":
+                Pick(rest);
+                break;
+            case "search":
+                Search(rest);
                 break;
             default:
                 if (line.IndexOf('=') is var eq and > 0)
@@ -219,29 +230,74 @@ public class Phone
         }
     }
 
-    /// <summary>Taps the element the page names so (x:Name or AutomationId): a button clicks, a tap gesture fires.</summary>
-    void Tap(string name)
+    /// <summary>The elements on the screen, in order; a hidden one is left out with what it holds.</summary>
+    static IEnumerable<Element> Shown(Element element)
     {
-        var elements = new[] { CurrentPage }.Concat(CurrentPage.GetVisualTreeDescendants()).OfType<Element>().ToList();
-        var element = elements.SelectMany(e => Fields(e.GetType()).Where(f => f.Name == name).Select(f => f.GetValue(e))).OfType<View>()
-            .Concat(elements.OfType<View>().Where(v => v.AutomationId == name)).FirstOrDefault();
-        if (element is IButton button)
+        if (element is VisualElement { IsVisible: false })
         {
-            button.Clicked();
+            yield break;
         }
-        else if (element?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList() is { Count: > 0 } taps)
+        yield return element;
+        foreach (var child in ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>().SelectMany(Shown))
         {
-            var send = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.NonPublic | BindingFlags.Instance);
-            taps.ForEach(tap => send.Invoke(tap, [element, .. send.GetParameters().Skip(1).Select(_ => (object)null)]));
-        }
-        else
-        {
-            Print("(nothing to tap: " + name + ")");
+            yield return child;
         }
     }
 
-    static IEnumerable<FieldInfo> Fields(Type type) => type == null || type.Assembly == typeof(View).Assembly ? []
-        : type.GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Concat(Fields(type.BaseType));
+    static bool Shows(Element element, string text) => new[]
+    {
+        element.AutomationId, SemanticProperties.GetDescription(element),
+        (element as Label)?.Text ?? (element as Label)?.FormattedText?.ToString(), (element as Button)?.Text,
+    }.Any(t => string.Equals(t?.Trim(), text, StringComparison.OrdinalIgnoreCase));
+
+    /// <summary>Taps what shows that text: the button, check box or tappable view that holds it.</summary>
+    void Tap(string text)
+    {
+        for (var element = Shown(CurrentPage).FirstOrDefault(e => Shows(e, text)); element != null; element = element.Parent)
+        {
+            switch (element)
+            {
+                case Button button:
+                    ((IButtonController)button).SendClicked();
+                    return;
+                case CheckBox box:
+                    box.IsChecked = box.IsEnabled ? !box.IsChecked : box.IsChecked;
+                    return;
+                case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is { } tap:
+                    typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                        .Invoke(tap, [view, null]);
+                    return;
+            }
+        }
+        Print("(nothing to tap: " + text + ")");
+    }
+
+    /// <summary>Chooses the item of that text in the picker shown that lists it.</summary>
+    void Pick(string text)
+    {
+        var picker = Shown(CurrentPage).OfType<Picker>().FirstOrDefault(p => p.IsEnabled && p.Items.Contains(text));
+        if (picker == null)
+        {
+            Print("(nothing to pick: " + text + ")");
+            return;
+        }
+        picker.SelectedIndex = picker.Items.IndexOf(text);
+    }
+
+    /// <summary>Types the text in the search bar shown and presses its search key; no text clears the bar.</summary>
+    void Search(string text)
+    {
+        if (Shown(CurrentPage).OfType<SearchBar>().FirstOrDefault() is not { } bar)
+        {
+            Print("(no search bar)");
+            return;
+        }
+        bar.Text = text;
+        if (text.Length > 0)
+        {
+            ((ISearchBarController)bar).OnSearchButtonPressed();
+        }
+    }
 
     /// <summary>
     /// Prints the page shown with its view model's values that are set, its commands and the dialog
@@ -272,7 +328,7 @@ public class Phone
         }
         screen.WriteLine($"page: {page.GetType().Name}{(string.IsNullOrEmpty(page.Title) ? "" : " \"" + page.Title + "\"")}");
         // what each web view loads: its address, or the page the app wrote
-        foreach (var web in page.GetVisualTreeDescendants().OfType<WebView>().Select(w => (w.Source as HtmlWebViewSource)?.Html ?? (w.Source as UrlWebViewSource)?.Url))
+        foreach (var web in Shown(page).OfType<WebView>().Select(w => (w.Source as HtmlWebViewSource)?.Html ?? (w.Source as UrlWebViewSource)?.Url))
         {
             if (!string.IsNullOrEmpty(web))
             {
@@ -304,6 +360,26 @@ public class Phone
                 PrintValue(screen, property.Name, value);
             }
         }
+        // What the page shows besides its view model's values: a map with its region and pins, and
+        // the views that show items of their own (a banner, a row), with the item's values.
+        foreach (var view in Shown(page).Skip(1))
+        {
+            if (view is Map map)
+            {
+                var pins = map.GetType().GetProperties().Where(p => typeof(IEnumerable<Pin>).IsAssignableFrom(p.PropertyType))
+                    .SelectMany(p => (IEnumerable<Pin>)p.GetValue(map)).Select(pin => pin.Label);
+                var region = map.VisibleRegion;
+                screen.WriteLine(FormattableString.Invariant(
+                    $"  {map.StyleId}: region {region?.Center.Latitude:0.####}, {region?.Center.Longitude:0.####} within {region?.Radius.Miles:0.#} mi; pins: {string.Join(", ", pins)}"));
+            }
+            else if (view.BindingContext is { } item && item != model && item != view.Parent?.BindingContext && item.GetType().Assembly == model.GetType().Assembly)
+            {
+                foreach (var property in Properties(item))
+                {
+                    PrintValue(screen, view.GetType().Name + "." + property.Name, Get(property, item));
+                }
+            }
+        }
         if (commands.Count > 0)
         {
             screen.WriteLine("  commands: " + string.Join(", ", commands));
@@ -324,7 +400,7 @@ public class Phone
 
     static IEnumerable<PropertyInfo> Properties(object model) =>
         model.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-            .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly == model.GetType().Assembly && Property(model, p.Name).DeclaringType == p.DeclaringType);
+            .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly == model.GetType().Assembly && Property(model, p.Name).DeclaringType == p.DeclaringType);
 
     /// <summary>The property of that name; where a view model hides its base's (new), its own.</summary>
     static PropertyInfo Property(object target, string name)
@@ -408,7 +484,7 @@ public class Phone
 
     static bool Same(string answer, string button) => button != null && string.Equals(answer, button, StringComparison.OrdinalIgnoreCase);
 
-    /// <summary>Gives an element shown on the screen its handler (the app, a window, a page and its views, a navigation page).</summary>
+    /// <summary>Gives an element shown on the screen its handler (a window, a page and its views, a navigation page).</summary>
     void Attach(IElement element)
     {
         if (element == null || element.Handler != null)
@@ -417,31 +493,34 @@ public class Phone
         }
         IElementHandler handler = element switch
         {
+            IApplication => new ApplicationHandler(),
             IWindow => new WindowHandler(this),
             IStackNavigationView => new NavigationHandler(this),
-            IApplication => new ApplicationHandler(),
             _ => new PageHandler(),
         };
         handler.SetMauiContext(context);
         element.Handler = handler;
         if (element is ContentPage page)
         {
-            // and its views, as the screen shows them (setting a view's semantic focus needs its handler)
-            foreach (var view in page.GetVisualTreeDescendants().OfType<IView>())
+            page.DescendantAdded += (_, e) => Attach(e.Element as IView);
+            foreach (var view in Views(page))
             {
                 Attach(view);
             }
         }
     }
 
-    class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>())
-    {
-        protected override object CreatePlatformView() => new();
-    }
+    static IEnumerable<IView> Views(IVisualTreeElement element) =>
+        element.GetVisualChildren().SelectMany(child => (child is IView view ? [view] : Enumerable.Empty<IView>()).Concat(Views(child)));
 
     class ApplicationHandler() : ElementHandler<IApplication, object>(new PropertyMapper<IApplication, ApplicationHandler>())
     {
         protected override object CreatePlatformElement() => new();
+    }
+
+    class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>())
+    {
+        protected override object CreatePlatformView() => new();
     }
 
     class WindowHandler(Phone phone) : ElementHandler<IWindow, object>(new PropertyMapper<IWindow, WindowHandler>

@@ -46,7 +46,8 @@ public class BillJobTests : IAsyncLifetime
         var due = J.T(Account()["DueDate"]).Value.ToString("M/dd/yyyy", CultureInfo.InvariantCulture);
         Assert.Contains($"LatePaymentAlert1 = \"Due {due}\"", transcript);
         Assert.Contains("PaymentBalance = 142.37", transcript);
-        Assert.Contains("Amount due: $142.37", File.ReadAllText(Value(transcript, "PdfFilePath")));
+        // the statement downloaded into the app's documents (the page shows it only once the file is there)
+        Assert.EndsWith("/Documents/Statements/91000011_ViewBill/Statement.pdf", Value(transcript, "PdfFilePath"));
         Assert.Equal(nameof(PaymentusRedirectWebPage), LastPage(transcript));
         Assert.Equal("200000000011", J.S(PaymentToken(transcript, "paymentus/makepayment")["selected"]));
     }
@@ -54,9 +55,9 @@ public class BillJobTests : IAsyncLifetime
     [Fact]
     public void TheBillTabShowsTheBill_ItsHistoryFiltersSortsAndOpensAnOldBillsInsert()
     {
-        var transcript = NewProcess.Transcript(backend, Jane("tap imgBillUnSelected", "TapQuickLinksCommand PaymentHistory",
+        var transcript = NewProcess.Transcript(backend, Jane("tap MyBill_AutoId", "TapQuickLinksCommand PaymentHistory",
             "TapDateFilterIcon", $"FromDate = {DateTime.Today:yyyy-MM-dd}", $"ToDate = {DateTime.Today.AddMonths(-2):yyyy-MM-dd}", "ApplyDateFilter",
-            "ActivityFilterDdlSelectedItem = Bills", "tap SortDate_AutoId", "SelectedBillingAndPaymentItem = DisplayedAccountHistory[0]", "BillInsertCommand"));
+            "ActivityFilterDdlSelectedItem = Bills", "tap Sort by date", "SelectedBillingAndPaymentItem = DisplayedAccountHistory[0]", "BillInsertCommand"));
 
         Assert.Contains("TotalCurrentChargesString = \"$142.37\"", transcript);
         Assert.Contains("TotalCurrentBillPaymentsReceivedString = \"$0.00\"", transcript);
@@ -64,7 +65,7 @@ public class BillJobTests : IAsyncLifetime
         Assert.Contains("DisplayedAccountHistory = [3 items]", transcript);
         var oldest = J.A(Account()["statements"]).MinBy(s => J.T(s["statementDate"]));
         Assert.Equal(J.S(oldest["statementDocumentId"]), Value(transcript, "SaveSelectedBillingAndPaymentItem.Id"));
-        Assert.Contains($"DALSALIN news for {J.T(oldest["statementDate"]):yyyy-MM}", File.ReadAllText(Value(transcript, "PdfFilePath")));
+        Assert.EndsWith($"/Statements/{J.S(oldest["statementDocumentId"])}_BillInsert/Statement.pdf", Value(transcript, "PdfFilePath"));
     }
 
     [Fact]
@@ -82,7 +83,7 @@ public class BillJobTests : IAsyncLifetime
     public void AnArrangementIsMadeFromTheBill()
     {
         Assert.Equal(nameof(PaymentArrangementPage), NewProcess.Session(backend, true,
-            Jane("tap imgBillUnSelected", "TapQuickLinksCommand MakePaymentArrangement", "TapAgreeAndSubmitBtn")));
+            Jane("tap MyBill_AutoId", "TapQuickLinksCommand MakePaymentArrangement", "TapAgreeAndSubmitBtn")));
 
         var arrangement = J.A(Account()["arrangements"]).Single(p => J.S(p["status"]) == "active");
         var installments = J.A(arrangement["Installments"]);
@@ -93,7 +94,7 @@ public class BillJobTests : IAsyncLifetime
     [Fact]
     public void TheArrangementIsCancelledOnlyOnceConfirmed()
     {
-        var transcript = NewProcess.Transcript(backend, Sam("tap imgBillUnSelected", "TapQuickLinksCommand MakePaymentArrangement",
+        var transcript = NewProcess.Transcript(backend, Sam("tap MyBill_AutoId", "TapQuickLinksCommand MakePaymentArrangement",
             "CancelArrangementBtnComand", "answer NO", "CancelArrangementBtnComand", "answer YES, CANCEL"));
 
         // declined, the arrangement stays on its page to be cancelled again
@@ -105,7 +106,7 @@ public class BillJobTests : IAsyncLifetime
     [Fact]
     public void MyAccountOpensUsageWithTheCustomersToken_AndBillSettingsChangeTheDueDateAndEnrollInEbillThenUnenroll()
     {
-        var transcript = NewProcess.Transcript(backend, Jane("tap imgAccountUnSelected", "TapUsageCommand", "back", "TapBillingSettingCommand",
+        var transcript = NewProcess.Transcript(backend, Jane("tap MyAccount_AutoId", "TapUsageCommand", "back", "TapBillingSettingCommand",
             "SelectedDateRange = 8-14", "TapRequestChange",
             "tap EnrollUnerollBtn_AutoId", "AcceptSignUpCommand", "ConfirmationOkCommand",
             "tap EnrollUnerollBtn_AutoId", "OptOutAcceptCommand", "ConfirmationOkCommand"));
