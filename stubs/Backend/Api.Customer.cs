@@ -55,9 +55,9 @@ public static partial class Api
         {
             var name = J.S(r.Body?["NewUsername"])?.Trim().ToLowerInvariant();
             if (J.S(r.User["password"]) != J.S(r.Body?["Password"]))
-                return Ok(new { success = false, message = "The password you entered is incorrect." });
+                return Fail(401, "The password you entered is incorrect.");
             if (string.IsNullOrEmpty(name) || ByUserName(name) is { } other && other != r.User)
-                return Ok(new { success = false, message = "That username is not available." });
+                return Fail(409, "That username is not available.");
             r.User["userName"] = name;
             return Ok(new { success = true, message = "Your username has been updated." });
         });
@@ -117,7 +117,7 @@ public static partial class Api
             if (c is null || J.S(c["bpId"]) != J.S(b["bpId"]) || !J.Same(J.S(a["nameOnBill"]), J.S(b["customer"]["nameOnBill"])))
                 return Fail(400, "We couldn't find an account with that name and account number.");
             if (J.S(c["userName"]) != null)
-                return Fail(409, "An online account already exists for this account.");
+                return Results.Json(new { Code = 7501, Message = "An online account already exists for this account." }, statusCode: 409);
             if (string.IsNullOrEmpty(name) || ByUserName(name) != null)
                 return Fail(409, "That username is not available.");
             c["userName"] = name;
@@ -147,6 +147,8 @@ public static partial class Api
             if (string.IsNullOrEmpty(email) || !email.Contains('@'))
                 return Fail(400, "Please enter a valid email address.");
             r.User["email"] = email;
+            r.User["emailVerified"] = false;
+            s.Send(email, $"Verify your email address: {r.Host}/verify-email");
             return Results.Ok();
         });
 

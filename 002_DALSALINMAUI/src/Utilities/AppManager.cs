@@ -294,6 +294,8 @@ namespace DALSALIN.MAUI.Utilities
             // points are loaded.
             InitiateDataFetching();  //Will fetch all the remaining pages data preemptively, to ensure low latency
             App.Locator.OutagesNotificationManager.ResetOutageNotifications(); //Reinitiate the outage notifications
+            // The session timer refreshes the token once the session's time is up.
+            CommunityToolkit.Mvvm.DependencyInjection.Ioc.Default.GetService<ISessionTimerActivity>().StartAuthenticatedSession(authenticatedService.SessionTimeLeft);
         }
 
         /// <summary>

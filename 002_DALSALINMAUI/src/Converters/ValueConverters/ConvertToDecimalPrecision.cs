@@ -6,12 +6,16 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
 {
     /// <summary>
     /// Shows an amount with two decimals: 12.5 gives "$12.50", and text such as "-$12.5" keeps its
-    /// signs and gives "-$12.50".
+    /// signs and gives "-$12.50". double.MinValue, the view models' mark of a cleared balance, shows nothing.
     /// </summary>
     public class ConvertToDecimalPrecision : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            if (value is double.MinValue)
+            {
+                return string.Empty;
+            }
             if (value is double || value is decimal || value is float || value is int || value is long)
             {
                 decimal amount = System.Convert.ToDecimal(value);
