@@ -2,17 +2,21 @@
 // NotImplementedInReferenceAssemblyException: its main thread (Dispatcher, MainThread, await) and the
 // device services the app calls (Preferences, SecureStorage, Connectivity, AppInfo, DeviceInfo,
 // DeviceDisplay, Launcher, Browser, Geolocation, Geocoding, FileSystem, PhoneDialer, Email), kept in
-// memory and installed through the internal SetDefault / SetCurrent that MAUI's platforms call.
+// memory and installed through the internal SetDefault / SetCurrent that MAUI's platforms call, and
+// Android's named font sizes.
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Reflection;
 using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.ApplicationModel.Communication;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Networking;
 using Microsoft.Maui.Storage;
+using Plugin.Fingerprint;
+using Plugin.Fingerprint.Abstractions;
 
 namespace DALSALIN.Host;
 
@@ -139,7 +143,25 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
     NetworkAccess networkAccess = NetworkAccess.Internet;
 
     /// <summary>Folder of this install's app data and cache.</summary>
-    public string Folder { get; } = Path.Combine(Path.GetTempPath(), "dalsalin-phone", Guid.NewGuid().ToString("N"));
+    public string Folder { get; private init; } = Path.Combine(Path.GetTempPath(), "dalsalin-phone", Guid.NewGuid().ToString("N"));
+
+    /// <summary>Whether a fingerprint is enrolled on the device; the biometric prompt is then answered by the user.</summary>
+    public bool Fingerprint
+    {
+        get => CrossFingerprint.Current.Availability == FingerprintAvailability.Available;
+        set
+        {
+            CrossFingerprint.Current.Availability = value ? FingerprintAvailability.Available : FingerprintAvailability.NoFingerprint;
+            CrossFingerprint.Current.AuthenticationType = value ? AuthenticationType.Fingerprint : AuthenticationType.None;
+        }
+    }
+
+    /// <summary>What stays on the device from one launch of the app to the next: its preferences, secure storage and files, the fingerprint.</summary>
+    public (ConcurrentDictionary<string, object> Preferences, ConcurrentDictionary<string, string> SecureStorage, string Folder, bool Fingerprint) State
+    {
+        get => (preferences, secureStorage, Folder, Fingerprint);
+        init => (preferences, secureStorage, Folder, Fingerprint) = value;
+    }
 
     /// <summary>The device's position fix; null while it has none.</summary>
     public Location Location { get; set; }
@@ -158,6 +180,17 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
         {
             Call(type, type.GetMethod("SetDefault", BindingFlags.Static | BindingFlags.NonPublic) != null ? "SetDefault" : "SetCurrent", this);
         }
+        DependencyService.Register<IFontNamedSizeService, FontNamedSizes>();
+    }
+
+    /// <summary>Android's sizes of the named font sizes (FontSize="Default", "Micro", ...).</summary>
+    sealed class FontNamedSizes : IFontNamedSizeService
+    {
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+        {
+            NamedSize.Micro => 10, NamedSize.Medium => 17, NamedSize.Large => 22, NamedSize.Body or NamedSize.Subtitle => 16,
+            NamedSize.Caption => 12, NamedSize.Title => 24, NamedSize.Header => 96, _ => 14,
+        };
     }
 
     static void Call(Type type, string name, params object[] args) =>

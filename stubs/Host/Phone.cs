@@ -26,9 +26,10 @@ public class Phone
     IMauiContext context;
     string shownPage, shownDialog;
 
-    public Phone(TextWriter output)
+    public Phone(TextWriter output, Device device = null)
     {
         this.output = output;
+        Device = device ?? new();
         Device.Install(MainThread);
         Device.Opened += uri => Print("opened: " + uri);
         MainThread.Crashed = ex => Print($"crash: {ex.GetType().Name}: {ex.Message}");
@@ -51,7 +52,7 @@ public class Phone
         };
     }
 
-    public Device Device { get; } = new();
+    public Device Device { get; }
 
     public Window Window { get; private set; }
 
@@ -148,8 +149,7 @@ public class Phone
                 Device.NetworkAccess = rest == "off" ? NetworkAccess.None : NetworkAccess.Internet;
                 break;
             case "biometrics":
-                CrossFingerprint.Current.Availability = rest == "off" ? FingerprintAvailability.NoFingerprint : FingerprintAvailability.Available;
-                CrossFingerprint.Current.AuthenticationType = rest == "off" ? AuthenticationType.None : AuthenticationType.Fingerprint;
+                Device.Fingerprint = rest != "off";
                 break;
             case "show":
                 break;
@@ -187,8 +187,14 @@ public class Phone
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
         property.SetValue(target, text.Length == 0 && type != typeof(string) ? null
             : type.IsEnum ? Enum.Parse(type, text, true)
+            : Row(text) is { } row && type.IsInstanceOfType(row) ? row
             : Convert.ChangeType(text, type, CultureInfo.InvariantCulture));
     }
+
+    /// <summary>The row "List[i]" of a list the page's view model shows (as the user picks it in a picker or list), else null.</summary>
+    object Row(string text) =>
+        text.Split('[', ']') is [var list, var index, ""] && int.TryParse(index, out var i) && CurrentPage.BindingContext is { } model
+        && Property(model, list)?.GetValue(model) is System.Collections.IList rows && i < rows.Count ? rows[i] : null;
 
     void RunCommand(string name, string parameter)
     {

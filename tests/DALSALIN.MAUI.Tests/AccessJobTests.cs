@@ -1,0 +1,91 @@
+using DALSALIN.MAUI.Views;
+using static DALSALIN.Backend.J;
+
+namespace DALSALIN.MAUI.Tests;
+
+/// <summary>
+/// The access jobs: biometric unlock, forgotten username and password, a new online account, email
+/// verification, sign-out and remember-me, switching accounts and the customer's own details; each
+/// checked on the page reached and on the server's state.
+/// </summary>
+public class AccessJobTests : IAsyncLifetime
+{
+    static readonly string[] SignIn = ["SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!"];
+    static readonly string[] Home = [.. SignIn, "SignIn", "answer Ok"];
+
+    private Backend.Backend backend;
+
+    public async Task InitializeAsync() => backend = await Backend.Backend.StartAsync();
+
+    public async Task DisposeAsync() => await backend.DisposeAsync();
+
+    System.Text.Json.Nodes.JsonObject Jane => backend.Store.Customer("1000001");
+
+    [Theory]
+    [InlineData("yes", nameof(HomePage))]
+    [InlineData("no", nameof(LandingPage))]
+    public void BiometricsTurnedOnAtSignInUnlockTheNextLaunch(string answer, string page)
+    {
+        Assert.Equal(page, NewProcess.Session(backend, true, ["biometrics on", .. SignIn, "IsBiometricAuthActive = true", "SignIn",
+            "answer yes", "answer Ok", "answer Ok", "sleep", "relaunch", "answer " + answer]));
+    }
+
+    [Fact]
+    public void ForgottenUsernameIsMailedToTheCustomer()
+    {
+        Assert.Equal(nameof(ForgotUsernameSuccessPopup), NewProcess.Session(backend, true,
+            "SignInCommand", "ForgotUsername", "Email.Value = jane.doe@example.com", "SubmitCommand"));
+        Assert.Contains("jane.doe@example.com: Your username is jdoe.", backend.Store.Outbox);
+    }
+
+    [Fact]
+    public void ForgottenPasswordSendsAResetLink()
+    {
+        Jane["userName"] = "janedoe";
+        Assert.Equal(nameof(ForgotPasswordSuccessPopup), NewProcess.Session(backend, true,
+            "SignInCommand", "ForgotPassword", "UserName.Value = janedoe", "NextCommand"));
+        Assert.Contains(backend.Store.Outbox, mail => mail.StartsWith("jane.doe@example.com: Reset your password"));
+    }
+
+    [Fact]
+    public void PatKimCreatesAnOnlineAccount()
+    {
+        Assert.Equal(nameof(CreateAccountConfirmationPage), NewProcess.Session(backend, true,
+            "CreateAccountCommand", "NameAsPerBill.Value = PAT KIM", "AccountNumber.Value = 200000000031", "NextCommand",
+            "UserName.Value = PatKim", "Password.Value = Spring2025!", "ValidatePasswordEditingCompletedCommand", "ConfirmPassword.Value = Spring2025!",
+            "Email.Value = pat@example.com", "ValidateEmailEditingCompletedCommand", "ConfirmEmail.Value = pat@example.com",
+            "PhoneNumber.Value = 4255550188", "SelectedPhoneType.Value = Work", "IsTermsAndConditionsAccepted.Value = true", "SubmitCommand"));
+        var pat = backend.Store.Customer("1000003");
+        Assert.Equal(("patkim", "Spring2025!", "pat@example.com"), (S(pat["userName"]), S(pat["password"]), S(pat["email"])));
+        Assert.Contains(A(pat["Phones"]), p => S(p["type"]) == "work" && S(p["number"]) == "4255550188");
+    }
+
+    [Fact]
+    public void UnverifiedEmailIsVerifiedBeforeTheCustomerGoesOn()
+    {
+        Jane["emailVerified"] = false;
+        Assert.Equal(nameof(EmailVerificationGreeting), NewProcess.Session(backend, true, [.. SignIn, "SignIn", "EVSubmitCommand"]));
+        Assert.True(B(Jane["emailVerified"]));
+    }
+
+    [Fact]
+    public void ASignInNotRememberedEndsWithTheApp()
+    {
+        Assert.Equal(nameof(LandingPage), NewProcess.Session(backend, true, [.. Home, "sleep", "relaunch"]));
+    }
+
+    [Fact]
+    public void PickingTheOtherAccountShowsIt()
+    {
+        Assert.Contains("AccountNumber = \"200000000012\"", NewProcess.Transcript(backend, [.. Home, "SelectedAccount = Accounts[1]"]));
+    }
+
+    [Theory]
+    [InlineData("Email is formatted incorrectly", "SignInCommand", "ForgotUsername", "Email.Value = jane.doe@example", "SubmitCommand")]
+    [InlineData("alert: Alert / An online account already exists", "CreateAccountCommand", "NameAsPerBill.Value = JANE DOE", "AccountNumber.Value = 200000000011", "NextCommand")]
+    [InlineData("alert: Alert / We don’t recognize the name", "CreateAccountCommand", "NameAsPerBill.Value = PAT LEE", "AccountNumber.Value = 200000000031", "NextCommand")]
+    public void TheUserIsToldWhatTheAppOrServerRefuses(string told, params string[] lines)
+    {
+        Assert.Contains(told, NewProcess.Transcript(backend, lines));
+    }
+}
