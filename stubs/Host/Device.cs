@@ -3,7 +3,7 @@
 // device services the app calls (Preferences, SecureStorage, Connectivity, AppInfo, DeviceInfo,
 // DeviceDisplay, Launcher, Browser, Geolocation, Geocoding, FileSystem, PhoneDialer, Email), kept in
 // memory and installed through the internal SetDefault / SetCurrent that MAUI's platforms call, and
-// Android's named font sizes.
+// the platform's named font sizes (Android's), which XAML's FontSize="Large" reads.
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Reflection;
@@ -136,7 +136,7 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
 
 /// <summary>The device: its settings, storage, network, location and the apps it opens, in memory.</summary>
 public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDeviceInfo, IDeviceDisplay, ILauncher, IBrowser,
-    IGeolocation, IGeocoding, IFileSystem, IPhoneDialer, IEmail
+    IGeolocation, IGeocoding, IFileSystem, IPhoneDialer, IEmail, IFontNamedSizeService
 {
     readonly ConcurrentDictionary<string, object> preferences = new();
     readonly ConcurrentDictionary<string, string> secureStorage = new();
@@ -180,18 +180,19 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
         {
             Call(type, type.GetMethod("SetDefault", BindingFlags.Static | BindingFlags.NonPublic) != null ? "SetDefault" : "SetCurrent", this);
         }
-        DependencyService.Register<IFontNamedSizeService, FontNamedSizes>();
+        DependencyService.RegisterSingleton<IFontNamedSizeService>(this);
     }
 
-    /// <summary>Android's sizes of the named font sizes (FontSize="Default", "Micro", ...).</summary>
-    sealed class FontNamedSizes : IFontNamedSizeService
+    public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
     {
-        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
-        {
-            NamedSize.Micro => 10, NamedSize.Medium => 17, NamedSize.Large => 22, NamedSize.Body or NamedSize.Subtitle => 16,
-            NamedSize.Caption => 12, NamedSize.Title => 24, NamedSize.Header => 96, _ => 14,
-        };
-    }
+        NamedSize.Micro => 10,
+        NamedSize.Caption => 12,
+        NamedSize.Body or NamedSize.Subtitle => 16,
+        NamedSize.Medium => 17,
+        NamedSize.Large => 22,
+        NamedSize.Title => 24,
+        _ => 14,
+    };
 
     static void Call(Type type, string name, params object[] args) =>
         type.GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, args);

@@ -6,14 +6,15 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
 {
     /// <summary>
     /// Shows an amount with two decimals: 12.5 gives "$12.50", and text such as "-$12.5" keeps its
-    /// signs and gives "-$12.50". double.MinValue, the view models' mark of a cleared balance, shows nothing.
+    /// signs and gives "-$12.50".
     /// </summary>
     public class ConvertToDecimalPrecision : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value is double.MinValue)
+            if (value is double balance && balance == double.MinValue)
             {
+                // The view models' mark of a balance that is cleared or not loaded yet.
                 return string.Empty;
             }
             if (value is double || value is decimal || value is float || value is int || value is long)
