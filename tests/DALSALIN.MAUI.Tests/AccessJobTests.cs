@@ -75,9 +75,10 @@ public class AccessJobTests : IAsyncLifetime
     }
 
     [Fact]
-    public void PickingTheOtherAccountShowsIt()
+    public void TheAccountPickedIsShownAgainAtTheNextLaunchWhenRemembered()
     {
-        Assert.Contains("AccountNumber = \"200000000012\"", NewProcess.Transcript(backend, [.. Home, "SelectedAccount = Accounts[1]"]));
+        var shown = NewProcess.Transcript(backend, [.. SignIn, "IsRememberMeEnabled = true", "SignIn", "answer Ok", "SelectedAccount = Accounts[1]", "sleep", "relaunch"]);
+        Assert.Contains("AccountNumber = \"200000000012\"", shown[shown.LastIndexOf("page: HomePage")..]);
     }
 
     [Theory]
