@@ -9,6 +9,8 @@ using System.Windows.Input;
 using CommunityToolkit.Maui.Alerts;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
+using Map = Microsoft.Maui.Controls.Maps.Map;
+using Pin = Microsoft.Maui.Controls.Maps.Pin;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Hosting;
 using Microsoft.Maui.Networking;
@@ -153,6 +155,9 @@ public class Phone
                 break;
             case "biometrics":
                 Device.Fingerprint = rest != "off";
+                break;
+            case "notifications":
+                Android.Runtime.DeviceState.NotificationsEnabled = rest != "off";
                 break;
             case "show":
                 break;
@@ -346,6 +351,26 @@ public class Phone
             else
             {
                 PrintValue(screen, property.Name, value);
+            }
+        }
+        // What the page shows besides its view model's values: a map with its region and pins, and
+        // the views that show items of their own (a banner, a row), with the item's values.
+        foreach (var view in Shown(page).Skip(1))
+        {
+            if (view is Map map)
+            {
+                var pins = map.GetType().GetProperties().Where(p => typeof(IEnumerable<Pin>).IsAssignableFrom(p.PropertyType))
+                    .SelectMany(p => (IEnumerable<Pin>)p.GetValue(map)).Select(pin => pin.Label);
+                var region = map.VisibleRegion;
+                screen.WriteLine(FormattableString.Invariant(
+                    $"  {map.StyleId}: region {region?.Center.Latitude:0.####}, {region?.Center.Longitude:0.####} within {region?.Radius.Miles:0.#} mi; pins: {string.Join(", ", pins)}"));
+            }
+            else if (view.BindingContext is { } item && item != model && item != view.Parent?.BindingContext && item.GetType().Assembly == model.GetType().Assembly)
+            {
+                foreach (var property in Properties(item))
+                {
+                    PrintValue(screen, view.GetType().Name + "." + property.Name, Get(property, item));
+                }
             }
         }
         if (commands.Count > 0)

@@ -39,6 +39,7 @@ public class NewProcess() : AssemblyLoadContext
         var output = new StringWriter();
         var device = storage == null ? new Host.Device() : new Host.Device { State = ((ConcurrentDictionary<string, object>, ConcurrentDictionary<string, string>, string, bool))storage };
         var phone = new Phone(output, device);
+        phone.Device.Geocoder = new Uri(new Uri(address), "geocode");
         phone.Device.NetworkAccess = online ? NetworkAccess.Internet : NetworkAccess.None;
         phone.Open(MauiProgram.CreateMauiApp);
         phone.Run(new StringReader(string.Join('\n', lines)), false);
