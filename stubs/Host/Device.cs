@@ -16,6 +16,8 @@ using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Networking;
 using Microsoft.Maui.Storage;
+using Plugin.Fingerprint;
+using Plugin.Fingerprint.Abstractions;
 
 namespace DALSALIN.Host;
 
@@ -142,7 +144,25 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
     NetworkAccess networkAccess = NetworkAccess.Internet;
 
     /// <summary>Folder of this install's app data and cache.</summary>
-    public string Folder { get; } = Path.Combine(Path.GetTempPath(), "dalsalin-phone", Guid.NewGuid().ToString("N"));
+    public string Folder { get; private init; } = Path.Combine(Path.GetTempPath(), "dalsalin-phone", Guid.NewGuid().ToString("N"));
+
+    /// <summary>Whether a fingerprint is enrolled on the device; the biometric prompt is then answered by the user.</summary>
+    public bool Fingerprint
+    {
+        get => CrossFingerprint.Current.Availability == FingerprintAvailability.Available;
+        set
+        {
+            CrossFingerprint.Current.Availability = value ? FingerprintAvailability.Available : FingerprintAvailability.NoFingerprint;
+            CrossFingerprint.Current.AuthenticationType = value ? AuthenticationType.Fingerprint : AuthenticationType.None;
+        }
+    }
+
+    /// <summary>What stays on the device from one launch of the app to the next: its preferences, secure storage and files, the fingerprint.</summary>
+    public (ConcurrentDictionary<string, object> Preferences, ConcurrentDictionary<string, string> SecureStorage, string Folder, bool Fingerprint) State
+    {
+        get => (preferences, secureStorage, Folder, Fingerprint);
+        init => (preferences, secureStorage, Folder, Fingerprint) = value;
+    }
 
     /// <summary>The device's position fix; null while it has none.</summary>
     public Location Location { get; set; }

@@ -2,8 +2,8 @@
 // window, its pages and their views a MauiContext (pages then show alerts, NavigationPage pushes and
 // pops, modals open, views animate), the alerts, action sheets, prompts, toasts and the biometric
 // prompt are printed and answered from typed lines (a web view shows what it loads), and the lines also
-// set bound values (or pick a list's row), run commands, tap what the screen shows, pick from pickers,
-// search, go back, sleep and resume the app.
+// set bound values, run commands, tap what the screen shows, pick from pickers, search, go back, sleep
+// and resume the app.
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Input;
@@ -30,9 +30,10 @@ public class Phone
     IMauiContext context;
     string shownPage, shownDialog;
 
-    public Phone(TextWriter output)
+    public Phone(TextWriter output, Device device = null)
     {
         this.output = output;
+        Device = device ?? new();
         Device.Install(MainThread);
         Device.Opened += uri => Print("opened: " + uri);
         MainThread.Crashed = ex => Print($"crash: {ex.GetType().Name}: {ex.Message}");
@@ -55,7 +56,7 @@ public class Phone
         };
     }
 
-    public Device Device { get; } = new();
+    public Device Device { get; }
 
     public Window Window { get; private set; }
 
@@ -154,8 +155,7 @@ public class Phone
                 Device.NetworkAccess = rest == "off" ? NetworkAccess.None : NetworkAccess.Internet;
                 break;
             case "biometrics":
-                CrossFingerprint.Current.Availability = rest == "off" ? FingerprintAvailability.NoFingerprint : FingerprintAvailability.Available;
-                CrossFingerprint.Current.AuthenticationType = rest == "off" ? AuthenticationType.None : AuthenticationType.Fingerprint;
+                Device.Fingerprint = rest != "off";
                 break;
             case "notifications":
                 Android.Runtime.DeviceState.NotificationsEnabled = rest != "off";
@@ -203,14 +203,16 @@ public class Phone
             return;
         }
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
-        // "Name = List[n]": the n-th item (from 0) of a list the page shows, as a tap on its row picks it.
-        var item = System.Text.RegularExpressions.Regex.Match(text, @"^(\w+)\[(\d+)\]$");
-        var model = CurrentPage.BindingContext;
         property.SetValue(target, text.Length == 0 && type != typeof(string) ? null
-            : item.Success && Property(model, item.Groups[1].Value)?.GetValue(model) is System.Collections.IList list ? list[int.Parse(item.Groups[2].Value)]
             : type.IsEnum ? Enum.Parse(type, text, true)
+            : Row(text) is { } row && type.IsInstanceOfType(row) ? row
             : Convert.ChangeType(text, type, CultureInfo.InvariantCulture));
     }
+
+    /// <summary>The row "List[i]" of a list the page's view model shows (as the user picks it in a picker or list), else null.</summary>
+    object Row(string text) =>
+        text.Split('[', ']') is [var list, var index, ""] && int.TryParse(index, out var i) && CurrentPage.BindingContext is { } model
+        && Property(model, list)?.GetValue(model) is System.Collections.IList rows && i < rows.Count ? rows[i] : null;
 
     void RunCommand(string name, string parameter)
     {
