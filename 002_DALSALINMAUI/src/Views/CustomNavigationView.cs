@@ -7,7 +7,7 @@ namespace DALSALIN.MAUI.Views
     /// </summary>
     public class CustomNavigationView : NavigationPage
     {
-        public CustomNavigationView(Page root) : base(root)
+        public CustomNavigationView(Page root) : base(root is NavigationPage navigationPage ? navigationPage.RootPage : root)
         {
         }
     }
