@@ -119,6 +119,7 @@ public static partial class Api
             if (J.B(a["Ebill"]) == enroll)
                 return Ok(new { successful = false, billConsolidator = J.S(a["billConsolidator"]), statusCode = "409", message = enroll ? "The account is already enrolled in eBill." : "The account is not enrolled in eBill." });
             a["Ebill"] = enroll;
+            a["billConsolidator"] = enroll ? "DALSALIN Email" : ""; // how the bills go out: by the utility's email, or on paper
             return Ok(new { successful = true, billConsolidator = J.S(a["billConsolidator"]), statusCode = "200", message = enroll ? "Enrolled in eBill." : "Unenrolled from eBill." });
         }
         OnAccount(app, s, "POST", "/accounts/{ca}/ebill/enroll", (r, a) => EBill(a, true));
@@ -205,7 +206,8 @@ public static partial class Api
             var prefs = J.A(r.Body).SelectMany(set => J.A(set["preferences"])).ToList();
             if (prefs.Any(p => Owned(s, r, J.S(p["contractAccountId"])) is null))
                 return Fail(404, "We couldn't find that account.");
-            return prefs.All(p => UpdatePreference(Owned(s, r, J.S(p["contractAccountId"])), p)) ? Results.NoContent() : Fail(400, "Unknown preference.");
+            // Applied to all: each of the customer's accounts takes the posted preferences.
+            return prefs.All(p => s.AccountsOf(r.User).All(a => UpdatePreference(a, p))) ? Results.NoContent() : Fail(400, "Unknown preference.");
         });
 
         // Payment arrangements.
@@ -300,7 +302,9 @@ public static partial class Api
         var each = Math.Floor(balance / count * 100) / 100;
         for (int i = 0; i < count; i++)
         {
-            var due = frequency == "W" ? DateTime.Today.AddDays(7 * (i + 1)) : frequency == "B" ? DateTime.Today.AddDays(14 * (i + 1)) : DateTime.Today.AddMonths(i + 1);
+            // The first is due within the week, the app's first choice of dates; the rest follow it.
+            var first = DateTime.Today.AddDays(7);
+            var due = frequency == "W" ? first.AddDays(7 * i) : frequency == "B" ? first.AddDays(14 * i) : first.AddMonths(i);
             yield return (i == count - 1 ? balance - each * (count - 1) : each, due);
         }
     }

@@ -7,6 +7,7 @@
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Reflection;
+using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.ApplicationModel.Communication;
@@ -15,6 +16,8 @@ using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Networking;
 using Microsoft.Maui.Storage;
+using Plugin.Fingerprint;
+using Plugin.Fingerprint.Abstractions;
 
 namespace DALSALIN.Host;
 
@@ -141,7 +144,25 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
     NetworkAccess networkAccess = NetworkAccess.Internet;
 
     /// <summary>Folder of this install's app data and cache.</summary>
-    public string Folder { get; } = Path.Combine(Path.GetTempPath(), "dalsalin-phone", Guid.NewGuid().ToString("N"));
+    public string Folder { get; private init; } = Path.Combine(Path.GetTempPath(), "dalsalin-phone", Guid.NewGuid().ToString("N"));
+
+    /// <summary>Whether a fingerprint is enrolled on the device; the biometric prompt is then answered by the user.</summary>
+    public bool Fingerprint
+    {
+        get => CrossFingerprint.Current.Availability == FingerprintAvailability.Available;
+        set
+        {
+            CrossFingerprint.Current.Availability = value ? FingerprintAvailability.Available : FingerprintAvailability.NoFingerprint;
+            CrossFingerprint.Current.AuthenticationType = value ? AuthenticationType.Fingerprint : AuthenticationType.None;
+        }
+    }
+
+    /// <summary>What stays on the device from one launch of the app to the next: its preferences, secure storage and files, the fingerprint.</summary>
+    public (ConcurrentDictionary<string, object> Preferences, ConcurrentDictionary<string, string> SecureStorage, string Folder, bool Fingerprint) State
+    {
+        get => (preferences, secureStorage, Folder, Fingerprint);
+        init => (preferences, secureStorage, Folder, Fingerprint) = value;
+    }
 
     /// <summary>The device's position fix; null while it has none.</summary>
     public Location Location { get; set; }
@@ -153,6 +174,9 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
     public void Install(MainLoop mainThread)
     {
         DispatcherProvider.SetCurrent(mainThread);
+        // The app's home, where its documents folder (MyDocuments) lies: this install's folder.
+        Directory.CreateDirectory(Path.Combine(Folder, "Documents"));
+        Environment.SetEnvironmentVariable("HOME", Folder);
         Call(typeof(MainThread), "SetCustomImplementation", (Func<bool>)(() => !mainThread.IsDispatchRequired), (Action<Action>)(a => mainThread.Dispatch(a)));
         foreach (var type in new[] { typeof(Preferences), typeof(SecureStorage), typeof(Connectivity), typeof(AppInfo), typeof(DeviceInfo),
             typeof(DeviceDisplay), typeof(Launcher), typeof(Browser), typeof(Geolocation), typeof(Geocoding), typeof(FileSystem),
@@ -281,7 +305,10 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
         return Task.CompletedTask;
     }
 
-    // Geolocation, Geocoding: the fix the device has; no geocoder service.
+    // Geolocation, Geocoding: the fix the device has; addresses found by the map service, if one is set.
+    /// <summary>The map service's geocoder (GET ?address= gives the places' latitude and longitude), or none.</summary>
+    public Uri Geocoder { get; set; }
+
     public bool IsListeningForeground => false;
     public bool IsEnabled => Location != null;
     public event EventHandler<GeolocationLocationChangedEventArgs> LocationChanged { add { } remove { } }
@@ -291,7 +318,8 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
     public Task<bool> StartListeningForegroundAsync(GeolocationListeningRequest request) => Task.FromResult(false);
     public void StopListeningForeground() { }
     public Task<IEnumerable<Placemark>> GetPlacemarksAsync(double latitude, double longitude) => Task.FromResult(Enumerable.Empty<Placemark>());
-    public Task<IEnumerable<Location>> GetLocationsAsync(string address) => Task.FromResult(Enumerable.Empty<Location>());
+    public async Task<IEnumerable<Location>> GetLocationsAsync(string address) => Geocoder == null ? [] :
+        JsonSerializer.Deserialize<Location[]>(await new HttpClient().GetStringAsync(Geocoder + "?address=" + Uri.EscapeDataString(address)), JsonSerializerOptions.Web);
 
     // FileSystem
     public string CacheDirectory => Directory.CreateDirectory(Path.Combine(Folder, "cache")).FullName;

@@ -1,14 +1,17 @@
-// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the app, its
-// window and pages a MauiContext (pages then show alerts, NavigationPage pushes and pops, modals open,
-// views animate before they are shown), the
-// alerts, action sheets, prompts, toasts and the biometric prompt are printed and answered from typed
-// lines, and the lines also set bound values, run commands, go back, sleep and resume the app.
+// Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the app, the
+// window, its pages and their views a MauiContext (pages then show alerts, NavigationPage pushes and
+// pops, modals open, views animate), the alerts, action sheets, prompts, toasts and the biometric
+// prompt are printed and answered from typed lines (a web view shows what it loads), and the lines also
+// set bound values, run commands, tap what the screen shows, pick from pickers, search, go back, sleep
+// and resume the app.
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Input;
 using CommunityToolkit.Maui.Alerts;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
+using Map = Microsoft.Maui.Controls.Maps.Map;
+using Pin = Microsoft.Maui.Controls.Maps.Pin;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Hosting;
 using Microsoft.Maui.Networking;
@@ -27,9 +30,10 @@ public class Phone
     IMauiContext context;
     string shownPage, shownDialog;
 
-    public Phone(TextWriter output)
+    public Phone(TextWriter output, Device device = null)
     {
         this.output = output;
+        Device = device ?? new();
         Device.Install(MainThread);
         Device.Opened += uri => Print("opened: " + uri);
         MainThread.Crashed = ex => Print($"crash: {ex.GetType().Name}: {ex.Message}");
@@ -52,7 +56,7 @@ public class Phone
         };
     }
 
-    public Device Device { get; } = new();
+    public Device Device { get; }
 
     public Window Window { get; private set; }
 
@@ -151,13 +155,21 @@ public class Phone
                 Device.NetworkAccess = rest == "off" ? NetworkAccess.None : NetworkAccess.Internet;
                 break;
             case "biometrics":
-                CrossFingerprint.Current.Availability = rest == "off" ? FingerprintAvailability.NoFingerprint : FingerprintAvailability.Available;
-                CrossFingerprint.Current.AuthenticationType = rest == "off" ? AuthenticationType.None : AuthenticationType.Fingerprint;
+                Device.Fingerprint = rest != "off";
+                break;
+            case "notifications":
+                Android.Runtime.DeviceState.NotificationsEnabled = rest != "off";
                 break;
             case "show":
                 break;
             case "tap":
                 Tap(rest);
+                break;
+            case "pick":
+                Pick(rest);
+                break;
+            case "search":
+                Search(rest);
                 break;
             default:
                 if (line.IndexOf('=') is var eq and > 0)
@@ -196,8 +208,14 @@ public class Phone
         var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
         property.SetValue(target, text.Length == 0 && type != typeof(string) ? null
             : type.IsEnum ? Enum.Parse(type, text, true)
+            : Row(text) is { } row && type.IsInstanceOfType(row) ? row
             : Convert.ChangeType(text, type, CultureInfo.InvariantCulture));
     }
+
+    /// <summary>The row "List[i]" of a list the page's view model shows (as the user picks it in a picker or list), else null.</summary>
+    object Row(string text) =>
+        text.Split('[', ']') is [var list, var index, ""] && int.TryParse(index, out var i) && CurrentPage.BindingContext is { } model
+        && Property(model, list)?.GetValue(model) is System.Collections.IList rows && i < rows.Count ? rows[i] : null;
 
     void RunCommand(string name, string parameter)
     {
@@ -217,60 +235,109 @@ public class Phone
         }
     }
 
+    /// <summary>The elements on the screen, in order; a hidden one is left out with what it holds.</summary>
+    static IEnumerable<Element> Shown(Element element)
+    {
+        if (element is VisualElement { IsVisible: false })
+        {
+            yield break;
+        }
+        yield return element;
+        foreach (var child in Children(element).SelectMany(Shown))
+        {
+            yield return child;
+        }
+    }
+
+    static bool Shows(Element element, string text) => new[]
+    {
+        element.AutomationId, element.StyleId, SemanticProperties.GetDescription(element),
+        (element as Label)?.Text ?? (element as Label)?.FormattedText?.ToString(), (element as Button)?.Text,
+    }.Any(t => string.Equals(t?.Trim(), text, StringComparison.OrdinalIgnoreCase));
+
     /// <summary>
-    /// Taps the element shown whose AutomationId or x:Name is given (the n-th one, from 0, where rows
-    /// repeat it; in a list, its n-th row): a button is clicked, a radio button checked, a check box
-    /// or switch turned, else the tap gestures on it or within it fire.
+    /// Taps what shows that text (the n-th such, from 0, where rows repeat it; in a list, its n-th
+    /// row): the button, check box, radio button, switch or tappable view that holds it.
     /// </summary>
     void Tap(string text)
     {
-        var words = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        var index = words.Length > 1 ? int.Parse(words[1]) : 0;
-        var named = Shown(CurrentPage).Where(e => e.AutomationId == words.FirstOrDefault() || e.StyleId == words.FirstOrDefault()).ToList();
-        var element = named.FirstOrDefault() is ListView ? named[0] : named.ElementAtOrDefault(index);
-        if (element == null || !element.IsEnabled)
+        var index = 0;
+        var shown = Shown(CurrentPage).Where(e => Shows(e, text)).ToList();
+        if (shown.Count == 0 && text.LastIndexOf(' ') is var space and > 0 && int.TryParse(text[(space + 1)..], out index))
         {
-            Print($"({text} {(element == null ? "is not shown" : "can't be tapped now")})");
+            shown = Shown(CurrentPage).Where(e => Shows(e, text[..space])).ToList();
+        }
+        if (shown.FirstOrDefault() is ListView list && ((ITemplatedItemsView<Cell>)list).TemplatedItems is var rows && index < rows.Count)
+        {
+            var cell = rows[index];
+            Tap((cell as ViewCell)?.View, text);
+            list.NotifyRowTapped(index, cell);
             return;
         }
-        switch (element)
-        {
-            case Button button:
-                ((IButtonController)button).SendClicked();
-                break;
-            case RadioButton radio:
-                radio.IsChecked = true;
-                break;
-            case CheckBox box:
-                box.IsChecked = !box.IsChecked;
-                break;
-            case Switch toggle:
-                toggle.IsToggled = !toggle.IsToggled;
-                break;
-            case ListView list:
-                var cell = ((ITemplatedItemsView<Cell>)list).TemplatedItems[index];
-                Gestures((cell as ViewCell)?.View);
-                list.NotifyRowTapped(index, cell);
-                break;
-            default:
-                Gestures(element);
-                break;
-        }
+        Tap(shown.ElementAtOrDefault(index), text);
     }
 
-    /// <summary>Fires the tap gestures of the first element shown, from the one given inward, that has any.</summary>
-    static void Gestures(VisualElement element)
+    void Tap(Element shown, string text)
     {
-        var view = element == null ? null : Shown(element).OfType<View>().FirstOrDefault(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
-        foreach (var tap in view?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList() ?? [])
+        for (var element = shown; element != null; element = element.Parent)
         {
-            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tap, [view, null]);
+            if (element is VisualElement { IsEnabled: false } and (Button or CheckBox or RadioButton or Switch))
+            {
+                Print("(" + text + " can't be tapped now)");
+                return;
+            }
+            switch (element)
+            {
+                case Button button:
+                    ((IButtonController)button).SendClicked();
+                    return;
+                case CheckBox box:
+                    box.IsChecked = !box.IsChecked;
+                    return;
+                case RadioButton radio:
+                    radio.IsChecked = true;
+                    return;
+                case Switch toggle:
+                    toggle.IsToggled = !toggle.IsToggled;
+                    return;
+                case View view when view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is { } tap:
+                    typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                        .Invoke(tap, [view, null]);
+                    return;
+            }
+        }
+        if (shown == null)
+        {
+            Print("(nothing to tap: " + text + ")");
         }
     }
 
-    /// <summary>The elements of a page that are shown, in the order of its visual tree.</summary>
-    static IEnumerable<VisualElement> Shown(Element element) =>
-        element is VisualElement { IsVisible: false } ? [] : Children(element).SelectMany(Shown).Prepend(element as VisualElement).Where(e => e != null);
+    /// <summary>Chooses the item of that text in the picker shown that lists it.</summary>
+    void Pick(string text)
+    {
+        var picker = Shown(CurrentPage).OfType<Picker>().FirstOrDefault(p => p.IsEnabled && p.Items.Contains(text));
+        if (picker == null)
+        {
+            Print("(nothing to pick: " + text + ")");
+            return;
+        }
+        picker.SelectedIndex = picker.Items.IndexOf(text);
+    }
+
+    /// <summary>Types the text in the search bar shown and presses its search key; no text clears the bar.</summary>
+    void Search(string text)
+    {
+        if (Shown(CurrentPage).OfType<SearchBar>().FirstOrDefault() is not { } bar)
+        {
+            Print("(no search bar)");
+            return;
+        }
+        bar.Text = text;
+        if (text.Length > 0)
+        {
+            ((ISearchBarController)bar).OnSearchButtonPressed();
+        }
+    }
 
     /// <summary>An element's children; a list view's are its rows, made as the screen shows them.</summary>
     static IEnumerable<Element> Children(Element element) => element is ListView list
@@ -305,6 +372,14 @@ public class Phone
             return;
         }
         screen.WriteLine($"page: {page.GetType().Name}{(string.IsNullOrEmpty(page.Title) ? "" : " \"" + page.Title + "\"")}");
+        // what each web view loads: its address, or the page the app wrote
+        foreach (var web in Shown(page).OfType<WebView>().Select(w => (w.Source as HtmlWebViewSource)?.Html ?? (w.Source as UrlWebViewSource)?.Url))
+        {
+            if (!string.IsNullOrEmpty(web))
+            {
+                screen.WriteLine("  web: " + web);
+            }
+        }
         var model = page.BindingContext;
         if (model == null)
         {
@@ -330,6 +405,26 @@ public class Phone
                 PrintValue(screen, property.Name, value);
             }
         }
+        // What the page shows besides its view model's values: a map with its region and pins, and
+        // the views that show items of their own (a banner, a row), with the item's values.
+        foreach (var view in Shown(page).Skip(1))
+        {
+            if (view is Map map)
+            {
+                var pins = map.GetType().GetProperties().Where(p => typeof(IEnumerable<Pin>).IsAssignableFrom(p.PropertyType))
+                    .SelectMany(p => (IEnumerable<Pin>)p.GetValue(map)).Select(pin => pin.Label);
+                var region = map.VisibleRegion;
+                screen.WriteLine(FormattableString.Invariant(
+                    $"  {map.StyleId}: region {region?.Center.Latitude:0.####}, {region?.Center.Longitude:0.####} within {region?.Radius.Miles:0.#} mi; pins: {string.Join(", ", pins)}"));
+            }
+            else if (view.BindingContext is { } item && item != model && item != view.Parent?.BindingContext && item.GetType().Assembly == model.GetType().Assembly)
+            {
+                foreach (var property in Properties(item))
+                {
+                    PrintValue(screen, view.GetType().Name + "." + property.Name, Get(property, item));
+                }
+            }
+        }
         if (commands.Count > 0)
         {
             screen.WriteLine("  commands: " + string.Join(", ", commands));
@@ -350,7 +445,7 @@ public class Phone
 
     static IEnumerable<PropertyInfo> Properties(object model) =>
         model.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-            .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly == model.GetType().Assembly && Property(model, p.Name).DeclaringType == p.DeclaringType);
+            .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly == model.GetType().Assembly && Property(model, p.Name).DeclaringType == p.DeclaringType);
 
     /// <summary>The property of that name; where a view model hides its base's (new), its own.</summary>
     static PropertyInfo Property(object target, string name)
@@ -434,7 +529,7 @@ public class Phone
 
     static bool Same(string answer, string button) => button != null && string.Equals(answer, button, StringComparison.OrdinalIgnoreCase);
 
-    /// <summary>Gives an element shown on the screen its handler (the app, a window, a page, a navigation page).</summary>
+    /// <summary>Gives an element shown on the screen its handler (a window, a page and its views, a navigation page).</summary>
     void Attach(IElement element)
     {
         if (element == null || element.Handler != null)
@@ -443,26 +538,30 @@ public class Phone
         }
         IElementHandler handler = element switch
         {
+            IApplication => new ApplicationHandler(),
             IWindow => new WindowHandler(this),
             IStackNavigationView => new NavigationHandler(this),
-            IApplication => new ApplicationHandler(),
+            IScrollView => new ScrollHandler(),
             _ => new PageHandler(),
         };
         handler.SetMauiContext(context);
         element.Handler = handler;
-        foreach (var scroll in (element as Page)?.GetVisualTreeDescendants().OfType<ScrollView>() ?? [])
+        if (element is ContentPage page)
         {
-            scroll.Handler = new ScrollHandler();
+            page.DescendantAdded += (_, e) => Attach(e.Element as IView);
+            foreach (var view in Views(page))
+            {
+                Attach(view);
+            }
         }
     }
 
-    /// <summary>A page's scroll view: it scrolls where the app asks at once.</summary>
-    class ScrollHandler() : ViewHandler<IScrollView, object>(new PropertyMapper<IScrollView, ScrollHandler>(), new CommandMapper<IScrollView, ScrollHandler>
+    static IEnumerable<IView> Views(IVisualTreeElement element) =>
+        element.GetVisualChildren().SelectMany(child => (child is IView view ? [view] : Enumerable.Empty<IView>()).Concat(Views(child)));
+
+    class ApplicationHandler() : ElementHandler<IApplication, object>(new PropertyMapper<IApplication, ApplicationHandler>())
     {
-        [nameof(IScrollView.RequestScrollTo)] = (handler, view, request) => view.ScrollFinished(),
-    })
-    {
-        protected override object CreatePlatformView() => new();
+        protected override object CreatePlatformElement() => new();
     }
 
     class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>())
@@ -470,9 +569,13 @@ public class Phone
         protected override object CreatePlatformView() => new();
     }
 
-    class ApplicationHandler() : ElementHandler<IApplication, object>(new PropertyMapper<IApplication, ApplicationHandler>())
+    /// <summary>A scroll view: it scrolls where the app asks at once.</summary>
+    class ScrollHandler() : ViewHandler<IScrollView, object>(new PropertyMapper<IScrollView, ScrollHandler>(), new CommandMapper<IScrollView, ScrollHandler>
     {
-        protected override object CreatePlatformElement() => new();
+        [nameof(IScrollView.RequestScrollTo)] = (handler, view, request) => view.ScrollFinished(),
+    })
+    {
+        protected override object CreatePlatformView() => new();
     }
 
     class WindowHandler(Phone phone) : ElementHandler<IWindow, object>(new PropertyMapper<IWindow, WindowHandler>
