@@ -71,8 +71,9 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
 
     /// <summary>
     /// Runs the posted work on the calling thread until the app waits on nothing but the user:
-    /// nothing posted for a moment while no async void method runs (or one waits for the user's
-    /// answer), else nothing posted for 3 seconds; at most 30 seconds.
+    /// no call to a server under way, and nothing posted for a moment while no async void method
+    /// runs (or one waits for the user's answer), else nothing posted for 3 seconds; at most 30
+    /// seconds.
     /// </summary>
     public void RunUntilIdle(Func<bool> waitingForUser)
     {
@@ -83,7 +84,7 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
         {
             var quiet = Stopwatch.StartNew();
             var total = Stopwatch.StartNew();
-            while (quiet.ElapsedMilliseconds < (running == 0 || waitingForUser() ? 150 : 3000) && total.ElapsedMilliseconds < 30000)
+            while ((HttpCalls.Running > 0 || quiet.ElapsedMilliseconds < (running == 0 || waitingForUser() ? 150 : 3000)) && total.ElapsedMilliseconds < 30000)
             {
                 if (!queue.TryTake(out var action, 20))
                 {
@@ -103,6 +104,44 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
         finally
         {
             SetSynchronizationContext(previous);
+        }
+    }
+
+    /// <summary>Counts the HTTP requests under way in this process, from HttpClient's diagnostic events.</summary>
+    sealed class HttpCalls : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    {
+        static int running;
+
+        static HttpCalls() => DiagnosticListener.AllListeners.Subscribe(new HttpCalls());
+
+        public static int Running => running;
+
+        public void OnNext(DiagnosticListener listener)
+        {
+            if (listener.Name == "HttpHandlerDiagnosticListener")
+            {
+                listener.Subscribe(this);
+            }
+        }
+
+        public void OnNext(KeyValuePair<string, object> value)
+        {
+            if (value.Key == "System.Net.Http.HttpRequestOut.Start")
+            {
+                Interlocked.Increment(ref running);
+            }
+            else if (value.Key == "System.Net.Http.HttpRequestOut.Stop")
+            {
+                Interlocked.Decrement(ref running);
+            }
+        }
+
+        public void OnCompleted()
+        {
+        }
+
+        public void OnError(Exception error)
+        {
         }
     }
 
