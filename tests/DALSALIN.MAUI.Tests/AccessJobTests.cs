@@ -10,7 +10,7 @@ namespace DALSALIN.MAUI.Tests;
 /// </summary>
 public class AccessJobTests : IAsyncLifetime
 {
-    static readonly string[] SignIn = ["SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!"];
+    static readonly string[] SignIn = ["SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!"];
     static readonly string[] Home = [.. SignIn, "SignIn", "answer Ok"];
 
     private Backend.Backend backend;
@@ -35,13 +35,12 @@ public class AccessJobTests : IAsyncLifetime
     {
         Assert.Equal(nameof(ForgotUsernameSuccessPopup), NewProcess.Session(backend, true,
             "SignInCommand", "ForgotUsername", "Email.Value = jane.doe@example.com", "SubmitCommand"));
-        Assert.Contains("jane.doe@example.com: Your username is jdoe.", backend.Store.Outbox);
+        Assert.Contains("jane.doe@example.com: Your username is janedoe.", backend.Store.Outbox);
     }
 
     [Fact]
     public void ForgottenPasswordSendsAResetLink()
     {
-        Jane["userName"] = "janedoe";
         Assert.Equal(nameof(ForgotPasswordSuccessPopup), NewProcess.Session(backend, true,
             "SignInCommand", "ForgotPassword", "UserName.Value = janedoe", "NextCommand"));
         Assert.Contains(backend.Store.Outbox, mail => mail.StartsWith("jane.doe@example.com: Reset your password"));
@@ -93,12 +92,12 @@ public class AccessJobTests : IAsyncLifetime
         Assert.Equal(nameof(LandingPage), NewProcess.Session(backend, true, [.. Home, "tap MyAccount_AutoId", "TapMyAccountInfoCommand",
             "EditEmailCommand", "Email.Value = jane.new@example.com", "VerifyEmail.Value = jane.new@example.com", "UpdateEmailButtonCommand", "answer OK",
             "EditPhoneNumbersCommand", "WorkPhoneNumber.Value = (206) 555-0199", "UpdatePhoneNumbersButtonCommand", "answer OK",
-            "UserNameEditCommand", "CurrentUserName.Value = janedoe", "CurrentPassword.Value = Summer2024!", "UpdateUserNameButtonCommand", "answer OK",
+            "UserNameEditCommand", "CurrentUserName.Value = jane.doe2", "CurrentPassword.Value = Summer2024!", "UpdateUserNameButtonCommand", "answer OK",
             "PrimaryMailingEditAddressCommand", "Line1.Value = 500 Pine St", "City.Value = Seattle", "StateSelectedItem.Value = WA", "ZipCode.Value = 98101",
             "ValidateCommand", "SelectedAddress = Mailingaddressitems[0]", "UpdatePrimayMailingCommand", "answer OK",
             "PasswordEditCommand", "CurrentPassword.Value = Summer2024!", "NewPassword.Value = Autumn2025!", "ValidateNewPasswordEditingCompletedCommand",
             "ConfirmPassword.Value = Autumn2025!", "UpdatePasswordButtonCommand", "answer OK"]));
-        Assert.Equal(("jane.new@example.com", false, "janedoe", "Autumn2025!"), (S(Jane["email"]), B(Jane["emailVerified"]), S(Jane["userName"]), S(Jane["password"])));
+        Assert.Equal(("jane.new@example.com", false, "jane.doe2", "Autumn2025!"), (S(Jane["email"]), B(Jane["emailVerified"]), S(Jane["userName"]), S(Jane["password"])));
         Assert.Contains(A(Jane["Phones"]), p => S(p["type"]) == "work" && S(p["number"]) == "2065550199");
         Assert.Equal("500 PINE ST", S(Jane["MailingAddress"]["line_1"]), ignoreCase: true);
     }
@@ -107,8 +106,8 @@ public class AccessJobTests : IAsyncLifetime
     [InlineData("Email is formatted incorrectly", "SignInCommand", "ForgotUsername", "Email.Value = jane.doe@example", "SubmitCommand")]
     [InlineData("alert: Alert / An online account already exists", "CreateAccountCommand", "NameAsPerBill.Value = JANE DOE", "AccountNumber.Value = 200000000011", "NextCommand")]
     [InlineData("alert: Alert / We don’t recognize the name", "CreateAccountCommand", "NameAsPerBill.Value = PAT LEE", "AccountNumber.Value = 200000000031", "NextCommand")]
-    [InlineData("The password you entered is incorrect.", "SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn", "answer Ok",
-        "tap MyAccount_AutoId", "TapMyAccountInfoCommand", "UserNameEditCommand", "CurrentUserName.Value = janedoe", "CurrentPassword.Value = Winter2024!", "UpdateUserNameButtonCommand")]
+    [InlineData("The password you entered is incorrect.", "SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn", "answer Ok",
+        "tap MyAccount_AutoId", "TapMyAccountInfoCommand", "UserNameEditCommand", "CurrentUserName.Value = jane.doe2", "CurrentPassword.Value = Winter2024!", "UpdateUserNameButtonCommand")]
     public void TheUserIsToldWhatTheAppOrServerRefuses(string told, params string[] lines)
     {
         Assert.Contains(told, NewProcess.Transcript(backend, lines));

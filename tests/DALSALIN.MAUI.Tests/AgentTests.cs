@@ -44,7 +44,7 @@ public class AgentTests
     [Fact]
     public void IdentifyUserPassesTheUserId()
     {
-        Assert.Equal(new[] { $"{Java}.identifyUser(Ljava/lang/String;)V(\"jdoe\")" }, Calls(() => Native.IdentifyUser("jdoe")));
+        Assert.Equal(new[] { $"{Java}.identifyUser(Ljava/lang/String;)V(\"janedoe\")" }, Calls(() => Native.IdentifyUser("janedoe")));
     }
 
     [Fact]

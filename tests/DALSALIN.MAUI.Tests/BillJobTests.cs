@@ -21,9 +21,9 @@ public class BillJobTests : IAsyncLifetime
     private static string[] SignedIn(string user, string password, params string[] lines) =>
         ["SignInCommand", $"UserName.Value = {user}", $"Password.Value = {password}", "SignIn", "answer Ok", .. lines];
 
-    private static string[] Jane(params string[] lines) => SignedIn("jdoe", "Summer2024!", lines);
+    private static string[] Jane(params string[] lines) => SignedIn("janedoe", "Summer2024!", lines);
 
-    private static string[] Sam(params string[] lines) => SignedIn("slee", "Winter2024!", lines);
+    private static string[] Sam(params string[] lines) => SignedIn("samlee", "Winter2024!", lines);
 
     private JsonObject Account(string number = "200000000011") => backend.Store.Account(number);
 
@@ -113,7 +113,7 @@ public class BillJobTests : IAsyncLifetime
 
         var form = Regex.Match(transcript, @"action=""([^""]+)""><input type=""hidden"" name=""jwtToken"" value=""([^""]+)""/><input type=""hidden"" name=""ContractAccountId"" value=""(\d+)""");
         Assert.Equal(backend.BaseAddress + "usage", form.Groups[1].Value);
-        Assert.Equal("jdoe", J.S(backend.Store.UserOf(form.Groups[2].Value)["userName"]));
+        Assert.Equal("janedoe", J.S(backend.Store.UserOf(form.Groups[2].Value)["userName"]));
         Assert.Equal("200000000011", form.Groups[3].Value);
         Assert.Equal("8", J.S(Account()["dueDay"]));
         Assert.Contains("IsChangeBillDueDateConfirmed = True", transcript);

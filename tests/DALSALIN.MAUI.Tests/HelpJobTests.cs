@@ -49,7 +49,7 @@ public class HelpJobTests : IAsyncLifetime
     public void ASignedInCustomersFormIsFilledFromTheProfile()
     {
         Assert.Equal(nameof(ContactUsConfirmPage), NewProcess.Session(backend, true,
-            "SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn", "answer Ok",
+            "SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn", "answer Ok",
             "ViewContactUsCommand", "LaunchContactFormCommand", "pick Outages", "MessageText.Value = The lights flicker.", "tap ContactUsSubmit_AutoId"));
         Assert.Contains(backend.Store.Outbox, m => m.Contains("from jane.doe@example.com") && m.Contains("2065550101"));
     }
@@ -71,7 +71,7 @@ public class HelpJobTests : IAsyncLifetime
 
     [Theory]
     [InlineData(nameof(LandingPage))]
-    [InlineData(nameof(HomePage), "SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn", "answer Ok")]
+    [InlineData(nameof(HomePage), "SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn", "answer Ok")]
     public void LosingTheNetworkShowsNotConnectedUntilARefreshOnline(string back, params string[] lines)
     {
         var transcript = NewProcess.Transcript(backend, [.. lines, "network off", "RefreshCommand", "answer OK", "network on", "RefreshCommand"]);

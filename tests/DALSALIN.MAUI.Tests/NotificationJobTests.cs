@@ -8,7 +8,7 @@ namespace DALSALIN.MAUI.Tests;
 /// </summary>
 public class NotificationJobTests : IAsyncLifetime
 {
-    private static readonly string[] SignIn = ["SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn"];
+    private static readonly string[] SignIn = ["SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn"];
 
     private Backend.Backend backend;
 
@@ -65,7 +65,7 @@ public class NotificationJobTests : IAsyncLifetime
     public void DeviceIsEnrolledAtSignInAndUnenrolledOnceNotificationsAreTurnedOff()
     {
         var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Ok", "tap MyAccount_AutoId", "SignoutCommand", "notifications off", "SignInCommand",
-            "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn"]);
+            "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn"]);
 
         Assert.Contains("alert: Notifications / Turn on notifications in Settings", transcript);
         var device = Assert.Single(backend.Store.Customer("1000001")["devices"].AsArray());

@@ -9,7 +9,7 @@ namespace DALSALIN.MAUI.Tests;
 /// </summary>
 public class OutageJobTests : IAsyncLifetime
 {
-    private static readonly string[] SignIn = ["SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn", "answer Ok"];
+    private static readonly string[] SignIn = ["SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn", "answer Ok"];
 
     private Backend.Backend backend;
 

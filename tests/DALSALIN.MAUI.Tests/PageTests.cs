@@ -99,7 +99,7 @@ public class PageTests : IAsyncLifetime
         {
             var phone = new Phone(log);
             phone.Open(MauiProgram.CreateMauiApp);
-            phone.Run(new StringReader("SignInCommand\nUserName.Value = jdoe\nPassword.Value = Summer2024!\nSignIn"), false);
+            phone.Run(new StringReader("SignInCommand\nUserName.Value = janedoe\nPassword.Value = Summer2024!\nSignIn"), false);
             // The dark theme: App reads its bar colour from the theme in C#, and pages tint their icons.
             phone.Device.RequestedTheme = AppTheme.Dark;
             phone.Run(() => ((IApplication)Application.Current).ThemeChanged());

@@ -44,19 +44,19 @@ public class ServerCallTests : IClassFixture<ServerFixture>
     [Fact]
     public async Task SignInKeepsTheTokensBusinessPartnerAndRefreshRenewsTheToken()
     {
-        await SignInAsync("jdoe", "Summer2024!");
+        await SignInAsync("janedoe", "Summer2024!");
 
         Assert.Equal("1000001", App.Locator.CredentialsService.BPID);
         App.Locator.Settings.IsOptedForRememberMe = true;
-        Assert.True(await App.Locator.AuthenticationService.RefreshAuthToken("jdoe", App.Locator.CredentialsService.RefreshToken));
+        Assert.True(await App.Locator.AuthenticationService.RefreshAuthToken("janedoe", App.Locator.CredentialsService.RefreshToken));
         Assert.Equal("1000001", App.Locator.Helper.GetBPId(App.Locator.CredentialsService.AuthToken));
-        await Assert.ThrowsAsync<ServiceAuthenticationException>(() => App.Locator.AuthenticationService.MainSignIn("jdoe", "wrong"));
+        await Assert.ThrowsAsync<ServiceAuthenticationException>(() => App.Locator.AuthenticationService.MainSignIn("janedoe", "wrong"));
     }
 
     [Fact]
     public async Task AccountsBillsAndPaymentsAreReadIntoTheAppsTypes()
     {
-        await SignInAsync("jdoe", "Summer2024!");
+        await SignInAsync("janedoe", "Summer2024!");
         var accounts = App.Locator.AccountService;
 
         var list = (await accounts.GetAcountsAsync(null, false)).Accounts;
@@ -76,7 +76,7 @@ public class ServerCallTests : IClassFixture<ServerFixture>
     [Fact]
     public async Task AReportedOutageShowsInTheAddressStatusAndTheMapEvents()
     {
-        await SignInAsync("jdoe", "Summer2024!");
+        await SignInAsync("janedoe", "Summer2024!");
         var outages = Ioc.Default.GetRequiredService<IOutageService>();
         Assert.Null(await outages.GetOutageStatusForUsagePointAsync("200000000011", "4000001"));
 
@@ -90,7 +90,7 @@ public class ServerCallTests : IClassFixture<ServerFixture>
     [Fact]
     public async Task AnArrangementIsOfferedMadeAndCancelledByTheBalanceRules()
     {
-        await SignInAsync("jdoe", "Summer2024!");
+        await SignInAsync("janedoe", "Summer2024!");
         var installments = App.Locator.InstallmentService;
 
         var offer = await installments.GetEligibility("200000000011", InstallmentPlanType.EnergyStandard_PA1, "M", 3, false);
@@ -109,7 +109,7 @@ public class ServerCallTests : IClassFixture<ServerFixture>
     [Fact]
     public async Task AStartServiceDraftIsSavedListedResumedAndDeleted()
     {
-        await SignInAsync("slee", "Winter2024!");
+        await SignInAsync("samlee", "Winter2024!");
         var customers = App.Locator.CustomerService;
         StartServiceManager.Clear();
         StartServiceManager.Instance.ServiceAddress.PremiseId = "3000005";
@@ -152,7 +152,7 @@ public class ServerCallTests : IClassFixture<ServerFixture>
     [Fact]
     public async Task AStatementDownloadsAsAPdf()
     {
-        await SignInAsync("jdoe", "Summer2024!");
+        await SignInAsync("janedoe", "Summer2024!");
         var statement = (await App.Locator.AccountService.GetBillingHistoryAsync("200000000011", 24, null, false))[0];
         var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "bill.pdf");
 

@@ -7,7 +7,7 @@ using DALSALIN.MAUI.Views.StopService;
 namespace DALSALIN.MAUI.Tests;
 
 /// <summary>
-/// Start, stop and move service as a customer does them: from the guest landing, signed in as jdoe,
+/// Start, stop and move service as a customer does them: from the guest landing, signed in as janedoe,
 /// through Manage My Premises and each flow's pages to its confirmation and the server's record.
 /// </summary>
 public class ServiceJobTests : IAsyncLifetime
@@ -15,7 +15,7 @@ public class ServiceJobTests : IAsyncLifetime
     static readonly string[] ManagePremises =
     [
         "NavigateToUnauthenticatedStartMoveStopCommand", "StartServiceCommand", "IsOnlineAccount = true", "StartServiceCommand",
-        "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn"
+        "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn"
     ];
 
     /// <summary>From the tenant or owner question to the chosen address on Maple Ave, Seattle, as a tenant.</summary>
@@ -42,7 +42,7 @@ public class ServiceJobTests : IAsyncLifetime
 
     JsonArray Drafts => backend.Store.Customer("1000001")["drafts"]?.AsArray() ?? [];
 
-    /// <summary>Gives jdoe a start of service at 1502 Maple Ave ten days from now: the third premise row.</summary>
+    /// <summary>Gives janedoe a start of service at 1502 Maple Ave ten days from now: the third premise row.</summary>
     JsonObject PendingStart()
     {
         var pending = backend.Store.Account("200000000012").DeepClone().AsObject();

@@ -32,6 +32,6 @@ public class StartTests : IAsyncLifetime
     public void SigningInFromLandingReachesHome()
     {
         Assert.Equal(nameof(HomePage), NewProcess.Session(backend, true,
-            "SignInCommand", "UserName.Value = jdoe", "Password.Value = Summer2024!", "SignIn"));
+            "SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn"));
     }
 }
