@@ -64,6 +64,10 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
 
     public override SynchronizationContext CreateCopy() => this;
 
+    // the app's calls to a server: how many are under way, and when the last one ended.
+    int httpCalls;
+    long httpEnded;
+
     // async void methods (event handlers, command lambdas, OnStart) report their start and end here.
     public override void OperationStarted() => Interlocked.Increment(ref running);
 
@@ -71,9 +75,9 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
 
     /// <summary>
     /// Runs the posted work on the calling thread until the app waits on nothing but the user:
-    /// no call to a server under way, and nothing posted for a moment while no async void method
-    /// runs (or one waits for the user's answer), else nothing posted for 3 seconds; at most 30
-    /// seconds.
+    /// none of its calls to a server under way or just ended, and nothing posted for a moment while
+    /// no async void method runs (or one waits for the user's answer), else nothing posted for 3
+    /// seconds; at most 30 seconds.
     /// </summary>
     public void RunUntilIdle(Func<bool> waitingForUser)
     {
@@ -84,7 +88,9 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
         {
             var quiet = Stopwatch.StartNew();
             var total = Stopwatch.StartNew();
-            while ((HttpCalls.Running > 0 || quiet.ElapsedMilliseconds < (running == 0 || waitingForUser() ? 150 : 3000)) && total.ElapsedMilliseconds < 30000)
+            HttpCalls.Start(this);
+            while ((httpCalls > 0 || Environment.TickCount64 - httpEnded < 200 || quiet.ElapsedMilliseconds < (running == 0 || waitingForUser() ? 150 : 3000))
+                && total.ElapsedMilliseconds < 30000)
             {
                 if (!queue.TryTake(out var action, 20))
                 {
@@ -107,14 +113,15 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
         }
     }
 
-    /// <summary>Counts the HTTP requests under way in this process, from HttpClient's diagnostic events.</summary>
+    /// <summary>Follows HttpClient's diagnostic events to count each main loop's calls to a server.</summary>
     sealed class HttpCalls : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
     {
-        static int running;
+        // the main loop whose work made the call: it flows with the call like any async state.
+        static readonly AsyncLocal<MainLoop> owner = new();
 
         static HttpCalls() => DiagnosticListener.AllListeners.Subscribe(new HttpCalls());
 
-        public static int Running => running;
+        public static void Start(MainLoop loop) => owner.Value = loop;
 
         public void OnNext(DiagnosticListener listener)
         {
@@ -126,13 +133,18 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
 
         public void OnNext(KeyValuePair<string, object> value)
         {
+            if (owner.Value is not { } loop)
+            {
+                return;
+            }
             if (value.Key == "System.Net.Http.HttpRequestOut.Start")
             {
-                Interlocked.Increment(ref running);
+                Interlocked.Increment(ref loop.httpCalls);
             }
             else if (value.Key == "System.Net.Http.HttpRequestOut.Stop")
             {
-                Interlocked.Decrement(ref running);
+                loop.httpEnded = Environment.TickCount64;
+                Interlocked.Decrement(ref loop.httpCalls);
             }
         }
 
