@@ -486,7 +486,7 @@ public partial class App : Microsoft.Maui.Controls.Application
 
         ButtonHandler.Mapper.AppendToMapping("MultiLineButton", (handler, view) =>
         {
-            if (view is MultiLineButton)
+            if (view is AccountsPicker)
             {
 #if ANDROID
                 handler.PlatformView.SetPadding(0, 0, 0, 0);

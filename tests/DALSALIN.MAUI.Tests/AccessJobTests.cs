@@ -26,8 +26,12 @@ public class AccessJobTests : IAsyncLifetime
     [InlineData("no", nameof(LandingPage))]
     public void BiometricsTurnedOnAtSignInUnlockTheNextLaunch(string answer, string page)
     {
-        Assert.Equal(page, NewProcess.Session(backend, true, ["biometrics on", .. SignIn, "IsBiometricAuthActive = true", "SignIn",
-            "answer yes", "answer Ok", "answer Ok", "sleep", "relaunch", "answer " + answer]));
+        var transcript = NewProcess.Transcript(backend, ["biometrics on", .. SignIn, "IsBiometricAuthActive = true", "SignIn",
+            "answer yes", "answer Ok", "answer Ok", "sleep", "relaunch", "answer " + answer]);
+
+        // the prompt that turns it on at sign-in, and the one that unlocks the next launch
+        Assert.Equal(2, transcript.Split("biometric prompt: ").Length - 1);
+        Assert.StartsWith("page: " + page, transcript[transcript.LastIndexOf("page: ")..]);
     }
 
     [Fact]
@@ -63,7 +67,12 @@ public class AccessJobTests : IAsyncLifetime
     public void UnverifiedEmailIsVerifiedBeforeTheCustomerGoesOn()
     {
         Jane["emailVerified"] = false;
-        Assert.Equal(nameof(EmailVerificationGreeting), NewProcess.Session(backend, true, [.. SignIn, "SignIn", "EVSubmitCommand"]));
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "SignIn", "tap btnSubmit"]);
+
+        // signed in, the customer is asked first to confirm the saved address, then greeted
+        Assert.Contains("page: EmailVerification \"Email Verification\"\n  Email.Value = \"jane.doe@example.com\"", transcript);
+        Assert.DoesNotContain("page: HomePage", transcript);
+        Assert.StartsWith("page: EmailVerificationGreeting", transcript[transcript.LastIndexOf("page: ")..]);
         Assert.True(B(Jane["emailVerified"]));
     }
 
@@ -76,7 +85,10 @@ public class AccessJobTests : IAsyncLifetime
     [Fact]
     public void ASignInNotRememberedEndsWithTheApp()
     {
-        Assert.Equal(nameof(LandingPage), NewProcess.Session(backend, true, [.. Home, "sleep", "relaunch"]));
+        var transcript = NewProcess.Transcript(backend, [.. Home, "sleep", "relaunch"]);
+
+        Assert.Contains("page: HomePage", transcript);
+        Assert.StartsWith("page: LandingPage", transcript[transcript.LastIndexOf("page: ")..]);
     }
 
     [Fact]

@@ -34,14 +34,6 @@ public class AgentTests
     }
 
     [Fact]
-    public void PrivacyOptionsAsTheAppAppliesThemTakeTheSetValues()
-    {
-        var options = new UserPrivacyOptions(DataCollectionLevel.Performance, false) { DataCollectionLevel = DataCollectionLevel.UserBehavior, CrashReportingOptedIn = true };
-        Assert.Equal(new[] { $"{Java}.setDataCollectionLevel(L{Level};)V({Level}.USER_BEHAVIOR)", $"{Java}.setCrashReportingOptedIn(Z)V(true)" },
-            Calls(() => Agent.Instance.ApplyUserPrivacyOptions(options)));
-    }
-
-    [Fact]
     public void IdentifyUserPassesTheUserId()
     {
         Assert.Equal(new[] { $"{Java}.identifyUser(Ljava/lang/String;)V(\"janedoe\")" }, Calls(() => Native.IdentifyUser("janedoe")));

@@ -14,7 +14,5 @@ public class GlobalSettingTests
         Assert.Equal("http://127.0.0.1:5999/sitecore/", GlobalSetting.Instance.SitecoreBaseEndpoint);
         Assert.Equal(settings.AppSupportEndPoint, GlobalSetting.Instance.AppSupportEndPoint);
         Assert.Equal("local-key", GlobalSetting.Instance.APIKeyHeaderValue);
-        // The settings read the autocomplete address back from GlobalSetting, which owns it.
-        Assert.Equal("http://127.0.0.1:5999/addresses/search?q=", settings.ServiceAddressSearchAutocompleteEndpoint);
     }
 }

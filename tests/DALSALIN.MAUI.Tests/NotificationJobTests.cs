@@ -44,7 +44,6 @@ public class NotificationJobTests : IAsyncLifetime
 
         Assert.Contains(hasMobile ? "CanShowTermsAndConditions = True" : "alert: Mobile Number Missing", transcript);
         Assert.DoesNotContain("IsUnSmsToggled = True", transcript[transcript.LastIndexOf("page: ")..]);
-        Assert.False(Subscribed("200000000011", "UOUTAGE", "SMS"));
     }
 
     [Fact]

@@ -14,7 +14,7 @@ public class ServiceJobTests : IAsyncLifetime
 {
     static readonly string[] ManagePremises =
     [
-        "NavigateToUnauthenticatedStartMoveStopCommand", "StartServiceCommand", "IsOnlineAccount = true", "StartServiceCommand",
+        "tap LandingStartMoveStopButton_AutoId", "tap StartServiceButtonAutoId", "tap StartServiceGridSignInAutoId", "tap StartServiceNextButtonAutoId",
         "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn"
     ];
 

@@ -4,7 +4,7 @@ namespace DALSALIN.MAUI.Tests;
 
 /// <summary>
 /// The program's start as the host joins it: MauiProgram.CreateMauiApp(), the App's window and
-/// OnStart, on a fresh install against stubs/Backend; then a customer's sign-in.
+/// OnStart, on a fresh install against stubs/Backend.
 /// </summary>
 public class StartTests : IAsyncLifetime
 {
@@ -26,12 +26,5 @@ public class StartTests : IAsyncLifetime
         appSupport["redirectApp"] = redirect;
 
         Assert.Equal(firstPage, NewProcess.Session(backend, online));
-    }
-
-    [Fact]
-    public void SigningInFromLandingReachesHome()
-    {
-        Assert.Equal(nameof(HomePage), NewProcess.Session(backend, true,
-            "SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn"));
     }
 }

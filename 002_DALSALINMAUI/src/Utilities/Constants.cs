@@ -961,7 +961,6 @@ namespace DALSALIN.MAUI.Utilities
 
         public static string UserHasOnlyDAAccountsMessage = "We apologize for the inconvenience. The DALSALIN Mobile app does not currently support delegate account access. Please visit utility.example to manage delegate accounts. Thank you for your understanding.";
 
-        public static string GenericErrorMessage = "We're sorry, something went wrong. Please try again.";
         public static string SigninErrorMessage = "The username or password you entered is incorrect. Please try again.";
 
         /// <summary>

@@ -526,7 +526,7 @@ namespace DALSALIN.MAUI.ViewModels
                     else
                     {
                         IsActivityInProgress = false;
-                        await this.ShowAlertDialog(Constants.GenericErrorMessage);
+                        await this.ShowAlertDialog(Constants.GenricServiceFailureMessage);
                         credentialsService.DeleteCredentials();
                     }
                 }
@@ -553,12 +553,12 @@ namespace DALSALIN.MAUI.ViewModels
                 else if (ex.HttpCode == System.Net.HttpStatusCode.Unauthorized)
                     await this.ShowAlertDialog(Constants.SigninErrorMessage);
                 else
-                    await this.ShowAlertDialog(ex?.ErrorDetails?.Message ?? Constants.GenericErrorMessage);
+                    await this.ShowAlertDialog(ex?.ErrorDetails?.Message ?? Constants.GenricServiceFailureMessage);
             }
             catch (Exception ex)
             {
                 App.Telemetry.Error(ex, GetType(), nameof(UserSignInAsync));
-                await this.ShowAlertDialog(Constants.GenericErrorMessage);
+                await this.ShowAlertDialog(Constants.GenricServiceFailureMessage);
             }
             finally
             {
@@ -756,12 +756,12 @@ namespace DALSALIN.MAUI.ViewModels
                 else if (ex.HttpCode == System.Net.HttpStatusCode.Unauthorized)
                     await this.ShowAlertDialog(Constants.SigninErrorMessage);
                 else
-                    await this.ShowAlertDialog(ex?.ErrorDetails?.Message ?? Constants.GenericErrorMessage);
+                    await this.ShowAlertDialog(ex?.ErrorDetails?.Message ?? Constants.GenricServiceFailureMessage);
             }
             catch (Exception ex)
             {
                 App.Telemetry.Error(ex, GetType(), nameof(BiometricHomePageNavigationAsync));
-                await this.ShowAlertDialog(Constants.GenericErrorMessage);
+                await this.ShowAlertDialog(Constants.GenricServiceFailureMessage);
             }
             finally
             {

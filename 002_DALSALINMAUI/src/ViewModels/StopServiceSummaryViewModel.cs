@@ -419,8 +419,8 @@ public class StopServiceSummaryViewModel : ExtendedViewModelBase
     }
 
     /// <summary>
-    /// This method is async void, so nothing awaits it. Every exception must be caught here, or it
-    /// would escape to the synchronization context.
+    /// The page starts this without awaiting it, so every exception must be caught here, or it
+    /// would be lost with the task.
     /// </summary>
     public async Task OnLoadAsync()
     {
