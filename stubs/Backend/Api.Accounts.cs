@@ -1,9 +1,12 @@
+// Stands in for the utility's account micro APIs that DALSALIN.MAUI calls (part of stubs/Backend, see
+// Backend.cs): accounts and balances, statements, their history and PDFs, bill inserts, payment history
+// and payment tokens, eBill, the due date, mailing addresses, contracts, account history, notification
+// preferences and payment arrangements, kept in the in-memory state seeded from data.json.
 using System.Globalization;
 using System.Text.Json.Nodes;
 
 namespace DALSALIN.Backend;
 
-// Accounts, bills, payments, eBill, due date, mailing addresses, preferences and payment arrangements.
 public static partial class Api
 {
     static readonly string[] Internal = ["bpId", "nameOnBill", "premiseId", "statements", "payments", "budgetBillHistory", "arrangements", "preferenceSets", "contacts", "dueDateChanged", "dueDay", "stopReason", "customerRole", "meterAccessNotes", "productEnrollments"];
@@ -59,7 +62,7 @@ public static partial class Api
                     statementDate = J.S(last["statementDate"]), statementDueDate = J.S(last["dueDate"]), statementAmount = J.D(last["statementAmount"]),
                     statementDocumentId = (long)J.D(last["statementDocumentId"]),
                     previousStatementAmount = J.D(previous?["statementAmount"]), previousStatementDate = J.S(previous?["statementDate"]),
-                    previousTotalBalance = J.D(last["statementAmount"]) - J.D(a["AmountDue"]) + J.D(a["PastDueAmount"]),
+                    previousTotalBalance = J.D(previous?["statementAmount"]),
                     budgetBillCurrentBudgetBal = J.D(last["budgetBillCurrentBudgetBal"]),
                     totalElecCharges = J.D(last["totalElecCharges"]), totalGasCharges = J.D(last["totalGasCharges"]), totalLeaseCharges = J.D(last["totalLeaseCharges"]),
                     totalOtherCharges = J.D(last["totalOtherCharges"]), totalPledges = J.D(last["totalPledges"])

@@ -1,8 +1,11 @@
+// Stands in for the utility's customer micro APIs that DALSALIN.MAUI calls (part of stubs/Backend, see
+// Backend.cs): sign-in and token refresh, forgotten username and password, credential changes, email
+// verification, the app session check, security questions, profile lookup and creation, contact details,
+// personal identifiers, contacts, push devices and the contact form's messages.
 using System.Text.Json.Nodes;
 
 namespace DALSALIN.Backend;
 
-// Sign-in, tokens, credentials, profile, identifiers, contacts, devices and messages.
 public static partial class Api
 {
     static void MapCustomer(WebApplication app, Store s)

@@ -1,10 +1,13 @@
+// Stands in for the utility's outage and service micro APIs that DALSALIN.MAUI calls (part of
+// stubs/Backend, see Backend.cs): outage events and statuses, outage reports and subscriptions, address
+// checks and search, the map service's geocoder, premises and installations, start / stop / move
+// service and the saved applications.
 using System.Globalization;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
 namespace DALSALIN.Backend;
 
-// Outages and reports, addresses, premises, start / stop / move service and saved applications.
 public static partial class Api
 {
     static void MapOutagesAndService(WebApplication app, Store s)

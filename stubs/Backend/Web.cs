@@ -1,9 +1,12 @@
+// Stands in for the utility's web side that DALSALIN.MAUI reaches (part of stubs/Backend, see Backend.cs):
+// the content service (Sitecore REST), the app-support JSON, the health check, the bill inserts, the
+// payment pages (Paymentus), the pages opened with the customer's token (saved applications, usage) and
+// the web site's FAQ, privacy policy and home pages.
 using System.Net;
 using System.Text.Json.Nodes;
 
 namespace DALSALIN.Backend;
 
-// The content service, app-support JSON, health check, payment pages, SSO pages and web pages.
 public static partial class Api
 {
     // The page markers that PaymentusRedirectWebViewModel closes the payment page on.

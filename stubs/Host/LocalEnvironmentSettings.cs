@@ -1,3 +1,5 @@
+// Stands in for the app's environment settings (Services/ApiEnvironment) on the phone here: every
+// address the app composes points at one server, stubs/Backend or the one given to the host.
 using DALSALIN.MAUI;
 using DALSALIN.MAUI.Services.ApiEnvironment;
 

@@ -70,7 +70,14 @@ public class AccessJobTests : IAsyncLifetime
     [Fact]
     public void SigningOutFromMyAccountReturnsToLanding()
     {
-        Assert.Equal(nameof(LandingPage), NewProcess.Session(backend, true, [.. Home, "tap MyAccount_AutoId", "SignoutCommand"]));
+        var transcript = NewProcess.Transcript(backend, [.. Home, "tap MyAccount_AutoId", "SignoutCommand"]);
+        Assert.Contains("SitecoreContent.MAPLinkText = \"Saved applications\"", transcript);
+        // Landing again, with the server's content: its buttons keep their texts
+        var landing = transcript[transcript.LastIndexOf("page: ")..];
+        Assert.StartsWith("page: " + nameof(LandingPage), landing);
+        foreach (var shown in new[] { "MyAccountSecLabel3 = \"No online account yet?\"", "MyAccountSecBtnLbl1 = \"Sign In\"", "MyAccountSecBtnLbl2 = \"Create Account\"",
+            "MyAccountSecBtnLbl3 = \"Pay as Guest\"", "OutagesSecBtnLbl1 = \"Report an Outage\"" })
+            Assert.Contains("SitecoreContent." + shown, landing);
     }
 
     [Fact]
@@ -84,6 +91,7 @@ public class AccessJobTests : IAsyncLifetime
     {
         var shown = NewProcess.Transcript(backend, [.. SignIn, "IsRememberMeEnabled = true", "SignIn", "answer Ok", "SelectedAccount = Accounts[1]", "sleep", "relaunch"]);
         Assert.Contains("AccountNumber = \"200000000012\"", shown[shown.LastIndexOf("page: HomePage")..]);
+        Assert.Contains("SelectedAccount.UnitNumberDescription = \"Unit 3\"", shown[shown.LastIndexOf("page: HomePage")..]);
     }
 
     [Fact]

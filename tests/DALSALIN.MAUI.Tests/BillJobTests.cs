@@ -61,6 +61,7 @@ public class BillJobTests : IAsyncLifetime
 
         Assert.Contains("TotalCurrentChargesString = \"$142.37\"", transcript);
         Assert.Contains("TotalCurrentBillPaymentsReceivedString = \"$0.00\"", transcript);
+        Assert.Contains("PreviousTotalBalance = \"$128.90\"", transcript);
         Assert.Contains("IsDatePickerErrorVisible = True", transcript);
         Assert.Contains("DisplayedAccountHistory = [3 items]", transcript);
         var oldest = J.A(Account()["statements"]).MinBy(s => J.T(s["statementDate"]));
@@ -97,6 +98,10 @@ public class BillJobTests : IAsyncLifetime
         var transcript = NewProcess.Transcript(backend, Sam("tap MyBill_AutoId", "TapQuickLinksCommand MakePaymentArrangement",
             "CancelArrangementBtnComand", "answer NO", "CancelArrangementBtnComand", "answer YES, CANCEL"));
 
+        // past due: Home shows the late-payment card
+        var due = J.T(Account("200000000021")["DueDate"]).Value.ToString("M/dd/yyyy", CultureInfo.InvariantCulture);
+        Assert.Contains($"LatePaymentAlert1 = \"As of {due}\"", transcript);
+        Assert.Contains("IsLatePaymentCardVisible = True", transcript);
         // declined, the arrangement stays on its page to be cancelled again
         Assert.Equal(2, Regex.Matches(transcript, "alert: Cancel Payment Arrangement").Count);
         Assert.Equal(nameof(PACancellationConfirmationPage), LastPage(transcript));

@@ -48,9 +48,15 @@ public class HelpJobTests : IAsyncLifetime
     [Fact]
     public void ASignedInCustomersFormIsFilledFromTheProfile()
     {
-        Assert.Equal(nameof(ContactUsConfirmPage), NewProcess.Session(backend, true,
+        var transcript = NewProcess.Transcript(backend,
             "SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn", "answer Ok",
-            "ViewContactUsCommand", "LaunchContactFormCommand", "pick Outages", "MessageText.Value = The lights flicker.", "tap ContactUsSubmit_AutoId"));
+            "ViewContactUsCommand", "LaunchContactFormCommand", "pick Outages", "MessageText.Value = The lights flicker.", "tap ContactUsSubmit_AutoId");
+        Assert.StartsWith("page: " + nameof(ContactUsConfirmPage), transcript[transcript.LastIndexOf("page: ")..]);
+        // the landing's emergency lines, hours and numbers
+        Assert.Contains("PowerOutageBullettedContent = \"to report a power outage\"", transcript);
+        Assert.Contains("ContactModel.WarningLabelPhone = \"1-800-555-0111\"", transcript);
+        Assert.Contains("ContactModel.CustSvcHrsLabel2 = \"Monday to Friday, 7 a.m. to 7 p.m., or 24 hours a day for emergencies\"", transcript);
+        Assert.Contains("ContactModel.CustSvcTTYPhone = \"1-800-555-0110\"", transcript);
         Assert.Contains(backend.Store.Outbox, m => m.Contains("from jane.doe@example.com") && m.Contains("2065550101"));
     }
 

@@ -27,6 +27,9 @@ public class OutageJobTests : IAsyncLifetime
         Assert.Contains("outageMap: region 47.614, -122.195 within 15 mi; pins: E-5001", transcript);
         Assert.Contains("outageMap: region 47.614, -122.195 within 15 mi; pins: P-7001", transcript);
         Assert.Contains("alert: Alert / No outages match \"Spokane\".", transcript);
+        Assert.Contains("SitecoreContent.ActiveOutageTitle = \"Active outages\"", transcript);
+        Assert.Contains("SitecoreContent.SearchHelpText = \"Search by address, city or ZIP code\"", transcript);
+        Assert.Contains("SitecoreContent.ListViewTitle = \"Outages in this area\"", transcript);
     }
 
     [Fact]
@@ -35,7 +38,7 @@ public class OutageJobTests : IAsyncLifetime
         backend.Store.All("content").First(i => (string)i["TemplateName"] == "Outage Map")["APP Show Outage Tab Alert"] = "1";
 
         var transcript = NewProcess.Transcript(backend, [.. SignIn, "ViewOutageMapCommand", "tap My Outage  -  200000000011",
-            "pick 455 Harbor Way, Unit 3, Seattle, WA US 98102"]);
+            "pick 455 Harbor Way, 3, Seattle, WA US 98102"]);
 
         Assert.Contains("IsStormAlertButtonVisible = True", transcript);
         Assert.Contains("outageMap: region 47.6101, -122.3421 within 0.5 mi", transcript);

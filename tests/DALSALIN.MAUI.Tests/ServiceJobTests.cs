@@ -59,6 +59,9 @@ public class ServiceJobTests : IAsyncLifetime
         var transcript = NewProcess.Transcript(backend, [.. ManagePremises, "tap GO_AutoId"]);
 
         Assert.Contains("page: ManageMyPremisesPage", transcript);
+        // the start landing's links: Create Account, and the web site on the server
+        Assert.Contains("SitecoreContent.CTA1Title = \"Create an online account\"", transcript);
+        Assert.Contains($"SitecoreContent.GoToWebUrl = \"{backend.BaseAddress.Authority}/start-service\"", transcript);
         Assert.EndsWith("(GO_AutoId can't be tapped now)", transcript.TrimEnd());
     }
 
