@@ -208,11 +208,20 @@ public class Device : IPreferences, ISecureStorage, IConnectivity, IAppInfo, IDe
         }
     }
 
-    /// <summary>What stays on the device from one launch of the app to the next: its preferences, secure storage and files, the fingerprint.</summary>
-    public (ConcurrentDictionary<string, object> Preferences, ConcurrentDictionary<string, string> SecureStorage, string Folder, bool Fingerprint) State
+    /// <summary>
+    /// What stays on the device from one launch of the app to the next: its preferences, secure storage and files, the
+    /// fingerprint, the network and whether the app's notifications are on.
+    /// </summary>
+    public (ConcurrentDictionary<string, object> Preferences, ConcurrentDictionary<string, string> SecureStorage, string Folder, bool Fingerprint,
+        bool Online, bool Notifications) State
     {
-        get => (preferences, secureStorage, Folder, Fingerprint);
-        init => (preferences, secureStorage, Folder, Fingerprint) = value;
+        get => (preferences, secureStorage, Folder, Fingerprint, networkAccess != NetworkAccess.None, Android.Runtime.DeviceState.NotificationsEnabled);
+        init
+        {
+            (preferences, secureStorage, Folder, Fingerprint, Android.Runtime.DeviceState.NotificationsEnabled) =
+                (value.Preferences, value.SecureStorage, value.Folder, value.Fingerprint, value.Notifications);
+            networkAccess = value.Online ? NetworkAccess.Internet : NetworkAccess.None;
+        }
     }
 
     /// <summary>The device's position fix; null while it has none.</summary>

@@ -1,9 +1,9 @@
 // Stands in for the phone's screen and user under MAUI on net10.0: plain handlers give the app, the
 // window, its pages and their views a MauiContext (pages then show alerts, NavigationPage pushes and
 // pops, modals open, views animate), the alerts, action sheets, prompts, toasts and the biometric
-// prompt are printed and answered from typed lines (a web view shows what it loads), and the lines also
-// set bound values, run commands, tap what the screen shows, pick from pickers, search, go back, sleep
-// and resume the app.
+// prompt are printed and answered from typed lines (a web view shows what it loads and reports it
+// loaded), and the lines also set bound values, run commands, tap what the screen shows, type in its
+// fields, pick from pickers, search, go back, sleep and resume the app.
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Input;
@@ -102,10 +102,28 @@ public class Phone
         MainThread.RunUntilIdle(() => dialogs.Count > 0);
     }
 
-    /// <summary>The user's session: each typed line acts on the page shown, until the input ends.</summary>
-    public void Run(TextReader input, bool echo)
+    /// <summary>
+    /// The user's session: each typed line acts on the page shown, until the input ends or the user
+    /// relaunches the app (then true). Given the app's MauiProgram.CreateMauiApp, the app is opened at
+    /// the first line that does not set the device up (network, biometrics, notifications): device
+    /// lines typed before any other line take effect before the app opens.
+    /// </summary>
+    public bool Run(TextReader input, bool echo, Func<MauiApp> createMauiApp = null)
     {
-        Show(false);
+        var shown = createMauiApp == null;
+        void Start()
+        {
+            if (!shown)
+            {
+                Open(createMauiApp);
+            }
+            Show(false);
+            shown = true;
+        }
+        if (shown)
+        {
+            Start();
+        }
         for (string line; (line = input.ReadLine()) != null;)
         {
             line = line.Trim();
@@ -113,13 +131,30 @@ public class Phone
             {
                 continue;
             }
+            var opening = !shown && line.Split(' ')[0] is not ("network" or "biometrics" or "notifications");
+            if (opening)
+            {
+                Start();
+            }
             if (echo)
             {
                 Print("> " + line);
             }
+            if (line == "relaunch")
+            {
+                return true;
+            }
             Run(() => Do(line));
-            Show(line == "show");
+            if (shown)
+            {
+                Show(line == "show" && !opening);
+            }
         }
+        if (!shown)
+        {
+            Start();
+        }
+        return false;
     }
 
     void Do(string line)
@@ -167,6 +202,9 @@ public class Phone
                 break;
             case "pick":
                 Pick(rest);
+                break;
+            case "type" when rest.IndexOf('=') is var at and > 0:
+                Type(rest[..at].Trim(), rest[(at + 1)..].Trim());
                 break;
             case "search":
                 Search(rest);
@@ -274,22 +312,47 @@ public class Phone
             list.NotifyRowTapped(index, cell);
             return;
         }
+        if (shown.FirstOrDefault() is ItemsView items)
+        {
+            Tap(Rows(items).ElementAtOrDefault(index), text);
+            return;
+        }
         Tap(shown.ElementAtOrDefault(index), text);
     }
 
+    /// <summary>
+    /// The finger lands on the view shown, on what it holds (drawn over it) and on what holds it (drawn
+    /// under it): the first of these that takes a tap takes it; a list's row is selected.
+    /// </summary>
     void Tap(Element shown, string text)
     {
-        for (var element = shown; element != null; element = element.Parent)
+        Element previous = null;
+        foreach (var element in shown == null ? [] : Shown(shown).Concat(Holders(shown)))
         {
-            if (element is VisualElement { IsEnabled: false } and (Button or CheckBox or RadioButton or Switch))
+            if (element is VisualElement { IsEnabled: false } and (Button or ImageButton or CheckBox or RadioButton or Switch))
             {
                 Print("(" + text + " can't be tapped now)");
                 return;
             }
+            var row = previous;
+            previous = element;
             switch (element)
             {
                 case Button button:
                     ((IButtonController)button).SendClicked();
+                    return;
+                case ImageButton button:
+                    ((IButtonController)button).SendClicked();
+                    return;
+                case SelectableItemsView list when list.SelectionMode != SelectionMode.None && row?.Parent == list:
+                    if (list.SelectionMode == SelectionMode.Single)
+                    {
+                        list.SelectedItem = row.BindingContext;
+                    }
+                    else if (!list.SelectedItems.Remove(row.BindingContext))
+                    {
+                        list.SelectedItems.Add(row.BindingContext);
+                    }
                     return;
                 case CheckBox box:
                     box.IsChecked = !box.IsChecked;
@@ -312,16 +375,52 @@ public class Phone
         }
     }
 
-    /// <summary>Chooses the item of that text in the picker shown that lists it.</summary>
+    /// <summary>The view and the views that hold it, up to the page.</summary>
+    static IEnumerable<Element> Holders(Element element)
+    {
+        for (; element != null; element = element.Parent)
+        {
+            yield return element;
+        }
+    }
+
+    /// <summary>
+    /// Chooses the item of that text in the picker shown that lists it; an item of two lines is typed
+    /// with its lines joined by " / ", or as its first line.
+    /// </summary>
     void Pick(string text)
     {
-        var picker = Shown(CurrentPage).OfType<Picker>().FirstOrDefault(p => p.IsEnabled && p.Items.Contains(text));
+        bool Lists(string item) => item == text || item?.Replace("\n", " / ") == text || item?.Split('\n')[0] == text;
+        var picker = Shown(CurrentPage).OfType<Picker>().FirstOrDefault(p => p.IsEnabled && p.Items.Any(Lists));
         if (picker == null)
         {
             Print("(nothing to pick: " + text + ")");
             return;
         }
-        picker.SelectedIndex = picker.Items.IndexOf(text);
+        picker.SelectedIndex = picker.Items.IndexOf(picker.Items.First(Lists));
+    }
+
+    /// <summary>
+    /// Types the text in the field shown of that placeholder, AutomationId or x:Name, as a user does:
+    /// the field is focused, takes the text key by key in place of what it held, then the keyboard's
+    /// done key is pressed and the field is left.
+    /// </summary>
+    void Type(string field, string text)
+    {
+        if (Shown(CurrentPage).OfType<InputView>().FirstOrDefault(e => e.Placeholder == field || Shows(e, field)) is not { } entry)
+        {
+            Print("(no such field: " + field + ")");
+            return;
+        }
+        ((IView)entry).IsFocused = true;
+        entry.Text = text.Length == 0 ? "" : text[..1];
+        foreach (var key in text.Skip(1))
+        {
+            entry.Text += key;
+        }
+        (entry as Entry)?.SendCompleted();
+        (entry as Editor)?.SendCompleted();
+        ((IView)entry).IsFocused = false;
     }
 
     /// <summary>Types the text in the search bar shown and presses its search key; no text clears the bar.</summary>
@@ -340,9 +439,30 @@ public class Phone
     }
 
     /// <summary>An element's children; a list view's are its rows, made as the screen shows them.</summary>
-    static IEnumerable<Element> Children(Element element) => element is ListView list
-        ? ((ITemplatedItemsView<Cell>)list).TemplatedItems.OfType<ViewCell>().Select(cell => cell.View)
-        : ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>();
+    static IEnumerable<Element> Children(Element element) => element switch
+    {
+        ListView list => ((ITemplatedItemsView<Cell>)list).TemplatedItems.OfType<ViewCell>().Select(cell => cell.View),
+        ItemsView items => Rows(items),
+        _ => ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>(),
+    };
+
+    /// <summary>A collection view's rows: a view of its template for each item, made anew when its items change.</summary>
+    static IEnumerable<Element> Rows(ItemsView list)
+    {
+        var items = list.ItemsSource?.Cast<object>().ToList() ?? [];
+        if (!((IElementController)list).LogicalChildren.Select(row => row.BindingContext).SequenceEqual(items))
+        {
+            list.ClearLogicalChildren();
+            foreach (var item in items)
+            {
+                var template = list.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, list) : list.ItemTemplate;
+                var row = template?.CreateContent() as View ?? new Label { Text = item?.ToString() };
+                row.BindingContext = item;
+                list.AddLogicalChild(row);
+            }
+        }
+        return ((IElementController)list).LogicalChildren;
+    }
 
     /// <summary>
     /// Prints the page shown with its view model's values that are set, its commands and the dialog
@@ -542,6 +662,7 @@ public class Phone
             IWindow => new WindowHandler(this),
             IStackNavigationView => new NavigationHandler(this),
             IScrollView => new ScrollHandler(),
+            IWebView => new WebViewHandler(),
             _ => new PageHandler(),
         };
         handler.SetMauiContext(context);
@@ -573,6 +694,21 @@ public class Phone
     class ScrollHandler() : ViewHandler<IScrollView, object>(new PropertyMapper<IScrollView, ScrollHandler>(), new CommandMapper<IScrollView, ScrollHandler>
     {
         [nameof(IScrollView.RequestScrollTo)] = (handler, view, request) => view.ScrollFinished(),
+    })
+    {
+        protected override object CreatePlatformView() => new();
+    }
+
+    /// <summary>A web view: it loads its source at once and reports it loaded, as a browser does.</summary>
+    class WebViewHandler() : ViewHandler<IWebView, object>(new PropertyMapper<IWebView, WebViewHandler>
+    {
+        [nameof(IWebView.Source)] = (handler, view) =>
+        {
+            if (view.Source != null)
+            {
+                MainThread.Dispatch(() => view.Navigated(WebNavigationEvent.NewPage, (view.Source as UrlWebViewSource)?.Url, WebNavigationResult.Success));
+            }
+        },
     })
     {
         protected override object CreatePlatformView() => new();

@@ -3,12 +3,11 @@
 // dotnet run --project stubs/Host [address [api-key]]
 using DALSALIN.Backend;
 using DALSALIN.Host;
-using DALSALIN.MAUI;
 
 var backend = args.Length == 0 ? Backend.StartAsync().GetAwaiter().GetResult() : null;
-GlobalSetting.Instance.ChangeTo(new LocalEnvironmentSettings(backend?.BaseAddress ?? new Uri(args[0]), backend?.ApiKey ?? args.ElementAtOrDefault(1)));
-var phone = new Phone(Console.Out);
-phone.Device.Geocoder = new Uri(backend?.BaseAddress ?? new Uri(args[0]), "geocode");
-phone.Open(MauiProgram.CreateMauiApp);
-phone.Run(Console.In, Console.IsInputRedirected);
+if (!Console.IsInputRedirected)
+{
+    Console.WriteLine("(type network, biometrics or notifications lines to set the device up; any other line, such as show, opens the app)");
+}
+AppProcess.Run(backend?.BaseAddress ?? new Uri(args[0]), backend?.ApiKey ?? args.ElementAtOrDefault(1), Console.In, Console.Out, Console.IsInputRedirected);
 backend?.DisposeAsync().AsTask().Wait();

@@ -1,16 +1,15 @@
-using System.Collections.Concurrent;
 using System.Reflection;
 using System.Runtime.Loader;
-using Microsoft.Maui.Networking;
 
 namespace DALSALIN.MAUI.Tests;
 
 /// <summary>
-/// Starts the app on a new phone in a process of its own, as a device does: the app keeps its
-/// services in statics (App.Locator, Ioc.Default), so this assembly, the app, the host and their
-/// packages are loaded anew. The lines are typed in; a line "relaunch" ends the process and opens
-/// the app again in a new one on the same phone (what it keeps: Device.State).
+/// Starts the app on a new phone in a process of its own, as the host does (stubs/Host's AppProcess:
+/// the app keeps its services in statics, App.Locator and Ioc.Default, so the app, the host and their
+/// packages are loaded anew). The lines are typed in; a line "relaunch" ends the process and opens the
+/// app again in a new one on the same phone (what it keeps: Device.State).
 /// The page shown at the end is returned, or with Transcript all that the phone printed.
+/// A test that loads this assembly anew for work of its own does it in a NewProcess.
 /// </summary>
 public class NewProcess() : AssemblyLoadContext
 {
@@ -20,30 +19,10 @@ public class NewProcess() : AssemblyLoadContext
 
     static string Start(Backend.Backend backend, bool online, bool transcript, string[] lines)
     {
-        string shown = "";
-        object storage = null;
-        for (int start = 0, end; start <= lines.Length; start = end + 1)
-        {
-            end = Array.IndexOf(lines, "relaunch", start) is var i and >= 0 ? i : lines.Length;
-            var tests = new NewProcess().LoadFromAssemblyPath(typeof(NewProcess).Assembly.Location);
-            var run = (object[])tests.GetType(typeof(NewProcess).FullName).GetMethod(nameof(Run), BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, [backend.BaseAddress.ToString(), backend.ApiKey, online, transcript, lines[start..end], storage]);
-            (shown, storage) = (transcript ? shown + run[0] : (string)run[0], run[1]);
-        }
-        return shown;
-    }
-
-    static object[] Run(string address, string apiKey, bool online, bool transcript, string[] lines, object storage)
-    {
-        GlobalSetting.Instance.ChangeTo(new LocalEnvironmentSettings(new Uri(address), apiKey));
         var output = new StringWriter();
-        var device = storage == null ? new Host.Device() : new Host.Device { State = ((ConcurrentDictionary<string, object>, ConcurrentDictionary<string, string>, string, bool))storage };
-        var phone = new Phone(output, device);
-        phone.Device.Geocoder = new Uri(new Uri(address), "geocode");
-        phone.Device.NetworkAccess = online ? NetworkAccess.Internet : NetworkAccess.None;
-        phone.Open(MauiProgram.CreateMauiApp);
-        phone.Run(new StringReader(string.Join('\n', lines)), false);
-        return [transcript ? output.ToString() : phone.CurrentPage.GetType().Name, device.State];
+        var input = new StringReader(string.Join('\n', online ? lines : ["network off", .. lines]));
+        var shown = AppProcess.Run(backend.BaseAddress, backend.ApiKey, input, output, false);
+        return transcript ? output.ToString() : shown;
     }
 
     protected override Assembly Load(AssemblyName name)
