@@ -70,7 +70,12 @@ public class AccessJobTests : IAsyncLifetime
     [Fact]
     public void SigningOutFromMyAccountReturnsToLanding()
     {
-        Assert.Equal(nameof(LandingPage), NewProcess.Session(backend, true, [.. Home, "tap MyAccount_AutoId", "SignoutCommand"]));
+        var transcript = NewProcess.Transcript(backend, [.. Home, "tap MyAccount_AutoId", "SignoutCommand",
+            "SignInCommand", "UserName.Value = samlee", "Password.Value = Winter2024!", "SignIn", "answer Ok", "tap MyAccount_AutoId"]);
+        Assert.True(transcript.LastIndexOf("page: LandingPage") > transcript.IndexOf("page: MyAccountPage"));
+        // the next customer's own account, with nothing left of the one signed out
+        Assert.DoesNotContain("We're sorry, something went wrong", transcript);
+        Assert.Contains("AccountNumber = \"200000000021\"", transcript[transcript.LastIndexOf("page: MyAccountPage")..]);
     }
 
     [Fact]
@@ -89,14 +94,20 @@ public class AccessJobTests : IAsyncLifetime
     [Fact]
     public void TheCustomerUpdatesEmailPhoneUsernameAddressAndPassword()
     {
-        Assert.Equal(nameof(LandingPage), NewProcess.Session(backend, true, [.. Home, "tap MyAccount_AutoId", "TapMyAccountInfoCommand",
+        // from the first premise's Edit Mailing Address while the second account is the one last viewed
+        var transcript = NewProcess.Transcript(backend, [.. Home, "SelectedAccount = Accounts[1]", "tap MyAccount_AutoId", "TapManageMyPremisesCommand",
+            "PremisesModels[0].SelectedAction = Edit Mailing Address", "tap GO_AutoId",
             "EditEmailCommand", "Email.Value = jane.new@example.com", "VerifyEmail.Value = jane.new@example.com", "UpdateEmailButtonCommand", "answer OK",
             "EditPhoneNumbersCommand", "WorkPhoneNumber.Value = (206) 555-0199", "UpdatePhoneNumbersButtonCommand", "answer OK",
             "UserNameEditCommand", "CurrentUserName.Value = jane.doe2", "CurrentPassword.Value = Summer2024!", "UpdateUserNameButtonCommand", "answer OK",
             "PrimaryMailingEditAddressCommand", "Line1.Value = 500 Pine St", "City.Value = Seattle", "StateSelectedItem.Value = WA", "ZipCode.Value = 98101",
-            "ValidateCommand", "SelectedAddress = Mailingaddressitems[0]", "UpdatePrimayMailingCommand", "answer OK",
+            "ValidateCommand", "tap Update", "SelectedAddress = Mailingaddressitems[0]", "tap Update", "answer OK",
             "PasswordEditCommand", "CurrentPassword.Value = Summer2024!", "NewPassword.Value = Autumn2025!", "ValidateNewPasswordEditingCompletedCommand",
-            "ConfirmPassword.Value = Autumn2025!", "UpdatePasswordButtonCommand", "answer OK"]));
+            "ConfirmPassword.Value = Autumn2025!", "UpdatePasswordButtonCommand", "answer OK"]);
+        Assert.Contains("AccountNumber = \"200000000011\"", transcript.Split("page: ").First(p => p.StartsWith(nameof(AccountInformationPage))));
+        // the address is saved only once one of the validated addresses is picked
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(transcript, @"\(Update can't be tapped now\)"));
+        Assert.StartsWith("page: LandingPage", transcript[transcript.LastIndexOf("page: ")..]);
         Assert.Equal(("jane.new@example.com", false, "jane.doe2", "Autumn2025!"), (S(Jane["email"]), B(Jane["emailVerified"]), S(Jane["userName"]), S(Jane["password"])));
         Assert.Contains(A(Jane["Phones"]), p => S(p["type"]) == "work" && S(p["number"]) == "2065550199");
         Assert.Equal("500 PINE ST", S(Jane["MailingAddress"]["line_1"]), ignoreCase: true);

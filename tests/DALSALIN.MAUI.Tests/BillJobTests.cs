@@ -41,11 +41,19 @@ public class BillJobTests : IAsyncLifetime
     [Fact]
     public void HomeShowsBalanceAndDueDate_TheBillOpensAsAPdf_AndAfterComingBackPayOpensThePaymentPage()
     {
-        var transcript = NewProcess.Transcript(backend, Jane("ViewCurrentBillCommand", "back", "TapMakePayment"));
+        var transcript = NewProcess.Transcript(backend, Jane("tap Version 1.0.0 (Prod)", "SelectedAccount = Accounts[1]", "tap My Outage 1", "back",
+            "SelectedAccount = Accounts[0]", "ViewCurrentBillCommand", "back", "tap Make a Payment"));
 
         var due = J.T(Account()["DueDate"]).Value.ToString("M/dd/yyyy", CultureInfo.InvariantCulture);
         Assert.Contains($"LatePaymentAlert1 = \"Due {due}\"", transcript);
         Assert.Contains("PaymentBalance = 142.37", transcript);
+        // the second account owes nothing and has an outage at its address: no due date, and a link to its outage
+        var second = transcript.Split("page: ").First(p => p.StartsWith(nameof(HomePage)) && p.Contains("AccountNumber = \"200000000012\""));
+        Assert.DoesNotContain("  DueDate =", second);
+        Assert.Contains("IsMyOutageVisible = True", second);
+        Assert.Contains("page: OutagesPage", transcript);
+        // the version, the outage link and the pay button show these texts
+        Assert.DoesNotContain("(nothing to tap", transcript);
         // the statement downloaded into the app's documents (the page shows it only once the file is there)
         Assert.EndsWith("/Documents/Statements/91000011_ViewBill/Statement.pdf", Value(transcript, "PdfFilePath"));
         Assert.Equal(nameof(PaymentusRedirectWebPage), LastPage(transcript));
@@ -55,15 +63,18 @@ public class BillJobTests : IAsyncLifetime
     [Fact]
     public void TheBillTabShowsTheBill_ItsHistoryFiltersSortsAndOpensAnOldBillsInsert()
     {
-        var transcript = NewProcess.Transcript(backend, Jane("tap MyBill_AutoId", "TapQuickLinksCommand PaymentHistory",
+        var oldest = J.A(Account()["statements"]).MinBy(s => J.T(s["statementDate"]));
+        var transcript = NewProcess.Transcript(backend, Jane("tap MyBill_AutoId", "tap Payments received", "TapQuickLinksCommand PaymentHistory",
             "TapDateFilterIcon", $"FromDate = {DateTime.Today:yyyy-MM-dd}", $"ToDate = {DateTime.Today.AddMonths(-2):yyyy-MM-dd}", "ApplyDateFilter",
-            "ActivityFilterDdlSelectedItem = Bills", "tap Sort by date", "SelectedBillingAndPaymentItem = DisplayedAccountHistory[0]", "BillInsertCommand"));
+            "ActivityFilterDdlSelectedItem = Bills", "tap Sort by date", "SelectedBillingAndPaymentItem = DisplayedAccountHistory[0]",
+            "tap $" + J.D(oldest["statementAmount"]).ToString("0.00", CultureInfo.InvariantCulture), "BillInsertCommand"));
 
         Assert.Contains("TotalCurrentChargesString = \"$142.37\"", transcript);
         Assert.Contains("TotalCurrentBillPaymentsReceivedString = \"$0.00\"", transcript);
         Assert.Contains("IsDatePickerErrorVisible = True", transcript);
         Assert.Contains("DisplayedAccountHistory = [3 items]", transcript);
-        var oldest = J.A(Account()["statements"]).MinBy(s => J.T(s["statementDate"]));
+        // the payments row's caption, and the old bill's amount in dollars and cents
+        Assert.DoesNotContain("(nothing to tap", transcript);
         Assert.Equal(J.S(oldest["statementDocumentId"]), Value(transcript, "SaveSelectedBillingAndPaymentItem.Id"));
         Assert.EndsWith($"/Statements/{J.S(oldest["statementDocumentId"])}_BillInsert/Statement.pdf", Value(transcript, "PdfFilePath"));
     }
@@ -94,9 +105,14 @@ public class BillJobTests : IAsyncLifetime
     [Fact]
     public void TheArrangementIsCancelledOnlyOnceConfirmed()
     {
-        var transcript = NewProcess.Transcript(backend, Sam("tap MyBill_AutoId", "TapQuickLinksCommand MakePaymentArrangement",
+        var transcript = NewProcess.Transcript(backend, Sam("tap MyBill_AutoId", "TapQuickLinksCommand PaymentHistory", "tap Payment Arrangement Enrollment", "tap NoAmount", "back",
+            "TapQuickLinksCommand MakePaymentArrangement", "tap MakePaymentButton_AutoId",
             "CancelArrangementBtnComand", "answer NO", "CancelArrangementBtnComand", "answer YES, CANCEL"));
 
+        // the history's arrangement row shows no amount, and the arrangement shows the page's own pay button only
+        Assert.DoesNotContain("(nothing to tap: Payment Arrangement Enrollment)", transcript);
+        Assert.Contains("(nothing to tap: NoAmount)", transcript);
+        Assert.Contains("(nothing to tap: MakePaymentButton_AutoId)", transcript);
         // declined, the arrangement stays on its page to be cancelled again
         Assert.Equal(2, Regex.Matches(transcript, "alert: Cancel Payment Arrangement").Count);
         Assert.Equal(nameof(PACancellationConfirmationPage), LastPage(transcript));

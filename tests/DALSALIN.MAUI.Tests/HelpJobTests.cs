@@ -76,6 +76,7 @@ public class HelpJobTests : IAsyncLifetime
     {
         var transcript = NewProcess.Transcript(backend, [.. lines, "network off", "RefreshCommand", "answer OK", "network on", "RefreshCommand"]);
         Assert.Contains("page: NotConnectedPage", transcript);
+        Assert.Contains($"NotConnectedPageGreeting = \"{DALSALIN.MAUI.Resx.AppResources.NotConnectedPageGreeting}\"", transcript);
         Assert.Contains("alert: Alert / No internet connection", transcript);
         Assert.StartsWith("page: " + back, transcript[transcript.LastIndexOf("page: ")..]);
     }

@@ -501,6 +501,8 @@ namespace DALSALIN.MAUI.Services
             App.Locator.AccountInformationViewModel.ResetPage(string.Empty);
             App.Locator.BillingAndPaymentViewModel.ResetPage(string.Empty);
             App.Locator.DetailedBillViewModel.ResetPage();
+            App.Locator.MyAccountViewModel.ResetPage();
+            App.Locator.HomeViewModel.ResetContent();
             helper.DeleteAllStatements();
         }
         /// <summary>

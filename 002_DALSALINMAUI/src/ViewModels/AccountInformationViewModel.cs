@@ -2367,7 +2367,12 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
     public FormattedMailingAddress SelectedAddress
     {
         get => selectedAddress;
-        set => SetProperty(ref selectedAddress, value);
+        set
+        {
+            SetProperty(ref selectedAddress, value);
+            // An address picked from the validated ones can be saved.
+            CanEnableUpdateMailingAddress = value != null;
+        }
     }
 
     ObservableCollection<FormattedMailingAddress> mailingaddressitems = new ObservableCollection<FormattedMailingAddress>();

@@ -603,6 +603,7 @@ namespace DALSALIN.MAUI.ViewModels
                     IsLatePaymentCardVisible = false;
                     IsPaymentAmountPositive = false;
                     ShouldDisplayCreditText = false;
+                    DueDate = string.Empty;
                     LatePaymentAlert1 = string.Empty;
                     IsLatePaymentAlert1Visible = false;
 
@@ -621,7 +622,7 @@ namespace DALSALIN.MAUI.ViewModels
 
                     // A past-due amount counts as late only after the due date has passed and the
                     // date is a real date. DueDate is set only in the amount-due branch above, so
-                    // this text reuses whatever value it last held.
+                    // without an amount due this text carries no date.
                     if (LatePaymentBalance > 0.00 && comparevalue > 0 && date != DateTime.MaxValue && date != DateTime.MinValue)
                     {
                         IsPaymentAmountPositive = true;
@@ -732,6 +733,7 @@ namespace DALSALIN.MAUI.ViewModels
                     IsPaymentAmountPositive = false;
                   
                     await OutageNotificationsViewModel.CurrentPageOnAppearingAsync(this, selectedAccount);
+                    IsMyOutageVisibleForSelectedAccount();
                     await GetBalance(AccountNumber, useCache);
                 }
             }

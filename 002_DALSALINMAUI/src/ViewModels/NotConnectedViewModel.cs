@@ -19,6 +19,7 @@ namespace DALSALIN.MAUI.ViewModels
         #endregion
 
         #region Properties
+        public string NotConnectedPageGreeting => AppResources.NotConnectedPageGreeting;
 
         private bool isRefreshing;
         public bool IsRefreshing

@@ -20,10 +20,11 @@ public partial class AccountInformationPage : BaseContentPage
     }
 
     /// <summary>
-    /// Opened from a premise's "Edit Mailing Address" action.
+    /// Opened from a premise's "Edit Mailing Address" action, on that premise's account.
     /// </summary>
     public AccountInformationPage(ManagePremises managePremises) : this()
     {
+        App.Locator.AppManager.SaveLastViewedAccountToLocalDB(App.Locator.ManageMyPremisesViewModel.Accounts.FirstOrDefault(x => x.AccountNumber == managePremises.AccountNumber));
     }
 
     protected override async void OnAppearing()

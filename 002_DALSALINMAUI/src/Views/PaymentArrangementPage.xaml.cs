@@ -17,6 +17,7 @@ public partial class PaymentArrangementPage : BaseContentPage
         CurrentNavIcon = NavigationBarIconType.MyBill;
         paymentArrangementViewModel = App.Locator.PaymentArrangementViewModel;
         paymentArrangementViewModel.ArrangementModel = arrangementModel;
+        paymentArrangementViewModel.AccountInfoControlViewModel.IsMakePaymentBalanceControlContentVisible = false;
         accountPickerControl.BindingContext = paymentArrangementViewModel.AccountInfoControlViewModel;
         BindingContext = paymentArrangementViewModel;
     }

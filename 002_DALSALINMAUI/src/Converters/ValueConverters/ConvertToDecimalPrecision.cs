@@ -5,8 +5,8 @@ using System.Text.RegularExpressions;
 namespace DALSALIN.MAUI.Converters.ValueConverters
 {
     /// <summary>
-    /// Shows an amount with two decimals: 12.5 gives "$12.50", and text such as "-$12.5" keeps its
-    /// signs and gives "-$12.50".
+    /// Shows an amount with two decimals: 12.5 or "12.5" gives "$12.50", and text such as "-$12.5"
+    /// keeps its signs and gives "-$12.50".
     /// </summary>
     public class ConvertToDecimalPrecision : IValueConverter
     {
@@ -16,6 +16,15 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
             {
                 // The view models' mark of a balance that is cleared or not loaded yet.
                 return string.Empty;
+            }
+            if (value is "NoAmount")
+            {
+                // The account history's mark of a row without an amount.
+                return string.Empty;
+            }
+            if (value is string number && decimal.TryParse(number, NumberStyles.Number, CultureInfo.InvariantCulture, out var parsed))
+            {
+                value = parsed;
             }
             if (value is double || value is decimal || value is float || value is int || value is long)
             {
