@@ -19,7 +19,7 @@ public class BillJobTests : IAsyncLifetime
     public async Task DisposeAsync() => await backend.DisposeAsync();
 
     private static string[] SignedIn(string user, string password, params string[] lines) =>
-        ["SignInCommand", $"UserName.Value = {user}", $"Password.Value = {password}", "SignIn", "answer Ok", .. lines];
+        ["tap Sign In", $"type Username = {user}", $"type Password = {password}", "tap Sign In", "answer Ok", .. lines];
 
     private static string[] Jane(params string[] lines) => SignedIn("janedoe", "Summer2024!", lines);
 
@@ -41,8 +41,8 @@ public class BillJobTests : IAsyncLifetime
     [Fact]
     public void HomeShowsBalanceAndDueDate_TheBillOpensAsAPdf_AndAfterComingBackPayOpensThePaymentPage()
     {
-        var transcript = NewProcess.Transcript(backend, Jane("tap Version 1.0.0 (Prod)", "SelectedAccount = Accounts[1]", "tap My Outage 1", "back",
-            "SelectedAccount = Accounts[0]", "ViewCurrentBillCommand", "back", "tap Make a Payment"));
+        var transcript = NewProcess.Transcript(backend, Jane("tap Version 1.0.0 (Prod)", "pick 200000000012", "tap My Outage 1", "back",
+            "pick 200000000011", "tap View Current Bill (PDF)", "back", "tap Make a Payment"));
 
         var due = J.T(Account()["DueDate"]).Value.ToString("M/dd/yyyy", CultureInfo.InvariantCulture);
         Assert.Contains($"LatePaymentAlert1 = \"Due {due}\"", transcript);
@@ -64,10 +64,10 @@ public class BillJobTests : IAsyncLifetime
     public void TheBillTabShowsTheBill_ItsHistoryFiltersSortsAndOpensAnOldBillsInsert()
     {
         var oldest = J.A(Account()["statements"]).MinBy(s => J.T(s["statementDate"]));
-        var transcript = NewProcess.Transcript(backend, Jane("tap MyBill_AutoId", "tap Payments received", "TapQuickLinksCommand PaymentHistory",
-            "TapDateFilterIcon", $"FromDate = {DateTime.Today:yyyy-MM-dd}", $"ToDate = {DateTime.Today.AddMonths(-2):yyyy-MM-dd}", "ApplyDateFilter",
-            "ActivityFilterDdlSelectedItem = Bills", "tap Sort by date", "SelectedBillingAndPaymentItem = DisplayedAccountHistory[0]",
-            "tap $" + J.D(oldest["statementAmount"]).ToString("0.00", CultureInfo.InvariantCulture), "BillInsertCommand"));
+        var transcript = NewProcess.Transcript(backend, Jane("tap MyBill_AutoId", "tap Payments received", "tap Billing and payment history",
+            "tap Filter by date", $"FromDate = {DateTime.Today:yyyy-MM-dd}", $"ToDate = {DateTime.Today.AddMonths(-2):yyyy-MM-dd}", "tap Apply",
+            "pick Bills", "tap Sort by date", "tap BillingAndPaymentList_AutoId 0",
+            "tap $" + J.D(oldest["statementAmount"]).ToString("0.00", CultureInfo.InvariantCulture), "tap View Bill Insert"));
 
         Assert.Contains("TotalCurrentChargesString = \"$142.37\"", transcript);
         Assert.Contains("TotalCurrentBillPaymentsReceivedString = \"$0.00\"", transcript);
@@ -83,8 +83,8 @@ public class BillJobTests : IAsyncLifetime
     [Fact]
     public void AGuestPaysWithTheAccountNumberAndZip_AfterTheServerRefusesAWrongZip()
     {
-        var transcript = NewProcess.Transcript(backend, "NavigateToUnauthenticatedPaymentCommand", "AccountNumber.Value = 200000000031",
-            "ZipCode.Value = 98101", "MakePaymentCommand", "answer OK", "ZipCode.Value = 98201", "MakePaymentCommand");
+        var transcript = NewProcess.Transcript(backend, "tap Pay as Guest", "type Account Number = 200000000031",
+            "type ZIP Code = 98101", "tap Make a Payment", "answer OK", "type ZIP Code = 98201", "tap Make a Payment");
 
         Assert.Contains("alert: Alert / The account number and ZIP code don't match our records.", transcript);
         Assert.Equal(nameof(PaymentusRedirectWebPage), LastPage(transcript));
@@ -95,7 +95,7 @@ public class BillJobTests : IAsyncLifetime
     public void AnArrangementIsMadeFromTheBill()
     {
         Assert.Equal(nameof(PaymentArrangementPage), NewProcess.Session(backend, true,
-            Jane("tap MyBill_AutoId", "TapQuickLinksCommand MakePaymentArrangement", "TapAgreeAndSubmitBtn")));
+            Jane("tap MyBill_AutoId", "tap Payment arrangement", "tap I agree to the terms and conditions")));
 
         var arrangement = J.A(Account()["arrangements"]).Single(p => J.S(p["status"]) == "active");
         var installments = J.A(arrangement["Installments"]);
@@ -106,9 +106,9 @@ public class BillJobTests : IAsyncLifetime
     [Fact]
     public void TheArrangementIsCancelledOnlyOnceConfirmed()
     {
-        var transcript = NewProcess.Transcript(backend, Sam("tap MyBill_AutoId", "TapQuickLinksCommand PaymentHistory", "tap Payment Arrangement Enrollment", "tap NoAmount", "back",
-            "TapQuickLinksCommand MakePaymentArrangement", "tap MakePaymentButton_AutoId",
-            "CancelArrangementBtnComand", "answer NO", "CancelArrangementBtnComand", "answer YES, CANCEL"));
+        var transcript = NewProcess.Transcript(backend, Sam("tap MyBill_AutoId", "tap Billing and payment history", "tap Payment Arrangement Enrollment", "tap NoAmount", "back",
+            "tap Payment arrangement", "tap MakePaymentButton_AutoId",
+            "tap Cancel Arrangement", "answer NO", "tap Cancel Arrangement", "answer YES, CANCEL"));
 
         // past due: Home shows the late-payment card
         var due = J.T(Account("200000000021")["DueDate"]).Value.ToString("M/dd/yyyy", CultureInfo.InvariantCulture);
@@ -127,10 +127,10 @@ public class BillJobTests : IAsyncLifetime
     [Fact]
     public void MyAccountOpensUsageWithTheCustomersToken_AndBillSettingsChangeTheDueDateAndEnrollInEbillThenUnenroll()
     {
-        var transcript = NewProcess.Transcript(backend, Jane("tap MyAccount_AutoId", "TapUsageCommand", "back", "TapBillingSettingCommand",
-            "SelectedDateRange = 8-14", "TapRequestChange",
-            "tap EnrollUnerollBtn_AutoId", "AcceptSignUpCommand", "ConfirmationOkCommand",
-            "tap EnrollUnerollBtn_AutoId", "OptOutAcceptCommand", "ConfirmationOkCommand"));
+        var transcript = NewProcess.Transcript(backend, Jane("tap MyAccount_AutoId", "tap Power Usage", "back", "tap Bill Settings",
+            "pick 8-14", "tap Request Change",
+            "tap EnrollUnerollBtn_AutoId", "tap Sign Me Up", "tap OK",
+            "tap EnrollUnerollBtn_AutoId", "tap Unenroll", "tap OK"));
 
         var form = Regex.Match(transcript, @"action=""([^""]+)""><input type=""hidden"" name=""jwtToken"" value=""([^""]+)""/><input type=""hidden"" name=""ContractAccountId"" value=""(\d+)""");
         Assert.Equal(backend.BaseAddress + "usage", form.Groups[1].Value);

@@ -17,9 +17,9 @@ public class HelpJobTests : IAsyncLifetime
     static readonly string[] GuestForm =
     [
         "tap Contact us", "tap Complete the contact form", "pick Billing and Payments",
-        "MessageText.Value = My bill looks too high.", "PersonName.Value = Pat Kim", "ContactFormAccountNumber.Value = 200000000031",
-        "Address1.Value = 9 Birch Ct", "City.Value = Everett", "ZipCode.Value = 98201", "PersonPhoneNumber.Value = 4255550177",
-        "SelectedPhoneType2.Value = Mobile/Cell", "tap ContactUsSameAsAccount_AutoId", "Email.Value = pat.kim@example.com",
+        "type Type your message = My bill looks too high.", "type Name on the account = Pat Kim", "type Account Number = 200000000031",
+        "type Service Address = 9 Birch Ct", "type City = Everett", "type Zip Code = 98201", "type Phone Number = 4255550177",
+        "pick Mobile/Cell", "tap ContactUsSameAsAccount_AutoId", "type Email = pat.kim@example.com",
     ];
 
     [Fact]
@@ -49,8 +49,8 @@ public class HelpJobTests : IAsyncLifetime
     public void ASignedInCustomersFormIsFilledFromTheProfile()
     {
         var transcript = NewProcess.Transcript(backend,
-            "SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn", "answer Ok",
-            "ViewContactUsCommand", "LaunchContactFormCommand", "pick Outages", "MessageText.Value = The lights flicker.", "tap ContactUsSubmit_AutoId");
+            "tap Sign In", "type Username = janedoe", "type Password = Summer2024!", "tap Sign In", "answer Ok",
+            "tap Contact us", "tap Complete the contact form", "pick Outages", "type Type your message = The lights flicker.", "tap ContactUsSubmit_AutoId");
         Assert.StartsWith("page: " + nameof(ContactUsConfirmPage), transcript[transcript.LastIndexOf("page: ")..]);
         // the landing's emergency lines, hours and numbers
         Assert.Contains("PowerOutageBullettedContent = \"to report a power outage\"", transcript);
@@ -61,8 +61,8 @@ public class HelpJobTests : IAsyncLifetime
     }
 
     [Theory]
-    [InlineData("ContactFormAccountNumber.Value = 20000000003")]
-    [InlineData("PersonPhoneNumber.Value = 425555017")]
+    [InlineData("type Account Number = 20000000003")]
+    [InlineData("type Phone Number = 425555017")]
     public void AnInvalidFieldKeepsTheFormFromBeingSent(string field)
     {
         Assert.Equal(nameof(ContactUsFormPage), NewProcess.Session(backend, true, [.. GuestForm, field, "tap ContactUsSubmit_AutoId"]));
@@ -77,7 +77,7 @@ public class HelpJobTests : IAsyncLifetime
 
     [Theory]
     [InlineData(nameof(LandingPage))]
-    [InlineData(nameof(HomePage), "SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn", "answer Ok")]
+    [InlineData(nameof(HomePage), "tap Sign In", "type Username = janedoe", "type Password = Summer2024!", "tap Sign In", "answer Ok")]
     public void LosingTheNetworkShowsNotConnectedUntilARefreshOnline(string back, params string[] lines)
     {
         var transcript = NewProcess.Transcript(backend, [.. lines, "network off", "RefreshCommand", "answer OK", "network on", "RefreshCommand"]);

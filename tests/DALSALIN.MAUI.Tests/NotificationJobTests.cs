@@ -8,7 +8,7 @@ namespace DALSALIN.MAUI.Tests;
 /// </summary>
 public class NotificationJobTests : IAsyncLifetime
 {
-    private static readonly string[] SignIn = ["SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn"];
+    private static readonly string[] SignIn = ["tap Sign In", "type Username = janedoe", "type Password = Summer2024!", "tap Sign In"];
 
     private Backend.Backend backend;
 
@@ -23,8 +23,8 @@ public class NotificationJobTests : IAsyncLifetime
     [Fact]
     public void OutageTextsAcceptedOnOneAccountApplyToAll()
     {
-        NewProcess.Session(backend, true, [.. SignIn, "answer Settings", "IsUnSmsToggled = true", "tap TermsandConditionsPositiveButtonAId",
-            "ApplyChangesToAllAccountCommand", "OkApplyAllCommand"]);
+        NewProcess.Session(backend, true, [.. SignIn, "answer Settings", "tap swUnSms", "tap TermsandConditionsPositiveButtonAId",
+            "tap Apply to all my accounts", "tap OK"]);
 
         Assert.True(Subscribed("200000000011", "UOUTAGE", "SMS"));
         Assert.True(Subscribed("200000000012", "UOUTAGE", "SMS"));
@@ -40,7 +40,7 @@ public class NotificationJobTests : IAsyncLifetime
             backend.Store.Customer("1000001")["Phones"] = new JsonArray();
         }
 
-        var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Settings", "IsUnSmsToggled = true", answer]);
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Settings", "tap swUnSms", answer]);
 
         Assert.Contains(hasMobile ? "CanShowTermsAndConditions = True" : "alert: Mobile Number Missing", transcript);
         Assert.DoesNotContain("IsUnSmsToggled = True", transcript[transcript.LastIndexOf("page: ")..]);
@@ -49,8 +49,8 @@ public class NotificationJobTests : IAsyncLifetime
     [Fact]
     public void UsageAlertAmountOutsideTheAllowedRangeIsNotSaved()
     {
-        var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Settings", "IsUsgEmailToggled = true", "ThresholdAmount.Value = 5",
-            "ValidateAmountEditingCommand", "AmountUpdateSubmitButtonClicked", "ThresholdAmount.Value = 250", "ValidateAmountEditingCommand", "AmountUpdateSubmitButtonClicked"]);
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Settings", "tap swBillingAlertEmail", "type Amount = 5",
+            "tap Update", "type Amount = 250", "tap Update"]);
 
         Assert.Contains("ThresholdAmount.Errors = Please enter an amount between $10 and $2000", transcript);
         Assert.DoesNotContain("SavedThresholdAmount = \"5\"", transcript);
@@ -63,8 +63,7 @@ public class NotificationJobTests : IAsyncLifetime
     [Fact]
     public void DeviceIsEnrolledAtSignInAndUnenrolledOnceNotificationsAreTurnedOff()
     {
-        var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Ok", "tap MyAccount_AutoId", "SignoutCommand", "notifications off", "SignInCommand",
-            "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn"]);
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Ok", "tap MyAccount_AutoId", "tap Sign Out", "notifications off", .. SignIn]);
 
         Assert.Contains("alert: Notifications / Turn on notifications in Settings", transcript);
         var device = Assert.Single(backend.Store.Customer("1000001")["devices"].AsArray());
