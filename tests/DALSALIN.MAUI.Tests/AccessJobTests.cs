@@ -63,7 +63,8 @@ public class AccessJobTests : IAsyncLifetime
     public void UnverifiedEmailIsVerifiedBeforeTheCustomerGoesOn()
     {
         Jane["emailVerified"] = false;
-        Assert.Equal(nameof(EmailVerificationGreeting), NewProcess.Session(backend, true, [.. SignIn, "SignIn", "EVSubmitCommand"]));
+        // Verification is where the signed-in app starts: back leads nowhere.
+        Assert.Equal(nameof(EmailVerificationGreeting), NewProcess.Session(backend, true, [.. SignIn, "SignIn", "back", "EVSubmitCommand"]));
         Assert.True(B(Jane["emailVerified"]));
     }
 
@@ -82,8 +83,11 @@ public class AccessJobTests : IAsyncLifetime
     [Fact]
     public void TheAccountPickedIsShownAgainAtTheNextLaunchWhenRemembered()
     {
-        var shown = NewProcess.Transcript(backend, [.. SignIn, "IsRememberMeEnabled = true", "SignIn", "answer Ok", "SelectedAccount = Accounts[1]", "sleep", "relaunch"]);
+        var shown = NewProcess.Transcript(backend, [.. SignIn, "IsRememberMeEnabled = true", "SignIn", "answer Ok", "back", "SelectedAccount = Accounts[1]", "sleep", "relaunch"]);
         Assert.Contains("AccountNumber = \"200000000012\"", shown[shown.LastIndexOf("page: HomePage")..]);
+        // Home is where the signed-in app starts: back from it returns to neither Sign In nor Landing.
+        Assert.DoesNotContain("page: SignInPage", shown[shown.IndexOf("page: HomePage")..]);
+        Assert.DoesNotContain("page: LandingPage", shown[shown.IndexOf("page: HomePage")..]);
     }
 
     [Fact]

@@ -39,6 +39,12 @@ public class OutageJobTests : IAsyncLifetime
 
         Assert.Contains("IsStormAlertButtonVisible = True", transcript);
         Assert.Contains("outageMap: region 47.6101, -122.3421 within 0.5 mi", transcript);
+        // Each event and location has one pin.
+        Assert.All(transcript.Split('\n').Where(line => line.Contains("outageMap: ")), line =>
+        {
+            var pins = line[(line.IndexOf("pins: ") + "pins: ".Length)..].TrimEnd().Split(", ");
+            Assert.Equal(pins.Distinct(), pins);
+        });
         var harborWay = transcript[transcript.LastIndexOf("page: ")..];
         Assert.Contains("OutagePinsDetail.OutageEventId = \"E-5001\"", harborWay);
         Assert.Contains("outageMap: region 47.6302, -122.3215 within 0.5 mi", harborWay);

@@ -25,6 +25,13 @@ public class ServiceJobTests : IAsyncLifetime
         $"Line1.Value = {street}", "City.Value = Seattle", "ZipCode.Value = 98101", "ValidateCommand", "tap ServiceAddressListAID 0"
     ];
 
+    /// <summary>From the address chosen, a start as a tenant with no leased services, up to its summary.</summary>
+    static readonly string[] ToSummary =
+    [
+        "NextButtonCommand", "OnNextCommand", "OnNextCommand", "PersonalIdentifierNumber.Value = 04/12/1985", "NextStartService",
+        "SubmitStartDateAndRenewable", "tap keepAccount", "GoTodifferentNavigationScreen", "NextBtnTapped"
+    ];
+
     /// <summary>From Manage My Premises, a stop or move out of 1200 Maple Ave a week from now, up to its submit.</summary>
     static string[] Stop(string action) =>
     [
@@ -56,32 +63,48 @@ public class ServiceJobTests : IAsyncLifetime
     [Fact]
     public void AGuestWithAnOnlineAccountSignsInToManageMyPremisesWhereGoWaitsForAnAction()
     {
+        backend.Store.Customer("1000001")["drafts"] = new JsonArray(new JsonObject
+        {
+            ["PremiseId"] = 3000006, ["LastUpdated"] = J.Time(DateTime.Now), ["AddressString"] = "1502 Maple Ave, Seattle, 98101"
+        });
+
         var transcript = NewProcess.Transcript(backend, [.. ManagePremises, "tap GO_AutoId"]);
 
         Assert.Contains("page: ManageMyPremisesPage", transcript);
+        // The saved application's banner, with its title and text.
+        Assert.Contains("IsManageApplicationMessageVisible = True", transcript);
+        Assert.Contains("SitecoreContent.AppInProgressTitle = \"Application in progress\"", transcript);
         Assert.EndsWith("(GO_AutoId can't be tapped now)", transcript.TrimEnd());
     }
 
     [Fact]
     public void StartingServiceOpensAnAccountAtTheNewAddress()
     {
-        Assert.Equal(nameof(StartServiceConfirmationPage), NewProcess.Session(backend, true, Lines(["TapStartServiceCommand"], ServiceAddress(),
-        [
-            "NextButtonCommand", "OnNextCommand", "OnNextCommand", "PersonalIdentifierNumber.Value = 04/12/1985", "NextStartService",
-            "SubmitStartDateAndRenewable", "tap keepAccount", "GoTodifferentNavigationScreen", "NextBtnTapped", "OnTapSubmit"
-        ])));
+        // After the start, the new account (the third) is picked on Customer Information and Home shows it.
+        var transcript = NewProcess.Transcript(backend, Lines(["TapStartServiceCommand"], ServiceAddress(), ToSummary,
+            ["OnTapSubmit", "NavigateToHome", "tap MyAccount_AutoId", "TapMyAccountInfoCommand", "SelectedAccount = Accounts[2]", "back", "back"]));
 
         var account = backend.Store.All("accounts").Single(a => J.D(a["premiseId"]) == 3000006);
         Assert.Equal("1000001", J.S(account["bpId"]));
         Assert.InRange(J.T(account["StartDate"]).Value, DateTime.Today, DateTime.Today.AddDays(3));
+        var confirmation = transcript[transcript.IndexOf("page: StartServiceConfirmationPage")..transcript.IndexOf("page: HomePage")];
+        Assert.Contains($"ContractAccountNumber = \"Your account number is: {account["ContractAccountId"]}\"", confirmation);
+        Assert.Contains("IsStartServiceConfirmationDescpVisible = True", confirmation);
+        var home = transcript[transcript.LastIndexOf("page: ")..];
+        Assert.StartsWith("page: HomePage", home);
+        Assert.Contains($"AccountNumber = \"{account["ContractAccountId"]}\"", home);
     }
 
     [Theory]
-    [InlineData("tap ResumeApplication_AutoId", "", nameof(StartServiceServiceAddressPage), 1)]
-    [InlineData("tap DeleteApplication_AutoId", "answer Delete", nameof(ManageApplicationsPage), 0)]
-    public void AnApplicationSavedForLaterIsResumedOrDeleted(string tap, string answer, string page, int drafts)
+    [InlineData("tap ResumeApplication_AutoId", "", nameof(StartServiceSummaryPage), 1, "ContactInformation = \"Jane Doe")]
+    [InlineData("tap DeleteApplication_AutoId", "answer Delete", nameof(ManageApplicationsPage), 0, "alert: Saved applications / Your application was deleted.")]
+    public void AnApplicationSavedForLaterIsResumedOrDeleted(string tap, string answer, string page, int drafts, string shown)
     {
-        Assert.Equal(page, NewProcess.Session(backend, true, Lines(["TapStartServiceCommand"], ServiceAddress(), ["SaveForLaterCommand", "answer Close", tap, answer])));
+        var transcript = NewProcess.Transcript(backend, Lines(["TapStartServiceCommand"], ServiceAddress(), ToSummary, ["SaveForLaterCommand", "answer Close", tap, answer]));
+
+        var last = transcript[transcript.LastIndexOf("page: ")..];
+        Assert.StartsWith("page: " + page, last);
+        Assert.Contains(shown, last);
         Assert.Equal(drafts, Drafts.Count);
     }
 
@@ -92,25 +115,35 @@ public class ServiceJobTests : IAsyncLifetime
         Assert.Equal(J.Day(DateTime.Today.AddDays(7)), J.S(backend.Store.Account("200000000011")["StopDate"]));
     }
 
-    [Fact]
-    public void MovingServiceStopsItHereAndStartsItAtTheNewAddress()
+    [Theory]
+    [InlineData("1500 Maple", 3000005, "")]
+    // Electric service there was cut off for another customer's non-payment: the customer acknowledges it and goes on.
+    [InlineData("1502 Maple", 3000006, "answer Acknowledge and Continue")]
+    public void MovingServiceStopsItHereAndStartsItAtTheNewAddress(string street, long premise, string acknowledge)
     {
-        Assert.Equal(nameof(TransferServiceConfirmationPage), NewProcess.Session(backend, true, Lines(Stop("Move Service"), ["OnStartServiceFlowCommmand"], ServiceAddress("1500 Maple"),
-            ["NextButtonCommand", "OnNextCommand", "SubmitStartDateAndRenewable", "tap keepAccount", "GoTodifferentNavigationScreen", "NextBtnTapped", "OnTapSubmit"])));
+        Assert.Equal(nameof(TransferServiceConfirmationPage), NewProcess.Session(backend, true, Lines(Stop("Move Service"), ["OnStartServiceFlowCommmand"], ServiceAddress(street),
+            ["NextButtonCommand", "OnNextCommand", acknowledge, "SubmitStartDateAndRenewable", "tap keepAccount", "GoTodifferentNavigationScreen", "NextBtnTapped", "OnTapSubmit"])));
 
         Assert.Equal(J.Day(DateTime.Today.AddDays(7)), J.S(backend.Store.Account("200000000011")["StopDate"]));
-        Assert.Equal("1000001", J.S(backend.Store.All("accounts").Single(a => J.D(a["premiseId"]) == 3000005)["bpId"]));
+        Assert.Equal("1000001", J.S(backend.Store.All("accounts").Single(a => J.D(a["premiseId"]) == premise)["bpId"]));
     }
 
     [Fact]
     public void ChangingAPendingStartMovesItsDate()
     {
         var pending = PendingStart();
+        // A business day three weeks on, as a crew reconnects the premise.
+        var picked = DateTime.Today.AddDays(21);
+        while (picked.DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday || (picked.Month, picked.Day) is (1, 1) or (7, 4) or (12, 25))
+            picked = picked.AddDays(1);
 
-        Assert.Equal(nameof(ChangeStartServiceDateConfirmationPage), NewProcess.Session(backend, true, Lines(
-            ["PremisesModels[2].SelectedAction = Change Start Service Request", "tap GO_AutoId 2", "tap ChangeDateSubmitAuto_ID"])));
-        // The first date offered: the first business day from today, as a crew reconnects the premise.
-        Assert.InRange(J.T(pending["StartDate"]).Value, DateTime.Today, DateTime.Today.AddDays(3));
+        var transcript = NewProcess.Transcript(backend, Lines(
+            ["PremisesModels[2].SelectedAction = Change Start Service Request", "tap GO_AutoId 2", $"SelectedStartDate = {J.Day(picked)}", "tap ChangeDateSubmitAuto_ID"]));
+
+        var last = transcript[transcript.LastIndexOf("page: ")..];
+        Assert.StartsWith("page: " + nameof(ChangeStartServiceDateConfirmationPage), last);
+        Assert.Contains("changed to " + picked.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture), last);
+        Assert.Equal(J.Day(picked), J.S(pending["StartDate"]));
     }
 
     [Fact]

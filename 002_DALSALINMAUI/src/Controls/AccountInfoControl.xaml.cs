@@ -123,6 +123,22 @@ public partial class AccountInfoControl : ContentView
     /// </summary>
     public AccountsPicker AccountsPicker => accountsDdl;
 
+    /// <summary>
+    /// A page that has left the stack loses its handlers but would keep its picker bound to the
+    /// shared view model: no longer following the account list, the picker would clamp the
+    /// selection to the accounts it last knew and send that other account back. Its bindings end
+    /// with its handler.
+    /// </summary>
+    protected override void OnHandlerChanged()
+    {
+        base.OnHandlerChanged();
+        if (Handler == null)
+        {
+            accountsDdl.RemoveBinding(Microsoft.Maui.Controls.Picker.SelectedItemProperty);
+            accountsDdl.RemoveBinding(Microsoft.Maui.Controls.Picker.ItemsSourceProperty);
+        }
+    }
+
     void Handle_Unfocused(object sender, FocusEventArgs e)
     {
         DropDownIcon.RotateTo(0);

@@ -137,6 +137,7 @@ namespace DALSALIN.MAUI.Models
                 Utilities.StartServiceManager.Instance.MailingAddress = applicationDetailsResponse.MailingAddress;                
                 Utilities.StartServiceManager.Instance.ActiveInstallations = applicationDetailsResponse.ActiveInstallations;                
                 Utilities.StartServiceManager.Instance.PremiseDetails = applicationDetailsResponse.PremiseDetails;
+                Utilities.StartServiceManager.Instance.LeasedServicesScreenData = applicationDetailsResponse.LeasedServicesScreenData;
                 // Never left null, so pages reading ProfileInfo after a resume get an object.
                 Utilities.StartServiceManager.Instance.ProfileInfo = applicationDetailsResponse.ProfileInfo ?? new ProfileInfo();
                 Utilities.StartServiceManager.Instance.StartDate = applicationDetailsResponse.StartDate;

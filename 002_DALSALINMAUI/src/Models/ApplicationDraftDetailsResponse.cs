@@ -19,6 +19,8 @@ namespace DALSALIN.MAUI.Models
 
         public PremiseInstallation PremiseDetails { get; set; }
 
+        public TypeOfLeaseAndCharge LeasedServicesScreenData { get; set; }
+
         public ProfileInfo ProfileInfo { get; set; }
 
         public DateTime StartDate { get; set; }

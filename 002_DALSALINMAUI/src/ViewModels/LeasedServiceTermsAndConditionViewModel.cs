@@ -229,6 +229,8 @@ namespace DALSALIN.MAUI.ViewModels
             switch (premiseCheckResult)
             {
                 case PremiseCheckFailureType.PremiseIneligible:
+                case PremiseCheckFailureType.ElectricDunnDisconnLessThanFiveBussDaysDiffBP:
+                case PremiseCheckFailureType.ElectricDunnDisconnSameBP:
                     // The flow is ended before the alert is awaited, so the submit button is
                     // disabled and the back button hidden while the message is still showing.
                     EndWorkFlow();
@@ -262,6 +264,7 @@ namespace DALSALIN.MAUI.ViewModels
                 // Only the electric-only disconnect marks the move as reconnecting with a fee; the
                 // gas-only path continues without setting it.
                 case PremiseCheckFailureType.ElectricDisconnect:
+                case PremiseCheckFailureType.ElectricDunnDisconnMoreThanFiveBussDaysDiffBP:
                     await ShowAlertDialog(AppResources.OnlyElectricServiceDisconnectedContent, AppResources.PremiseCheckAcknowledgeAndContinueButton, AppResources.PremiseCheckCancelBtn, Constants.AlertTitle, async (status) =>
                     {
                         if (status)

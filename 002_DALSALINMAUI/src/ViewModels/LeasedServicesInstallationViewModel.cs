@@ -508,6 +508,8 @@ namespace DALSALIN.MAUI.ViewModels
             switch (completionStatus)
             {
                 case PremiseCheckFailureType.PremiseIneligible:
+                case PremiseCheckFailureType.ElectricDunnDisconnLessThanFiveBussDaysDiffBP:
+                case PremiseCheckFailureType.ElectricDunnDisconnSameBP:
                     // Ineligible, fraud, dual fuel and at-source outcomes end the workflow
                     // (disable submit, hide back) before telling the customer.
                     EndWorkFlow();
@@ -535,6 +537,7 @@ namespace DALSALIN.MAUI.ViewModels
                     await ShowAlertDialog(AppResources.ServiceDisconnectedAtSourceContent);
                     break;
                 case PremiseCheckFailureType.ElectricDisconnect:
+                case PremiseCheckFailureType.ElectricDunnDisconnMoreThanFiveBussDaysDiffBP:
                     await ShowAlertDialog(AppResources.OnlyElectricServiceDisconnectedContent, AppResources.PremiseCheckAcknowledgeAndContinueButton, AppResources.PremiseCheckCancelBtn, Constants.AlertTitle, async status =>
                     {
                         if (status)

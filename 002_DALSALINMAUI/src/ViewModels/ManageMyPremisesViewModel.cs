@@ -70,7 +70,7 @@ namespace DALSALIN.MAUI.ViewModels
                 }
                 else
                 {
-                    SitecoreContent = sitecoreContent;
+                    SitecoreContent = App.SitecoreContent?.PartialStartServiceApplicationItem;
 
                     IsActivityInProgress = true;
                     isOnLoadInitilizer = true;

@@ -771,6 +771,12 @@ namespace DALSALIN.MAUI.ViewModels
 
         private async Task NavigationToDestinationPageAsync()
         {
+            // The signed-in root (Home, or EmailVerification while it is pending) takes the guest
+            // landing page's place, so going back never returns to it or to this page.
+            if (DestinationNavInfo?.DestinagePage == "EmailVerification")
+                ((NavigationService)navigationService).SendForEmailVerification();
+            else
+                ((NavigationService)navigationService).UpdateForLoggedIn();
             if (DestinationNavInfo != null && !String.IsNullOrEmpty(DestinationNavInfo.DestinagePage))
             {
                 // ContactUsFormPage is reached by going back instead of pushing it again, so the

@@ -103,8 +103,14 @@ namespace DALSALIN.MAUI.ViewModels
         public bool IsSecurityDepositVisible
         {
             get { return isSecurityDepositVisible; }
-            set { SetProperty(ref isSecurityDepositVisible, value); }
+            set { if (SetProperty(ref isSecurityDepositVisible, value)) OnPropertyChanged(nameof(IsStartServiceConfirmationDescpVisible)); }
         }
+
+        /// <summary>
+        /// The request-submitted description shows when no deposit is due; a deposit due shows the
+        /// deposit's steps instead.
+        /// </summary>
+        public bool IsStartServiceConfirmationDescpVisible => !IsSecurityDepositVisible;
         public StartSvcLandingPageItem SitecoreContent
         {
             get => sitecoreContent;
