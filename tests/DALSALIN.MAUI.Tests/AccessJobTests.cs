@@ -67,7 +67,8 @@ public class AccessJobTests : IAsyncLifetime
     public void UnverifiedEmailIsVerifiedBeforeTheCustomerGoesOn()
     {
         Jane["emailVerified"] = false;
-        var transcript = NewProcess.Transcript(backend, [.. SignIn, "SignIn", "tap btnSubmit"]);
+        // Verification is where the signed-in app starts: back leads nowhere.
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "SignIn", "back", "tap btnSubmit"]);
 
         // signed in, the customer is asked first to confirm the saved address, then greeted
         Assert.Contains("page: EmailVerification \"Email Verification\"\n  Email.Value = \"jane.doe@example.com\"", transcript);
@@ -106,9 +107,12 @@ public class AccessJobTests : IAsyncLifetime
     [Fact]
     public void TheAccountPickedIsShownAgainAtTheNextLaunchWhenRemembered()
     {
-        var shown = NewProcess.Transcript(backend, [.. SignIn, "IsRememberMeEnabled = true", "SignIn", "answer Ok", "SelectedAccount = Accounts[1]", "sleep", "relaunch"]);
+        var shown = NewProcess.Transcript(backend, [.. SignIn, "IsRememberMeEnabled = true", "SignIn", "answer Ok", "back", "SelectedAccount = Accounts[1]", "sleep", "relaunch"]);
         Assert.Contains("AccountNumber = \"200000000012\"", shown[shown.LastIndexOf("page: HomePage")..]);
         Assert.Contains("SelectedAccount.UnitNumberDescription = \"Unit 3\"", shown[shown.LastIndexOf("page: HomePage")..]);
+        // Home is where the signed-in app starts: back from it returns to neither Sign In nor Landing.
+        Assert.DoesNotContain("page: SignInPage", shown[shown.IndexOf("page: HomePage")..]);
+        Assert.DoesNotContain("page: LandingPage", shown[shown.IndexOf("page: HomePage")..]);
     }
 
     [Fact]
