@@ -407,6 +407,12 @@ public class Phone
     /// </summary>
     void Type(string field, string text)
     {
+        if (Shown(CurrentPage).OfType<DatePicker>().FirstOrDefault(d => d.IsEnabled && Shows(d, field)) is { } datePicker)
+        {
+            // a date picker: the day chosen in its calendar
+            datePicker.Date = DateTime.Parse(text, CultureInfo.InvariantCulture);
+            return;
+        }
         if (Shown(CurrentPage).OfType<InputView>().FirstOrDefault(e => e.Placeholder == field || Shows(e, field)) is not { } entry)
         {
             Print("(no such field: " + field + ")");

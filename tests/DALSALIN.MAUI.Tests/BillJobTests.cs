@@ -65,7 +65,7 @@ public class BillJobTests : IAsyncLifetime
     {
         var oldest = J.A(Account()["statements"]).MinBy(s => J.T(s["statementDate"]));
         var transcript = NewProcess.Transcript(backend, Jane("tap MyBill_AutoId", "tap Payments received", "tap Billing and payment history",
-            "tap Filter by date", $"FromDate = {DateTime.Today:yyyy-MM-dd}", $"ToDate = {DateTime.Today.AddMonths(-2):yyyy-MM-dd}", "tap Apply",
+            "tap Filter by date", $"type FromDate_AutoId = {DateTime.Today:yyyy-MM-dd}", $"type ToDate_AutoId = {DateTime.Today.AddMonths(-2):yyyy-MM-dd}", "tap Apply",
             "pick Bills", "tap Sort by date", "tap BillingAndPaymentList_AutoId 0",
             "tap $" + J.D(oldest["statementAmount"]).ToString("0.00", CultureInfo.InvariantCulture), "tap View Bill Insert"));
 

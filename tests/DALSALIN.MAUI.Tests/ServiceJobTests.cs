@@ -141,7 +141,7 @@ public class ServiceJobTests : IAsyncLifetime
             picked = picked.AddDays(1);
 
         var transcript = NewProcess.Transcript(backend, Lines(
-            ["PremisesModels[2].SelectedAction = Change Start Service Request", "tap GO_AutoId 2", $"SelectedStartDate = {J.Day(picked)}", "tap ChangeDateSubmitAuto_ID"]));
+            ["PremisesModels[2].SelectedAction = Change Start Service Request", "tap GO_AutoId 2", $"type ChangeStartDatePickerAID = {J.Day(picked)}", "tap ChangeDateSubmitAuto_ID"]));
 
         var last = transcript[transcript.LastIndexOf("page: ")..];
         Assert.StartsWith("page: " + nameof(ChangeStartServiceDateConfirmationPage), last);
