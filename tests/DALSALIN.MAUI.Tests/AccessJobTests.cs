@@ -10,8 +10,8 @@ namespace DALSALIN.MAUI.Tests;
 /// </summary>
 public class AccessJobTests : IAsyncLifetime
 {
-    static readonly string[] SignIn = ["SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!"];
-    static readonly string[] Home = [.. SignIn, "SignIn", "answer Ok"];
+    static readonly string[] SignIn = ["tap Sign In", "type Username = janedoe", "type Password = Summer2024!"];
+    static readonly string[] Home = [.. SignIn, "tap Sign In", "answer Ok"];
 
     private Backend.Backend backend;
 
@@ -26,7 +26,7 @@ public class AccessJobTests : IAsyncLifetime
     [InlineData("no", nameof(LandingPage))]
     public void BiometricsTurnedOnAtSignInUnlockTheNextLaunch(string answer, string page)
     {
-        var transcript = NewProcess.Transcript(backend, ["biometrics on", .. SignIn, "IsBiometricAuthActive = true", "SignIn",
+        var transcript = NewProcess.Transcript(backend, ["biometrics on", .. SignIn, "tap SignInBiometric_AutoId", "tap Sign In",
             "answer yes", "answer Ok", "answer Ok", "sleep", "relaunch", "answer " + answer]);
 
         // the prompt that turns it on at sign-in, and the one that unlocks the next launch
@@ -38,7 +38,7 @@ public class AccessJobTests : IAsyncLifetime
     public void ForgottenUsernameIsMailedToTheCustomer()
     {
         Assert.Equal(nameof(ForgotUsernameSuccessPopup), NewProcess.Session(backend, true,
-            "SignInCommand", "ForgotUsername", "Email.Value = jane.doe@example.com", "SubmitCommand"));
+            "tap Sign In", "tap Forgot Username?", "type Email = jane.doe@example.com", "tap Submit"));
         Assert.Contains("jane.doe@example.com: Your username is janedoe.", backend.Store.Outbox);
     }
 
@@ -46,7 +46,7 @@ public class AccessJobTests : IAsyncLifetime
     public void ForgottenPasswordSendsAResetLink()
     {
         Assert.Equal(nameof(ForgotPasswordSuccessPopup), NewProcess.Session(backend, true,
-            "SignInCommand", "ForgotPassword", "UserName.Value = janedoe", "NextCommand"));
+            "tap Sign In", "tap Forgot Password?", "type Username = janedoe", "tap Next"));
         Assert.Contains(backend.Store.Outbox, mail => mail.StartsWith("jane.doe@example.com: Reset your password"));
     }
 
@@ -54,10 +54,10 @@ public class AccessJobTests : IAsyncLifetime
     public void PatKimCreatesAnOnlineAccount()
     {
         Assert.Equal(nameof(CreateAccountConfirmationPage), NewProcess.Session(backend, true,
-            "CreateAccountCommand", "NameAsPerBill.Value = PAT KIM", "AccountNumber.Value = 200000000031", "NextCommand",
-            "UserName.Value = PatKim", "Password.Value = Spring2025!", "ValidatePasswordEditingCompletedCommand", "ConfirmPassword.Value = Spring2025!",
-            "Email.Value = pat@example.com", "ValidateEmailEditingCompletedCommand", "ConfirmEmail.Value = pat@example.com",
-            "PhoneNumber.Value = 4255550188", "SelectedPhoneType.Value = Work", "IsTermsAndConditionsAccepted.Value = true", "SubmitCommand"));
+            "tap Create Account", "type Name as it appears on your bill = PAT KIM", "type Account Number = 200000000031", "tap Next",
+            "type Username = PatKim", "type Password = Spring2025!", "type Confirm Password = Spring2025!",
+            "type Email = pat@example.com", "type Confirm Email = pat@example.com",
+            "type Phone Number = 4255550188", "pick Work", "tap CreateAccountTerms_AutoId", "tap Submit"));
         var pat = backend.Store.Customer("1000003");
         Assert.Equal(("patkim", "Spring2025!", "pat@example.com"), (S(pat["userName"]), S(pat["password"]), S(pat["email"])));
         Assert.Contains(A(pat["Phones"]), p => S(p["type"]) == "work" && S(p["number"]) == "4255550188");
@@ -68,7 +68,7 @@ public class AccessJobTests : IAsyncLifetime
     {
         Jane["emailVerified"] = false;
         // Verification is where the signed-in app starts: back leads nowhere.
-        var transcript = NewProcess.Transcript(backend, [.. SignIn, "SignIn", "back", "tap btnSubmit"]);
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "tap Sign In", "back", "tap btnSubmit"]);
 
         // signed in, the customer is asked first to confirm the saved address, then greeted
         Assert.Contains("page: EmailVerification \"Email Verification\"\n  Email.Value = \"jane.doe@example.com\"", transcript);
@@ -80,8 +80,8 @@ public class AccessJobTests : IAsyncLifetime
     [Fact]
     public void SigningOutFromMyAccountReturnsToLanding()
     {
-        var transcript = NewProcess.Transcript(backend, [.. Home, "tap MyAccount_AutoId", "SignoutCommand",
-            "SignInCommand", "UserName.Value = samlee", "Password.Value = Winter2024!", "SignIn", "answer Ok", "tap MyAccount_AutoId"]);
+        var transcript = NewProcess.Transcript(backend, [.. Home, "tap MyAccount_AutoId", "tap Sign Out",
+            "tap Sign In", "type Username = samlee", "type Password = Winter2024!", "tap Sign In", "answer Ok", "tap MyAccount_AutoId"]);
         Assert.Contains("SitecoreContent.MAPLinkText = \"Saved applications\"", transcript);
         // Landing again, with the server's content: its buttons keep their texts
         var signedOut = transcript.LastIndexOf("page: " + nameof(LandingPage));
@@ -107,7 +107,7 @@ public class AccessJobTests : IAsyncLifetime
     [Fact]
     public void TheAccountPickedIsShownAgainAtTheNextLaunchWhenRemembered()
     {
-        var shown = NewProcess.Transcript(backend, [.. SignIn, "IsRememberMeEnabled = true", "SignIn", "answer Ok", "back", "SelectedAccount = Accounts[1]", "sleep", "relaunch"]);
+        var shown = NewProcess.Transcript(backend, [.. SignIn, "tap SignInRememberMe_AutoId", "tap Sign In", "answer Ok", "back", "pick 200000000012", "sleep", "relaunch"]);
         Assert.Contains("AccountNumber = \"200000000012\"", shown[shown.LastIndexOf("page: HomePage")..]);
         Assert.Contains("SelectedAccount.UnitNumberDescription = \"Unit 3\"", shown[shown.LastIndexOf("page: HomePage")..]);
         // Home is where the signed-in app starts: back from it returns to neither Sign In nor Landing.
@@ -119,15 +119,16 @@ public class AccessJobTests : IAsyncLifetime
     public void TheCustomerUpdatesEmailPhoneUsernameAddressAndPassword()
     {
         // from the first premise's Edit Mailing Address while the second account is the one last viewed
-        var transcript = NewProcess.Transcript(backend, [.. Home, "SelectedAccount = Accounts[1]", "tap MyAccount_AutoId", "TapManageMyPremisesCommand",
-            "PremisesModels[0].SelectedAction = Edit Mailing Address", "tap GO_AutoId",
-            "EditEmailCommand", "Email.Value = jane.new@example.com", "VerifyEmail.Value = jane.new@example.com", "UpdateEmailButtonCommand", "answer OK",
-            "EditPhoneNumbersCommand", "WorkPhoneNumber.Value = (206) 555-0199", "UpdatePhoneNumbersButtonCommand", "answer OK",
-            "UserNameEditCommand", "CurrentUserName.Value = jane.doe2", "CurrentPassword.Value = Summer2024!", "UpdateUserNameButtonCommand", "answer OK",
-            "PrimaryMailingEditAddressCommand", "Line1.Value = 500 Pine St", "City.Value = Seattle", "StateSelectedItem.Value = WA", "ZipCode.Value = 98101",
-            "ValidateCommand", "tap Update", "SelectedAddress = Mailingaddressitems[0]", "tap Update", "answer OK",
-            "PasswordEditCommand", "CurrentPassword.Value = Summer2024!", "NewPassword.Value = Autumn2025!", "ValidateNewPasswordEditingCompletedCommand",
-            "ConfirmPassword.Value = Autumn2025!", "UpdatePasswordButtonCommand", "answer OK"]);
+        var transcript = NewProcess.Transcript(backend, [.. Home, "pick 200000000012", "tap MyAccount_AutoId", "tap Manage My Premises",
+            "pick Edit Mailing Address", "tap GO_AutoId",
+            // the page's Edit links, in order: username, password, email, phone numbers, mailing address
+            "tap Edit 2", "type New Email = jane.new@example.com", "type Verify Email = jane.new@example.com", "tap Update", "answer OK",
+            "tap Edit 3", "type Work Phone = (206) 555-0199", "tap Update", "answer OK",
+            "tap Edit 0", "type New Username = jane.doe2", "type Password = Summer2024!", "tap Update", "answer OK",
+            "tap Edit 4", "type Street Address = 500 Pine St", "type City = Seattle", "pick WA", "type Zip Code = 98101",
+            "tap Validate", "tap Update", "tap 500 Pine St , Seattle, WA 98101", "tap Update", "answer OK",
+            "tap Edit 1", "type Current Password = Summer2024!", "type New Password = Autumn2025!",
+            "type Confirm New Password = Autumn2025!", "tap Update", "answer OK"]);
         Assert.Contains("AccountNumber = \"200000000011\"", transcript.Split("page: ").First(p => p.StartsWith(nameof(AccountInformationPage))));
         // the address is saved only once one of the validated addresses is picked
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(transcript, @"\(Update can't be tapped now\)"));
@@ -138,11 +139,11 @@ public class AccessJobTests : IAsyncLifetime
     }
 
     [Theory]
-    [InlineData("Email is formatted incorrectly", "SignInCommand", "ForgotUsername", "Email.Value = jane.doe@example", "SubmitCommand")]
-    [InlineData("alert: Alert / An online account already exists", "CreateAccountCommand", "NameAsPerBill.Value = JANE DOE", "AccountNumber.Value = 200000000011", "NextCommand")]
-    [InlineData("alert: Alert / We don’t recognize the name", "CreateAccountCommand", "NameAsPerBill.Value = PAT LEE", "AccountNumber.Value = 200000000031", "NextCommand")]
-    [InlineData("The password you entered is incorrect.", "SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn", "answer Ok",
-        "tap MyAccount_AutoId", "TapMyAccountInfoCommand", "UserNameEditCommand", "CurrentUserName.Value = jane.doe2", "CurrentPassword.Value = Winter2024!", "UpdateUserNameButtonCommand")]
+    [InlineData("Email is formatted incorrectly", "tap Sign In", "tap Forgot Username?", "type Email = jane.doe@example", "tap Submit")]
+    [InlineData("alert: Alert / An online account already exists", "tap Create Account", "type Name as it appears on your bill = JANE DOE", "type Account Number = 200000000011", "tap Next")]
+    [InlineData("alert: Alert / We don’t recognize the name", "tap Create Account", "type Name as it appears on your bill = PAT LEE", "type Account Number = 200000000031", "tap Next")]
+    [InlineData("The password you entered is incorrect.", "tap Sign In", "type Username = janedoe", "type Password = Summer2024!", "tap Sign In", "answer Ok",
+        "tap MyAccount_AutoId", "tap Customer Information", "tap Edit 0", "type New Username = jane.doe2", "type Password = Winter2024!", "tap Update")]
     public void TheUserIsToldWhatTheAppOrServerRefuses(string told, params string[] lines)
     {
         Assert.Contains(told, NewProcess.Transcript(backend, lines));

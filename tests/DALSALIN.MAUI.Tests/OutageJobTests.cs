@@ -9,7 +9,7 @@ namespace DALSALIN.MAUI.Tests;
 /// </summary>
 public class OutageJobTests : IAsyncLifetime
 {
-    private static readonly string[] SignIn = ["SignInCommand", "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn", "answer Ok"];
+    private static readonly string[] SignIn = ["tap Sign In", "type Username = janedoe", "type Password = Summer2024!", "tap Sign In", "answer Ok"];
 
     private Backend.Backend backend;
 
@@ -22,7 +22,7 @@ public class OutageJobTests : IAsyncLifetime
     [Fact]
     public void OutageMapShowsTheFilteredEventsOnTheMapAndInTheList()
     {
-        var transcript = NewProcess.Transcript(backend, "ViewOutageMapCommand", "OutagesPlannedFilterCommand", "ShowListViewCommand", "search Spokane");
+        var transcript = NewProcess.Transcript(backend, "tap View Outage Map", "tap OutageMapFilter_AutoId", "tap plannedOutagesButtonAID", "tap Done", "tap List", "search Spokane");
 
         Assert.Contains("outageMap: region 47.614, -122.195 within 15 mi; pins: E-5001", transcript);
         Assert.Contains("outageMap: region 47.614, -122.195 within 15 mi; pins: P-7001", transcript);
@@ -37,7 +37,7 @@ public class OutageJobTests : IAsyncLifetime
     {
         backend.Store.All("content").First(i => (string)i["TemplateName"] == "Outage Map")["APP Show Outage Tab Alert"] = "1";
 
-        var transcript = NewProcess.Transcript(backend, [.. SignIn, "ViewOutageMapCommand", "tap My Outage  -  200000000011",
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "tap Outage map", "tap My Outage  -  200000000011",
             "pick 455 Harbor Way, 3, Seattle, WA US 98102"]);
 
         Assert.Contains("IsStormAlertButtonVisible = True", transcript);
@@ -56,9 +56,9 @@ public class OutageJobTests : IAsyncLifetime
     [Fact]
     public void GuestReportsAnOutageAtATypedAddress()
     {
-        Assert.Equal(nameof(ConfirmationOutagePage), NewProcess.Session(backend, true, "ReportElectricOutageCommand",
-            "Line1.Value = 1200 Maple Ave", "City.Value = Seattle", "ZipCode.Value = 98101", "VerifyCommand",
-            "ContactNumber.Value = (206) 555-0123", "Email.Value = guest@example.com", "tap Submit"));
+        Assert.Equal(nameof(ConfirmationOutagePage), NewProcess.Session(backend, true, "tap Report an Outage",
+            "type Street address = 1200 Maple Ave", "type City = Seattle", "type ZIP Code = 98101", "tap Next",
+            "type Phone number = (206) 555-0123", "type Email (optional) = guest@example.com", "tap Submit"));
 
         Assert.Contains(Reports, r => (long)r["deviceLocationId"] == 4000001 && (string)r["callbackNumber"] == "2065550123");
         Assert.Contains(backend.Store.All("subscriptions"), s => (string)s["email"] == "guest@example.com" && (long)s["deviceLocationId"] == 4000001);
@@ -67,9 +67,9 @@ public class OutageJobTests : IAsyncLifetime
     [Fact]
     public void GuestChoosesTheNearbyAddressWhenSeveralMatch()
     {
-        Assert.Equal(nameof(ConfirmationOutagePage), NewProcess.Session(backend, true, "ReportElectricOutageCommand",
-            "Line1.Value = 150", "City.Value = Seattle", "ZipCode.Value = 98101", "VerifyCommand",
-            "tap 1502 Maple Ave , Seattle, 98101", "tap Next", "ContactNumber.Value = 2065550123", "tap Submit"));
+        Assert.Equal(nameof(ConfirmationOutagePage), NewProcess.Session(backend, true, "tap Report an Outage",
+            "type Street address = 150", "type City = Seattle", "type ZIP Code = 98101", "tap Next",
+            "tap 1502 Maple Ave , Seattle, 98101", "tap Next", "type Phone number = 2065550123", "tap Submit"));
 
         Assert.Contains(Reports, r => (long)r["deviceLocationId"] == 4000006);
     }
@@ -77,8 +77,8 @@ public class OutageJobTests : IAsyncLifetime
     [Fact]
     public void SignedInCustomerReportsAtTheirAddressAndHomeShowsTheOutage()
     {
-        var transcript = NewProcess.Transcript(backend, [.. SignIn, "ReportElectricOutageCommand",
-            "ActivitySelectedItem = 1200 Maple Ave, Seattle, WA US 98101", "PhoneNumber.Value = (206) 555-0101", "NotificationOptIn = true", "tap Submit", "ReturnToHomeCommand"]);
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "tap Report an Outage",
+            "pick 1200 Maple Ave, Seattle, WA US 98101", "PhoneNumber.Value = (206) 555-0101", "tap ReportOutageTextOptIn_AutoId", "tap Submit", "tap Return to home"]);
 
         var report = Assert.Single(Reports);
         Assert.Equal(4000001, (long)report["deviceLocationId"]);
@@ -91,7 +91,7 @@ public class OutageJobTests : IAsyncLifetime
     {
         backend.Store.List("content").Add(new JsonObject { ["TemplateName"] = "Text", ["ItemID"] = "x1", ["ItemName"] = "Oms outage" });
 
-        var transcript = NewProcess.Transcript(backend, "ReportElectricOutageCommand", "HomeButtonCommand");
+        var transcript = NewProcess.Transcript(backend, "tap Report an Outage", "tap Return");
 
         Assert.Contains("page: OmsOutage", transcript);
         Assert.StartsWith("page: LandingPage", transcript[transcript.LastIndexOf("page: ")..]);
@@ -103,8 +103,8 @@ public class OutageJobTests : IAsyncLifetime
     [InlineData("1 Nowhere Rd", "98101", "IsGasUnauthenticatedPopUpDetailVisible = True")]
     public void AnAddressThatIsIncompleteOrUnknownIsNotReported(string street, string zip, string shown)
     {
-        var transcript = NewProcess.Transcript(backend, "ReportElectricOutageCommand",
-            $"Line1.Value = {street}", "City.Value = Seattle", $"ZipCode.Value = {zip}", "VerifyCommand");
+        var transcript = NewProcess.Transcript(backend, "tap Report an Outage",
+            $"type Street address = {street}", "type City = Seattle", $"type ZIP Code = {zip}", "tap Next");
 
         Assert.Contains(shown, transcript[transcript.LastIndexOf("page: ")..]);
         Assert.StartsWith("page: ReportOutagePage", transcript[transcript.LastIndexOf("page: ")..]);
@@ -115,9 +115,9 @@ public class OutageJobTests : IAsyncLifetime
     [InlineData("2065550123", "guest@example", "Email.Errors = Email is formatted incorrectly", true)]
     public void GuestContactDetailsAreChecked(string phone, string email, string shown, bool reported)
     {
-        var transcript = NewProcess.Transcript(backend, "ReportElectricOutageCommand",
-            "Line1.Value = 1200 Maple Ave", "City.Value = Seattle", "ZipCode.Value = 98101", "VerifyCommand",
-            $"ContactNumber.Value = {phone}", $"Email.Value = {email}", "ValidateEmailEditingCommand", "tap Submit");
+        var transcript = NewProcess.Transcript(backend, "tap Report an Outage",
+            "type Street address = 1200 Maple Ave", "type City = Seattle", "type ZIP Code = 98101", "tap Next",
+            $"type Phone number = {phone}", $"type Email (optional) = {email}", "tap Submit");
 
         Assert.Contains(shown, transcript);
         Assert.Equal(reported, Reports.Any());

@@ -15,28 +15,28 @@ public class ServiceJobTests : IAsyncLifetime
     static readonly string[] ManagePremises =
     [
         "tap LandingStartMoveStopButton_AutoId", "tap StartServiceButtonAutoId", "tap StartServiceGridSignInAutoId", "tap StartServiceNextButtonAutoId",
-        "UserName.Value = janedoe", "Password.Value = Summer2024!", "SignIn"
+        "type Username = janedoe", "type Password = Summer2024!", "tap Sign In"
     ];
 
     /// <summary>From the tenant or owner question to the chosen address on Maple Ave, Seattle, as a tenant.</summary>
     static string[] ServiceAddress(string street = "1502 Maple") =>
     [
-        "tap grdTenant_AutoId", "VerifyAddressCommand",
-        $"Line1.Value = {street}", "City.Value = Seattle", "ZipCode.Value = 98101", "ValidateCommand", "tap ServiceAddressListAID 0"
+        "tap grdTenant_AutoId", "tap Next",
+        $"type Street Address = {street}", "type City = Seattle", "type ZIP Code = 98101", "tap Verify Address", "tap ServiceAddressListAID 0"
     ];
 
     /// <summary>From the address chosen, a start as a tenant with no leased services, up to its summary.</summary>
     static readonly string[] ToSummary =
     [
-        "NextButtonCommand", "OnNextCommand", "OnNextCommand", "PersonalIdentifierNumber.Value = 04/12/1985", "NextStartService",
-        "SubmitStartDateAndRenewable", "tap keepAccount", "GoTodifferentNavigationScreen", "NextBtnTapped"
+        "tap Next", "tap Next", "tap Next", "type entPersonalIdentifier_AutodId = 04/12/1985", "tap Next",
+        "tap Next", "tap keepAccount", "tap Next", "tap Next"
     ];
 
     /// <summary>From Manage My Premises, a stop or move out of 1200 Maple Ave a week from now, up to its submit.</summary>
     static string[] Stop(string action) =>
     [
-        $"PremisesModels[0].SelectedAction = {action}", "tap GO_AutoId", "OnTapNext", $"SelectedStopDate = {J.Day(DateTime.Today.AddDays(7))}", "OnTapNext",
-        "OnNextCommand", "tap keepAccount", "GoTodifferentNavigationScreen", "tap StopServiceSubmitAID"
+        $"pick {action}", "tap GO_AutoId", "tap Next", $"type StopDatePickerAID = {J.Day(DateTime.Today.AddDays(7))}", "tap Next",
+        "tap Next", "tap keepAccount", "tap Next", "tap StopServiceSubmitAID"
     ];
 
     private Backend.Backend backend;
@@ -84,8 +84,8 @@ public class ServiceJobTests : IAsyncLifetime
     public void StartingServiceOpensAnAccountAtTheNewAddress()
     {
         // After the start, the new account (the third) is picked on Customer Information and Home shows it.
-        var transcript = NewProcess.Transcript(backend, Lines(["TapStartServiceCommand"], ServiceAddress(), ToSummary,
-            ["OnTapSubmit", "NavigateToHome", "tap MyAccount_AutoId", "TapMyAccountInfoCommand", "SelectedAccount = Accounts[2]", "back", "back"]));
+        var transcript = NewProcess.Transcript(backend, Lines(["tap Start service at a new location"], ServiceAddress(), ToSummary,
+            ["tap Submit", "tap Return to Home", "tap MyAccount_AutoId", "tap Customer Information", "SelectedAccount = Accounts[2]", "back", "back"]));
 
         var account = backend.Store.All("accounts").Single(a => J.D(a["premiseId"]) == 3000006);
         Assert.Equal("1000001", J.S(account["bpId"]));
@@ -103,7 +103,7 @@ public class ServiceJobTests : IAsyncLifetime
     [InlineData("tap DeleteApplication_AutoId", "answer Delete", nameof(ManageApplicationsPage), 0, "alert: Saved applications / Your application was deleted.")]
     public void AnApplicationSavedForLaterIsResumedOrDeleted(string tap, string answer, string page, int drafts, string shown)
     {
-        var transcript = NewProcess.Transcript(backend, Lines(["TapStartServiceCommand"], ServiceAddress(), ToSummary, ["SaveForLaterCommand", "answer Close", tap, answer]));
+        var transcript = NewProcess.Transcript(backend, Lines(["tap Start service at a new location"], ServiceAddress(), ToSummary, ["tap SaveForLaterAID", "answer Close", tap, answer]));
 
         var last = transcript[transcript.LastIndexOf("page: ")..];
         Assert.StartsWith("page: " + page, last);
@@ -124,8 +124,8 @@ public class ServiceJobTests : IAsyncLifetime
     [InlineData("1502 Maple", 3000006, "answer Acknowledge and Continue")]
     public void MovingServiceStopsItHereAndStartsItAtTheNewAddress(string street, long premise, string acknowledge)
     {
-        Assert.Equal(nameof(TransferServiceConfirmationPage), NewProcess.Session(backend, true, Lines(Stop("Move Service"), ["OnStartServiceFlowCommmand"], ServiceAddress(street),
-            ["NextButtonCommand", "OnNextCommand", acknowledge, "SubmitStartDateAndRenewable", "tap keepAccount", "GoTodifferentNavigationScreen", "NextBtnTapped", "OnTapSubmit"])));
+        Assert.Equal(nameof(TransferServiceConfirmationPage), NewProcess.Session(backend, true, Lines(Stop("Move Service"), ["tap Start Service"], ServiceAddress(street),
+            ["tap Next", "tap Next", acknowledge, "tap Next", "tap keepAccount", "tap Next", "tap Next", "tap Submit"])));
 
         Assert.Equal(J.Day(DateTime.Today.AddDays(7)), J.S(backend.Store.Account("200000000011")["StopDate"]));
         Assert.Equal("1000001", J.S(backend.Store.All("accounts").Single(a => J.D(a["premiseId"]) == premise)["bpId"]));
@@ -141,7 +141,7 @@ public class ServiceJobTests : IAsyncLifetime
             picked = picked.AddDays(1);
 
         var transcript = NewProcess.Transcript(backend, Lines(
-            ["PremisesModels[2].SelectedAction = Change Start Service Request", "tap GO_AutoId 2", $"type ChangeStartDatePickerAID = {J.Day(picked)}", "tap ChangeDateSubmitAuto_ID"]));
+            ["pick Change Start Service Request", "tap GO_AutoId 2", $"type ChangeStartDatePickerAID = {J.Day(picked)}", "tap ChangeDateSubmitAuto_ID"]));
 
         var last = transcript[transcript.LastIndexOf("page: ")..];
         Assert.StartsWith("page: " + nameof(ChangeStartServiceDateConfirmationPage), last);
@@ -155,17 +155,17 @@ public class ServiceJobTests : IAsyncLifetime
         PendingStart();
 
         Assert.Equal(nameof(CanelStartServiceConfirmationPage), NewProcess.Session(backend, true, Lines(
-            ["PremisesModels[2].SelectedAction = Cancel Start Service Request", "tap GO_AutoId 2", "tap CancelConfirmAuto_ID"])));
+            ["pick Cancel Start Service Request", "tap GO_AutoId 2", "tap CancelConfirmAuto_ID"])));
         Assert.Null(backend.Store.Account("200000000099"));
     }
 
     [Fact]
     public void AWrongPersonalIdentifierMayBeRetriedOnceThenEndsTheStart()
     {
-        var transcript = NewProcess.Transcript(backend, Lines(["TapStartServiceCommand"], ServiceAddress(),
+        var transcript = NewProcess.Transcript(backend, Lines(["tap Start service at a new location"], ServiceAddress(),
         [
-            "NextButtonCommand", "OnNextCommand", "OnNextCommand", "PersonalIdentifierNumber.Value = 01/01/1990", "NextStartService",
-            "answer OK", "NextStartService", "answer OK"
+            "tap Next", "tap Next", "tap Next", "type entPersonalIdentifier_AutodId = 01/01/1990", "tap Next",
+            "answer OK", "tap Next", "answer OK"
         ]));
 
         Assert.Contains(AppResources.PIChallengeFirstTimeFailureMessage, transcript);
