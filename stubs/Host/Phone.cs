@@ -290,7 +290,7 @@ public class Phone
     static bool Shows(Element element, string text) => new[]
     {
         element.AutomationId, element.StyleId, SemanticProperties.GetDescription(element),
-        (element as Label)?.Text ?? (element as Label)?.FormattedText?.ToString(), (element as Button)?.Text,
+        (element as Label)?.Text ?? (element as Label)?.FormattedText?.ToString(), (element as Button)?.Text, (element as RadioButton)?.Content as string,
     }.Any(t => string.Equals(t?.Trim(), text, StringComparison.OrdinalIgnoreCase));
 
     /// <summary>
@@ -691,7 +691,11 @@ public class Phone
         protected override object CreatePlatformElement() => new();
     }
 
-    class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>())
+    /// <summary>A page or a view: it takes the focus where the app moves it.</summary>
+    class PageHandler() : ViewHandler<IView, object>(new PropertyMapper<IView, PageHandler>(), new CommandMapper<IView, PageHandler>
+    {
+        [nameof(IView.Focus)] = (handler, view, request) => ((FocusRequest)request).TrySetResult(view.IsFocused = true),
+    })
     {
         protected override object CreatePlatformView() => new();
     }

@@ -78,7 +78,7 @@ public class OutageJobTests : IAsyncLifetime
     public void SignedInCustomerReportsAtTheirAddressAndHomeShowsTheOutage()
     {
         var transcript = NewProcess.Transcript(backend, [.. SignIn, "tap Report an Outage",
-            "pick 1200 Maple Ave, Seattle, WA US 98101", "PhoneNumber.Value = (206) 555-0101", "tap ReportOutageTextOptIn_AutoId", "tap Submit", "tap Return to home"]);
+            "pick 1200 Maple Ave, Seattle, WA US 98101", "tap (206) 555-0101", "tap ReportOutageTextOptIn_AutoId", "tap Submit", "tap Return to home"]);
 
         var report = Assert.Single(Reports);
         Assert.Equal(4000001, (long)report["deviceLocationId"]);
