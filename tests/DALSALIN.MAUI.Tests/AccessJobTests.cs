@@ -92,6 +92,7 @@ public class AccessJobTests : IAsyncLifetime
             Assert.Contains("SitecoreContent." + shown, landing);
         // the next customer's own account, with nothing left of the one signed out
         Assert.DoesNotContain("We're sorry, something went wrong", transcript);
+        Assert.DoesNotContain("alert: Error", transcript);
         Assert.Contains("AccountNumber = \"200000000021\"", transcript[transcript.LastIndexOf("page: MyAccountPage")..]);
     }
 

@@ -68,7 +68,7 @@ public class ServiceJobTests : IAsyncLifetime
             ["PremiseId"] = 3000006, ["LastUpdated"] = J.Time(DateTime.Now), ["AddressString"] = "1502 Maple Ave, Seattle, 98101"
         });
 
-        var transcript = NewProcess.Transcript(backend, [.. ManagePremises, "tap GO_AutoId"]);
+        var transcript = NewProcess.Transcript(backend, [.. ManagePremises, "tap GO_AutoId", "back"]);
 
         Assert.Contains("page: ManageMyPremisesPage", transcript);
         // the start landing's links: Create Account, and the web site on the server
@@ -77,7 +77,11 @@ public class ServiceJobTests : IAsyncLifetime
         // The saved application's banner, with its title and text.
         Assert.Contains("IsManageApplicationMessageVisible = True", transcript);
         Assert.Contains("SitecoreContent.AppInProgressTitle = \"Application in progress\"", transcript);
-        Assert.EndsWith("(GO_AutoId can't be tapped now)", transcript.TrimEnd());
+        Assert.Contains("(GO_AutoId can't be tapped now)", transcript);
+        // back leaves the page the sign-in was made for without showing Sign In again
+        var left = transcript[transcript.IndexOf("page: ManageMyPremisesPage")..];
+        Assert.DoesNotContain("page: SignInPage", left);
+        Assert.Contains("page: StartServiceLandingPage", left);
     }
 
     [Fact]

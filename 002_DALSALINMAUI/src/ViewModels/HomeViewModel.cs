@@ -446,8 +446,8 @@ namespace DALSALIN.MAUI.ViewModels
                 AppSession.ServiceNotification = accountsResponse.Notification?.ToString();
 
 
-                // isLoadingData is set only when accounts exist, and it stays true afterwards;
-                // while it is true, ResetContent does nothing.
+                // isLoadingData is set only when accounts exist, and it is cleared when the load
+                // ends; while it is true, ResetContent does nothing.
                 if (accountsResponse?.Accounts?.Count > 0)
                 {
                     isLoadingData = true;
@@ -508,6 +508,7 @@ namespace DALSALIN.MAUI.ViewModels
             finally
             {
                 IsActivityInProgress = false;
+                isLoadingData = false;
 
             }
         }

@@ -789,6 +789,7 @@ namespace DALSALIN.MAUI.ViewModels
                 {
                     //navigate to the specific page requested by the user
                     await this.navigationService.NavigateToAsync(DestinationNavInfo.DestinagePage);
+                    ((NavigationService)navigationService).RemoveSigninPage();
                 }
             }
             else
