@@ -75,7 +75,8 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
 
     /// <summary>
     /// Runs the posted work on the calling thread until the app waits on nothing but the user:
-    /// none of its calls to a server under way or just ended, and nothing posted for a moment while
+    /// none of its calls to a server under way or just ended, no work queued for the thread pool (its
+    /// continuations may come back here), and nothing posted for a moment while
     /// no async void method runs (or one waits for the user's answer), else nothing posted for 3
     /// seconds; at most 30 seconds.
     /// </summary>
@@ -89,7 +90,7 @@ public sealed class MainLoop : SynchronizationContext, IDispatcher, IDispatcherP
             var quiet = Stopwatch.StartNew();
             var total = Stopwatch.StartNew();
             HttpCalls.Start(this);
-            while ((httpCalls > 0 || Environment.TickCount64 - httpEnded < 200 || quiet.ElapsedMilliseconds < (running == 0 || waitingForUser() ? 150 : 3000))
+            while ((httpCalls > 0 || ThreadPool.PendingWorkItemCount > 0 || Environment.TickCount64 - httpEnded < 200 || quiet.ElapsedMilliseconds < (running == 0 || waitingForUser() ? 150 : 3000))
                 && total.ElapsedMilliseconds < 30000)
             {
                 if (!queue.TryTake(out var action, 20))
