@@ -64,7 +64,7 @@ public partial class AccountInfoControl : ContentView
                                                                                               string.Empty);
 
     public static readonly BindableProperty ShouldDisplayCreditTextProperty =
-        BindableProperty.Create(nameof(ShouldDisplayCreditTextProperty),
+        BindableProperty.Create(nameof(ShouldDisplayCreditText),
                                 typeof(string),
                                 typeof(AccountInfoControl),
                                 string.Empty);
