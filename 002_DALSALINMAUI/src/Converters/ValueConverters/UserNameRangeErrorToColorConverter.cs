@@ -19,9 +19,10 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
             {
                 var passedValue = value as List<string>;
                 var entry = parameter as Entry;
-                // The list is checked for the password range message constant. A null list throws
-                // and is logged below.
-                if (passedValue.Contains(Utilities.Constants.PasswordRangeValidationErrorMessage))
+                // The list is checked for the user name range message or the minimum-length
+                // message the view model's length rule adds. A null list throws and is logged below.
+                if (passedValue.Contains(Utilities.Constants.UserNameRangeValidationErrorMessage) ||
+                    passedValue.Contains(Utilities.Constants.UserNameMinimumLengthValidationErrorMessage))
                     return entry?.Text?.Length < 6 ? (Color)Application.Current.Resources["ErrorRedColor"] : (Color)Application.Current.Resources["GreyTextColor"];
             }
             catch (Exception exp)
