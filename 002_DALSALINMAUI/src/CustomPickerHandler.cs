@@ -152,17 +152,16 @@ namespace DALSALIN.MAUI
             {
                 Resources res = this._context.Resources;
                 // Image names such as "name.png" lose their extension and are lower-cased to match
-                // a drawable resource name; a name without a dot gives -1 here and Substring
-                // throws.
+                // a drawable resource name; a name without a dot is used whole.
                 var extensionLength = items.CustomItemSource[position].Image.LastIndexOf('.');
-                var extension = items.CustomItemSource[position].Image.ToLower().Substring(0, extensionLength);
+                var extension = extensionLength >= 0 ? items.CustomItemSource[position].Image.ToLower().Substring(0, extensionLength) : items.CustomItemSource[position].Image.ToLower();
 
                 if (_context.Resources != null)
                 {
                     // GetIdentifier returns 0 when no drawable has that name.
                     int resourceId = _context.Resources.GetIdentifier(extension, "drawable", this._context.PackageName);
 
-                    if (res != null)
+                    if (res != null && resourceId != 0)
                     {
                         Drawable drawable = res.GetDrawable(resourceId, this._context?.Theme);
                         image.SetImageDrawable(drawable);
@@ -224,6 +223,7 @@ namespace DALSALIN.MAUI
 
             label.LayoutParameters = paramsLabel;
             container.AddView(label, paramsLabel);
+            container.RemoveView(label);
             return label;
         }
     }
