@@ -88,7 +88,7 @@ namespace DALSALIN.MAUI.Models
                     amountCount++;
                 }
             }
-            else if (amounts.Count == Zero && counter == Installments.Count - 1)
+            else if (amounts.Count == Zero && counter > Zero && counter == Installments.Count - 1)
             {
                 // Reached when only the last instalment changed. The leftover goes to the one
                 // before it. Example: 50, 25, 25 with the last edited to 20 leaves 5, giving 50,
