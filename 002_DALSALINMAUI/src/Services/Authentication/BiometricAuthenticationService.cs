@@ -40,7 +40,7 @@ public class BiometricAuthenticationService : IBiometricAuthenticationService
             {
                 case BiometricAuthenticationType.Fingerprint:
                     var fingerprintResult =
-                        await CrossFingerprint.Current.AuthenticateAsync(authenticationRequestConfiguration);
+                        await CrossFingerprint.Current.AuthenticateAsync(authenticationRequestConfiguration, cancellationToken);
 
                     return new BiometricAuthenticationResult(
                         fingerprintResult.Status,
@@ -48,7 +48,7 @@ public class BiometricAuthenticationService : IBiometricAuthenticationService
 
                 case BiometricAuthenticationType.Face:
                     var facialResult =
-                        await CrossFingerprint.Current.AuthenticateAsync(authenticationRequestConfiguration);
+                        await CrossFingerprint.Current.AuthenticateAsync(authenticationRequestConfiguration, cancellationToken);
 
                     return new BiometricAuthenticationResult(
                         facialResult.Status,
