@@ -478,8 +478,8 @@ namespace DALSALIN.MAUI.Services
             AppSession.UsagePoints?.Clear();
             AppSession.Accounts?.Clear();
             App.LoggedInPhoneNumberInfo?.Clear();
-            // DeleteCredentials keeps the stored username and tokens, and only resets the
-            // in-memory values.
+            // DeleteCredentials keeps only the stored username; the tokens are removed from
+            // storage and memory.
             App.Locator.CredentialsService.DeleteCredentials();
 
             Settings.IsOptedForRememberMe = false;

@@ -270,8 +270,8 @@ namespace DALSALIN.MAUI.Services
                     return;
                 }
 
-                 // Read before ClearNonEssentialData so the username and tokens can be written
-                 // back afterwards. Only the in-memory copies are reset.
+                 // Read before ClearNonEssentialData so the username can be written back
+                 // afterwards and the tokens removed from storage. The in-memory copies are reset.
                  var userName = SecureStorage.GetAsync(UserNameKey)
                                                 .GetAwaiter().GetResult();
                 var refreshToken = SecureStorage.GetAsync(RefreshTokenKey)
@@ -309,16 +309,12 @@ namespace DALSALIN.MAUI.Services
 
                 if (!string.IsNullOrEmpty(refreshToken))
                 {
-                    SecureStorage.SetAsync(RefreshTokenKey, refreshToken)
-                        .GetAwaiter()
-                        .GetResult();
+                    SecureStorage.Remove(RefreshTokenKey);
                 }
 
                 if (!string.IsNullOrEmpty(authToken))
                 {
-                    SecureStorage.SetAsync(AuthTokenKey, authToken)
-                        .GetAwaiter()
-                        .GetResult();
+                    SecureStorage.Remove(AuthTokenKey);
                 }
             }
             catch (Exception ex)
