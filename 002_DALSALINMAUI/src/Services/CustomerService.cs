@@ -1,6 +1,7 @@
 using DALSALIN.MAUI.Models;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices.JavaScript;
 using System.Threading.Tasks;
@@ -94,7 +95,7 @@ namespace DALSALIN.MAUI.Services
         /// </summary>
         public async Task<CustomerLookUp> GetBpIdAsync(CreateAccountInfo accountInfo)
         {
-            var uriBuilder = new UriBuilder(GlobalSetting.Instance.ProfileLookUpEndPoint_MicroAPI + "?NameOnBill=" + accountInfo.NameAsPerBill + "&ContractAccountNumber=" + accountInfo.AccountNumber);
+            var uriBuilder = new UriBuilder(GlobalSetting.Instance.ProfileLookUpEndPoint_MicroAPI + "?NameOnBill=" + Uri.EscapeDataString(accountInfo.NameAsPerBill ?? string.Empty) + "&ContractAccountNumber=" + accountInfo.AccountNumber);
             var uri = uriBuilder.ToString();
 
             var data = await _requestProvider.GetAsync<CustomerLookUp>(uri, false);
@@ -252,7 +253,7 @@ namespace DALSALIN.MAUI.Services
             // other text goes out unchanged.
             if (identifierType == PersonalIdentifierType.DateOfBirth && DateTime.TryParse(identifierNumber, out DateTime parsedDate))
             {
-                identifierNumber = parsedDate.ToString("MM/dd/yyyy");
+                identifierNumber = parsedDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
             }
             
             var request = new PersonalIdentiferRequest()
