@@ -16,15 +16,17 @@ namespace DALSALIN.MAUI.Services
     {
         private static readonly Dictionary<string, Type> _pagesByKey = new Dictionary<string, Type>();
 
+        private static readonly SemaphoreSlim _navigationLock = new SemaphoreSlim(1, 1);
+
         private CustomNavigationView _navigation;
 
         public string CurrentPageKey
         {
             get
             {
-                // The lock shares _pagesByKey with Configure and NavigateToAsync. Monitor is
-                // reentrant, so reading this property while NavigateToAsync holds the lock does
-                // not deadlock.
+                // The lock shares _pagesByKey with Configure. NavigateToAsync serializes on a
+                // separate semaphore, so reading this property during navigation does not
+                // deadlock.
                 lock (_pagesByKey)
                 {
                     if (_navigation?.CurrentPage == null)
@@ -133,10 +135,10 @@ namespace DALSALIN.MAUI.Services
                 await _navigation.PushAsync(App.OutagesPage);
                 return;
             }
-            // Monitor.Enter is used instead of lock because the body awaits, and C# forbids await
-            // inside a lock block. Exit still runs in the finally on every path, including the
+            // A semaphore is used instead of lock because the body awaits, and C# forbids await
+            // inside a lock block. Release still runs in the finally on every path, including the
             // early return after the root-page pop.
-            Monitor.Enter(_pagesByKey);
+            await _navigationLock.WaitAsync();
             try
             {
                 if (_pagesByKey.ContainsKey(pageKey))
@@ -227,7 +229,7 @@ namespace DALSALIN.MAUI.Services
             }
             finally
             {
-                Monitor.Exit(_pagesByKey);
+                _navigationLock.Release();
             }
         }
 
