@@ -62,7 +62,8 @@ namespace DALSALIN.MAUI.Services
 			// Microservice ? A transaction will not return "NO known" or "CUSTOMER NOT FOUND" outage.
 			// Microreturns empty or null object instead of "NO known" or "CUSTOMER NOT FOUND"
 			// Therefore, we need to make sure we are transforming it as per Legacy Outage & applying the filter rules
-			if (outageResponse.status.outageEventToken == OutageEventToken.NoOutage ||
+			if (outageResponse?.status == null ||
+				outageResponse.status.outageEventToken == OutageEventToken.NoOutage ||
 				outageResponse.status.outageEventToken == OutageEventToken.CustomerNotFound)
 			{
 				return null;
