@@ -5,6 +5,7 @@ using DALSALIN.MAUI.Models.UserPreference;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO;
 using DALSALIN.MAUI.Services.DTO.Response;
+using System.Globalization;
 
 namespace DALSALIN.MAUI.Utilities;
 /// <summary>
@@ -77,12 +78,12 @@ public static class MicroAPIToLegacyMapper
             {
                 result.AccountNumber = accountNumber;
 
-                // A null AmountDue leaves the default; text that fails to parse, such as "12,50"
-                // under an invariant format, becomes 0.
+                // A null AmountDue leaves the default; text that fails to parse under an
+                // invariant format becomes 0.
                 if (response.AmountDue != null)
                 {
                     double outDouble;
-                    if (double.TryParse(response.AmountDue, out outDouble))
+                    if (double.TryParse(response.AmountDue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out outDouble))
                     {
                         result.AmountDue = outDouble;
                     }
@@ -404,9 +405,10 @@ public static class MicroAPIToLegacyMapper
             {
                 NotificationPreference preferenceResult = new NotificationPreference();
                 preferenceResult = preferenceType;
-                // Throws if attributes is null for an unsubscribed usgalt entry; the threshold key
-                // is kept with a null value.
-                if (preferenceResult.preferenceType.ToLower() == "usgalt" && preferenceResult.isSubscribed == false)
+                // For an unsubscribed usgalt entry with attributes, the threshold key is kept with
+                // a null value.
+                if (preferenceResult.preferenceType.ToLower() == "usgalt" && preferenceResult.isSubscribed == false &&
+                    preferenceResult.attributes != null)
                 {
                     preferenceResult.attributes["threshold"] = null;
                 }
