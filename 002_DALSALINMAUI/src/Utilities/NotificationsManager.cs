@@ -49,6 +49,7 @@ public class OutagesNotificationManager : IOutagesNotificationManager
     {
         try
         {
+            NotificationsInCurrentTimerInterval ??= new List<OutageNotificationInfo>();
             if (_appManager.IsUserNavigatingThroughSpecificContractAccount)
             {
                 var accountInfo = _appManager.GetLastViewedAccountFromLocalDB();
