@@ -85,8 +85,8 @@ namespace DALSALIN.MAUI.Utilities
 
         /// <summary>
         /// This runs synchronously and returns a completed task. It assumes GetOutagesAsync has
-        /// already filled OutageMapEvents; a category with no events leaves its list, count and
-        /// total from the previous run.
+        /// already filled OutageMapEvents; a category with no events gets an empty list, a count
+        /// of 0 and a total of 0.
         /// </summary>
         public Task GetOutagesFilterEventAsync(bool isForceRefresh = false)
         {
@@ -121,6 +121,12 @@ namespace DALSALIN.MAUI.Utilities
                             outagesViewModel.OutagesListUpdateDateTime = AppSession.OutageEvents.LastUpdated;
                             outagesViewModel.TotalActiveCustomerAffected = outageMapEventsActive.Sum(a => a.CustomersAffected);
                         }
+                        else
+                        {
+                            outagesViewModel.ActiveOutageMapEvents = new ObservableCollection<OutageMapEvent>();
+                            outagesViewModel.ActiveOutageEventCount = 0;
+                            outagesViewModel.TotalActiveCustomerAffected = 0;
+                        }
 
                         if (outagesViewModel.OutageMapEvents.Any(x => x.MapCategory.Contains(Constants.OutageTypes.PSPS.ToString())))
                         {
@@ -144,6 +150,12 @@ namespace DALSALIN.MAUI.Utilities
                             // when PSPS events are present.
                             outagesViewModel.CurrentOutageMapFilterSelection = SecureStorageHelper.GetOutageMapDefaultUserSelection().GetValueOrDefault(Constants.OutageTypes.PSPS);
                         }
+                        else
+                        {
+                            outagesViewModel.PSPSOutageMapEvents = new ObservableCollection<OutageMapEvent>();
+                            outagesViewModel.PSPSEventListCount = 0;
+                            outagesViewModel.TotalPSPSCustomerAffected = 0;
+                        }
 
                         if (outagesViewModel.OutageMapEvents.Any(x => x.MapCategory.Contains(Constants.OutageTypes.Planned.ToString())))
                         {
@@ -155,6 +167,12 @@ namespace DALSALIN.MAUI.Utilities
                             outagesViewModel.PlannedEventListCount = outageMapEventsPlanned.Count;
                             outagesViewModel.OutagesListUpdateDateTime = AppSession.OutageEvents.LastUpdated;
                             outagesViewModel.TotalPlannedCustomerAffected = outageMapEventsPlanned.Sum(a => a.CustomersAffected);
+                        }
+                        else
+                        {
+                            outagesViewModel.PlannedOutageMapEvents = new ObservableCollection<OutageMapEvent>();
+                            outagesViewModel.PlannedEventListCount = 0;
+                            outagesViewModel.TotalPlannedCustomerAffected = 0;
                         }
                     }
                 }
