@@ -24,6 +24,11 @@ namespace DALSALIN.MAUI.Utilities
         private CancellationTokenSource cancellation;
 
         /// <summary>
+        /// The dispatcher timer
+        /// </summary>
+        private IDispatcherTimer timer;
+
+        /// <summary>
         /// The timer activities
         /// </summary>
         private List<TimerActivityMetadata> TimerActivities = new List<TimerActivityMetadata>();
@@ -66,7 +71,8 @@ namespace DALSALIN.MAUI.Utilities
         /// </summary>
         private TimerManager()
         {
-            // Every tick checks this token source. StopTimerActivities swaps it for a new one.
+            // Every tick checks this token source. StopTimerActivities cancels it and
+            // StartTimerActivities replaces a cancelled one.
             this.cancellation = new CancellationTokenSource();
         }
 
@@ -176,13 +182,20 @@ namespace DALSALIN.MAUI.Utilities
         /// </summary>
         public void StartTimerActivities()
         {
-            // Each call starts a separate dispatcher timer that ticks every 15 minutes, and no
-            // reference to it is kept here. Application.Current must exist at that point.
+            // Each call stops any previous timer and starts a dispatcher timer that ticks every
+            // 15 minutes. Application.Current must exist at that point.
+            this.timer?.Stop();
+            if (this.cancellation.IsCancellationRequested)
+            {
+                this.cancellation = new CancellationTokenSource();
+            }
+
             IDispatcherTimer stopwatch = Microsoft.Maui.Controls.Application.Current.Dispatcher.CreateTimer();
             // Start the stopwatch
             stopwatch.Interval = TimeSpan.FromMinutes(TIME_INTERVAL);
             stopwatch.Tick += (sender, e) => this.registerDeviceViaServer();
             stopwatch.Start();
+            this.timer = stopwatch;
         }
 
         /// <summary>
@@ -217,8 +230,8 @@ namespace DALSALIN.MAUI.Utilities
         public void StopTimerActivities()
         {
             App.Telemetry.Debug($"Timer stopped - {DateTime.Now}", this.GetType(), nameof(this.StopTimerActivities));
-            CancellationTokenSource source = Interlocked.Exchange(ref this.cancellation, new CancellationTokenSource());
-            source.Cancel();
+            this.timer?.Stop();
+            this.cancellation.Cancel();
         }
 
         /// <summary>
