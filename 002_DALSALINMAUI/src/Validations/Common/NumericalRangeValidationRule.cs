@@ -10,11 +10,20 @@ public class NumericalRangeValidationRule<T> : INumericalRangeValidationRule<T>
 
     public string ValidationMessage { get; set; }
 
+    private string configuredValidationMessage;
+
+    private string decimalPlacesMessage;
+
     /// <summary>
     /// Fails on null, empty or out-of-range input, and on input with too many decimals.
     /// </summary>
     public bool Check(T value)
     {
+        if (this.decimalPlacesMessage != null && this.ValidationMessage == this.decimalPlacesMessage)
+        {
+            this.ValidationMessage = this.configuredValidationMessage;
+        }
+
         if (value == null)
         {
             return false;
@@ -32,9 +41,11 @@ public class NumericalRangeValidationRule<T> : INumericalRangeValidationRule<T>
                 float floatValueWithDecimalPlaces = (float)((float?)floatValue * Math.Pow(10, this.NumDecimalPlaces));
                 if (floatValueWithDecimalPlaces != Math.Floor(floatValueWithDecimalPlaces))
                 {
-                    // This overwrites ValidationMessage for every later check, including range
-                    // failures.
-                    this.ValidationMessage = $"Only {this.NumDecimalPlaces} decimal places are allowed.";
+                    // This replaces ValidationMessage until the next check restores the
+                    // configured message.
+                    this.configuredValidationMessage = this.ValidationMessage;
+                    this.decimalPlacesMessage = $"Only {this.NumDecimalPlaces} decimal places are allowed.";
+                    this.ValidationMessage = this.decimalPlacesMessage;
                     return false;
                 }
             }
