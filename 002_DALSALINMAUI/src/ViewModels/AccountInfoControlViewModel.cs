@@ -170,7 +170,7 @@ namespace DALSALIN.MAUI.ViewModels
 
                             var isAccountValid = false;
                             //Last viewed number stored in DB - but that is present
-                            if (lastViewedAccount != null && accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+                            if (lastViewedAccount != null && accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                                 isAccountValid = true;
 
                             //If last viewed account not stored previously /  invalid account, taking first account from list
@@ -264,9 +264,9 @@ namespace DALSALIN.MAUI.ViewModels
                     // Cleared first because the city is appended to it with +=.
                     AddressLine2 = string.Empty;//Reset previous selected account address line2 for single line address
 
-                    // Assumes a current page is set; with none, this throws and the catch blocks
-                    // will throw again on the same null page.
-                    CurrentPageViewModel.IsActivityInProgress = true;
+                    // The busy indicator is shown only when a current page is set.
+                    if (CurrentPageViewModel != null)
+                        CurrentPageViewModel.IsActivityInProgress = true;
 
                     // Clears the number, address and balance but keeps the account list and
                     // customer name.
@@ -280,19 +280,19 @@ namespace DALSALIN.MAUI.ViewModels
                     AccountNumber = value.AccountNumber.Trim();
 
                     Address = value.unFormattedAddress?.line_1?.Trim();
-                    // The address object is dereferenced without a null check here, unlike line_1
+                    // A missing address object leaves the second line empty, as with line_1
                     // above.
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.city))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.city))
                         AddressLine2 += value.unFormattedAddress.city.Trim();
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.state))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.state))
                     {
                         // State and postal code are added only when both are present, e.g.
                         // "Springfield, IL 62701".
-                        if (!string.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                        if (!string.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                             AddressLine2 = AddressLine2 + ", " + value.unFormattedAddress.state + " " + value.unFormattedAddress.postal_code;
                     }
-                    // Sets the field directly, so no change notification is raised for UnitNumber.
-                    unitNumber = value?.UnitNumberDescription;
+                    // Set through the property so a change notification is raised for UnitNumber.
+                    UnitNumber = value?.UnitNumberDescription;
 
                     // Listeners are notified only after the number and address fields are filled
                     // in.
@@ -301,23 +301,25 @@ namespace DALSALIN.MAUI.ViewModels
             }
             catch (HttpRequestExceptionEx error)
             {
-                CurrentPageViewModel.IsActivityInProgress = false;
-                await CurrentPageViewModel.ShowAlertDialog("We're sorry, something went wrong. Please try again.",
-                                                            AppResources.Error);
+                if (CurrentPageViewModel != null)
+                    CurrentPageViewModel.IsActivityInProgress = false;
+                await (CurrentPageViewModel?.ShowAlertDialog("We're sorry, something went wrong. Please try again.",
+                                                            AppResources.Error) ?? Task.CompletedTask);
                 App.Telemetry.Error(error, this.GetType());
             }
             catch (Exception error)
             {
-                CurrentPageViewModel.IsActivityInProgress = false;
-                await CurrentPageViewModel.ShowAlertDialog("We're sorry, something went wrong. Please try again.",
-                                                            AppResources.Error);
+                if (CurrentPageViewModel != null)
+                    CurrentPageViewModel.IsActivityInProgress = false;
+                await (CurrentPageViewModel?.ShowAlertDialog("We're sorry, something went wrong. Please try again.",
+                                                            AppResources.Error) ?? Task.CompletedTask);
                 App.Telemetry.Error(error, this.GetType());
             }
             finally
             {
                 IsContractAccountChangedInProgress = false;
                 // The busy flag is cleared only when a non-null account turned it on.
-                if (value != null)
+                if (value != null && CurrentPageViewModel != null)
                     CurrentPageViewModel.IsActivityInProgress = false;
             }
         }
