@@ -824,8 +824,8 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
                 //Bind Account Details
                 AccountNumber = value?.AccountNumber?.Trim();
                 Address = value?.unFormattedAddress?.line_1?.Trim();
-                // unFormattedAddress and MailingAddress are dereferenced without a null check, so
-                // a null value ends in the generic error dialog.
+                // unFormattedAddress is dereferenced without a null check, so a null value ends in
+                // the generic error dialog.
                 if (!String.IsNullOrEmpty(value?.unFormattedAddress.city))
                 {
                     AddressLine2 += value.unFormattedAddress.city.Trim();
@@ -842,7 +842,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
 
                 UnitNumber = value.UnitNumberDescription;
 
-                string Care_of = (!(String.IsNullOrEmpty(value?.MailingAddress.care_of))) ? value?.MailingAddress.care_of : "";                
+                string Care_of = (!(String.IsNullOrEmpty(value?.MailingAddress?.care_of))) ? value?.MailingAddress?.care_of : "";                
                 if (string.IsNullOrEmpty(Care_of))
                 {
                      StandardAddressLine1 = value?.MailingAddress?.line_1?.Trim() + ", " + value?.MailingAddress?.line_2?.Trim();
@@ -1188,6 +1188,8 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
 
         if (!CanStopValidatingUsernamefields)
             this.currentuserName.Validate();
+
+        UpdateStatusOfUpdateCurrentUserButton();
     }
 
     public void OnNewUserNameEditingCompleted()
@@ -1626,6 +1628,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
                     catch (Exception e)
                     {
                         App.Telemetry.Error(e, this.GetType(), "OnUpdateEmailClickedAsync"); 
+                        throw;
                     }
 
                     if (isEmailUpdated)
@@ -1923,14 +1926,14 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
             var landLinePhonenumberCurrentNumber = CurrentProfile.PhoneNumbers?.Find(q => q.LocationCode == PhoneType.HOME.ToString())?.Number;
             var cellPhonenumberCurrentNumber = CurrentProfile.PhoneNumbers?.Find(q => q.LocationCode == PhoneType.CELL.ToString())?.Number;
             var workPhonenumberCurrentNumber = CurrentProfile.PhoneNumbers?.Find(q => q.LocationCode == PhoneType.WORK.ToString())?.Number;
-            bool isLandLineNumberChanged = landLinePhonenumberCurrentNumber != RegexPatternChecker.GetDigitsFromString(this.landLinePhoneNumber.Value);
-            bool isMobileNumberChanged = cellPhonenumberCurrentNumber != RegexPatternChecker.GetDigitsFromString(this.cellPhoneNumber.Value);
-            bool isWorkNumberChanged = workPhonenumberCurrentNumber != RegexPatternChecker.GetDigitsFromString(this.workPhoneNumber.Value);
+            bool isLandLineNumberChanged = (landLinePhonenumberCurrentNumber ?? string.Empty) != (RegexPatternChecker.GetDigitsFromString(this.landLinePhoneNumber.Value) ?? string.Empty);
+            bool isMobileNumberChanged = (cellPhonenumberCurrentNumber ?? string.Empty) != (RegexPatternChecker.GetDigitsFromString(this.cellPhoneNumber.Value) ?? string.Empty);
+            bool isWorkNumberChanged = (workPhonenumberCurrentNumber ?? string.Empty) != (RegexPatternChecker.GetDigitsFromString(this.workPhoneNumber.Value) ?? string.Empty);
 
             // Existing numbers are always sent, even when unchanged, so the server keeps the full
             // set. New numbers are added only when valid and changed. A blank new entry is not
             // sent.
-            var landLinePhonenumberExistingDetails = CurrentProfile.PhoneNumbers.Find(q => q.LocationCode == PhoneType.HOME.ToString());
+            var landLinePhonenumberExistingDetails = CurrentProfile.PhoneNumbers?.Find(q => q.LocationCode == PhoneType.HOME.ToString());
             if (landLinePhonenumberExistingDetails != null)
             {
                 updatedPhoneNumbers.Add(new LegacyPhoneNumberInfo
@@ -1953,7 +1956,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
                 });
             }
 
-            var cellPhonenumberExistingDetails = CurrentProfile.PhoneNumbers.Find(q => q.LocationCode == PhoneType.CELL.ToString());
+            var cellPhonenumberExistingDetails = CurrentProfile.PhoneNumbers?.Find(q => q.LocationCode == PhoneType.CELL.ToString());
 
             // An existing cell number is sent as it is only when unchanged. If it changed, it is
             // sent as a new entry only when valid, with no extension and no previous number.
@@ -1982,7 +1985,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
                 }
 
             }
-            var workPhonenumberExistingDetails = CurrentProfile.PhoneNumbers.Find(q => q.LocationCode == PhoneType.WORK.ToString());
+            var workPhonenumberExistingDetails = CurrentProfile.PhoneNumbers?.Find(q => q.LocationCode == PhoneType.WORK.ToString());
             if (workPhonenumberExistingDetails != null)
             {
                 updatedPhoneNumbers.Add(new LegacyPhoneNumberInfo
@@ -2037,8 +2040,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
                         });
                     }
                     // On success the local profile takes the sent list, so later change checks
-                    // compare against what was saved. PhoneNumbers is assumed non-null on this
-                    // path.
+                    // compare against what was saved.
                     CurrentProfile.PhoneNumbers = updatedPhoneNumbers;
                     this.CanOpenEditablePhoneNumbersView = false;
                     IsActivityInProgress = false;
