@@ -650,7 +650,7 @@ namespace DALSALIN.MAUI.ViewModels
         public async Task ContractAccountSelectionChangedAsync(AccountInfo value)
         {
             // This guards against re-entry. A second selection arriving while one is still loading
-            // is ignored rather than queued.
+            // is loaded once the current load finishes.
             if (IsContractAccountChangedInProgress)
             {
                 return;
@@ -672,13 +672,13 @@ namespace DALSALIN.MAUI.ViewModels
                     // The city and "state postal_code" are appended only when present. The state
                     // part is added only when both state and postal code exist, for example
                     // "Springfield, IL 62701".
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.city))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.city))
                     {
                         AddressLine2 += value.unFormattedAddress.city.Trim();
                     }
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.state))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.state))
                     {
-                        if (!string.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                        if (!string.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                         {
                             AddressLine2 += ", " + value.unFormattedAddress.state + " " + value.unFormattedAddress.postal_code;
                         }
@@ -711,6 +711,10 @@ namespace DALSALIN.MAUI.ViewModels
                 if (value != null)
                 {
                     IsActivityInProgress = false;
+                }
+                if (!ReferenceEquals(selectedAccount, value))
+                {
+                    ContractAccountSelectionChangedAsync(selectedAccount).ConfigureAwait(false);
                 }
             }
         }
