@@ -1926,7 +1926,7 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
             new ContactUsHTML { ConstantName = "First Name", Value = FirstName.Value },
             new ContactUsHTML { ConstantName = "Initials", Value = Initials.Value },
             new ContactUsHTML { ConstantName = "Last Name", Value = lastName.Value },
-            new ContactUsHTML { ConstantName = "Phone Number", Value = accInfoPersonPhoneNumber.Value },
+            new ContactUsHTML { ConstantName = "Phone Number", Value = PersonPhoneNumber.Value },
             new ContactUsHTML { ConstantName = "Phone Type", Value = SelectedPhoneType2.Value },
             new ContactUsHTML { ConstantName = "Account Number", Value = contactformaccountNumber.Value },
             new ContactUsHTML { ConstantName = "Address1", Value = address1.Value },
@@ -1934,11 +1934,12 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
             new ContactUsHTML { ConstantName = "City", Value = City.Value },
             new ContactUsHTML { ConstantName = "Zip", Value = ZipCode.Value },
             new ContactUsHTML { ConstantName = "Person Name", Value = PersonName.Value },
-            new ContactUsHTML { ConstantName = "Contact Phone", Value = PersonPhoneNumber.Value },
+            new ContactUsHTML { ConstantName = "Contact Phone", Value = accInfoPersonPhoneNumber.Value },
             new ContactUsHTML { ConstantName = "Contact Phone Type", Value = accInfoselectedPhoneType.Value },
             new ContactUsHTML { ConstantName = "Email", Value = Email.Value },
             new ContactUsHTML { ConstantName = "Mailing Address1", Value = MailingAddress.Value },
             new ContactUsHTML { ConstantName = "Mailing Address2", Value = MailingAddress2 },
+            new ContactUsHTML { ConstantName = "Mailing City", Value = MailingAddressCity.Value },
             new ContactUsHTML { ConstantName = "Mailing Zip", Value = MailingAddressZipCode.Value }
         };
         return htmls;
