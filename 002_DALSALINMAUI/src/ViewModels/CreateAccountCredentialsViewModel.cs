@@ -566,11 +566,13 @@ public class CreateAccountCredentialsViewModel : ExtendedViewModelBase, ICreateA
             if (ex?.ErrorDetails?.Code == 7501)
             {
                 await ShowAlertDialog(Constants.AccountAlreadyExistsContent, Constants.UserAlert, AppResources.ExistingUserSignInParameter, async () => await NavigateToSigninAsync());
+                IsActivityInProgress = false;
                 return;
             }
             if (ex?.ErrorDetails?.Code == 409)
             {
                 await ShowAlertDialog(Constants.UserNameAlreadyExistsContent);
+                IsActivityInProgress = false;
                 return;
             }
             await ShowAlertDialog(ex?.ErrorDetails?.Message ?? "We're sorry, something went wrong. Please try again.");
