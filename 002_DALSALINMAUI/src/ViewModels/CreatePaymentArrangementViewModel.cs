@@ -403,6 +403,10 @@ namespace DALSALIN.MAUI.ViewModels
 
             if (PaymentInstallments != null)
             {
+                // Brings the cached list up to date with the rows on screen, keeping any rows
+                // hidden by show less.
+                tempPaymentInstallments = new ObservableCollection<PaymentArrangementDetails>(FullPaymentInstallments());
+
                 // While four or fewer rows are shown, expand to the full cached list; otherwise
                 // collapse back to at most four.
                 if (MaxDisplayedPayments <= 4)
@@ -414,8 +418,8 @@ namespace DALSALIN.MAUI.ViewModels
                     toTake = tempPaymentInstallments.Count > DefaultInstallmentDisplayCount ? DefaultInstallmentDisplayCount : PaymentInstallments.Count;
                 }
 
-                // tempPaymentInstallments holds the full list from the last fetch, so collapsing
-                // and expanding both rebuild from it rather than from the rows on screen.
+                // tempPaymentInstallments holds the full list including the rows on screen, so
+                // collapsing and expanding both rebuild from it.
                 PaymentInstallments = new ObservableCollection<PaymentArrangementDetails>(tempPaymentInstallments.Take(toTake).ToList());
                 MaxDisplayedPayments = toTake;
             }
@@ -426,6 +430,22 @@ namespace DALSALIN.MAUI.ViewModels
                 maxDisplayedPayments = 0;
             }
             OnPropertyChanged(nameof(ShowMoreButtonText));
+        }
+
+        private List<PaymentArrangementDetails> FullPaymentInstallments()
+        {
+            // Rows on screen first, then copies of the rows hidden by show less, taken from
+            // LastUnmodifiedPaymentInstallments: a row taken off screen has its SelectedDate
+            // cleared by its date picker, so its own object can't be used.
+            var hidden = LastUnmodifiedPaymentInstallments?.Skip(PaymentInstallments.Count).Select(p => new PaymentArrangementDetails
+            {
+                Date = p.Date,
+                AcutalDateUnFormatted = p.AcutalDateUnFormatted,
+                SelectedDate = p.SelectedDate,
+                Amount = p.Amount,
+                heading = p.heading
+            }) ?? Enumerable.Empty<PaymentArrangementDetails>();
+            return PaymentInstallments.Concat(hidden).ToList();
         }
 
         public override async Task OnAppearingAsync()
@@ -684,12 +704,14 @@ namespace DALSALIN.MAUI.ViewModels
         }
         public async Task OnCreatePaymentAsync()
         {
+            bool submitStarted = false;
             try
             {
                 // A second tap while a request is running is ignored.
                 if (!IsActivityInProgress)
                 {
                     IsActivityInProgress = true;
+                    submitStarted = true;
                     // Submission is skipped when the eligibility total is zero.
                     if (SumOfInstallmentAmount != 0)
                     {
@@ -698,19 +720,20 @@ namespace DALSALIN.MAUI.ViewModels
                         String paymentFrequency = string.Empty;
 
                         arrangementDetails.Installments = new List<Installment>();
-                        for (int i = 0; i < PaymentInstallments.Count; i++)
+                        var allInstallments = FullPaymentInstallments();
+                        for (int i = 0; i < allInstallments.Count; i++)
                         {
                             // Amounts are stored as "$12.34"; element 1 after splitting on '$' is
                             // the number.
-                            var amount = PaymentInstallments[i].Amount.Split('$');
+                            var amount = allInstallments[i].Amount.Split('$');
                             // The due date sent is the unformatted value at the same position as
                             // the displayed date chosen; rows whose chosen date is not in the list
                             // are left out.
-                            var index = PaymentInstallments[i].Date.FindIndex(q => q == PaymentInstallments[i].SelectedDate);
-                            if (index >= 0 && index < PaymentInstallments[i].AcutalDateUnFormatted.Count)
+                            var index = allInstallments[i].Date.FindIndex(q => q == allInstallments[i].SelectedDate);
+                            if (index >= 0 && index < allInstallments[i].AcutalDateUnFormatted.Count)
                                 arrangementDetails.Installments.Add(new Installment
                                 {
-                                    DueDate = PaymentInstallments[i].AcutalDateUnFormatted[index],
+                                    DueDate = allInstallments[i].AcutalDateUnFormatted[index],
                                     AmountDue = Convert.ToDouble(amount[1])
                                 });
                         }
@@ -788,7 +811,10 @@ namespace DALSALIN.MAUI.ViewModels
             }
             finally
             {
-                IsActivityInProgress = false;
+                if (submitStarted)
+                {
+                    IsActivityInProgress = false;
+                }
             }
         }
         public int ListViewHeight
@@ -892,10 +918,6 @@ namespace DALSALIN.MAUI.ViewModels
                 {
                     return;
                 }
-                // Uses the eligibility from the previous fetch, before the new one is requested,
-                // so the sum describes the earlier selection.
-                SumOfInstallmentAmount = InstallmentEligibility.Installments.Sum(x => x.AmountDue);
-
                 String type = string.Empty;
 
                 if (IsWeeklyToggled)
@@ -913,6 +935,8 @@ namespace DALSALIN.MAUI.ViewModels
                 // The count sent to the service is the index plus 2, matching how
                 // NumberOfInstallments is filled starting at 2.
                 InstallmentEligibility = await installmentService.GetEligibility(AccountNumber, InstallmentPlanType.EnergyStandard_PA1, type, SelectedInstallmentNumberIndex + 2, false);
+                // Sum of the installments just fetched for this selection.
+                SumOfInstallmentAmount = InstallmentEligibility?.Installments?.Sum(x => x.AmountDue) ?? 0;
 
                 InitializePaymentInstallments(InstallmentEligibility);
 
