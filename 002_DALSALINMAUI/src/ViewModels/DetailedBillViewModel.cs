@@ -613,19 +613,19 @@ namespace DALSALIN.MAUI.ViewModels
 
             Address = selectedAccount.unFormattedAddress?.line_1?.Trim();
 
-            // This assumes unFormattedAddress is non-null whenever line_1 was read through a
-            // null-conditional above. City and state are appended only when present. Example:
+            // A missing unFormattedAddress leaves AddressLine2 empty. City and state are appended
+            // only when present. Example:
             // "Springfield" + ", IL 62701" gives "Springfield, IL 62701".
-            if (!string.IsNullOrEmpty(selectedAccount.unFormattedAddress.city))
+            if (!string.IsNullOrEmpty(selectedAccount.unFormattedAddress?.city))
             {
                 AddressLine2 += selectedAccount.unFormattedAddress.city.Trim();
             }
 
-            if (!string.IsNullOrEmpty(selectedAccount.unFormattedAddress.state))
+            if (!string.IsNullOrEmpty(selectedAccount.unFormattedAddress?.state))
             {
                 // State is shown only together with a postal code. A state with no postal code is
                 // dropped.
-                if (!string.IsNullOrEmpty(selectedAccount.unFormattedAddress.postal_code))
+                if (!string.IsNullOrEmpty(selectedAccount.unFormattedAddress?.postal_code))
                 {
                     AddressLine2 += ", " + selectedAccount.unFormattedAddress.state + " " + selectedAccount.unFormattedAddress.postal_code;
                 }
