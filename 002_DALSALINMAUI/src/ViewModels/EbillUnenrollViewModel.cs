@@ -330,7 +330,7 @@ public class EbillUnenrollViewModel : ExtendedViewModelBase
                 var boolGcn = false;
 
                 if (lastViewedAccount != null &&
-                    this.accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+                    this.accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                 {
                     boolGcn = true;
                 }
