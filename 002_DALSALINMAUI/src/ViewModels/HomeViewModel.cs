@@ -616,7 +616,7 @@ namespace DALSALIN.MAUI.ViewModels
                         DueDate = date.ToString("M/dd/yyyy", new CultureInfo("en-US"));
                         LatePaymentAlert1 = Resx.AppResources.DueText + " " + DueDate;
                     }
-                    else if (paymentBalance < 0)
+                    else if (paymentBalance < 0 && paymentBalance != double.MinValue)
                     {
                         ShouldDisplayCreditText = true;
                     }
@@ -718,13 +718,13 @@ namespace DALSALIN.MAUI.ViewModels
                     // Builds the second address line as "City, ST 12345". The state and postal
                     // code are added only when both are present. If the city is empty the line
                     // starts with ", ".
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.city))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.city))
                     {
                         AddressLine2 += value.unFormattedAddress.city.Trim();
                     }
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.state))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.state))
                     {
-                        if (!string.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                        if (!string.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                         {
                             AddressLine2 = $"{AddressLine2}, {value.unFormattedAddress.state} {value.unFormattedAddress.postal_code}";
                         }
