@@ -265,9 +265,9 @@ namespace DALSALIN.MAUI.ViewModels
 
         public async Task OpenPrivacyPolicyAsync()
         {
-            // Uses the field captured in OnAppearingAsync; it is null until home page content has
-            // loaded.
-            await RedirectToPrivacyPage(sitecoreContent.PrivacyPolicyPageTitle);
+            // Uses the field captured in OnAppearingAsync, or the app's home page content when the
+            // field is not set; with neither loaded the page opens without a title.
+            await RedirectToPrivacyPage((sitecoreContent ?? App.SitecoreContent?.HomePageItem)?.PrivacyPolicyPageTitle);
         }
 
         /// <summary>
