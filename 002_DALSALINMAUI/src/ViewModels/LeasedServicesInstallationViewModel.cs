@@ -114,7 +114,15 @@ namespace DALSALIN.MAUI.ViewModels
 
             if ((StartServiceManager.Instance.LeasedServicesScreenData != null && StartServiceManager.Instance.ActiveInstallations != null))
             {
-                await DisplayInstallations(StartServiceManager.Instance.PremiseDetails.PremiseId);
+                try
+                {
+                    await DisplayInstallations(StartServiceManager.Instance.PremiseDetails.PremiseId);
+                }
+                catch (Exception ex)
+                {
+                    await ShowAlertDialog("We're sorry, something went wrong. Please try again.");
+                    App.Telemetry.Error(ex, GetType(), nameof(IsApplicationResumed));
+                }
             }
         }
 
