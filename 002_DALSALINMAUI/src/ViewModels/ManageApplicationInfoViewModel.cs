@@ -301,6 +301,8 @@ public class ManageApplicationInfoViewModel : ExtendedViewModelBase
         {
             accountInfo = accounts.FirstOrDefault();
             appManager.SaveLastViewedAccountToLocalDB(accountInfo);
+            SelectedAccount = accountInfo;
+            UpdateAccountInfoView();
         }
     }
 
@@ -315,7 +317,7 @@ public class ManageApplicationInfoViewModel : ExtendedViewModelBase
         // message. When the setter calls it, the backing field already holds the new value, so
         // nothing happens. Only a message carrying a different account does the save and navigates
         // back.
-        if (selectedAccount.AccountNumber != accountInfo.AccountNumber)
+        if (selectedAccount?.AccountNumber != accountInfo.AccountNumber)
         {
             IsActivityInProgress = true;
             appManager.SaveLastViewedAccountToLocalDB(accountInfo);
@@ -399,12 +401,14 @@ public class ManageApplicationInfoViewModel : ExtendedViewModelBase
     }
     public async void ExecuteTapResumeApplication() 
     {
+        try
+        {
         var applicationInfo = await applicationDraftsHandler.GetApplicationDetails(application.PremiseId);
         // The profile is requested with useCache false, so the business-customer check uses fresh
         // data.
         var profileInfo = await customerService.GetProfileInfoAsync(App.Locator.CredentialsService.AuthToken, false);
 
-        if (applicationInfo != null)
+        if (applicationInfo != null && profileInfo != null)
         {
             // Resuming in the app requires both that the draft allows mobile resume and a
             // non-business profile. Otherwise the draft opens on the website.
@@ -419,6 +423,12 @@ public class ManageApplicationInfoViewModel : ExtendedViewModelBase
         }
         else
         {
+            await base.ShowAlertDialog("", Resx.AppResources.Error, "", null);
+        }
+        }
+        catch (Exception ex)
+        {
+            App.Telemetry.Error(ex, GetType(), nameof(ExecuteTapResumeApplication));
             await base.ShowAlertDialog("", Resx.AppResources.Error, "", null);
         }
     }
