@@ -239,9 +239,9 @@ namespace DALSALIN.MAUI.ViewModels
                                             premises.InstallaccountNumberWithHash = "#" + premis.installationAccountNumber;
                                             premises.IsMoveInDateVisible = false;
                                             // The raw date string is stored with no prefix.
-                                            // InitializeStopServiceManager parses it as
-                                            // MM/dd/yyyy, so a single-digit month such as
-                                            // "3/05/2025" fails there and is only logged.
+                                            // InitializeStopServiceManager accepts both
+                                            // MM/dd/yyyy and a single-digit month such as
+                                            // "3/05/2025".
                                             premises.MoveInDate = premis.contractAccountStartDate;
                                             premises.StartActionItem = startActionItem;
                                             if (premis.contractAccountEndDate != null)
@@ -1011,7 +1011,7 @@ namespace DALSALIN.MAUI.ViewModels
                     moveInDateString = moveInDateString.Replace(moveInDateText, "");
                     moveInDateString = Convert.ToDateTime(moveInDateString).ToString("MM/dd/yyyy");
                 }
-                StopServiceManager.StopServiceManagerInstance.MoveInDate = DateTime.ParseExact(moveInDateString.Trim(), "MM/dd/yyyy", new CultureInfo("en-US"));
+                StopServiceManager.StopServiceManagerInstance.MoveInDate = DateTime.ParseExact(moveInDateString.Trim(), new[] { "MM/dd/yyyy", "M/dd/yyyy" }, new CultureInfo("en-US"), DateTimeStyles.None);
             }
             catch (Exception ex)
             {
