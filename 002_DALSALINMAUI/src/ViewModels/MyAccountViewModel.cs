@@ -32,6 +32,7 @@ namespace DALSALIN.MAUI.ViewModels
         /// passes and is cleared in the finally block.
         /// </summary>
         private bool isOnLoadInitilizer;
+        private int balanceRequestVersion;
         private ObservableCollection<AccountInfo> accounts = new ObservableCollection<AccountInfo>();
         public Models.Sitecore.PartialStartServiceApplicationItem SitecoreContent
         {
@@ -488,6 +489,7 @@ namespace DALSALIN.MAUI.ViewModels
                     BalanceTitle = App.Locator.Helper.GetBalanceTitleString(selectedAccount.PayAmount);
                     ShouldDisplayCreditText = selectedAccount.PayAmount < 0;
 
+                    var requestVersion = ++balanceRequestVersion;
                     var task = Task.Run(async () =>
                     {
                         var balanceDueResponse = await accountService.GetBalanceDue(accountNumber);
@@ -497,6 +499,10 @@ namespace DALSALIN.MAUI.ViewModels
                         // on a thread-pool thread.
                         MainThread.BeginInvokeOnMainThread(() =>
                         {
+                            if (requestVersion != balanceRequestVersion)
+                            {
+                                return;
+                            }
                             if (balanceDueResponse != null)
                             {
                                 PaymentBalance = balanceDueResponse.amountDue;
