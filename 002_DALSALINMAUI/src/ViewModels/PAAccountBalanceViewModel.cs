@@ -175,6 +175,7 @@ namespace DALSALIN.MAUI.ViewModels
                 }
                 if (selectedAccount is null)
                 {
+                    currentParentViewModel.IsActivityInProgress = false;
                     await currentParentViewModel.ShowAlertDialog("We're sorry, something went wrong. Please try again.", "", "");
                     return;
                 }
