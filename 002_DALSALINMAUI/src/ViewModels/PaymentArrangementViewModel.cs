@@ -380,16 +380,16 @@ namespace DALSALIN.MAUI.ViewModels
 
                     AccountNumber = value.AccountNumber.Trim();
                     Address = value.unFormattedAddress?.line_1?.Trim();
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.city))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.city))
                     {
                         AddressLine2 += value.unFormattedAddress.city.Trim();
                     }
 
                     // City, state and postal code are joined as "Springfield, IL 62704". State and
                     // postal code are added only when both are present.
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.state))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.state))
                     {
-                        if (!string.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                        if (!string.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                         {
                             AddressLine2 += $", {value.unFormattedAddress.state} {value.unFormattedAddress.postal_code}";
                         }
