@@ -285,7 +285,10 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
                         if (SelectedUsagePoint.UsagePointValue.MeterType == (int)MeterType.Combination ||
                             SelectedUsagePoint.UsagePointValue.MeterType == (int)MeterType.Electric)
                         {
-                            await this.SendOutageDetailsToServerAsync();
+                            if (!await this.SendOutageDetailsToServerAsync())
+                            {
+                                return;
+                            }
                             // deviceId is set only after the report call, so it stays null for gas
                             // meters and no subscription is made for them.
                             deviceId = SelectedUsagePoint.UsagePointValue.Id;
@@ -302,7 +305,10 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
                     }
                     else
                     {
-                        await this.SendOutageVerifiedDetailsToServer(parsedPhoneNumber);
+                        if (!await this.SendOutageVerifiedDetailsToServer(parsedPhoneNumber))
+                        {
+                            return;
+                        }
                         // When no usage point is selected, the report and the subscription both
                         // rely on VerifyAddressData having been set before submit.
                         deviceId = verifyAddressData.Id;
@@ -344,7 +350,10 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
                     if (SelectedUsagePoint.UsagePointValue.MeterType == (int)MeterType.Combination ||
                         SelectedUsagePoint.UsagePointValue.MeterType == (int)MeterType.Electric)
                     {
-                        await this.SendOutageDetailsToServerAsync();
+                        if (!await this.SendOutageDetailsToServerAsync())
+                        {
+                            return;
+                        }
                         parsedPhoneNumber = SelectedUsagePoint.UsagePointValue.Id;
                     }
                     else if (SelectedUsagePoint.UsagePointValue.MeterType == (int)MeterType.Gas)
@@ -356,7 +365,10 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
                 }
                 else
                 {
-                    await this.SendOutageVerifiedDetailsToServer(parsedContactNumber);
+                    if (!await this.SendOutageVerifiedDetailsToServer(parsedContactNumber))
+                    {
+                        return;
+                    }
                     // The verified address id stands in for the usage point id when no account
                     // address was chosen.
                     parsedPhoneNumber = verifyAddressData.Id;
@@ -368,7 +380,7 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
                 {
                     // Arguments are passed as location id, email, phone, the same order the
                     // signed-in call uses.
-                    await outageService.SubscribeToNotificationsWithDeviceLocationIDAsync(parsedPhoneNumber, email.Value?.Trim(), deviceId);
+                    await outageService.SubscribeToNotificationsWithDeviceLocationIDAsync(parsedPhoneNumber, email.Value?.Trim(), NotificationOptIn ? deviceId : string.Empty);
                 }
                 return;
             }
@@ -422,15 +434,16 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
     /// <summary>
     /// SendOutageDetailsToServerAsync
     /// </summary>
-    /// <returns>Task</returns>
-    private async Task SendOutageDetailsToServerAsync()
+    /// <returns>False when there was no network and nothing was sent.</returns>
+    private async Task<bool> SendOutageDetailsToServerAsync()
     {
         try
         {
             if (!NetworkHelper.hasNetworkAccess())
             {
+                IsActivityInProgress = false;
                 await this.ShowAlertDialog(AppResources.InternetConnectivity, AppResources.Alert, AppResources.OKParameter);
-                return;
+                return false;
             }
 
             string parsedPhoneNumber = RegexPatternChecker.GetDigitsFromString(this.phoneNumber.Value);
@@ -468,20 +481,22 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
             await this.ShowAlertDialog("We're sorry, something went wrong. Please try again.", "", "", null);
             App.Telemetry.Error(ex, GetType(), nameof(SendOutageDetailsToServerAsync));
         }
+        return true;
     }
 
     /// <summary>
     /// SendOutageVerifiedDetailsToServer
     /// </summary>
-    /// <returns>Task</returns>
-    private async Task SendOutageVerifiedDetailsToServer(string phonenumber)
+    /// <returns>False when there was no network and nothing was sent.</returns>
+    private async Task<bool> SendOutageVerifiedDetailsToServer(string phonenumber)
     {
         try
         {
             if (!NetworkHelper.hasNetworkAccess())
             {
+                IsActivityInProgress = false;
                 await this.ShowAlertDialog(AppResources.InternetConnectivity, AppResources.Alert, AppResources.OKParameter);
-                return;
+                return false;
             }
 
             // The session and id are read from VerifyAddressData, so that must be set before this
@@ -517,6 +532,7 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
             await this.ShowAlertDialog(AppResources.PhoneNumberError, "", "", null);
             App.Telemetry.Error(ex, GetType(), nameof(SendOutageVerifiedDetailsToServer));
         }
+        return true;
     }
 
     /// <summary>
