@@ -455,10 +455,9 @@ namespace DALSALIN.MAUI.ViewModels
                         var usagePoints = appManager.GetUsagePointsFromSession(account.AccountNumber);
                         if (usagePoints == null)
                         {
-                            // This returns from the whole method, not just the current account.
-                            // Later accounts are skipped, and the "Enter power outage address"
-                            // entry is never added.
-                            return;
+                            // Only the current account is skipped. Later accounts are still
+                            // loaded, and the "Enter power outage address" entry is still added.
+                            continue;
                         }
                         foreach (LegacyUsagePoint usagePoint in usagePoints)
                         {
