@@ -1583,9 +1583,9 @@ namespace DALSALIN.MAUI.ViewModels
 			{
 				if (!string.IsNullOrEmpty(phoneNumber))
 				{
-					// Comparison is by exact string. The preference numbers hold digits only, so a
-					// stored number with formatting matches none of them and leaves the previous
-					// contact type unchanged.
+					// Formatting is stripped first, so the number is compared as digits only,
+					// the same form the preference numbers hold.
+					phoneNumber = RegexPatternChecker.GetDigitsFromString(phoneNumber);
 					if (phoneNumber.Equals(this.SetPreferenceMobileNumber))
 						this.SelectedUnplannedOutageContactType = "mobile";
 					else if (phoneNumber.Equals(SetPreferenceHomeNumber))
