@@ -580,9 +580,12 @@ namespace DALSALIN.MAUI.ViewModels
                     return;
                 }
 
-                // The entered value is stored before the service call, so a later save-for-later
-                // keeps it even if validation fails.
-                StartServiceManager.Instance.PersonalIdentifierNumber = PersonalIdentifierNumber.Value;
+                // In existing-identifier mode the entered value is stored before the service call,
+                // so a later save-for-later keeps it even if validation fails.
+                if (IsExisitngPersonalIdentifier)
+                {
+                    StartServiceManager.Instance.PersonalIdentifierNumber = PersonalIdentifierNumber.Value;
+                }
 
                 if (IsExisitngPersonalIdentifier)
                 {
@@ -597,10 +600,10 @@ namespace DALSALIN.MAUI.ViewModels
                         }
                         else
                         {
-                            // If the list is empty, FirstOrDefault gives null and Enum.Parse
+                            // If the list is empty, LastOrDefault gives null and Enum.Parse
                             // throws; the catch below shows the generic error. This path reads the
-                            // first list entry, while the load step reads the last one.
-                            personalIdentifierType = Enum.Parse<PersonalIdentifierType>(ExistingPersonalIdentifierType.FirstOrDefault());
+                            // last list entry, as the load step does.
+                            personalIdentifierType = Enum.Parse<PersonalIdentifierType>(ExistingPersonalIdentifierType.LastOrDefault());
                         }
 
                         bool isValid = await customerService.ValidatePersonalIdentifierAsync(personalIdentifierType, PersonalIdentifierNumber.Value);
@@ -650,6 +653,7 @@ namespace DALSALIN.MAUI.ViewModels
                         // exception; the service's error message is shown if it has one.
                         if (response != null && response.bpIdType != null)
                         {
+                            StartServiceManager.Instance.PersonalIdentifierNumber = PersonalIdentifierNumber.Value;
                             await CheckPremiseEligibilityAndProceedAsync();
                         }
                         else
