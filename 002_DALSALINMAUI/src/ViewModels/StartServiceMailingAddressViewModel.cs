@@ -63,8 +63,7 @@ namespace DALSALIN.MAUI.ViewModels
             ValidateZipCodeEditingCommand = new Command(ZipCodeEditing);
             ValidateStateSelectedItem = new Command(OnSelectingStateEditing);
             ValidateCountrySelectedItem = new Command(OnSelectedCountryEditing);
-            // The Sitecore content may be null. The save-for-later prompt reads it without a
-            // check.
+            // The Sitecore content may be null. The save-for-later prompt allows for that.
             SitecoreContent = App.SitecoreContent?.PartialStartServiceApplicationItem;
         }
 
@@ -822,19 +821,24 @@ namespace DALSALIN.MAUI.ViewModels
             }
             else
             {
-                await ShowAlertDialog(SitecoreContent.SelectAddressText, SitecoreContent.SorryText);
+                await ShowAlertDialog(SitecoreContent?.SelectAddressText ?? string.Empty, SitecoreContent?.SorryText ?? string.Empty);
             }
         }
 
         /// <summary>
-        /// This relies on IsValid results from the last Validate call. SelectedAddress must be set,
-        /// or the next lines throw. A direct Next with no selection is not guarded here.
+        /// This relies on IsValid results from the last Validate call. With no SelectedAddress the
+        /// select-address prompt is shown instead.
         /// </summary>
         public async Task OnDoneAsync(bool IsSaveForLaterButtonClicked)
         {
             if (address1.IsValid != null && address1.IsValid.Value && city.IsValid != null && city.IsValid.Value && zipcode.IsValid != null
                     && zipcode.IsValid.Value)
             {
+                if (SelectedAddress == null)
+                {
+                    await ShowAlertDialog(SitecoreContent?.SelectAddressText ?? string.Empty, SitecoreContent?.SorryText ?? string.Empty);
+                    return;
+                }
                 SelectedAddress.MailingAddressInfo.care_of = careOf.Value;
                 SelectedAddress.MailingAddressInfo.DeliveryRegion = deliverySelectedItem;
                 SelectedAddress.MailingAddressInfo.IsSameAsServiceAddress = IsSameAsServiceAddress;
@@ -973,9 +977,9 @@ namespace DALSALIN.MAUI.ViewModels
             Country = new ObservableCollection<string>();
             DeliveryRegions = new List<string>();
             CareOf = new ValidatableObject<string>();
-            // A null country makes the country helpers throw until a region change or validation
+            // The country starts as an empty object until a region change or validation
             // replaces it.
-            CountrySelectedItem = null;
+            CountrySelectedItem = new ValidatableObject<string>();
             AddValidationRulesToStreet();
             AddValidationRulesToApt();
             AddValidationRulesToCity();
