@@ -359,7 +359,7 @@ public class StartServiceServiceAddressViewModel : ServiceAddressAutocomplete
         if (SelectedAddress == null || SelectedAddress.ServiceAddressInfo == null)
         {
             // SitecoreContent may be null if App.SitecoreContent was not loaded.
-            await ShowAlertDialog(SitecoreContent.SelectAddressText, SitecoreContent.SorryText);
+            await ShowAlertDialog(SitecoreContent?.SelectAddressText ?? "We're sorry, something went wrong. Please try again.", SitecoreContent?.SorryText ?? AppResources.Alert);
             return;
         }
         IsActivityInProgress = true;
