@@ -605,7 +605,7 @@ namespace DALSALIN.MAUI.ViewModels
             ValidateForm();
             // The date string always goes through the not-empty rule before the move-in check. The
             // check still runs when validation fails.
-            if (HasPriorMoveIn() && checkPriorMovein)
+            if (checkPriorMovein && HasPriorMoveIn())
             {
                 var displayMessage = string.Format("A request to start service within {0} days of the date you selected has been requested for this address. If you feel this is an error, please email customercare@utility.example. You will now be redirected to the homepage.", Constants.StartServicePriorMoveinDaysToCheck);
                 await ShowAlertDialog(displayMessage, Constants.AlertTitle, "OK", () => NavigateHome());
