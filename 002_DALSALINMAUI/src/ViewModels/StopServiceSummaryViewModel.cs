@@ -660,15 +660,15 @@ public class StopServiceSummaryViewModel : ExtendedViewModelBase
         {
             ServiceAndInstallation += "Street Light" + System.Environment.NewLine;
         }
-        if (account.HasCarbon)
+        if (account?.HasCarbon == true)
         {
             ServiceAndInstallation += "Carbon" + System.Environment.NewLine;
         }
-        if (account.HasSolar)
+        if (account?.HasSolar == true)
         {
             ServiceAndInstallation += "Solar" + System.Environment.NewLine;
         }
-        if (account.HasGreenPower)
+        if (account?.HasGreenPower == true)
         {
             ServiceAndInstallation += "Green Power" + System.Environment.NewLine;
         }
