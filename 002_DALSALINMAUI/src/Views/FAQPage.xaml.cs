@@ -91,6 +91,10 @@ public partial class FAQPage : BaseContentPage
 
                     // Hide any search results
                     (categoryLayout as Grid).Children.Cast<Grid>().Skip(1).FirstOrDefault().IsVisible = false;
+                    // Remove the rows from the previous search
+                    var previousSearchGrid = (categoryLayout as Grid).Children.Cast<Grid>().Skip(1).FirstOrDefault();
+                    previousSearchGrid.Children.Cast<DynamicStackLayout>().FirstOrDefault().Children.Clear();
+                    previousSearchGrid.Children.Cast<DynamicStackLayout>().Skip(2).FirstOrDefault().Children.Clear();
                     // Show the normal content
                     (categoryLayout as Grid).Children.Cast<Grid>().Skip(2).FirstOrDefault().IsVisible = true;
                 }
@@ -120,8 +124,7 @@ public partial class FAQPage : BaseContentPage
                     var childItems = categories[counter].ItemsLayout.Children.ToList().Select(child => child as FAQChildCustomView);
 
                     // Each match is cloned into a new view instead of moving the original
-                    // question. The icon, however, is moved: the first child of the matched group
-                    // is re-parented into the search icon layout.
+                    // question. The icon is copied the same way, so the original row keeps its own.
                     foreach (var result in searchResults)
                     {
                         // Get the next group
@@ -162,7 +165,14 @@ public partial class FAQPage : BaseContentPage
                         // Get the search icon layout
                         var searchIconLayout = searchGrid.Children.Cast<DynamicStackLayout>().Skip(2).FirstOrDefault();
                         // Add the icon
-                        searchIconLayout.Children.Add(nextGroup.Children.FirstOrDefault() as Image);
+                        var originalIcon = nextGroup.Children.FirstOrDefault() as Image;
+                        searchIconLayout.Children.Add(originalIcon == null ? null : new Image
+                        {
+                            Source = originalIcon.Source,
+                            Aspect = originalIcon.Aspect,
+                            WidthRequest = originalIcon.WidthRequest,
+                            HeightRequest = originalIcon.HeightRequest
+                        });
 
                         // Get the search question layout
                         var searchQuestionLayout = searchGrid.Children.Cast<DynamicStackLayout>().FirstOrDefault();
