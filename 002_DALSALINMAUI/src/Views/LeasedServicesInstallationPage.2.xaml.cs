@@ -34,7 +34,7 @@ public partial class LeasedServicesInstallationPage : BaseContentPage
                 await DownloadFile(fileName, data);
             }
         }
-        else
+        else if (data != null)
         {
             await SaveAndViewAsync(fileName, "application/excel", new MemoryStream(data));
         }
