@@ -216,7 +216,7 @@ public partial class MoveServiceLanding : BaseContentPage
     /// </summary>
     void SetSemanticPropertiesToSeviceGrids() {
         SemanticProperties.SetDescription(moveService1, $"{DALSALIN.MAUI.Resx.AppResources.MoveServiceOptionOne} {DALSALIN.MAUI.Resx.AppResources.MoveServiceOptionOneDescp}");
-        SemanticProperties.SetDescription(moveService2, $"{DALSALIN.MAUI.Resx.AppResources.MoveServiceOptionOne} {DALSALIN.MAUI.Resx.AppResources.MoveServiceOptionOneDescp}");
+        SemanticProperties.SetDescription(moveService2, $"{DALSALIN.MAUI.Resx.AppResources.MoveServiceOptionTwo} {DALSALIN.MAUI.Resx.AppResources.MoveServiceOptionTwoDescp}");
         SemanticProperties.SetDescription(moveService3, $"{DALSALIN.MAUI.Resx.AppResources.MoveServiceOptionThree} {DALSALIN.MAUI.Resx.AppResources.MoveServiceOptionThreeDescp}");
 
     }
