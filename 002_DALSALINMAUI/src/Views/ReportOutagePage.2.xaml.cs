@@ -8,6 +8,8 @@ namespace DALSALIN.MAUI.Views;
 
 public partial class ReportOutagePage : BaseContentPage
 {
+    private bool _commonToolBarItemAdded;
+
     public ReportOutagePage() : this(viewModel: null!)
     {
     }
@@ -32,8 +34,12 @@ public partial class ReportOutagePage : BaseContentPage
     {
         base.OnAppearing();
 
-        // This runs on every appearance, so each return to the page adds another Settings item.
-        AddCommonToolBarItem();
+        // This runs on every appearance, so the Settings item is added only on the first one.
+        if (!_commonToolBarItemAdded)
+        {
+            AddCommonToolBarItem();
+            _commonToolBarItemAdded = true;
+        }
     }
 
     private void AttachTelephoneTapRefresh(Entry entry)
