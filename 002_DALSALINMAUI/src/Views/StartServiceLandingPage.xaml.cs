@@ -35,7 +35,7 @@ public partial class StartServiceLandingPage : BaseContentPage
         btnNext.IsVisible = false;
         btnNextGray.IsVisible = true;
         // Reads SitecoreContent set just above, so it must run after that assignment; a null
-        // StartSvcLandingPageItem makes this call throw.
+        // StartSvcLandingPageItem leaves the descriptions blank.
         SetSemanticPropertiesToSeviceGrids();
     }
 
@@ -182,9 +182,9 @@ public partial class StartServiceLandingPage : BaseContentPage
     /// </summary>
     void SetSemanticPropertiesToSeviceGrids()
     {
-        SemanticProperties.SetDescription(startService1, $"{startServiceLandingPageViewModel.SitecoreContent.StartSvcOption1Title} {startServiceLandingPageViewModel.SitecoreContent.StartSvcOption1Desc}");
-        SemanticProperties.SetDescription(startService2, $"{startServiceLandingPageViewModel.SitecoreContent.StartSvcOption2Title} {startServiceLandingPageViewModel.SitecoreContent.StartSvcOption2Desc}");
-        SemanticProperties.SetDescription(startService3, $"{startServiceLandingPageViewModel.SitecoreContent.StartSvcOption3Title} {startServiceLandingPageViewModel.SitecoreContent.StartSvcOption3Desc}");
+        SemanticProperties.SetDescription(startService1, $"{startServiceLandingPageViewModel.SitecoreContent?.StartSvcOption1Title} {startServiceLandingPageViewModel.SitecoreContent?.StartSvcOption1Desc}");
+        SemanticProperties.SetDescription(startService2, $"{startServiceLandingPageViewModel.SitecoreContent?.StartSvcOption2Title} {startServiceLandingPageViewModel.SitecoreContent?.StartSvcOption2Desc}");
+        SemanticProperties.SetDescription(startService3, $"{startServiceLandingPageViewModel.SitecoreContent?.StartSvcOption3Title} {startServiceLandingPageViewModel.SitecoreContent?.StartSvcOption3Desc}");
     }
 
     protected override void OnAppearing()
