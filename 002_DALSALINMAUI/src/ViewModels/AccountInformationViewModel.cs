@@ -824,17 +824,16 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
                 //Bind Account Details
                 AccountNumber = value?.AccountNumber?.Trim();
                 Address = value?.unFormattedAddress?.line_1?.Trim();
-                // unFormattedAddress is dereferenced without a null check, so a null value ends in
-                // the generic error dialog.
-                if (!String.IsNullOrEmpty(value?.unFormattedAddress.city))
+                // A missing address object leaves the second line empty, as with line_1 above.
+                if (!String.IsNullOrEmpty(value?.unFormattedAddress?.city))
                 {
                     AddressLine2 += value.unFormattedAddress.city.Trim();
                 }
                 // State and zip are added only when both are present. Example: "Kent" + ", WA
                 // 98032" gives "Kent, WA 98032". A missing zip leaves just the city.
-                if (!String.IsNullOrEmpty(value?.unFormattedAddress.state))
+                if (!String.IsNullOrEmpty(value?.unFormattedAddress?.state))
                 {
-                    if (!String.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                    if (!String.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                     {
                         AddressLine2 = AddressLine2 + ", " + value.unFormattedAddress.state + " " + value.unFormattedAddress.postal_code;
                     }

@@ -1114,16 +1114,16 @@ namespace DALSALIN.MAUI.ViewModels
                     appManager.IsUserNavigatingThroughSpecificContractAccount = true;
                     AccountNumber = accountInfo.AccountNumber.Trim();
                     Address = accountInfo.unFormattedAddress?.line_1?.Trim();
-                    // The address parts are read without a null check on unFormattedAddress. A
-                    // null address throws and shows the generic error.
-                    if (!string.IsNullOrEmpty(accountInfo?.unFormattedAddress.city))
+                    // A missing address object leaves the second line empty, as with line_1
+                    // above.
+                    if (!string.IsNullOrEmpty(accountInfo?.unFormattedAddress?.city))
                     {
                         AddressLine2 += accountInfo.unFormattedAddress.city.Trim();
                     }
 
-                    if (!string.IsNullOrEmpty(accountInfo?.unFormattedAddress.state))
+                    if (!string.IsNullOrEmpty(accountInfo?.unFormattedAddress?.state))
                     {
-                        if (!string.IsNullOrEmpty(accountInfo?.unFormattedAddress.postal_code))
+                        if (!string.IsNullOrEmpty(accountInfo?.unFormattedAddress?.postal_code))
                         { 
                             // State and postal code are added only when both are present. For
                             // example, city "Springfield", state "IL" and postal code "62701" give

@@ -1699,14 +1699,14 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
 
                 // For example, city "Springfield", state "IL" and zip "62701" give "Springfield,
                 // IL 62701". The state and zip are added only when both are present.
-                if (!string.IsNullOrEmpty(value?.unFormattedAddress.city))
+                if (!string.IsNullOrEmpty(value?.unFormattedAddress?.city))
                 {
                     AddressLine2 += value.unFormattedAddress.city.Trim();
                 }
 
-                if (!string.IsNullOrEmpty(value?.unFormattedAddress.state))
+                if (!string.IsNullOrEmpty(value?.unFormattedAddress?.state))
                 {                    
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                     {
                         AddressLine2 += ", " + value.unFormattedAddress.state + " " + value.unFormattedAddress.postal_code;
                     } 

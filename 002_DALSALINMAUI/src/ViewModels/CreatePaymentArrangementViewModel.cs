@@ -664,14 +664,14 @@ namespace DALSALIN.MAUI.ViewModels
                     Address = value.unFormattedAddress?.line_1?.Trim();
                     // City, then ", state postal" when both state and postal code are present. For
                     // example "Springfield, IL 62701".
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.city))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.city))
                     {
                         AddressLine2 += value.unFormattedAddress.city.Trim();
                     }
 
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.state))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.state))
                     {
-                        if (!String.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                        if (!String.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                         {
                             AddressLine2 += ", " + value.unFormattedAddress.state + " " + value.unFormattedAddress.postal_code;
                         }

@@ -454,18 +454,17 @@ public class EbillEnrollViewModel : ExtendedViewModelBase
                 this.appManager.IsUserNavigatingThroughSpecificContractAccount = true;
                 this.AccountNumber = value.AccountNumber.Trim();
                 this.Address = value.unFormattedAddress?.line_1?.Trim();
-                // unFormattedAddress is checked for null above but not here. A missing address
-                // object throws, which ends in the error alert.
-                if (!string.IsNullOrEmpty(value?.unFormattedAddress.city))
+                // A missing address object leaves the second line empty, as with line_1 above.
+                if (!string.IsNullOrEmpty(value?.unFormattedAddress?.city))
                 {
                     this.AddressLine2 += value.unFormattedAddress.city.Trim();
                 }
 
                 // State and postal code are added only together. With a city "Springfield", state
                 // "IL" and code "62701", this gives "Springfield, IL 62701".
-                if (!string.IsNullOrEmpty(value?.unFormattedAddress.state))
+                if (!string.IsNullOrEmpty(value?.unFormattedAddress?.state))
                 {
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                     {
                         this.AddressLine2 = this.AddressLine2 + ", " + value.unFormattedAddress.state + " " + value.unFormattedAddress.postal_code;
                     }

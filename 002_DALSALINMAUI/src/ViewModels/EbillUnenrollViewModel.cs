@@ -419,16 +419,16 @@ public class EbillUnenrollViewModel : ExtendedViewModelBase
                 this.appManager.IsUserNavigatingThroughSpecificContractAccount = true;
                 this.AccountNumber = value.AccountNumber.Trim();
                 this.Address = value.unFormattedAddress?.line_1?.Trim();
-                if (!string.IsNullOrEmpty(value?.unFormattedAddress.city))
+                if (!string.IsNullOrEmpty(value?.unFormattedAddress?.city))
                 {
                     this.AddressLine2 += value.unFormattedAddress.city.Trim();
                 }
 
                 // State and postal code appear only when both are present. For example,
                 // "Springfield" with "IL" and "62701" gives "Springfield, IL 62701".
-                if (!string.IsNullOrEmpty(value?.unFormattedAddress.state))
+                if (!string.IsNullOrEmpty(value?.unFormattedAddress?.state))
                 {
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                     {
                         this.AddressLine2 = this.AddressLine2 + ", " + value.unFormattedAddress.state + " " + value.unFormattedAddress.postal_code;
                     }

@@ -235,16 +235,16 @@ public class ManageApplicationInfoViewModel : ExtendedViewModelBase
             AccountNumber = selectedAccount.AccountNumber.Trim();
             Address = selectedAccount.unFormattedAddress?.line_1?.Trim();
 
-            if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress.city))
+            if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress?.city))
             {
                 AddressLine2 += selectedAccount.unFormattedAddress.city.Trim();
             }
 
             // State and postal code are added only together, as ", ST 12345" after the city. If
             // either is missing, both are dropped.
-            if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress.state))
+            if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress?.state))
             {
-                if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress.postal_code))
+                if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress?.postal_code))
                 {
                     AddressLine2 += $", {selectedAccount.unFormattedAddress.state} {selectedAccount.unFormattedAddress.postal_code}";
                 }

@@ -342,14 +342,14 @@ namespace DALSALIN.MAUI.ViewModels
                 AccountNumber = selectedAccount.AccountNumber.Trim();
 				Address = selectedAccount.unFormattedAddress?.line_1?.Trim();
 
-                // unFormattedAddress is dereferenced without a null check. Any exception here is
+                // A missing address object leaves the second line empty. Any exception here is
                 // logged, and the fields keep whatever was set before it.
-                if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress.city))
+                if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress?.city))
 					AddressLine2 = AddressLine2 + selectedAccount.unFormattedAddress.city.Trim();
 
-				if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress.state))
+				if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress?.state))
 				{
-					if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress.postal_code))
+					if (!string.IsNullOrEmpty(selectedAccount?.unFormattedAddress?.postal_code))
 						AddressLine2 = AddressLine2 + ", " + selectedAccount.unFormattedAddress.state + " " + selectedAccount.unFormattedAddress.postal_code;
 				}
 				UnitNumber = selectedAccount.UnitNumberDescription;

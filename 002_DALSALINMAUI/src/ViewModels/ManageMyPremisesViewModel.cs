@@ -669,13 +669,13 @@ namespace DALSALIN.MAUI.ViewModels
                     // City, then ", STATE ZIP" only when both the state and the postal code are
                     // present. Example: "Springfield, IL 62701". With no postal code, only the
                     // city remains.
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.city))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.city))
                     {
                         AddressLine2 += (value.unFormattedAddress.city.Trim());
                     }
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.state))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.state))
                     {
-                        if (!string.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                        if (!string.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                         {
                             AddressLine2 += ", " + value.unFormattedAddress.state + " " + value.unFormattedAddress.postal_code;
                         }

@@ -1288,11 +1288,10 @@ namespace DALSALIN.MAUI.ViewModels
                     Address = value.unFormattedAddress?.line_1?.Trim();
                     // Builds line two as "City, ST 12345". The state and postal code are added
                     // only when both are present; the city stands alone otherwise.
-                    // unFormattedAddress itself is not null-checked here.
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.city))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.city))
                         AddressLine2 += $"{value.unFormattedAddress.city.Trim()}";
-                    if (!string.IsNullOrEmpty(value?.unFormattedAddress.state))
-                        if (!string.IsNullOrEmpty(value?.unFormattedAddress.postal_code))
+                    if (!string.IsNullOrEmpty(value?.unFormattedAddress?.state))
+                        if (!string.IsNullOrEmpty(value?.unFormattedAddress?.postal_code))
                             AddressLine2 += $", {value.unFormattedAddress.state} {value.unFormattedAddress.postal_code}";
 
                     UnitNumber = value.UnitNumberDescription;
