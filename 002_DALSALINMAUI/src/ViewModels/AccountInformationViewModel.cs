@@ -750,10 +750,10 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
                 LastAccountExists = false;
                 if (lastViewedAccount != null)
                 {
-                    // The saved account number is compared with each account's trimmed number. If
+                    // The saved account number is trimmed and compared with each trimmed one. If
                     // the saved one is no longer on the list, the first account is used and saved
                     // instead.
-                    if (accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+                    if (accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                     {
                         LastAccountExists = true;
                     }

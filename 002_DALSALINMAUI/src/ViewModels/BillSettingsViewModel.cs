@@ -525,7 +525,7 @@ namespace DALSALIN.MAUI.ViewModels
                     if (lastViewedAccount != null)
                     {
                         //Beacuase of duplication it would not set the account.
-                        var accList = accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList();
+                        var accList = accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList();
                         if (accList.Count > 0)
                         {
                             IsvalidAccountFound = true;

@@ -1006,10 +1006,10 @@ namespace DALSALIN.MAUI.ViewModels
                     var lastViewedAccount = appManager.GetLastViewedAccountFromLocalDB();
                     bool isValidDBLastContractAccount = false;
 
-                    // Stored account numbers are compared against trimmed list numbers. A stored
+                    // Stored and list account numbers are compared trimmed. A stored
                     // account that is no longer in the list falls back to the first account and is
                     // saved as the new last viewed account.
-                    if (lastViewedAccount is not null && Accounts.Where(ul => ul.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+                    if (lastViewedAccount is not null && Accounts.Where(ul => ul.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                     {
                         isValidDBLastContractAccount = true;
                     }

@@ -1597,9 +1597,9 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
                 var isExistingAccount = false;
                 if (lastViewedAccount != null)
                 {
-                    // The saved account is matched against the trimmed account numbers. If it is
+                    // The saved account is matched by trimmed number against the list. If it is
                     // missing or stale, the first account is used and saved instead.
-                    var result = accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList();
+                    var result = accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList();
                     if (result.Count > 0)
                     {
                         isExistingAccount = true;

@@ -511,9 +511,9 @@ namespace DALSALIN.MAUI.ViewModels
                     var isLastViewedAccountInList = false;
                     if (lastViewedAccount != null)
                     {
-                        // Account numbers from the list are trimmed before comparison; the stored
-                        // last-viewed account number is compared as is.
-                        if (this.accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+                        // Account numbers from the list and the stored last-viewed account number
+                        // are both trimmed before comparison.
+                        if (this.accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                         {
                             isLastViewedAccountInList = true;
                         }

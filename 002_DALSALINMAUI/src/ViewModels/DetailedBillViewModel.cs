@@ -826,10 +826,8 @@ namespace DALSALIN.MAUI.ViewModels
                 bool found = false;
                 if (lastViewedAccount != null)
                 {
-                    // Accounts are trimmed before comparing, but the stored number is not, so a
-                    // stored number with padding never matches and the first account is used
-                    // instead.
-                    List<AccountInfo> lViewedAcc = accounts?.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList();
+                    // Account numbers and the stored number are both trimmed before comparing.
+                    List<AccountInfo> lViewedAcc = accounts?.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList();
                     if (lViewedAcc?.Count > 0)
                     {
                         found = true;

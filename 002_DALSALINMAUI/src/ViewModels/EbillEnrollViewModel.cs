@@ -361,7 +361,7 @@ public class EbillEnrollViewModel : ExtendedViewModelBase
                 var boolGcn = false;
 
                 if (lastViewedAccount != null &&
-                    this.accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+                    this.accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                 {
                     boolGcn = true;
                 }

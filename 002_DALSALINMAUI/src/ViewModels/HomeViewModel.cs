@@ -466,10 +466,10 @@ namespace DALSALIN.MAUI.ViewModels
                     var lastViewedAccount = appManager.GetLastViewedAccountFromLocalDB();
                     var isLastviewedaccountAvialble = false;
 
-                    // Stored account numbers are compared against trimmed service values. The last
+                    // Stored and service account numbers are compared trimmed. The last
                     // viewed account is used only if it is still in the list; otherwise the first
                     // account is used and saved.
-                    if (lastViewedAccount != null && accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+                    if (lastViewedAccount != null && accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                         isLastviewedaccountAvialble = true;
 
                     if (lastViewedAccount == null || !isLastviewedaccountAvialble)

@@ -290,9 +290,8 @@ public class ManageApplicationInfoViewModel : ExtendedViewModelBase
         var accountInfo = appManager.GetLastViewedAccountFromLocalDB();
         bool IsEligibleAccount = false;
 
-        // Session account numbers are trimmed before comparing, but the stored number is not. A
-        // stored number with padding never matches, so it is replaced.
-        if (accountInfo != null && accounts.Where(x => x.AccountNumber.Trim() == accountInfo.AccountNumber).ToList().Count > 0)
+        // Session and stored account numbers are both trimmed before comparing.
+        if (accountInfo != null && accounts.Where(x => x.AccountNumber.Trim() == accountInfo.AccountNumber?.Trim()).ToList().Count > 0)
             IsEligibleAccount = true;
         
         // This falls back to the first session account and saves it, so later loads start from an

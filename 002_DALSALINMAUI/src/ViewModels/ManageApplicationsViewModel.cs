@@ -424,10 +424,10 @@ namespace DALSALIN.MAUI.ViewModels
         {
             var lastViewedAccount = appManager.GetLastViewedAccountFromLocalDB();
             var isLastViewedAccountExists = false;
-            // Stored account numbers are compared against trimmed picker numbers. A last-viewed
+            // Stored and picker account numbers are compared trimmed. A last-viewed
             // account missing from the list is replaced by the first account, or by null when the
             // list is empty.
-            if (lastViewedAccount != null && accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+            if (lastViewedAccount != null && accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
             { isLastViewedAccountExists = true; }
 
             if (lastViewedAccount == null || !isLastViewedAccountExists)

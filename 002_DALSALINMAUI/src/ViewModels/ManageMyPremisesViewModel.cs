@@ -312,9 +312,9 @@ namespace DALSALIN.MAUI.ViewModels
                         bool isLastViewedAccountSelectedExist = false;
                         if (lastViewedAccount != null)
                         {
-                            // Only the account-list side is trimmed. The stored last-viewed number
-                            // must already be trimmed to match.
-                            if (accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+                            // The account-list side and the stored last-viewed number are both
+                            // trimmed before comparing.
+                            if (accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                             {
                                 isLastViewedAccountSelectedExist = true;
                             }

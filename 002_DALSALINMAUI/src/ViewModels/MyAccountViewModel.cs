@@ -329,9 +329,9 @@ namespace DALSALIN.MAUI.ViewModels
                     bool lastViewedAccountExists = false;
                     if (lastViewedAccount != null)
                     {
-                        // The stored account number is compared against each trimmed account
-                        // number. A stored value that carries whitespace would not match.
-                        if (accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+                        // The stored account number is trimmed and compared against each trimmed
+                        // account number.
+                        if (accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                             lastViewedAccountExists = true;
                     }
                     // Falls back to the first account when nothing was stored or the stored

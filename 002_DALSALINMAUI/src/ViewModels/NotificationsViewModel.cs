@@ -1207,7 +1207,7 @@ namespace DALSALIN.MAUI.ViewModels
 
                     AccountInfo lastViewedAccount = appManager.GetLastViewedAccountFromLocalDB();
                     bool lastAccountExist = false;
-                    if (lastViewedAccount != null && accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber).ToList().Count > 0)
+                    if (lastViewedAccount != null && accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                     {
                         lastAccountExist = true;
                     }
