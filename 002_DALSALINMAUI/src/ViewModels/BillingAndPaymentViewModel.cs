@@ -493,15 +493,14 @@ namespace DALSALIN.MAUI.ViewModels
 
         public async Task ExecuteTapMakePaymentAsync()
         {
+            // This guard skips the tap while any load is in progress, so the payment flow
+            // cannot start twice at once.
+            if (IsActivityInProgress)
+            {
+                return;
+            }
             try
             {
-                // This guard skips the tap while any load is in progress, so the payment flow
-                // cannot start twice at once.
-                if (IsActivityInProgress)
-                {
-                    return;
-                }
-
                 IsActivityInProgress = true;
 
                 // Uses selectedAccount, which is null before the first load or after the screen

@@ -959,15 +959,14 @@ namespace DALSALIN.MAUI.ViewModels
 
         public async Task ExecuteTapMakePaymentAsync()
         {
+            // Drops repeat taps while a load or payment flow is running. The flag is cleared
+            // in finally even if authentication throws.
+            if (IsActivityInProgress)
+            {
+                return;
+            }
             try
             {
-
-                // Drops repeat taps while a load or payment flow is running. The flag is cleared
-                // in finally even if authentication throws.
-                if (IsActivityInProgress)
-                {
-                    return;
-                }
                 IsActivityInProgress = true;
                 await App.Locator.MakePaymentAuthenticationViewModel.ExecuteAuthenticatePayment(this.SelectedAccount.AccountNumber);
             }

@@ -343,10 +343,9 @@ namespace DALSALIN.MAUI.ViewModels
         /// </summary>
         public async Task ExecuteTapAutoPayAsync()
         {
+            if (IsActivityInProgress) return;
             try
             {
-                if (IsActivityInProgress) return;
-
                 IsActivityInProgress = true;
                 await App.Locator.MakePaymentAuthenticationViewModel.ExecuteAutoPayments(isEnrolledToAutoPay,selectedAccount.AccountNumber);
             }
@@ -361,10 +360,9 @@ namespace DALSALIN.MAUI.ViewModels
         }
         public async Task ExecuteTapMakePaymentAsync()
         {
+            if (IsActivityInProgress) return;
             try
             {
-                if (IsActivityInProgress) return;
-
                 IsActivityInProgress = true;
                 await App.Locator.MakePaymentAuthenticationViewModel.ExecuteAuthenticatePayment(selectedAccount.AccountNumber);
             }

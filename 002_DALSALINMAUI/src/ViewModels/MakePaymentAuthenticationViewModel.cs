@@ -46,11 +46,11 @@ namespace DALSALIN.MAUI.ViewModels
                 await ShowAlertDialog(AppResources.InternetConnectivity, AppResources.Alert,AppResources.OKParameter);
                 return;
             }
+            // The busy flag guards against re-entry, so a second tap while a token request is
+            // pending returns at once and leaves the flag to the running request.
+            if (IsActivityInProgress) return;
             try
             {
-                // The busy flag guards against re-entry, so a second tap while a token request is
-                // pending returns at once. The finally still runs and clears the flag early.
-                if (IsActivityInProgress) return;
                 IsActivityInProgress = true;
                 var paymentTokenResponse = await GetPaymentToken(selectedAccount);
                 // The flag picks the portal action: setting up AutoPay when nothing is scheduled,
@@ -86,9 +86,9 @@ namespace DALSALIN.MAUI.ViewModels
 
                 return;
             }
+            if (IsActivityInProgress) return;
             try
             {
-                if (IsActivityInProgress) return;
                 IsActivityInProgress = true;
                 var paymentTokenResponse = await GetPaymentToken(selectedAccount);
                 await NavigateAsync(GetPaymentusRequest(paymentTokenResponse, AppResources.MakePaymentActionName));

@@ -587,9 +587,9 @@ namespace DALSALIN.MAUI.ViewModels
         /// </summary>
         public async Task ExecuteTapMakePaymentAsync()
         {
+            if (IsActivityInProgress) return;
             try
             {
-                if (IsActivityInProgress) return;
                 IsActivityInProgress = true;
 
                 await App.Locator.MakePaymentAuthenticationViewModel.ExecuteAuthenticatePayment(selectedAccount.AccountNumber);

@@ -490,13 +490,12 @@ namespace DALSALIN.MAUI.ViewModels
 
         public async Task ExecuteTapMakePaymentAsync()
         {
+            // Ignores taps while any load or payment step is running, which also prevents a
+            // double tap starting two authentications.
+            if (IsActivityInProgress)
+                return;
             try
             {                
-                // Ignores taps while any load or payment step is running, which also prevents a
-                // double tap starting two authentications.
-                if (IsActivityInProgress)
-                    return;
-
                 IsActivityInProgress = true;
                 // selectedAccount can be null after the page disappears or when no account
                 // matched. The resulting exception is only logged.
