@@ -1091,8 +1091,8 @@ namespace DALSALIN.MAUI.ViewModels
         {
             IsViewCurrentBillVisible = false;
 
-            // A reentrant call is dropped, not queued. A selection made during a load keeps the
-            // new SelectedAccount, but its data is not fetched.
+            // A reentrant call returns at once. A selection made during a load keeps the new
+            // SelectedAccount, and its data is fetched once the current load finishes.
             if (IsContractAccountChangedInProgress)
             {
                 return;
@@ -1153,6 +1153,10 @@ namespace DALSALIN.MAUI.ViewModels
             {
                 IsContractAccountChangedInProgress = false;
                 IsActivityInProgress = false;
+                if (!ReferenceEquals(selectedAccount, accountInfo))
+                {
+                    ContractAccountSelectionChangedAsync(selectedAccount, !IsUserRefreshing).ConfigureAwait(false);
+                }
             }
         }
 

@@ -693,9 +693,9 @@ namespace DALSALIN.MAUI.ViewModels
         }
 
         /// <summary>
-        /// Reentrant calls are dropped while a change is running, so a selection made mid-load is
-        /// not applied to the view. The account is saved as last viewed before loading. The busy
-        /// flag is cleared only when an account was given, so selecting null does not touch it.
+        /// Reentrant calls return at once while a change is running; a selection made mid-load is
+        /// loaded when that change ends. The account is saved as last viewed before loading. The
+        /// busy flag is cleared only when an account was given, so selecting null does not touch it.
         /// </summary>
         public async Task ContractAccountSelectionChanged(AccountInfo value, bool useCache = true)
         {
@@ -755,6 +755,8 @@ namespace DALSALIN.MAUI.ViewModels
                 IsContractAccountChangedInProgress = false;
                 if (value != null)
                     IsActivityInProgress = false;
+                if (!ReferenceEquals(selectedAccount, value))
+                    ContractAccountSelectionChanged(selectedAccount, !IsUserRefreshing).ConfigureAwait(false);
             }
         }
 

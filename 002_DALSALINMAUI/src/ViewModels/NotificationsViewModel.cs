@@ -1270,7 +1270,7 @@ namespace DALSALIN.MAUI.ViewModels
         public async Task ContractAccountSelectionChanged(AccountInfo value)
         {
             // Re-entrant calls are ignored while a switch is in progress. A selection made during
-            // that time is stored in SelectedAccount, but its preferences are not loaded.
+            // that time is stored in SelectedAccount, and its preferences load when the switch ends.
             if (IsContractAccountChangedInProgress)
                 return;
 
@@ -1318,6 +1318,8 @@ namespace DALSALIN.MAUI.ViewModels
 
                 if (value != null)
                     IsActivityInProgress = false;
+                if (!ReferenceEquals(selectedAccount, value))
+                    _ = ContractAccountSelectionChanged(selectedAccount);
             }
         }
         public async Task ResetContentAsync()

@@ -164,8 +164,8 @@ namespace DALSALIN.MAUI.ViewModels
                 if (SetProperty(ref selectedAccount, value))
                 {
                     // Runs without being awaited so the setter returns at once. Errors are handled
-                    // inside ContractAccountSelectionChanged, and the re-entrancy flag there drops
-                    // any selection made while a previous one is still loading.
+                    // inside ContractAccountSelectionChanged, and the re-entrancy flag there holds
+                    // any selection made during a previous one's load until that load ends.
                     ContractAccountSelectionChanged(value).ConfigureAwait(false);
                 }
             }
@@ -361,7 +361,7 @@ namespace DALSALIN.MAUI.ViewModels
         public async Task ContractAccountSelectionChanged(AccountInfo? value)
         {
             // Ignores a new selection while one is loading, so two balance lookups never fill the
-            // same fields at once. A selection dropped this way is not retried.
+            // same fields at once. A selection made meanwhile is loaded when that load ends.
             if (IsContractAccountChangedInProgress)
             {
                 return;
@@ -419,6 +419,10 @@ namespace DALSALIN.MAUI.ViewModels
                 if (value != null)
                 {
                     IsActivityInProgress = false;
+                }
+                if (!ReferenceEquals(selectedAccount, value))
+                {
+                    ContractAccountSelectionChanged(selectedAccount).ConfigureAwait(false);
                 }
             }
         }
