@@ -557,7 +557,7 @@ namespace DALSALIN.MAUI.ViewModels
 
         public async Task OpenPrivacyPolicyAsync()
         {
-            await RedirectToPrivacyPage(sitecoreContent.PrivacyPolicyPageTitle);
+            await RedirectToPrivacyPage(sitecoreContent?.PrivacyPolicyPageTitle);
         }
 
         /// <summary>

@@ -286,7 +286,7 @@ namespace DALSALIN.MAUI.ViewModels
 
         public async void DisplaySavedApplicationAlert()
         {
-            await ShowAlertDialog(SitecoreContent.SaveSuccessBody, SitecoreContent.SaveSuccessText, SitecoreContent.CloseButtonText);
+            await ShowAlertDialog(SitecoreContent?.SaveSuccessBody, SitecoreContent?.SaveSuccessText, SitecoreContent?.CloseButtonText);
         }
 
         public async void FetchApplications()
@@ -434,6 +434,7 @@ namespace DALSALIN.MAUI.ViewModels
             {
                 lastViewedAccount = accounts.FirstOrDefault();
                 appManager.SaveLastViewedAccountToLocalDB(lastViewedAccount);
+                SelectedAccount = lastViewedAccount;
             }           
         }
 
@@ -531,9 +532,11 @@ namespace DALSALIN.MAUI.ViewModels
 
         public async void ExecuteTapResumeApplication(ApplicationDraft application)
         {
+            try
+            {
             var applicationInfo = await applicationDraftsHandler.GetApplicationDetails(application.PremiseId);
             var profileInfo = await customerService.GetProfileInfoAsync(App.Locator.CredentialsService.AuthToken,false);
-            if(applicationInfo != null)
+            if(applicationInfo != null && profileInfo != null)
             {
                 // Resuming on the phone needs both the draft's mobile flag and a customer who is
                 // not a business customer. Anything else goes to the website.
@@ -548,6 +551,12 @@ namespace DALSALIN.MAUI.ViewModels
             }
             else
             {
+                await ShowAlertDialog("", AppResources.Error, "");
+            }
+            }
+            catch (Exception ex)
+            {
+                App.Telemetry.Error(ex, GetType(), nameof(ExecuteTapResumeApplication));
                 await ShowAlertDialog("", AppResources.Error, "");
             }
         }

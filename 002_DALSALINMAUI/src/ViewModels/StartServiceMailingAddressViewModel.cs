@@ -1042,6 +1042,8 @@ namespace DALSALIN.MAUI.ViewModels
         /// </summary>
         public async void IsApplicationResumed()
         {
+            try
+            {
             if (StartServiceManager.Instance != null && StartServiceManager.Instance.MailingAddress != null)
             {
                 await GetCountries(true);
@@ -1067,6 +1069,12 @@ namespace DALSALIN.MAUI.ViewModels
                 // service address over the values restored above.
                 IsSameAsServiceAddress = StartServiceManager.Instance.MailingAddress.IsSameAsServiceAddress;
                 IsSameForAllAccounts = StartServiceManager.Instance.MailingAddress.IsSameAddressForAllAccounts;
+            }
+            }
+            catch (Exception ex)
+            {
+                await ShowAlertDialog("We're sorry, something went wrong. Please try again.");
+                App.Telemetry.Error(ex, GetType(), nameof(IsApplicationResumed));
             }
         }
 
