@@ -302,7 +302,7 @@ namespace DALSALIN.MAUI.ViewModels
         }
         /// <summary>
         /// Loads outage events into AppSession and marks data as loaded once any exist. The
-        /// filtered fetch runs only when at least one event's category contains PSPS or Planned.
+        /// filtered fetch runs whenever at least one event exists.
         /// Errors are logged and not rethrown.
         /// </summary>
         public async Task RefreshOutagesAsync()
@@ -314,15 +314,7 @@ namespace DALSALIN.MAUI.ViewModels
                 if (AppSession.OutageEvents.OutageMapEvents.Count > 0)
                 {
                     isDataLoaded = true;
-                    if (AppSession.OutageEvents.OutageMapEvents.Any(x => x.MapCategory.Contains(Constants.OutageTypes.PSPS.ToString()))
-                        || AppSession.OutageEvents.OutageMapEvents.Any(x => x.MapCategory.Contains(Constants.OutageTypes.Planned.ToString())))
-                    {
-                        if (AppSession.OutageEvents.OutageMapEvents.Any(x => x.MapCategory.Contains(Constants.OutageTypes.PSPS.ToString()))
-                            || AppSession.OutageEvents.OutageMapEvents.Any(x => x.MapCategory.Contains(Constants.OutageTypes.Planned.ToString())))
-                        {
-                            await helper.GetOutagesFilterEventAsync(false);
-                        }
-                    }
+                    await helper.GetOutagesFilterEventAsync(false);
                 }
             }
             catch (Exception ex)

@@ -175,8 +175,8 @@ namespace DALSALIN.MAUI.ViewModels
         }
 
         /// <summary>
-        /// Fetches outage events into AppSession and, when any PSPS or Planned category is present,
-        /// also loads the filtered event list. Failures are logged and never reach the caller.
+        /// Fetches outage events into AppSession and, when any event is present, also loads the
+        /// filtered event list. Failures are logged and never reach the caller.
         /// </summary>
         public async Task RefreshOutagesAsync()
         {
@@ -187,13 +187,7 @@ namespace DALSALIN.MAUI.ViewModels
                 if (AppSession.OutageEvents.OutageMapEvents.Count > 0)
                 {
                     IsDataLoaded = true;
-                    // Matching uses Contains on the map category, so a category string that embeds
-                    // the enum name also counts.
-                    if (AppSession.OutageEvents.OutageMapEvents.Any(x => x.MapCategory.Contains(Constants.OutageTypes.PSPS.ToString()))
-                        || AppSession.OutageEvents.OutageMapEvents.Any(x => x.MapCategory.Contains(Constants.OutageTypes.Planned.ToString())))
-                    {
-                        await getOutagesHelper.GetOutagesFilterEventAsync(false);
-                    }
+                    await getOutagesHelper.GetOutagesFilterEventAsync(false);
                 }
             }
             catch (Exception ex)
