@@ -64,6 +64,19 @@ public class AccessJobTests : IAsyncLifetime
     }
 
     [Fact]
+    public void ATakenUsernameIsRefusedAndLeavesTheFormUsable()
+    {
+        var transcript = NewProcess.Transcript(backend,
+            "tap Create Account", "type Name as it appears on your bill = PAT KIM", "type Account Number = 200000000031", "tap Next",
+            "type Username = janedoe", "type Password = Spring2025!", "type Confirm Password = Spring2025!",
+            "type Email = pat@example.com", "type Confirm Email = pat@example.com",
+            "type Phone Number = 4255550188", "pick Work", "tap CreateAccountTerms_AutoId", "tap Submit", "answer OK");
+
+        Assert.Contains("alert: Alert / We're sorry. That username isn't available.", transcript);
+        Assert.DoesNotContain("IsActivityInProgress = True", transcript[transcript.LastIndexOf("page: ")..]);
+    }
+
+    [Fact]
     public void UnverifiedEmailIsVerifiedBeforeTheCustomerGoesOn()
     {
         Jane["emailVerified"] = false;
@@ -137,6 +150,22 @@ public class AccessJobTests : IAsyncLifetime
         Assert.Equal(("jane.new@example.com", false, "jane.doe2", "Autumn2025!"), (S(Jane["email"]), B(Jane["emailVerified"]), S(Jane["userName"]), S(Jane["password"])));
         Assert.Contains(A(Jane["Phones"]), p => S(p["type"]) == "work" && S(p["number"]) == "2065550199");
         Assert.Equal("500 PINE ST", S(Jane["MailingAddress"]["line_1"]), ignoreCase: true);
+    }
+
+    [Fact]
+    public void TheUsernameIsUpdatedWhenThePasswordIsTypedFirst()
+    {
+        NewProcess.Session(backend, true, [.. Home, "tap MyAccount_AutoId", "tap Customer Information",
+            "tap Edit 0", "type Password = Summer2024!", "type New Username = jane.doe2", "tap Update", "answer OK"]);
+        Assert.Equal("jane.doe2", S(Jane["userName"]));
+    }
+
+    [Fact]
+    public void OnlyThePhoneNumberChangedIsRecordedAsUpdated()
+    {
+        NewProcess.Session(backend, true, "tap Sign In", "type Username = samlee", "type Password = Winter2024!", "tap Sign In", "answer Ok",
+            "tap MyAccount_AutoId", "tap Customer Information", "tap Edit 3", "type Work Phone = (253) 555-0199", "tap Update", "answer OK");
+        Assert.DoesNotContain(backend.Store.List("interactions"), i => i.ToJsonString().Contains("landline"));
     }
 
     [Theory]

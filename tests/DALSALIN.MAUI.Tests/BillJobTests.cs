@@ -91,11 +91,14 @@ public class BillJobTests : IAsyncLifetime
         Assert.True(J.B(PaymentToken(transcript, "paymentus/guest")["guest"]));
     }
 
-    [Fact]
-    public void AnArrangementIsMadeFromTheBill()
+    [Theory]
+    [InlineData]
+    // rows hidden by show less are still sent, with the dates they had
+    [InlineData("tap SHOW LESS ▲", "tap SHOW MORE ▼", "tap SHOW LESS ▲")]
+    public void AnArrangementIsMadeFromTheBill(params string[] shown)
     {
         Assert.Equal(nameof(PaymentArrangementPage), NewProcess.Session(backend, true,
-            Jane("tap MyBill_AutoId", "tap Payment arrangement", "tap I agree to the terms and conditions")));
+            Jane(["tap MyBill_AutoId", "tap Payment arrangement", .. shown, "tap I agree to the terms and conditions"])));
 
         var arrangement = J.A(Account()["arrangements"]).Single(p => J.S(p["status"]) == "active");
         var installments = J.A(arrangement["Installments"]);

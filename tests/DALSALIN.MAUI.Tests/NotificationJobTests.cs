@@ -61,6 +61,16 @@ public class NotificationJobTests : IAsyncLifetime
     }
 
     [Fact]
+    public void TheRangeMessageComesBackAfterTheDecimalPlacesMessage()
+    {
+        var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Settings", "tap swBillingAlertEmail",
+            "type Amount = 12.345", "tap Update", "type Amount = 5", "tap Update"]);
+
+        Assert.Contains("ThresholdAmount.Errors = Only 2 decimal places are allowed.", transcript);
+        Assert.EndsWith("Please enter an amount between $10 and $2000", System.Text.RegularExpressions.Regex.Matches(transcript, "ThresholdAmount.Errors = .*")[^1].Value.TrimEnd());
+    }
+
+    [Fact]
     public void DeviceIsEnrolledAtSignInAndUnenrolledOnceNotificationsAreTurnedOff()
     {
         var transcript = NewProcess.Transcript(backend, [.. SignIn, "answer Ok", "tap MyAccount_AutoId", "tap Sign Out", "notifications off", .. SignIn]);

@@ -41,6 +41,8 @@ public class OutageJobTests : IAsyncLifetime
             "pick 455 Harbor Way, 3, Seattle, WA US 98102"]);
 
         Assert.Contains("IsStormAlertButtonVisible = True", transcript);
+        // the guest's count at launch is gone once Jane's own outage is her home pin
+        Assert.DoesNotContain("TotalActiveCustomerAffected = 240", transcript.Split("page: ").First(p => p.StartsWith(nameof(OutagesPage))));
         Assert.Contains("outageMap: region 47.6101, -122.3421 within 0.5 mi", transcript);
         // Each event and location has one pin.
         Assert.All(transcript.Split('\n').Where(line => line.Contains("outageMap: ")), line =>
@@ -62,6 +64,17 @@ public class OutageJobTests : IAsyncLifetime
 
         Assert.Contains(Reports, r => (long)r["deviceLocationId"] == 4000001 && (string)r["callbackNumber"] == "2065550123");
         Assert.Contains(backend.Store.All("subscriptions"), s => (string)s["email"] == "guest@example.com" && (long)s["deviceLocationId"] == 4000001);
+    }
+
+    [Fact]
+    public void AGuestsMobileNumberGetsTextsOnlyWithTheOptIn()
+    {
+        NewProcess.Session(backend, true, "tap Report an Outage",
+            "type Street address = 1200 Maple Ave", "type City = Seattle", "type ZIP Code = 98101", "tap Next",
+            "type Phone number = (206) 555-0123", "type Mobile number for texts (optional) = (206) 555-0199",
+            "type Email (optional) = guest@example.com", "tap Submit");
+
+        Assert.Empty((string)backend.Store.All("subscriptions").Single(s => (string)s["email"] == "guest@example.com")["phoneNumber"] ?? "");
     }
 
     [Fact]

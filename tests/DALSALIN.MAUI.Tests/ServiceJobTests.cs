@@ -176,4 +176,13 @@ public class ServiceJobTests : IAsyncLifetime
         Assert.Contains(AppResources.PIChallengeSecondTimeFailureMessage, transcript);
         Assert.StartsWith("page: ManageMyPremisesPage", transcript[transcript.LastIndexOf("page: ")..]);
     }
+
+    [Fact]
+    public void AScreenReaderUserMovingWithoutAnOnlineAccountChoosesTheSecondOptionByWhatItSays()
+    {
+        var transcript = NewProcess.Transcript(backend, "tap LandingStartMoveStopButton_AutoId", "tap MoveServiceButtonAutoId",
+            "tap I am an existing customer Continue with your account number.", "tap MoveServiceNextButtonAutoId");
+
+        Assert.Contains("IsExistingAccountVisible = True", transcript);
+    }
 }
