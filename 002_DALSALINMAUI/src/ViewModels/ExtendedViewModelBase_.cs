@@ -19,7 +19,7 @@ namespace DALSALIN.MAUI.ViewModels
     {      
         
         protected IDalsalinNavigationService navigationService;
-        protected IHelper flh;
+        protected IHelper baseHelper;
         protected IAuthenticationService authenticationService;
         protected IDialogService dialogService;
         public bool isRedirected;

@@ -36,7 +36,7 @@ public class StartDateChangeViewModel : ExtendedViewModelBase
 
     public StartDateChangeViewModel(IDalsalinNavigationService navigationService, IDialogService dialogService, ICustomerService customerService, IInstallationService installationService, IHelper helper) : base(navigationService, dialogService)
     {
-        flh = helper;
+        baseHelper = helper;
         this.navigationService = navigationService;
         this.customerService = customerService;
         this.installationService = installationService;
@@ -324,7 +324,7 @@ public class StartDateChangeViewModel : ExtendedViewModelBase
             // This is cleared before each load so that one earlier failure does not keep the form
             // disabled for good.
             this.isExceptionCatched = false;
-            if (!flh.HasNetworkAccess())
+            if (!baseHelper.HasNetworkAccess())
             {
                 await this.ShowAlertDialog(AppResources.InternetConnectivity, AppResources.Alert, AppResources.OKParameter);
                 // This return still runs the finally block, so a default date is chosen even when
@@ -464,7 +464,7 @@ public class StartDateChangeViewModel : ExtendedViewModelBase
     {
         try
         {
-            if (!flh.HasNetworkAccess())
+            if (!baseHelper.HasNetworkAccess())
             {
                 await this.ShowAlertDialog(AppResources.InternetConnectivity, AppResources.Alert, AppResources.OKParameter);
                 return;
