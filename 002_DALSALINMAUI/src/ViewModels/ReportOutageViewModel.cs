@@ -51,7 +51,7 @@ namespace DALSALIN.MAUI.ViewModels
         /// Reused across verifications. Each single-match result overwrites its fields before it is
         /// passed to the phone-number page.
         /// </summary>
-        private LegacyVerifyAddressInfo data1 = new LegacyVerifyAddressInfo();
+        private LegacyVerifyAddressInfo verifiedAddressInfo = new LegacyVerifyAddressInfo();
 
         #endregion
 
@@ -252,7 +252,7 @@ namespace DALSALIN.MAUI.ViewModels
         /// <summary>
         /// Outcomes by match count: none or no response shows the gas/unauthenticated notice, more
         /// than one opens the nearby-address picker, and exactly one goes on to the phone-number
-        /// step with data1.
+        /// step with verifiedAddressInfo.
         /// </summary>
         private async Task SendOutageDetailsToServerAsync(string sessionId, string transactionID)
         {
@@ -286,13 +286,13 @@ namespace DALSALIN.MAUI.ViewModels
                     if (verificationResult.Count == 1)
                     {
                         #region navigate to reportphonenoPage
-                        data1.SessionId = sessionId;
+                        verifiedAddressInfo.SessionId = sessionId;
                         var address = verificationResult.FirstOrDefault().Address;
-                        data1.TransactionId = transactionID;
-                        data1.Id = verificationResult.FirstOrDefault().Id;
-                        data1.Address = new LegacyAddressInfo { Line1 = address.Line1, Line2 = address.Line2, City = address.City, ZipOrPostalCode = address.ZipOrPostalCode, StateOrProvinceCode = address.StateOrProvinceCode };
+                        verifiedAddressInfo.TransactionId = transactionID;
+                        verifiedAddressInfo.Id = verificationResult.FirstOrDefault().Id;
+                        verifiedAddressInfo.Address = new LegacyAddressInfo { Line1 = address.Line1, Line2 = address.Line2, City = address.City, ZipOrPostalCode = address.ZipOrPostalCode, StateOrProvinceCode = address.StateOrProvinceCode };
                         IsSuccess = true;
-                        await navigationService.NavigateToAsync("ReportPhoneNumberOutagePage", data1);
+                        await navigationService.NavigateToAsync("ReportPhoneNumberOutagePage", verifiedAddressInfo);
                         return;
 
                         #endregion
