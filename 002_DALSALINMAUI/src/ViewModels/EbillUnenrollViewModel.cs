@@ -327,15 +327,15 @@ public class EbillUnenrollViewModel : ExtendedViewModelBase
                 }
 
                 var lastViewedAccount = this.appManager.GetLastViewedAccountFromLocalDB();
-                var boolGcn = false;
+                var isLastViewedAccountInList = false;
 
                 if (lastViewedAccount != null &&
                     this.accounts.Where(x => x.AccountNumber.Trim() == lastViewedAccount.AccountNumber?.Trim()).ToList().Count > 0)
                 {
-                    boolGcn = true;
+                    isLastViewedAccountInList = true;
                 }
 
-                if (lastViewedAccount is null || !boolGcn)
+                if (lastViewedAccount is null || !isLastViewedAccountInList)
                 {
                     lastViewedAccount = this.Accounts.FirstOrDefault();
                     this.appManager.SaveLastViewedAccountToLocalDB(lastViewedAccount);
