@@ -14,7 +14,7 @@ namespace DALSALIN.MAUI.Models
         /// <summary>
         /// The first instalment falls this many days after now, which is 6.
         /// </summary>
-        private const int AddFiveDays = 6;
+        private const int FirstInstallmentDaysAhead = 6;
         public const int Zero = 0;
 
         public List<Installment> Installments { get; set; }
@@ -188,7 +188,7 @@ namespace DALSALIN.MAUI.Models
         {
             var firstInstallmentAmount = amountDue / 2;
             firstInstallmentAmount = Math.Round(firstInstallmentAmount, 2);
-            var dueDate = DateTime.Now.AddDays(AddFiveDays);
+            var dueDate = DateTime.Now.AddDays(FirstInstallmentDaysAhead);
             return new Installment { DueDate = dueDate.ToString(), AmountDue = firstInstallmentAmount };
         }
 
