@@ -2,7 +2,6 @@ using DALSALIN.MAUI.Behaviors;
 using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.PlatformSpecific;
-using DALSALIN.MAUI.Resources;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Utilities;
 using DALSALIN.MAUI.ViewModels;

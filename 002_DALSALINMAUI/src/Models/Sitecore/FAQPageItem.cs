@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Controls;
-using DALSALIN.MAUI.Resources;
 using DALSALIN.MAUI.Utilities;
 using System.Collections.Generic;
 
