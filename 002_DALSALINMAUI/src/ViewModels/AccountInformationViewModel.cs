@@ -1177,7 +1177,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
         // The range, required and pattern rules are added together once the username reaches 6
         // characters. Before that, typing shows no length error. The check looks for all three,
         // because AddCurrentUserNameRangeValidationRule adds them as one set.
-        if (this.currentuserName.Value.Length >= 6)
+        if (this.currentuserName.Value.Length >= Constants.UserNameMinimumLength)
         {
             if (!IsUserNameLengthValidationRuleAdded())
             {
@@ -1206,7 +1206,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
 
         // The range rule is added once the length hits exactly 8, so shorter passwords do not show
         // a length error while typing. OnNewPasswordEditCompleted adds it for any length.
-        if (this.currentPassword.Value.Length == 8)
+        if (this.currentPassword.Value.Length == Constants.PasswordMinimumLength)
         {
             if (!IsCurrentPasswordRangeValidationRuleAdded())
             {
@@ -1229,7 +1229,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
         if (currentPassword.Value == null)
             return;
 
-        if (this.currentPassword.Value.Length == 8)
+        if (this.currentPassword.Value.Length == Constants.PasswordMinimumLength)
         {
             if (!IsCurrentPasswordRangeValidationRuleAdded())
             {
@@ -1263,7 +1263,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
         if (newPassword.Value == null)
             return;
 
-        if (this.newPassword.Value.Length == 8)
+        if (this.newPassword.Value.Length == Constants.PasswordMinimumLength)
         {
             if (!IsNewPasswordRangeValidationRuleAdded())
             {
@@ -1308,7 +1308,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
 
     public void AddNewPasswordRangeValidationRule()
     {
-        this.helper.AddRangeValidationRule<string>(this.NewPassword, 8, 64, Constants.PasswordRangeValidationErrorMessage);
+        this.helper.AddRangeValidationRule<string>(this.NewPassword, Constants.PasswordMinimumLength, Constants.PasswordMaxLength, Constants.PasswordRangeValidationErrorMessage);
     }
     public void OnConfirmPasswordEditing()
     {
@@ -1342,7 +1342,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
 
     public void AddCurrentPasswordRangeValidationRule()
     {
-        this.helper.AddRangeValidationRule<string>(this.CurrentPassword, 8, 64, Constants.PasswordRangeValidationErrorMessage);
+        this.helper.AddRangeValidationRule<string>(this.CurrentPassword, Constants.PasswordMinimumLength, Constants.PasswordMaxLength, Constants.PasswordRangeValidationErrorMessage);
     }
 
     public void UpdateStatusOfUpdateCurrentUserButton()
@@ -1381,7 +1381,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
         newPassword.Validations.Clear();
         helper.AddIsNullOrEmptyRule(this.NewPassword, Constants.PasswordRequiredMessage);
         // The new password is 8 to 64 characters long.
-        this.helper.AddRangeValidationRule<string>(this.NewPassword, 8, 64, Constants.PasswordRangeValidationErrorMessage);
+        this.helper.AddRangeValidationRule<string>(this.NewPassword, Constants.PasswordMinimumLength, Constants.PasswordMaxLength, Constants.PasswordRangeValidationErrorMessage);
     }
 
     private void AddValidationRuleToConfirmPassword()
@@ -1412,8 +1412,8 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
     {
         this.currentuserName.Validations.Add(new RangeValidationRule<string>
         {
-            MinimumLength = 6,
-            MaxLength = 50,
+            MinimumLength = Constants.UserNameMinimumLength,
+            MaxLength = Constants.UserNameMaxLength,
             ValidationMessage = Constants.UserNameRangeValidationErrorMessage
         });
         AddValidationRulesToUserName();
@@ -1779,7 +1779,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
         //validation rules - Phone number
         phoneNumber.Validations.Clear();
         // Each phone field is checked as a formatted 10-digit number.
-        this.helper.AddFormattedPhoneNumberValidationRule<string>(phoneNumber, 10, Constants.PhoneNumberValidationErrorMessage);
+        this.helper.AddFormattedPhoneNumberValidationRule<string>(phoneNumber, Constants.PhoneNumberLength, Constants.PhoneNumberValidationErrorMessage);
     }
 
     public void OnLandLinePhoneNumberEditing()
@@ -2432,7 +2432,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
         zipcode.Validations?.Clear();
         AddIsNullOrEmptyRule(zipcode, Constants.ZipCodeRequiredMessage);
         zipcode.Validations.Add(new RegexPatternMatchRule<string> { ValidationMessage = Constants.ZipCodeInvalidMessage, RegexPatternTobeMatched = "^[0-9]*$" });
-        zipcode.Validations.Add(new RangeValidationRule<string> { ValidationMessage = Constants.ServiceAddZipCodeLengthErrorMessage,MaxLength = 10, MinimumLength = 5 });
+        zipcode.Validations.Add(new RangeValidationRule<string> { ValidationMessage = Constants.ServiceAddZipCodeLengthErrorMessage,MaxLength = Constants.ServiceAddZipCodeMaxLength, MinimumLength = Constants.ServiceAddZipCodeMinimumLength });
     }
 
     public void AddValidationRulesToZipCodeForeign()
@@ -2440,7 +2440,7 @@ public class AccountInformationViewModel : ExtendedViewModelBase, IAccountInform
         zipcode.Validations?.Clear();
         AddIsNullOrEmptyRule(zipcode, Constants.ZipCodeRequiredMessage);
         zipcode.Validations.Add(new RegexPatternMatchRule<string> { ValidationMessage = Constants.ZipCodeInvalidMessage, RegexPatternTobeMatched = "^[A-Za-z0-9]*$" });
-        zipcode.Validations.Add(new RangeValidationRule<string> { ValidationMessage = Constants.ServiceAddZipCodeLengthErrorMessage, MaxLength = 10, MinimumLength = 5 });
+        zipcode.Validations.Add(new RangeValidationRule<string> { ValidationMessage = Constants.ServiceAddZipCodeLengthErrorMessage, MaxLength = Constants.ServiceAddZipCodeMaxLength, MinimumLength = Constants.ServiceAddZipCodeMinimumLength });
     }
 
     /// <summary>

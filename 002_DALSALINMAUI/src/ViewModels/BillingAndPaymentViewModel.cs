@@ -149,7 +149,7 @@ namespace DALSALIN.MAUI.ViewModels
                 {
                     // Each row is given a height of 61, so 8 rows gives a list height of 488. A
                     // null list collapses it to 0.
-                    ListViewHeight = displayedAccountHistory.Count * 61;
+                    ListViewHeight = displayedAccountHistory.Count * Utilities.Constants.AccountHistoryListViewCellHeight;
                 }
                 else
                 {

@@ -1000,7 +1000,7 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
         // Account numbers must be digits only and exactly 12 characters long. For example,
         // "123456789012" passes, while "12345678901" or "12345678901A" fail.
         contactformaccountNumber.Validations.Add(new RegexPatternMatchRule<string> { RegexPatternTobeMatched = @"^[0-9]+$", ValidationMessage = Constants.AccountNumberValidationErrorMessage });
-        contactformaccountNumber.Validations.Add(new RangeValidationRule<string> { MinimumLength = 12, MaxLength = 12, ValidationMessage = Constants.AccountNumberValidationErrorMessage });
+        contactformaccountNumber.Validations.Add(new RangeValidationRule<string> { MinimumLength = Constants.AccountNumberLength, MaxLength = Constants.AccountNumberLength, ValidationMessage = Constants.AccountNumberValidationErrorMessage });
     }
 
     private void OnValidateAddress1Editing()
@@ -1068,7 +1068,7 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
         zipCode.Validations.Add(new RegexPatternMatchRule<string> { ValidationMessage = Constants.ZipCodeInvalidMessage, RegexPatternTobeMatched = @"^[0-9]*$" });
 
         // Check Range
-        zipCode.Validations.Add(new RangeValidationRule<string> { ValidationMessage = Constants.ServiceAddZipCodeLengthErrorMessage, MaxLength = 10, MinimumLength = 5 });
+        zipCode.Validations.Add(new RangeValidationRule<string> { ValidationMessage = Constants.ServiceAddZipCodeLengthErrorMessage, MaxLength = Constants.ServiceAddZipCodeMaxLength, MinimumLength = Constants.ServiceAddZipCodeMinimumLength });
     }
 
     private void OnPersonNameEditing()
@@ -1457,14 +1457,14 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
         // check empty
         AddIsNullOrEmptyRule(personPhoneNumber, Constants.PhoneNumberRequiredMessage);
         // check invalid pattern
-        personPhoneNumber.Validations.Add(new PhoneNumberValidatonRule<string> { PhoneNumberLength = 10, ValidationMessage = Constants.PhoneNumberValidationErrorMessage });
+        personPhoneNumber.Validations.Add(new PhoneNumberValidatonRule<string> { PhoneNumberLength = Constants.PhoneNumberLength, ValidationMessage = Constants.PhoneNumberValidationErrorMessage });
     }
     public void AddValidationRulesToAccInfoPhoneNumber()
     {
         // check empty
         AddIsNullOrEmptyRule(accInfoPersonPhoneNumber, Constants.PhoneNumberRequiredMessage);
         // check invalid pattern
-        accInfoPersonPhoneNumber.Validations.Add(new PhoneNumberValidatonRule<string> { PhoneNumberLength = 10, ValidationMessage = Constants.PhoneNumberValidationErrorMessage });
+        accInfoPersonPhoneNumber.Validations.Add(new PhoneNumberValidatonRule<string> { PhoneNumberLength = Constants.PhoneNumberLength, ValidationMessage = Constants.PhoneNumberValidationErrorMessage });
     }
 
     public void AddIsNullOrEmptyRule(ValidatableObject<string> fieldToBeValidated, string validationMessage)

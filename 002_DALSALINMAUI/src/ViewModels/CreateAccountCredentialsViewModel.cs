@@ -244,7 +244,7 @@ public class CreateAccountCredentialsViewModel : ExtendedViewModelBase, ICreateA
     {
         // The minimum-length rule sits alongside the regex rule, which already enforces 6 to 50
         // characters. This rule only supplies its own message for short entries.
-        userName.Validations.Add(new MinimumLengthValidationRule<string> { MinimumLength = 6, ValidationMessage = Constants.UserNameMinimumLengthValidationErrorMessage });
+        userName.Validations.Add(new MinimumLengthValidationRule<string> { MinimumLength = Constants.UserNameMinimumLength, ValidationMessage = Constants.UserNameMinimumLengthValidationErrorMessage });
     }
 
     //Adds validation rule to given instance of password field
@@ -252,7 +252,7 @@ public class CreateAccountCredentialsViewModel : ExtendedViewModelBase, ICreateA
     {
         AddIsNullOrEmptyRule(password, Constants.PasswordRequiredMessage);
         // The password length must be between 8 and 64 characters.
-        AddRangeValidationRule(password, 8, 64, Constants.PasswordRangeValidationErrorMessage);
+        AddRangeValidationRule(password, Constants.PasswordMinimumLength, Constants.PasswordMaxLength, Constants.PasswordRangeValidationErrorMessage);
     }
 
     //Checks if minimum character length validation rule is already added to password field
@@ -265,7 +265,7 @@ public class CreateAccountCredentialsViewModel : ExtendedViewModelBase, ICreateA
     //Adds validation rule for range to password field
     public void AddPasswordRangeValidationRule()
     {
-        AddRangeValidationRule(password, 8, 64, Constants.PasswordRangeValidationErrorMessage);
+        AddRangeValidationRule(password, Constants.PasswordMinimumLength, Constants.PasswordMaxLength, Constants.PasswordRangeValidationErrorMessage);
     }
 
     //Adds validation rule to match confirm password field   
@@ -298,7 +298,7 @@ public class CreateAccountCredentialsViewModel : ExtendedViewModelBase, ICreateA
     {
         AddIsNullOrEmptyRule(phoneNumber, Constants.PhoneNumberRequiredMessage);        
         // The phone number is checked against a length of 10.
-        phoneNumber.Validations.Add(new PhoneNumberValidatonRule<string> { PhoneNumberLength = 10, ValidationMessage = Constants.PhoneNumberValidationErrorMessage });
+        phoneNumber.Validations.Add(new PhoneNumberValidatonRule<string> { PhoneNumberLength = Constants.PhoneNumberLength, ValidationMessage = Constants.PhoneNumberValidationErrorMessage });
     }
 
     //Adds validation rule to phone type
@@ -343,7 +343,7 @@ public class CreateAccountCredentialsViewModel : ExtendedViewModelBase, ICreateA
         // The minimum-length rule is added only when the length reaches exactly 6, so no error
         // shows while the first characters are typed. Text pasted straight past 6 characters gets
         // the rule only when editing completes. The check keeps the rule from being added twice.
-        if (userName.Value.Length == 6 && !IsUserNameLengthValidationRuleAdded())
+        if (userName.Value.Length == Constants.UserNameMinimumLength && !IsUserNameLengthValidationRuleAdded())
         {
             AddUserNameLengthValidationRule();
         }
@@ -369,7 +369,7 @@ public class CreateAccountCredentialsViewModel : ExtendedViewModelBase, ICreateA
 
         // Same pattern with 8 characters for the range rule. Until then only the rules from
         // AddValidationRulesToPassword apply.
-        if (password.Value.Length == 8 && !IsPasswordRangeValidationRuleAdded())
+        if (password.Value.Length == Constants.PasswordMinimumLength && !IsPasswordRangeValidationRuleAdded())
         {
             AddPasswordRangeValidationRule();
         }

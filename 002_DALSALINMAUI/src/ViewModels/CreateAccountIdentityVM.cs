@@ -774,13 +774,13 @@ namespace DALSALIN.MAUI.ViewModels
             this.helper.AddIsNullOrEmptyRule(this.securityQuestionAnswer, Constants.SecurityQuestionAnswerRequiredValidationMessage);
             // The length check counts the trimmed text and allows 5 to 50 characters. For example,
             // "  ab  " trims to 2 characters and fails, while " abcde " trims to 5 and passes.
-            this.helper.AddRangeValidationWithTrimRule(this.securityQuestionAnswer, 5, 50, Constants.SelectedAnsweValidationErrorMessage);
+            this.helper.AddRangeValidationWithTrimRule(this.securityQuestionAnswer, Constants.AnswerMinimumLength, Constants.AnswerMaxLength, Constants.SelectedAnsweValidationErrorMessage);
             this.helper.AddIsNullOrEmptyRule(this.securityQuestionTwoAnswer, Constants.SecurityQuestionAnswerRequiredValidationMessage);
-            this.helper.AddRangeValidationWithTrimRule(this.securityQuestionTwoAnswer, 5, 50, Constants.SelectedAnsweValidationErrorMessage);
+            this.helper.AddRangeValidationWithTrimRule(this.securityQuestionTwoAnswer, Constants.AnswerMinimumLength, Constants.AnswerMaxLength, Constants.SelectedAnsweValidationErrorMessage);
             this.helper.AddIsNullOrEmptyRule(this.securityQuestionThreeAnswer, Constants.SecurityQuestionAnswerRequiredValidationMessage);
-            this.helper.AddRangeValidationWithTrimRule(this.securityQuestionThreeAnswer, 5, 50, Constants.SelectedAnsweValidationErrorMessage);
+            this.helper.AddRangeValidationWithTrimRule(this.securityQuestionThreeAnswer, Constants.AnswerMinimumLength, Constants.AnswerMaxLength, Constants.SelectedAnsweValidationErrorMessage);
             this.helper.AddIsNullOrEmptyRule(this.securityQuestionFourAnswer, Constants.SecurityQuestionAnswerRequiredValidationMessage);
-            this.helper.AddRangeValidationWithTrimRule(this.securityQuestionFourAnswer, 5, 50, Constants.SelectedAnsweValidationErrorMessage);
+            this.helper.AddRangeValidationWithTrimRule(this.securityQuestionFourAnswer, Constants.AnswerMinimumLength, Constants.AnswerMaxLength, Constants.SelectedAnsweValidationErrorMessage);
         }
 
         /// <summary>

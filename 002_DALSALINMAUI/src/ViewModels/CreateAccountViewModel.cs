@@ -138,7 +138,7 @@ namespace DALSALIN.MAUI.ViewModels
             // (thirteen) fail.
             accountNumber.Validations.Add(new RangeValidationRule<string>
             {
-                MinimumLength = 12, MaxLength = 12, ValidationMessage = Constants.AccountNumberValidationErrorMessage
+                MinimumLength = Constants.AccountNumberLength, MaxLength = Constants.AccountNumberLength, ValidationMessage = Constants.AccountNumberValidationErrorMessage
             });
         }
 

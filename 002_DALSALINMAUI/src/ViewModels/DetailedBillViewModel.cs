@@ -733,7 +733,7 @@ namespace DALSALIN.MAUI.ViewModels
             UpdateCurrentCharges();
             // Each row is given a fixed height of 25 units, so three charges give a list height of
             // 75. The list is hidden when every charge is zero.
-            BillChargesListViewHeight = CurrentChargesList.Count * 25;
+            BillChargesListViewHeight = CurrentChargesList.Count * Constants.BillSummaryChargesListViewCellHeight;
             IsCurrentChargesVisible = CurrentChargesList.Count > 0;
             TotalCurrentChargesString = GetAmountString(billSummary.currentStatement.statementAmount);
         }

@@ -176,7 +176,7 @@ namespace DALSALIN.MAUI.ViewModels
             // Rules stack: required, digits only, and exactly 12 characters, so "12345678901a"
             // fails only the pattern rule.
             helper.AddRegexPatternMatchRule(accountNumber, Constants.AccountNumberValidationErrorMessage, "^[0-9]+$");
-            helper.AddRangeValidationRule(accountNumber, 12, 12, Constants.AccountNumberValidationErrorMessage);
+            helper.AddRangeValidationRule(accountNumber, Constants.AccountNumberLength, Constants.AccountNumberLength, Constants.AccountNumberValidationErrorMessage);
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace DALSALIN.MAUI.ViewModels
             // The pattern allows empty input, which the required rule already rejects; the length
             // rule then needs exactly 5 digits.
             helper.AddRegexPatternMatchRule(zipCode, Constants.ZipCodeInvalidMessage, "^[0-9]*$");
-            helper.AddRangeValidationRule(zipCode, 5, 5, Constants.ZipCodeLengthErrorMessage);
+            helper.AddRangeValidationRule(zipCode, 5, Constants.ZipCodeMaxLength, Constants.ZipCodeLengthErrorMessage);
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace DALSALIN.MAUI.ViewModels
                     // The list height follows the item count at 50 units a row, so 4 drafts give
                     // 200. Replacing the collection is what resizes it; adding to the existing
                     // collection leaves the height unchanged.
-                    ListViewHeight = displayApplications.Count * 50;
+                    ListViewHeight = displayApplications.Count * Constants.ManageApplicationListViewCellHeight;
                 }
                 else
                 {

@@ -96,7 +96,7 @@ namespace DALSALIN.MAUI.ViewModels
             PSPSAlertsLinkCommand = new RelayCommand(async () => await helper.OpenUrlAsync(Constants.OutageMoreHelpLink));
 
             helper.AddRegexPatternMatchRule(notifyEmail, Constants.EmailValidationErrorMessage, Constants.EmailRegexPattern);
-            helper.AddFormattedPhoneNumberValidationRule(notifyPhoneNumber, 10, Constants.PhoneNumberValidationErrorMessage);
+            helper.AddFormattedPhoneNumberValidationRule(notifyPhoneNumber, Constants.PhoneNumberLength, Constants.PhoneNumberValidationErrorMessage);
 
             // The map handler sends the tapped pin's outage event id.
             WeakReferenceMessenger.Default.Register<CustomMapCustomPinClicked>(this, (r, m) => ShowOutagePinDetails(m.Value));

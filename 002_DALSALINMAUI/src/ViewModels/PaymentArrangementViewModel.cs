@@ -54,7 +54,7 @@ namespace DALSALIN.MAUI.ViewModels
                     // Each row is 50 dp. A non-empty list also gets 100 dp for the header and
                     // footer rows, so 3 installments give 3*50+100 = 250. An empty list gets 0,
                     // and so does a null one.
-                    ListViewHeight = (installments.Count * 50);
+                    ListViewHeight = (installments.Count * Constants.PaymentArrangementListRowHeight);
                     if (installments.Count > 0)
                     {
                         ListViewHeight = ListViewHeight + 50 + 50; // adding extra height to accomodate header and footer with 50 dp each  

@@ -845,7 +845,7 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
         // Clearing first lets this run again on the same object without stacking duplicate rules.
         phoneNumber.Validations.Clear();
         // A formatted number of 10 digits is required, then the field must not be empty.
-        this.helper.AddFormattedPhoneNumberValidationRule(phoneNumber, 10, Constants.PhoneNumberValidationErrorMessage);
+        this.helper.AddFormattedPhoneNumberValidationRule(phoneNumber, Constants.PhoneNumberLength, Constants.PhoneNumberValidationErrorMessage);
         this.AddIsNullOrEmptyRule(phoneNumber, AppResources.PhoneNumberRequiredMessage);
     }
 
@@ -858,7 +858,7 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
     public void AddValidationRulesToContactNumber(ValidatableObject<string> contactNumber)
     {
         contactNumber.Validations.Clear();
-        this.helper.AddFormattedPhoneNumberValidationRule(contactNumber, 10, Constants.PhoneNumberValidationErrorMessage);
+        this.helper.AddFormattedPhoneNumberValidationRule(contactNumber, Constants.PhoneNumberLength, Constants.PhoneNumberValidationErrorMessage);
 
         this.AddIsNullOrEmptyRule(contactNumber, AppResources.PhoneNumberRequiredMessage);
     }
@@ -868,7 +868,7 @@ public partial class ReportOutagePhoneNumberViewModel : ExtendedViewModelBase
         // No required rule here, so the anonymous text number is optional, but it must be well
         // formed when given.
         phoneNumberAnonymous.Validations.Clear();
-        this.helper.AddFormattedPhoneNumberValidationRule(phoneNumberAnonymous, 10, Constants.PhoneNumberValidationErrorMessage);
+        this.helper.AddFormattedPhoneNumberValidationRule(phoneNumberAnonymous, Constants.PhoneNumberLength, Constants.PhoneNumberValidationErrorMessage);
     }
 
     /// <summary>

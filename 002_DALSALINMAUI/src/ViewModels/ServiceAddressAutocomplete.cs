@@ -116,7 +116,7 @@ public class ServiceAddressAutocomplete : ExtendedViewModelBase
         // Digits only, and the length rule below requires exactly five. For example "98101"
         // passes, while "9810" or "98101-1234" fails.
         zipcode.Validations.Add(new RegexPatternMatchRule<string> { ValidationMessage = Utilities.Constants.ZipCodeInvalidMessage, RegexPatternTobeMatched = "^[0-9]*$" });
-        zipcode.Validations.Add(new RangeValidationRule<string> { ValidationMessage = Utilities.Constants.ZipCodeLengthErrorMessage, MaxLength = 5, MinimumLength = 5 });
+        zipcode.Validations.Add(new RangeValidationRule<string> { ValidationMessage = Utilities.Constants.ZipCodeLengthErrorMessage, MaxLength = Utilities.Constants.ZipCodeMaxLength, MinimumLength = 5 });
     }
 
     private void AddIsNullOrEmptyRule(ValidatableObject<string> fieldToBeValidated, string validationMessage)

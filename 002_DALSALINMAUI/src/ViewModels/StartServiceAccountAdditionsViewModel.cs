@@ -914,7 +914,7 @@ namespace DALSALIN.MAUI.ViewModels
 			AddIsNullOrEmptyRule(PhoneNumber, Constants.PhoneNumberRequiredMessage);
 			PhoneNumber.Validations.Add(new PhoneNumberValidatonRule<string>()
 			{
-				PhoneNumberLength = 10,
+				PhoneNumberLength = Constants.PhoneNumberLength,
 				ValidationMessage = Constants.PhoneNumberValidationErrorMessage
 			});
 		}
@@ -939,8 +939,8 @@ namespace DALSALIN.MAUI.ViewModels
 			PhoneNumberExtension.Validations.Add(new RangeValidationRule<string>()
 			{
 				ValidationMessage = Constants.PhoneNumberExtensionRangeValidationErrorMessage,
-				MinimumLength = 0,
-				MaxLength = 10
+				MinimumLength = Constants.PhoneExtenionMinLength,
+				MaxLength = Constants.PhoneExtensionMaxLength
 			});
 		}
 
@@ -1196,7 +1196,7 @@ namespace DALSALIN.MAUI.ViewModels
 			try
 			{
 				// Each row is given 60 units. For example, 3 contacts give a height of 180.
-				ListViewHeight = AddedContactCustomerList.Count * 60;
+				ListViewHeight = AddedContactCustomerList.Count * Constants.AddedContactsListViewHeight;
 			}
 			catch (Exception ex)
 			{

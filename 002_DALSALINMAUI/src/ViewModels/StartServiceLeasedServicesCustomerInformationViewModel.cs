@@ -330,7 +330,7 @@ namespace DALSALIN.MAUI.ViewModels
             // Allows digits and spaces only, including an empty value.
             extension.Validations.Add(new WorkExtensionValidationRule<string> { ValidationMessage = "Extension must be a number", RegexPatternTobeMatched = @"^[\d\s]*$" });
             // Length is limited to 0 to 10, so an empty extension passes.
-            extension.Validations.Add(new RangeValidationRule<string> { ValidationMessage = DALSALIN.MAUI.Utilities.Constants.PhoneNumberExtensionRangeValidationErrorMessage, MinimumLength = 0, MaxLength = 10 });
+            extension.Validations.Add(new RangeValidationRule<string> { ValidationMessage = DALSALIN.MAUI.Utilities.Constants.PhoneNumberExtensionRangeValidationErrorMessage, MinimumLength = DALSALIN.MAUI.Utilities.Constants.PhoneExtenionMinLength, MaxLength = DALSALIN.MAUI.Utilities.Constants.PhoneExtensionMaxLength });
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace DALSALIN.MAUI.ViewModels
             homeNumber.Validations.Add(
                 new PhoneNumberValidatonRule<string>
                 {
-                    PhoneNumberLength = 10,
+                    PhoneNumberLength = DALSALIN.MAUI.Utilities.Constants.PhoneNumberLength,
                     ValidationMessage = DALSALIN.MAUI.Utilities.Constants.PhoneNumberValidationErrorMessage
                 });
         }
@@ -372,7 +372,7 @@ namespace DALSALIN.MAUI.ViewModels
             mobileNumber.Validations.Add(
                 new PhoneNumberValidatonRule<string>
                 {
-                    PhoneNumberLength = 10,
+                    PhoneNumberLength = DALSALIN.MAUI.Utilities.Constants.PhoneNumberLength,
                     ValidationMessage = DALSALIN.MAUI.Utilities.Constants.PhoneNumberValidationErrorMessage
                 });
         }
@@ -383,7 +383,7 @@ namespace DALSALIN.MAUI.ViewModels
             phoneNumber.Validations.Add(
                 new PhoneNumberValidatonRule<string>
                 {
-                    PhoneNumberLength = 10,
+                    PhoneNumberLength = DALSALIN.MAUI.Utilities.Constants.PhoneNumberLength,
                     ValidationMessage = DALSALIN.MAUI.Utilities.Constants.PhoneNumberValidationErrorMessage
                 });
         }

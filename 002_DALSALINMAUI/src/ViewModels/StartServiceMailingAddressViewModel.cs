@@ -477,7 +477,7 @@ namespace DALSALIN.MAUI.ViewModels
             zipcode.Validations.Add(new Validations.Common.RegexPatternMatchRule<string> { ValidationMessage = Constants.ZipCodeInvalidMessage, RegexPatternTobeMatched = "^[0-9]*$" });
             // The length must be from 5 to 10 characters. "98101" passes, "9810" fails, and
             // "98101-1234" is 10 characters but fails the digits-only pattern above.
-            zipcode.Validations.Add(new Validations.Common.RangeValidationRule<string> { ValidationMessage = Constants.ServiceAddZipCodeLengthErrorMessage, MaxLength = 10, MinimumLength = 5 });
+            zipcode.Validations.Add(new Validations.Common.RangeValidationRule<string> { ValidationMessage = Constants.ServiceAddZipCodeLengthErrorMessage, MaxLength = Constants.ServiceAddZipCodeMaxLength, MinimumLength = Constants.ServiceAddZipCodeMinimumLength });
         }
 
         public void AddValidationRulesToZipCodeForeign()
@@ -487,7 +487,7 @@ namespace DALSALIN.MAUI.ViewModels
             // The foreign pattern allows letters and digits only, so spaces and hyphens are
             // rejected. With the same 5 to 10 length rule, "SW1A1AA" passes.
             zipcode.Validations.Add(new Validations.Common.RegexPatternMatchRule<string> { ValidationMessage = Constants.ZipCodeInvalidMessage, RegexPatternTobeMatched = "^[A-Za-z0-9]*$" });
-            zipcode.Validations.Add(new Validations.Common.RangeValidationRule<string> { ValidationMessage = Constants.ServiceAddZipCodeLengthErrorMessage, MaxLength = 10, MinimumLength = 5 });
+            zipcode.Validations.Add(new Validations.Common.RangeValidationRule<string> { ValidationMessage = Constants.ServiceAddZipCodeLengthErrorMessage, MaxLength = Constants.ServiceAddZipCodeMaxLength, MinimumLength = Constants.ServiceAddZipCodeMinimumLength });
         }
 
         public void AddValidationRuleToSelectedCountry()

@@ -19,13 +19,13 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
 
             // The parameter must be the password Entry. A null Entry or null text makes the
             // comparison false, so the range message can still be shown.
-            if ((parameter as Entry)?.Text?.Length < 8)
+            if ((parameter as Entry)?.Text?.Length < Constants.PasswordMinimumLength)
             {
                 // Under 8 characters the range message is also hidden, because the range hint
                 // elsewhere turns red instead.
-                return passedValue?.FirstOrDefault(q => q != "At least one letter is required" && q != "At least one number is required" && q != "Password must be at least 8 characters long." && q != Constants.PasswordRangeValidationErrorMessage);
+                return passedValue?.FirstOrDefault(q => q != Constants.AtleastOneLetterHelpString && q != Constants.AtleastOneNumberHelpString && q != Constants.AtleastEightCharactersHelpString && q != Constants.PasswordRangeValidationErrorMessage);
             }
-            return passedValue?.FirstOrDefault(q => q != "At least one letter is required" && q != "At least one number is required" && q != "Password must be at least 8 characters long.");
+            return passedValue?.FirstOrDefault(q => q != Constants.AtleastOneLetterHelpString && q != Constants.AtleastOneNumberHelpString && q != Constants.AtleastEightCharactersHelpString);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -19,7 +19,7 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
                 var entry = parameter as Entry;
                 // A null list throws here. The catch logs it and the method falls through to grey.
                 if (passedValue.Contains(Utilities.Constants.PasswordRangeValidationErrorMessage))
-                    return entry?.Text?.Length < 8 ? (Color)Application.Current.Resources["ErrorRedColor"] : (Color)Application.Current.Resources["GreyTextColor"];
+                    return entry?.Text?.Length < Utilities.Constants.PasswordMinimumLength ? (Color)Application.Current.Resources["ErrorRedColor"] : (Color)Application.Current.Resources["GreyTextColor"];
             }
             catch (Exception exp)
             {

@@ -17,13 +17,13 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
 
             // The parameter must be the user name Entry. A null Entry or null text skips the
             // stricter filter.
-            if ((parameter as Entry)?.Text?.Length < 6)
+            if ((parameter as Entry)?.Text?.Length < Constants.UserNameMinimumLength)
             {
                 // Under 6 characters the range message is also hidden, leaving the range hint to
                 // signal it.
-                return passedValue?.FirstOrDefault(q => q != "At least 6 characters are required" && q != Constants.UserNameRangeValidationErrorMessage);
+                return passedValue?.FirstOrDefault(q => q != Constants.AtleastSixCharactersHelpString && q != Constants.UserNameRangeValidationErrorMessage);
             }
-            return passedValue?.FirstOrDefault(q => q != "At least 6 characters are required");
+            return passedValue?.FirstOrDefault(q => q != Constants.AtleastSixCharactersHelpString);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

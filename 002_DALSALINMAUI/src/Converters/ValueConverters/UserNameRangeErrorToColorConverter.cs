@@ -23,7 +23,7 @@ namespace DALSALIN.MAUI.Converters.ValueConverters
                 // message the view model's length rule adds. A null list throws and is logged below.
                 if (passedValue.Contains(Utilities.Constants.UserNameRangeValidationErrorMessage) ||
                     passedValue.Contains(Utilities.Constants.UserNameMinimumLengthValidationErrorMessage))
-                    return entry?.Text?.Length < 6 ? (Color)Application.Current.Resources["ErrorRedColor"] : (Color)Application.Current.Resources["GreyTextColor"];
+                    return entry?.Text?.Length < Utilities.Constants.UserNameMinimumLength ? (Color)Application.Current.Resources["ErrorRedColor"] : (Color)Application.Current.Resources["GreyTextColor"];
             }
             catch (Exception exp)
             {

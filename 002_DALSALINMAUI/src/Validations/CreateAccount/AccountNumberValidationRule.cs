@@ -17,6 +17,6 @@ public class AccountNumberValidationRule<T> : IValidationRule<T>
         }
 
         var val = value as string;
-        return val.Length == 12 && RegexPatternChecker.IsMatched(val, "^[0-9]+$");
+        return val.Length == Utilities.Constants.AccountNumberLength && RegexPatternChecker.IsMatched(val, "^[0-9]+$");
     }
 }

@@ -47,7 +47,7 @@ namespace DALSALIN.MAUI.ViewModels.StopService
             this.interactionRecord = interactionRecord;
             // Each service row is counted as 70 units tall. The list is empty at this point, so
             // the height starts at 0; for example, three services would give 210.
-            ListViewHeight = ServicesList.Count * 70;
+            ListViewHeight = ServicesList.Count * Constants.ServicesListViewRowHeight;
             IsFlowMove = false;
         }
 
