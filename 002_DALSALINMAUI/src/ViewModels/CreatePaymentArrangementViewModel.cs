@@ -1151,8 +1151,8 @@ namespace DALSALIN.MAUI.ViewModels
                     {
                         // Both lists get the same two-decimal amount so that a later restore from
                         // the unmodified list keeps the recalculated values.
-                        PaymentInstallments[i].Amount = string.Concat(amt, Convert.ToString(string.Format("{0:0.00}", installments[i].AmountDue)));
-                        LastUnmodifiedPaymentInstallments[i].Amount = string.Concat(amt, Convert.ToString(string.Format("{0:0.00}", installments[i].AmountDue)));
+                        PaymentInstallments[i].Amount = string.Concat(amt, string.Format("{0:0.00}", installments[i].AmountDue));
+                        LastUnmodifiedPaymentInstallments[i].Amount = string.Concat(amt, string.Format("{0:0.00}", installments[i].AmountDue));
                     }
                 }
             }
@@ -1221,7 +1221,7 @@ namespace DALSALIN.MAUI.ViewModels
                     psd.Add(new PaymentArrangementDetails
                     {
                         AcutalDateUnFormatted = ms,
-                        Amount = Convert.ToString("$" + installment.AmountDue.ToString("0.00")),
+                        Amount = "$" + installment.AmountDue.ToString("0.00"),
                         Date = ds,
                         heading = installment.SerialId + AppResources.InstallmentTitleN,
                         SelectedDate = installment.DueDate.ConvertToDateTimeWithCulture().ConvertToStringWithCulture("dddd, MMM dd")
@@ -1246,7 +1246,7 @@ namespace DALSALIN.MAUI.ViewModels
                     psd.Add(new PaymentArrangementDetails
                     {
                         AcutalDateUnFormatted = ms,
-                        Amount = Convert.ToString("$" + installment.AmountDue.ToString("0.00")),
+                        Amount = "$" + installment.AmountDue.ToString("0.00"),
                         Date = ds,
                         heading = installment.SerialId + AppResources.InstallmentTitleN,
                         SelectedDate = installment.DueDate.ConvertToDateTimeWithCulture().ConvertToStringWithCulture("dddd, MMM dd")
@@ -1282,7 +1282,7 @@ namespace DALSALIN.MAUI.ViewModels
                     psd.Add(new PaymentArrangementDetails
                     {
                         AcutalDateUnFormatted = ms,
-                        Amount = Convert.ToString("$" + installment.AmountDue.ToString("0.00")),
+                        Amount = "$" + installment.AmountDue.ToString("0.00"),
                         Date = ds,
                         heading = installment.SerialId + AppResources.InstallmentTitleFinal,
                         SelectedDate = installment.DueDate.ConvertToDateTimeWithCulture().ConvertToStringWithCulture("dddd, MMM dd")
@@ -1321,7 +1321,7 @@ namespace DALSALIN.MAUI.ViewModels
                     psd.Add(new PaymentArrangementDetails
                     {
                         AcutalDateUnFormatted = ms,
-                        Amount = Convert.ToString("$" + installment.AmountDue.ToString("0.00")),
+                        Amount = "$" + installment.AmountDue.ToString("0.00"),
                         Date = ds,
                         heading = AppResources.InstallmentTitleFirst,
                         SelectedDate = installment.DueDate_Date_Format.ConvertToDateTimeWithCulture().ConvertToStringWithCulture("dddd, MMM dd")
@@ -1344,7 +1344,7 @@ namespace DALSALIN.MAUI.ViewModels
                     psd.Add(new PaymentArrangementDetails
                     {
                         AcutalDateUnFormatted = ms,
-                        Amount = Convert.ToString("$" + installment.AmountDue.ToString("0.00")),
+                        Amount = "$" + installment.AmountDue.ToString("0.00"),
                         Date = ds,
                         heading = installment.SerialId + AppResources.InstallmentTitleN,
                         SelectedDate = installment.DueDate_Date_Format.ConvertToDateTimeWithCulture().ConvertToStringWithCulture("dddd, MMM dd")
@@ -1379,7 +1379,7 @@ namespace DALSALIN.MAUI.ViewModels
                     psd.Add(new PaymentArrangementDetails
                     {
                         AcutalDateUnFormatted = ms,
-                        Amount = Convert.ToString("$" + installment.AmountDue.ToString("0.00")),
+                        Amount = "$" + installment.AmountDue.ToString("0.00"),
                         Date = ds,
                         heading = installment.SerialId + AppResources.InstallmentTitleFinal,
                         SelectedDate = installment.DueDate_Date_Format.ConvertToDateTimeWithCulture().ConvertToStringWithCulture("dddd, MMM dd")

@@ -54,11 +54,11 @@ namespace DALSALIN.MAUI.ViewModels
                 {
                     // Each row is assumed to be 70 units tall, so three installations give a list
                     // height of 210; an empty collection gives 0.
-                    ListViewHeight = (int)installations.Count * 70;
+                    ListViewHeight = installations.Count * 70;
                 }
                 else
                 {
-                    ListViewHeight = (int)0;
+                    ListViewHeight = 0;
                 }
             }
         }
