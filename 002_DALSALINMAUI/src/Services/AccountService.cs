@@ -291,7 +291,7 @@ public class AccountService : IAccountService
 
     public async Task<GetAccountContractsResponse> GetContractItems(string contractAccountID, string authToken, bool useCache = true)
     {
-        GetAccountContractsResponse response = new();
+        GetAccountContractsResponse response;
 
         // Unlike most calls here, this URI is not passed through UriBuilder.
         string uri = string.Format(GlobalSetting.Instance.AccountContractsEndpoint, contractAccountID);
@@ -335,7 +335,7 @@ public class AccountService : IAccountService
 
     public async Task<GetContractAccountHistoryResponse> GetAccountHistoryDetailsForContactAccount(string contractAccountID, string authToken, bool useCache = true)
     {
-        GetContractAccountHistoryResponse response = new();
+        GetContractAccountHistoryResponse response;
 
         // The base endpoint must end with a slash, as the account ID is appended directly.
         string uri = string.Format(GlobalSetting.Instance.PaymentArrangementAccountHistoryEndpoint_MicroAPI + contractAccountID + "/" + "account-history");

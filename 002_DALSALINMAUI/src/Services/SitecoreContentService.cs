@@ -59,7 +59,7 @@ namespace DALSALIN.MAUI.Services
             if (siteCoreContentServer != null)
             {
 
-                SiteCoreRepositoryModel siteCoreRepositoryModel = new SiteCoreRepositoryModel();
+                SiteCoreRepositoryModel siteCoreRepositoryModel;
 
                 // The mapper returns null if any item fails to map, so the following property
                 // assignments would then throw.

@@ -403,8 +403,7 @@ public static class MicroAPIToLegacyMapper
         {
             foreach (var preferenceType in pref.preferences)
             {
-                NotificationPreference preferenceResult = new NotificationPreference();
-                preferenceResult = preferenceType;
+                NotificationPreference preferenceResult = preferenceType;
                 // For an unsubscribed usgalt entry with attributes, the threshold key is kept with
                 // a null value.
                 if (preferenceResult.preferenceType.ToLower() == "usgalt" && preferenceResult.isSubscribed == false &&
