@@ -27,7 +27,7 @@ public partial class FAQPage : BaseContentPage
 		questionLayout.SetBinding(DynamicStackLayout.ItemsSourceProperty, "MobFAQuestion");
 		// A dynamic resource, so the background follows later changes to "AlternateBackground".
 		questionLayout.SetDynamicResource(VisualElement.BackgroundColorProperty, "AlternateBackground");
-		questionLayout.SetValue(DynamicStackLayout.ItemTemplateProperty, new DataTemplate(ContentContainer));
+		questionLayout.SetValue(DynamicStackLayout.ItemTemplateProperty, new DataTemplate(CreateQuestionRow));
 
 		root.Children.Add(questionLayout);
 		return root;

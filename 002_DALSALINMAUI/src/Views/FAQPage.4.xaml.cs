@@ -10,7 +10,7 @@ public partial class FAQPage : BaseContentPage
     /// divider. Bindings use no explicit source, so they resolve against the BindingContext the row
     /// inherits.
     /// </summary>
-    private StackLayout ContentContainer()
+    private StackLayout CreateQuestionRow()
     {
         var questView = new AccordionSectionView
         {

@@ -44,10 +44,10 @@ public partial class LeasedServicesInstallationPage : BaseContentPage
 
 	public async Task<string> SaveAndViewAsync(string fileName, String contentType, MemoryStream stream)
 	{
-		string himaksaltDir=FileSystem.Current.CacheDirectory +"/SavedFiles/";
+		string saveDirectory=FileSystem.Current.CacheDirectory +"/SavedFiles/";
 		if (DeviceInfo.Idiom == DeviceIdiom.Desktop)
 		{
-			himaksaltDir = Path.Combine(Directory.GetCurrentDirectory(), "Reports");
+			saveDirectory = Path.Combine(Directory.GetCurrentDirectory(), "Reports");
 		}
 		IPermissionsService _permissionsService = MauiProgram.Services.GetService<IPermissionsService>();
 		var readstatus = await Permissions.CheckStatusAsync<Permissions.StorageRead>();
@@ -63,37 +63,37 @@ public partial class LeasedServicesInstallationPage : BaseContentPage
 
 
 		fileName = Path.GetFileName(fileName).Replace("#", "").Replace("%", "");
-		if (!Directory.Exists(himaksaltDir))
+		if (!Directory.Exists(saveDirectory))
 		{
 
 
-			await _permissionsService.CreateStorageDirectory(MauiProgram.Services, himaksaltDir);
-			if (!Directory.Exists(himaksaltDir))
+			await _permissionsService.CreateStorageDirectory(MauiProgram.Services, saveDirectory);
+			if (!Directory.Exists(saveDirectory))
 			{
-				Directory.CreateDirectory(himaksaltDir);
+				Directory.CreateDirectory(saveDirectory);
 			}
-			if (!Directory.Exists(Path.GetDirectoryName(himaksaltDir)))
+			if (!Directory.Exists(Path.GetDirectoryName(saveDirectory)))
 			{
-				Directory.CreateDirectory(Path.GetDirectoryName(himaksaltDir));
+				Directory.CreateDirectory(Path.GetDirectoryName(saveDirectory));
 			}
 
 		}
 		else
 		{
-			await _permissionsService.CreateStorageDirectory(MauiProgram.Services, himaksaltDir);
+			await _permissionsService.CreateStorageDirectory(MauiProgram.Services, saveDirectory);
 		}
 
 
 		if (FileSystem.Current.CacheDirectory != Path.GetDirectoryName(FileSystem.Current.CacheDirectory))
 		{
-			Directory.CreateDirectory(Path.GetDirectoryName(himaksaltDir));
+			Directory.CreateDirectory(Path.GetDirectoryName(saveDirectory));
 		}
 
-		string filename = Path.Combine(Path.GetDirectoryName(himaksaltDir) + "//", fileName);
+		string filename = Path.Combine(Path.GetDirectoryName(saveDirectory) + "//", fileName);
 		FileStream fileStream = File.Open(filename, FileMode.Create, FileAccess.ReadWrite);
 		stream.WriteTo(fileStream);
 		fileStream.Close();
-		await _permissionsService.SaveFileInDownloads(Path.Combine(Path.GetDirectoryName(himaksaltDir) + "//", fileName), fileName);
+		await _permissionsService.SaveFileInDownloads(Path.Combine(Path.GetDirectoryName(saveDirectory) + "//", fileName), fileName);
 		return filename;
 	}
 #endif

@@ -157,7 +157,7 @@ public partial class ManageMyPremisesPage : BaseContentPage
         // Both buttons share one cell and one click handler and are driven by the same
         // IsGoButtonEnable flag, so exactly one is visible at a time: this styled one when the
         // flag is true.
-        var gobtn = new Button
+        var goButton = new Button
         {
             Text = "GO",
             HorizontalOptions = LayoutOptions.StartAndExpand,
@@ -167,19 +167,19 @@ public partial class ManageMyPremisesPage : BaseContentPage
             Style = (Style)FindStaticResource("ButtonFilledStyle"),
             Margin = new Thickness(0, 0, 0, 20)
         };
-        gobtn.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsGoButtonEnable"));
+        goButton.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsGoButtonEnable"));
         // TwoWay on IsEnabled lets a change to the button's enabled state flow back into the
         // item's flag, which also toggles which button is shown.
-        gobtn.SetBinding(VisualElement.IsEnabledProperty, new Binding("IsGoButtonEnable", BindingMode.TwoWay));
+        goButton.SetBinding(VisualElement.IsEnabledProperty, new Binding("IsGoButtonEnable", BindingMode.TwoWay));
         // The whole item is passed as the command parameter so the handler knows which premises
         // row was tapped.
-        gobtn.SetBinding(Button.CommandParameterProperty, new Binding("."));
-        gobtn.Clicked += gobtn_Clicked;
-        buttonGrid.Add(gobtn);
+        goButton.SetBinding(Button.CommandParameterProperty, new Binding("."));
+        goButton.Clicked += goButton_Clicked;
+        buttonGrid.Add(goButton);
 
         // Shown when the flag is false via the inverter converter; its IsEnabled binds to the same
         // flag, so it is visible but disabled in that state.
-        var gobtn1 = new Button
+        var disabledGoButton = new Button
         {
             Text = "GO",
             HorizontalOptions = LayoutOptions.StartAndExpand,
@@ -188,14 +188,14 @@ public partial class ManageMyPremisesPage : BaseContentPage
             AutomationId = "GO_AutoId",
             Margin = new Thickness(0, 0, 0, 10)
         };
-        gobtn1.SetBinding(VisualElement.IsVisibleProperty,
+        disabledGoButton.SetBinding(VisualElement.IsVisibleProperty,
             new Binding("IsGoButtonEnable", converter: (IValueConverter)FindStaticResource("inverter")));
-        gobtn1.SetBinding(VisualElement.IsEnabledProperty, new Binding("IsGoButtonEnable", BindingMode.TwoWay));
-        gobtn1.SetDynamicResource(VisualElement.BackgroundColorProperty, "ButtonNormalBackgroundColor");
-        gobtn1.SetDynamicResource(Button.TextColorProperty, "GlobalWhite");
-        gobtn1.SetBinding(Button.CommandParameterProperty, new Binding("."));
-        gobtn1.Clicked += gobtn_Clicked;
-        buttonGrid.Add(gobtn1);
+        disabledGoButton.SetBinding(VisualElement.IsEnabledProperty, new Binding("IsGoButtonEnable", BindingMode.TwoWay));
+        disabledGoButton.SetDynamicResource(VisualElement.BackgroundColorProperty, "ButtonNormalBackgroundColor");
+        disabledGoButton.SetDynamicResource(Button.TextColorProperty, "GlobalWhite");
+        disabledGoButton.SetBinding(Button.CommandParameterProperty, new Binding("."));
+        disabledGoButton.Clicked += goButton_Clicked;
+        buttonGrid.Add(disabledGoButton);
 
         itemGrid.Add(buttonGrid, 0, 7);
         Grid.SetColumnSpan(buttonGrid, 2);

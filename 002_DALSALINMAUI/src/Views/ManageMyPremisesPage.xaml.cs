@@ -12,7 +12,7 @@ public partial class ManageMyPremisesPage : BaseContentPage
         await App.Locator.ManageMyPremisesViewModel.OnLoadInitializer();
     }
 
-    void gobtn_Clicked(object sender, EventArgs e)
+    void goButton_Clicked(object sender, EventArgs e)
     {
         // The row's premise goes to the view model as the chosen action on that premise.
         var premises = (ViewModels.ManageMyPremisesViewModel.Premises)((Button)sender).CommandParameter;

@@ -71,10 +71,10 @@ public partial class ReportOutagePage : BaseContentPage
 
     private void AddCommonToolBarItem()
     {
-        ToolbarItem gdti = new ToolbarItem();
-        gdti.Command = new AnalyticsCommand(async _ => await GenericNavigation.GoToSettings());
-        gdti.Text = "Settings";
-        gdti.IconImageSource = "gearUnMasked";
-        ToolbarItems.Add(item: gdti);
+        ToolbarItem settingsToolbarItem = new ToolbarItem();
+        settingsToolbarItem.Command = new AnalyticsCommand(async _ => await GenericNavigation.GoToSettings());
+        settingsToolbarItem.Text = "Settings";
+        settingsToolbarItem.IconImageSource = "gearUnMasked";
+        ToolbarItems.Add(item: settingsToolbarItem);
     }
 }
