@@ -287,7 +287,7 @@ public class AccountService : IAccountService
         requestProvider.ClearCache();
     }
 
-    #region SSPUSE-860
+    #region Contract items, bill due date and billing history
 
     public async Task<GetAccountContractsResponse> GetContractItems(string contractAccountID, string authToken, bool useCache = true)
     {
@@ -392,5 +392,5 @@ public class AccountService : IAccountService
 
     #endregion Payment Arangement Payment Histroy items
 
-    #endregion SSPUSE-860
+    #endregion Contract items, bill due date and billing history
 }

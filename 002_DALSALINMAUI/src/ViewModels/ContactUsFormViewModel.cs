@@ -368,7 +368,7 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
                 if (!string.IsNullOrEmpty(MailingAddress.Value) || !string.IsNullOrEmpty(MailingAddress2)
                     || !string.IsNullOrEmpty(MailingAddressCity.Value) || !string.IsNullOrEmpty(MailingAddressZipCode.Value))
                 {
-                    // ISC-33496: For authenticated users, on check the check box, if we removed data, the check box gets unchecked. On uncheck the check box, data is reverted back to original.
+                    // For authenticated users, on check the check box, if we removed data, the check box gets unchecked. On uncheck the check box, data is reverted back to original.
                     isServiceAddressCheckboxValue = false;
 
                     MailingAddress.Value = string.Empty;
@@ -718,7 +718,7 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
 
     #region PUBLIC METHODS
     /// <summary>
-    /// ISC-33918 record the user input for "Same as service address" and "updated mailing address" checkboxes.
+    /// Records the user input for "Same as service address" and "updated mailing address" checkboxes.
     /// </summary>
     public void ContactInfoCheckBox()
     {
@@ -791,14 +791,12 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
     public void ResetContent()
     {
         #region Reset FAQ topics
-        //ISC-29409 START To display categories again
+        // Display the categories again.
         HelpCenterCategories = new ObservableCollection<MobHelpCenterCategory>(_FAQModel.MobHelpCenterCategory);
-        //ISC-29409 END FAQ
         IsSignInButtonVisible = false;
 
-        //ISC-33918,SameAs ServiceAddress checkbox value should be false later.
+        // The "Same as service address" checkbox value is reset to false.
         isServiceAddressCheckboxValue = false;
-        //ISC-33918,Completd
         SelectedTopic = null;
         SelectedCategory = null;
         IsFAQTopicQuestVisible = false;
@@ -807,7 +805,6 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
 
         #region Feedback form
         IsFeedbackMessageGridVisible = false;
-        //ISC-35263
         PaymentInfo = new PaymentFeedback();
         PaymentInfo.payment = string.Empty;
         PaymentInfo.paymentDate = DateTime.Now;
@@ -1228,7 +1225,7 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
 
             request.FirstName = firstName.Value;
             request.LastName = lastName.Value;
-            // ISC-34302: Use the profile email when available, otherwise the entered email, otherwise null
+            // Use the profile email when available, otherwise the entered email, otherwise null
             request.CustomerEmail = !string.IsNullOrWhiteSpace(CurrentProfile?.EmailAddress) ? CurrentProfile?.EmailAddress : (!string.IsNullOrWhiteSpace(Email.Value) ? Email.Value : null);
             // A ToEmail configured in the content is used when present. Otherwise the address is
             // chosen from the environment type, with production getting the customer care box.
@@ -1403,7 +1400,7 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
                     palceholderFAQ.ShouldOpenWebView = !string.IsNullOrEmpty(faq.Link);
                     palceholderFAQ.IsAnsVisible = false;
 
-                    //FAQ keywords in URL has been removed - ISC-27634
+                    //FAQ keywords are no longer added to the URL.
 
                     topicCategoty.MobFAQuestion.Add(palceholderFAQ);
                 }
@@ -1689,7 +1686,7 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
                 AddressLine2 = string.Empty;
                 IsActivityInProgress = true;
 
-                // ISC-26334 Remove Contract account selection reset  
+                // An account selection change keeps the account fields: ResetPage skips them for this type.
                 ResetPage("AccountsSelectionChange");
                 appManager.SaveLastViewedAccountToLocalDB(value);
                 appManager.IsUserNavigatingThroughSpecificContractAccount = true;
@@ -1783,7 +1780,7 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
                 Address1.Value = CurrentProfile?.MailingAddress?.Line1;
             }
 
-            // Address Line2 should never be hardcoded. ISC-35520
+            // Address Line2 should never be hardcoded.
             if (!String.IsNullOrEmpty(CurrentProfile?.MailingAddress?.Line2))
             {
                 Address2 = CurrentProfile?.MailingAddress?.Line2;
@@ -1903,17 +1900,17 @@ public class ContactUsFormViewModel : ExtendedViewModelBase
         // The same digits-only number and type go to both the main phone pair and the contact
         // phone pair. Both types are then validated so their IsValid is set.
         PersonPhoneNumber.Value = RegexPatternChecker.GetDigitsFromString(number);
-        //ISC-27059: Text in Dropdown should be visible
+        // Text in Dropdown should be visible
         SelectedPhoneType2.Value = type;
         SelectedPhoneType2.Validate();
 
         AccInfoPersonPhoneNumber.Value = RegexPatternChecker.GetDigitsFromString(number);
-        //ISC-27059: Text in Dropdown should be visible
+        // Text in Dropdown should be visible
         AccInfoselectedPhoneType.Value = type;
         AccInfoselectedPhoneType.Validate();
     }
 
-    //ISC-33497 Declared Feedback api request model
+    // Builds the Feedback api request model
     public List<ContactUsHTML> FrameHTMLRequest()
     {
         // The email body is built from these labelled pairs in this order. Both SelectedCategory

@@ -37,14 +37,14 @@ public partial class StartServiceMailingAddressPage : BaseContentPage
         startServiceMailingAddressViewModel.IsMoveFlowPopupForAllAccountsOptedDisplayed = false;
         startServiceMailingAddressViewModel.IsScreenLoading = true;
         // Set to false initially for New customer, Move and Move New account
-        if (StopServiceManager.StopServiceManagerInstance.Workflow == WorkflowType.Move && StopServiceManager.StopServiceManagerInstance.IsStopSuccessful && !StartServiceManager.Instance.IsInEditMode)//added edit mode check to fix bug 124182
+        if (StopServiceManager.StopServiceManagerInstance.Workflow == WorkflowType.Move && StopServiceManager.StopServiceManagerInstance.IsStopSuccessful && !StartServiceManager.Instance.IsInEditMode)
         {
             startServiceMailingAddressViewModel.IsValidatedMailingAddressVisible = false;
         }
 
         // Outside edit mode the validated-address list starts hidden; in edit mode it keeps
         // whatever the view model already holds.
-        if (!StartServiceManager.Instance.IsInEditMode)//added edit mode check to fix bug 124182
+        if (!StartServiceManager.Instance.IsInEditMode)
         {
             startServiceMailingAddressViewModel.IsValidatedMailingAddressVisible = false;
         }
