@@ -10,7 +10,7 @@ using Microsoft.Maui.Controls.Maps;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Maps;
 using Newtonsoft.Json;
-using DALSALIN.MAIU.Controls;
+using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Extensions;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Utilities;

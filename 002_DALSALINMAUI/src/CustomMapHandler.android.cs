@@ -1,6 +1,6 @@
 using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
-using DALSALIN.MAIU.Controls;
+using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI;
 
 /// <summary>

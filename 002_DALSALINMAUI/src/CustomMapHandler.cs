@@ -7,7 +7,7 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Maps;
 using Microsoft.Maui.Maps.Handlers;
-using DALSALIN.MAIU.Controls;
+using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Messages;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Utilities;

@@ -10,7 +10,6 @@ using Java.Lang;
 #endif
 using Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific;
 using Microsoft.Maui.Handlers;
-using DALSALIN.MAIU.Controls;
 using DALSALIN.MAUI.Controls;
 using DALSALIN.MAUI.Utilities;
 using System;

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Utilities;
 
-namespace DALSALIN.MAIU.Controls;
+namespace DALSALIN.MAUI.Controls;
 public class CustomPin : Pin, INotifyPropertyChanged
 {
     private BoundingBox _boundingBox;
