@@ -1,7 +1,6 @@
 using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO.Response;
-using DALSALIN.MAUIViewModels;
 
 namespace DALSALIN.MAUI.ViewModels
 {

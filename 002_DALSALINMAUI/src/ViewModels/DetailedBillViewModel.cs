@@ -13,7 +13,6 @@ using CommunityToolkit.Mvvm.Messaging;
 using DALSALIN.MAUI.Messages;
 using DALSALIN.MAUI.Resx;
 using DALSALIN.MAUI.Enums;
-using DALSALIN.MAUIViewModels;
 
 namespace DALSALIN.MAUI.ViewModels
 {

@@ -3,10 +3,9 @@ using DALSALIN.MAUI.Models;
 using DALSALIN.MAUI.Services;
 using DALSALIN.MAUI.Services.DTO.Response;
 using DALSALIN.MAUI.Utilities;
-using DALSALIN.MAUIViewModels;
 using CommunityToolkit.Mvvm.Messaging;
 
-namespace DALSALIN.MAUIViewModels
+namespace DALSALIN.MAUI.ViewModels
 {
     public class BillSummary
     {
