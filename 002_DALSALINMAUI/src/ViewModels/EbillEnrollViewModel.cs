@@ -72,13 +72,13 @@ public class EbillEnrollViewModel : ExtendedViewModelBase
     /// </summary>
     public async Task OpenConfirmationPopUpAsync()
     {
+        if (this.IsActivityInProgress)
+        {
+            return;
+        }
+
         try
         {
-            if (this.IsActivityInProgress)
-            {
-                return;
-            }
-
             this.IsActivityInProgress = true;
             // AccountNumber is the trimmed number of the selected account. It is empty until a
             // selection has been applied, and that empty value is sent as it stands.
@@ -129,8 +129,6 @@ public class EbillEnrollViewModel : ExtendedViewModelBase
         }
         finally
         {
-            // This runs on every path, including the early return, so the flag is cleared even
-            // when this call did not set it.
             this.IsActivityInProgress = false;
         }
     }

@@ -67,13 +67,13 @@ public class EbillUnenrollViewModel : ExtendedViewModelBase
     /// </summary>
     public async Task OpenOptOutConfirmationPopUp()
     {
+        if (this.IsActivityInProgress)
+        {
+            return;
+        }
+
         try
         {
-            if (this.IsActivityInProgress)
-            {
-                return;
-            }
-
             this.IsActivityInProgress = true;
             var response = await this.accountService.UnEnrollEBill(this.AccountNumber);
             if (response != null)
