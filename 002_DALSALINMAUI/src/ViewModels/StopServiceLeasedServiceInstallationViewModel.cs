@@ -88,9 +88,8 @@ namespace DALSALIN.MAUI.ViewModels
             Installations.Clear();
 
             var premiseInstallation = StopServiceManager.StopServiceManagerInstance.PremiseDetails;
-            // The address is read before the null check below, so a null PremiseDetails throws
-            // here before the error dialog at the end can be reached.
-            ServiceAddress = helper.GetFormattedAddrress(premiseInstallation.ServiceAddress);
+            // Missing premise details leave the address empty and show the error dialog at the end.
+            ServiceAddress = premiseInstallation == null ? string.Empty : helper.GetFormattedAddrress(premiseInstallation.ServiceAddress);
             // The formatted address is also stored on the manager for later pages to use.
             StopServiceManager.StopServiceManagerInstance.Address = ServiceAddress;
             if (premiseInstallation != null)
