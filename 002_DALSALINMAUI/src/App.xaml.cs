@@ -463,9 +463,8 @@ public partial class App : Microsoft.Maui.Controls.Application
         {
             if (view is CustomLabel label)
             {
-                var customLabel = new CustomLabel();
 #if ANDROID
-                handler.PlatformView.SetMaxLines(customLabel.MaximumLines);
+                handler.PlatformView.SetMaxLines(label.MaximumLines);
                 handler.PlatformView.Ellipsize = Android.Text.TextUtils.TruncateAt.End;
 #endif
             }
