@@ -9,6 +9,10 @@ namespace DALSALIN.MAUI.Views;
 
 public partial class FAQPage : BaseContentPage
 {
+    // The results list and handler wired last, so a new binding context replaces them.
+    private FAQList subscribedList;
+    private EventHandler resultsReadyHandler;
+
     /// <summary>
     /// The menus open the page with true, so each visit starts from the top three topics with
     /// every answer collapsed.
@@ -76,9 +80,14 @@ public partial class FAQPage : BaseContentPage
         {
             var bindingContext = ((BindableObject)sender).BindingContext as FAQList;
 
-            // A new handler is added on every BindingContext change, and none is ever removed. A
-            // second assignment therefore makes each results event run the whole rebuild twice.
-            bindingContext.SearchEvents.OnResultsReady += (sender, args) =>
+            // The handler wired for an earlier binding context is removed first, so each results
+            // event runs the rebuild once.
+            if (subscribedList != null)
+            {
+                subscribedList.SearchEvents.OnResultsReady -= resultsReadyHandler;
+            }
+            subscribedList = bindingContext;
+            bindingContext.SearchEvents.OnResultsReady += resultsReadyHandler = (sender, args) =>
             {
                 // Get the list of category indices 
                 var categoryIndices = HelpCenterCategoriesLayout.Children.Select(child => child.Handler.VirtualView.Handler.VirtualView).Cast<HelpCenterCategory>();
