@@ -28,7 +28,7 @@ namespace DALSALIN.MAUI.Views;
 
 public partial class MoveServiceLanding : BaseContentPage
 {
-    public bool IsExistingAccountVisible;
+    public bool IsExistingAccountVisible { get; set; }
     public bool GotoWebPopup { get; set; }
     public bool CreateAccountPopup { get; set; }
     public string ForgotAccountNumberText { get; set; }
@@ -272,12 +272,14 @@ public partial class MoveServiceLanding : BaseContentPage
 
     private void OnMoveService2Tapped(object? sender, TappedEventArgs e)
     {
+        btnNext.CommandParameter = 1;
         btnNext.IsVisible = true;
         btnNextGray.IsVisible = false;
     }
 
     private void OnMoveService1Tapped(object? sender, TappedEventArgs e)
     {
+        btnNext.CommandParameter = 0;
         btnNext.IsVisible = true;
         btnNextGray.IsVisible = false;
     }
